@@ -1,0 +1,63 @@
+namespace DashBoard.Operators.DORLATO.DefaultOperator {
+        
+    [global::System.Runtime.CompilerServices.CompilerGeneratedAttribute()]
+    [global::System.CodeDom.Compiler.GeneratedCodeAttribute("Microsoft.VisualStudio.Editors.SettingsDesigner.SettingsSingleFileGenerator", "10.0.0.0")]
+    public sealed class OperatorUrls : global::System.Configuration.ApplicationSettingsBase, global::DORLATO.DashBoard.Core.Interfaces.IOperatorUrls {
+        public OperatorUrls() {
+        }
+
+        private static OperatorUrls defaultInstance = ((OperatorUrls)(global::System.Configuration.ApplicationSettingsBase.Synchronized(new OperatorUrls())));
+
+        public static OperatorUrls Default {
+            get {
+                return defaultInstance;
+            }
+        }
+
+        [global::System.Configuration.DefaultSettingValueAttribute("http://www.dorlato.example")]
+        [global::System.Configuration.ApplicationScopedSettingAttribute()]
+        [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
+        public string Website {
+            get {
+                return ((string)(this["Website"]));
+            }
+        }
+
+        [global::System.Configuration.DefaultSettingValueAttribute("http://assistance.dorlato.example/internet-partout/cle-3G/depannage-wifi-gestionnaire-3g/" +
+            "fc-2398-69786")]
+        [global::System.Configuration.ApplicationScopedSettingAttribute()]
+        [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
+        public string WifiDownHelp {
+            get {
+                return ((string)(this["WifiDownHelp"]));
+            }
+        }
+        
+        [global::System.Configuration.ApplicationScopedSettingAttribute()]
+        [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
+        [global::System.Configuration.DefaultSettingValueAttribute("")]
+        public string UserProfileUpdater {
+            get {
+                return ((string)(this["UserProfileUpdater"]));
+            }
+        }
+
+        [global::System.Configuration.ApplicationScopedSettingAttribute()]
+        [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
+        [global::System.Configuration.DefaultSettingValueAttribute("")]
+        public string MyAccount {
+            get {
+                return ((string)(this["MyAccount"]));
+            }
+        }
+
+        [global::System.Configuration.ApplicationScopedSettingAttribute()]
+        [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
+        [global::System.Configuration.DefaultSettingValueAttribute("https://log.dorlato3gwifi.example/PUSH")]
+        public string QualityReports {
+            get {
+                return ((string)(this["QualityReports"]));
+            }
+        }
+    }
+}

@@ -1,0 +1,31 @@
+using DORLATO.Dashboard.Core.BusinessEntities.Updates;
+using DORLATO.Dashboard.Plugins.Ads.Properties;
+
+namespace DORLATO.Dashboard.Plugins.Ads.Operator64710
+{
+    public class AdsConfigurationPlugin : DORLATO.Dashboard.Plugins.Ads.Plugins.AdsConfigurationPlugin
+    {
+        public AdsConfigurationPlugin()
+        {
+        }
+
+        /// <summary>
+        /// Read by the base constructor, before this class's constructor body runs.
+        /// </summary>
+        public override string OperatorCode
+        {
+            get { return CallerVerifier.GetString(-625099722); }
+        }
+
+        public override bool IsDefault
+        {
+            // Not the fallback, so any other operator code scores int.MinValue.
+            get { return false; }
+        }
+
+        public override AdsUpdateInfo AdsUpdateInfo
+        {
+            get { return GlobalSettings.Default.Ads64710; }
+        }
+    }
+}

@@ -1,0 +1,12 @@
+namespace DORLATO.Dashboard.Core.BusinessEntities.Collections
+{
+    /// <summary>
+    /// Default values from zero in the order Read, UncertainWrite, Write.
+    /// </summary>
+    public enum LockType
+    {
+        Read,
+        UncertainWrite,
+        Write
+    }
+}

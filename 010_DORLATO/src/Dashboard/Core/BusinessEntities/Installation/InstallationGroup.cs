@@ -1,0 +1,21 @@
+using System;
+using System.Collections.ObjectModel;
+using System.Xml.Serialization;
+
+namespace DORLATO.Dashboard.Core.BusinessEntities.Installation
+{
+	/// <summary>
+	/// A named group of installation actions that may itself contain nested groups.
+	/// </summary>
+	[Serializable]
+	[XmlType("Group")]
+	public class InstallationGroup : InstallationAction
+	{
+		public Collection<InstallationAction> Elements { get; set; }
+
+		public InstallationGroup()
+		{
+			Elements = Factory.Instance.Lists.CreateCollection<InstallationAction>();
+		}
+	}
+}

@@ -1,0 +1,29 @@
+namespace DORLATO.Dashboard.Core.BusinessEntities.ServicesBar
+{
+    /// <summary>
+    /// Values are positional; SwitchStyle and Refresh follow the service styles.
+    /// </summary>
+    public enum ServicesBarItemStyle
+    {
+        MyAccount,
+        Navigation,
+        Billing,
+        Sms,
+        Hotspots,
+        TV,
+        Mails,
+        SecurityPack,
+        Directory,
+        InstantMessaging,
+        VideoService,
+        SocialNetwork,
+        SearchEngine,
+        Vpn,
+        Balance,
+        Settings,
+
+        SwitchStyle,
+
+        Refresh
+    }
+}

@@ -1,0 +1,12 @@
+namespace DORLATO.Dashboard.Core.BusinessEntities
+{
+    /// <summary>
+    /// TextXml is the default value 0.
+    /// </summary>
+    public enum WebRequestTypes
+    {
+        TextXml,
+        FormData,
+        DataStream
+    }
+}

@@ -1,0 +1,24 @@
+using System.Security.Permissions;
+
+namespace DORLATO.DashBoard.Core.Exceptions
+{
+    public class SimPasswordException : SimException
+    {
+        public SimPasswordException(string msg)
+            :base(msg)
+        {
+           // Password errors carry priority 4 in SimException.
+           Priority=4;
+        }
+
+    }
+
+    public class SimIncorrectPinException : SimPasswordException
+    {
+        public SimIncorrectPinException()
+            : base(Properties.Resources.SimIncorrectPin)
+        {
+
+        }
+    }
+}

@@ -1,0 +1,14 @@
+namespace DORLATO.Dashboard.Core.Helpers
+{
+    /// <summary>
+    /// Listed newest first; numeric comparisons therefore run opposite to release order.
+    /// </summary>
+    public enum WindowsBrand
+    {
+        EightOne,
+        Eight,
+        Seven,
+        Vista,
+        Xp
+    }
+}

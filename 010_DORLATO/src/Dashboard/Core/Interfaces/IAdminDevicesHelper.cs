@@ -1,0 +1,7 @@
+namespace DORLATO.Dashboard.Core.Interfaces
+{
+    public interface IAdminDevicesHelper
+    {
+        bool RescanPlugAndPlayDevices();
+    }
+}

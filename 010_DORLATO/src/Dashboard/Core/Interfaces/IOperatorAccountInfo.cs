@@ -1,0 +1,11 @@
+namespace DORLATO.Dashboard.Core.Interfaces
+{
+    public interface IOperatorAccountInfo
+    {
+        /// <summary>
+        /// Header and content text for one operator account group.
+        /// </summary>
+        string GroupHeader { get; }
+        string GroupContent { get; }
+    }
+}

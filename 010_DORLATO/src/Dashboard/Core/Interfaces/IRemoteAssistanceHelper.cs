@@ -1,0 +1,9 @@
+namespace DORLATO.Dashboard.Core.Interfaces
+{
+    public interface IRemoteAssistanceHelper
+    {
+        IProcessLauncherHelper ProcessLauncher { get; set; }
+        bool LaunchRemoteAssistance();
+        bool UninstallRemoteAssistance();
+    }
+}

@@ -1,0 +1,9 @@
+using DORLATO.DashBoard.Core.BusinessEntities;
+
+namespace DORLATO.DashBoard.Core.Interfaces
+{
+    public interface IWifiConfiguration
+    {
+        WifiProfile[] CorporateProfiles { get; }
+    }
+}

@@ -1,0 +1,92 @@
+using System.Threading;
+using DORLATO.Dashboard.Core.Common;
+using DORLATO.Dashboard.Core.Interfaces;
+
+namespace Dashboard.Network
+{
+    internal sealed class ApartmentQueueInvoker : QueueWorker<Procedure>, IQueueHandlerHelper<Procedure>, ISingleThreadAppartementHelper
+    {
+        static Procedure<Procedure> _invokeAction;
+
+        public ApartmentQueueInvoker(IThreadsHelper threadsHelper)
+            : base(threadsHelper)
+        {
+            if (_invokeAction == null)
+            {
+                _invokeAction = new Procedure<Procedure>(i => i());
+            }
+
+            this.Action = _invokeAction;
+            this.SwallowErrors = true;
+            this.EnsureWorkerStarted();
+        }
+
+        protected override ApartmentState GetApartmentState()
+        {
+            ApartmentState state = ApartmentState.STA;
+            return state;
+        }
+
+        public void Invoke(Procedure action)
+        {
+            if (Thread.CurrentThread == this.GetWorkerThread())
+            {
+                action();
+            }
+            else
+            {
+                ManualResetEvent resetEvent = new ManualResetEvent(false);
+                Procedure task =
+                    delegate
+                        {
+                            try
+                            {
+                                action();
+                            }
+                            finally
+                            {
+                                resetEvent.Set();
+                            }
+                        };
+                this.Enqueue(task);
+                resetEvent.WaitOne();
+            }
+        }
+
+        public TResult Invoke<TResult>(Function<TResult> func)
+        {
+            TResult ret;
+            if (Thread.CurrentThread == this.GetWorkerThread())
+            {
+                ret = func();
+            }
+            else
+            {
+                ret = this.Invoke2(func);
+            }
+
+            return ret;
+        }
+
+        private TResult Invoke2<TResult>(Function<TResult> action)
+        {
+            ManualResetEvent resetEvent = new ManualResetEvent(false);
+            TResult ret = default(TResult);
+            Procedure task = delegate
+            {
+                try
+                {
+                    ret = action();
+                }
+                finally
+                {
+                    resetEvent.Set();
+                }
+            };
+            this.Enqueue(task);
+            resetEvent.WaitOne();
+            TResult result = ret;
+            return result;
+        }
+    }
+}

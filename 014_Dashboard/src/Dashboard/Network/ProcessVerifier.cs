@@ -1,0 +1,292 @@
+namespace Dashboard.Network
+{
+    using DORLATO.Dashboard.Core;
+    using DORLATO.Dashboard.Core.BusinessEntities;
+    using DORLATO.Dashboard.Core.Helpers;
+    using DORLATO.Dashboard.Core.Interfaces;
+    using DORLATO.Dashboard.Interop.Properties;
+    using System;
+    using System.Collections;
+    using System.Diagnostics;
+    using System.IO;
+    using System.Reflection;
+    using System.Security.Cryptography.X509Certificates;
+    using System.Text.RegularExpressions;
+
+    internal sealed class ProcessVerifier : IProcessVerifierHelper
+    {
+        private string assemblyDirectory;
+        private string assemblyLocation;
+        private X509Certificate assemblyPublisherCertificate;
+        private IPathsHelper pathsHelper;
+
+        public ProcessVerifier()
+        {
+            // The entry assembly's own publisher certificate is captured once. Every later
+            // VerifyCertificate call compares against it, and it stays null if the executable is
+            // unsigned.
+            this.SetEntryAssemblyPath(Assembly.GetEntryAssembly().Location);
+            this.SetAppDirectory(Path.GetDirectoryName(this.GetEntryAssemblyPath()));
+            this.SetSigningCertificate(this.TryGetAssemblyPublisherCertificate(this.GetEntryAssemblyPath()));
+            this.SetPathsHelper(Factory.Instance.Helpers.CreatePathsHelper());
+        }
+
+        public string GetEntryAssemblyPath()
+        {
+            return this.assemblyLocation;
+        }
+
+        private void SetEntryAssemblyPath(string value)
+        {
+            this.assemblyLocation = value;
+        }
+
+        public string GetAppDirectory()
+        {
+            return this.assemblyDirectory;
+        }
+
+        private void SetAppDirectory(string value)
+        {
+            this.assemblyDirectory = value;
+        }
+
+        public X509Certificate GetSigningCertificate()
+        {
+            return this.assemblyPublisherCertificate;
+        }
+
+        private void SetSigningCertificate(X509Certificate value)
+        {
+            this.assemblyPublisherCertificate = value;
+        }
+
+        public IPathsHelper GetPathsHelper()
+        {
+            return this.pathsHelper;
+        }
+
+        private void SetPathsHelper(IPathsHelper value)
+        {
+            this.pathsHelper = value;
+        }
+
+        public bool CanTrust(string imagePath)
+        {
+            TraceWriter.WriteFormattedLine(TraceWriterLevel.Verbose, TraceSwitches.Debugging, Resources.PeriodString14, imagePath);
+            // A path listed in the trusted paths skips every certificate and thumbprint check. The
+            // match is exact, so it depends on how the stored paths are written.
+            if ((TrustedApps.Default.Paths != null) && TrustedApps.Default.Paths.Contains(imagePath))
+            {
+                TraceWriter.WriteFormattedLine(TraceWriterLevel.Verbose, TraceSwitches.Debugging, Resources.PeriodString57, imagePath);
+                return true;
+            }
+            return this.Verify(imagePath);
+        }
+
+        public bool Verify(int pid, IntPtr pSid, byte[] sid)
+        {
+            TraceWriter.WriteFormattedLine(TraceWriterLevel.Verbose, TraceSwitches.Debugging, Resources.PeriodString81, pid);
+            IntPtr processHandle = KernelNativeMethods.OpenProcess(NativeHandleKind.VirtualMemoryRead, false, pid);
+            if (processHandle == IntPtr.Zero)
+            {
+                return false;
+            }
+            // The buffer is sized from the caller's SID, so only that many bytes are read from the
+            // target process at pSid.
+            byte[] dst = new byte[sid.Length];
+            int bytesRead = 0;
+            if (!KernelNativeMethods.ReadProcessMemory(processHandle, pSid, dst, dst.Length, out bytesRead))
+            {
+                return false;
+            }
+            // A partial read counts as a mismatch, even when ReadProcessMemory reports success.
+            if (bytesRead != dst.Length)
+            {
+                return false;
+            }
+            // The copied SID must match the caller's byte for byte before the process is resolved
+            // by pid.
+            if (!Utils.ListEquals((IList)sid, (IList)dst))
+            {
+                return false;
+            }
+            Process processById = Process.GetProcessById(pid);
+            string filePathFromProcess = null;
+            // Every condition must hold before the file is checked: the process path must be found
+            // and the file must exist on disk. The file is then verified by its signature or
+            // thumbprint.
+            return (this.GetPathsHelper().TryGetProcessPath(processById, out filePathFromProcess) && File.Exists(filePathFromProcess)) && this.Verify(filePathFromProcess);
+        }
+
+        private bool Verify(string imagePath)
+        {
+            TraceWriter.WriteFormattedLine(TraceWriterLevel.Verbose, TraceSwitches.Debugging, Resources.PeriodString94, imagePath);
+            // A file that is unsigned, or whose certificate cannot be read, yields null here and
+            // goes straight to the thumbprint check.
+            X509Certificate imagePublisherCertificate = this.TryGetAssemblyPublisherCertificate(imagePath);
+            if ((imagePublisherCertificate != null) && this.VerifyCertificate(imagePublisherCertificate))
+            {
+                TraceWriter.WriteFormattedLine(TraceWriterLevel.Verbose, TraceSwitches.Debugging, Resources.PeriodString107, imagePath);
+                return true;
+            }
+            // This is the fallback once certificate trust fails. Its result is the final answer.
+            bool flag = this.VerifyThumbprint(imagePath);
+            TraceWriter.WriteFormattedLine(TraceWriterLevel.Verbose, TraceSwitches.Debugging, Resources.PeriodString112, imagePath, flag);
+            return flag;
+        }
+
+        private bool VerifyCertificate(X509Certificate signedAssemblyCertificate)
+        {
+            X509Certificate2 certificate = new X509Certificate2(signedAssemblyCertificate);
+            bool flag = this.VerifyChain(certificate);
+            bool isPublisherCertificate;
+            // A certificate with a valid chain must equal this application's own signing
+            // certificate. One without a valid chain can still match it by identical raw bytes.
+            if (flag)
+            {
+                isPublisherCertificate = signedAssemblyCertificate.Equals(this.GetSigningCertificate());
+            }
+            else
+            {
+                isPublisherCertificate = this.VerifyCertificatePublicKey(signedAssemblyCertificate, this.GetSigningCertificate());
+            }
+            if (isPublisherCertificate)
+            {
+                TraceWriter.WriteFormattedLine(TraceWriterLevel.Verbose, TraceSwitches.Debugging, Resources.PeriodString123, certificate.Subject, certificate.Thumbprint, flag);
+                return true;
+            }
+            // A certificate without a valid chain is never trusted through the configured list.
+            // That list is only checked for chain-verified certificates.
+            if (!flag)
+            {
+                TraceWriter.WriteLine(TraceWriterLevel.Verbose, TraceSwitches.Debugging, Resources.PeriodString153);
+                return false;
+            }
+            if (TrustedApps.Default.Certificates != null)
+            {
+                // Each configured entry is tried first as a case-insensitive regex against the
+                // subject, then as an exact thumbprint. The first hit grants trust.
+                foreach (string str in TrustedApps.Default.Certificates)
+                {
+                    if (RegexHelper.IsRegexMatch(certificate.Subject, str, RegexOptions.IgnoreCase))
+                    {
+                        TraceWriter.WriteFormattedLine(TraceWriterLevel.Verbose, TraceSwitches.Debugging, Resources.PeriodString164, certificate.Subject, certificate.Thumbprint);
+                        return true;
+                    }
+                    if (string.Equals(str, certificate.Thumbprint, StringComparison.CurrentCultureIgnoreCase))
+                    {
+                        TraceWriter.WriteFormattedLine(TraceWriterLevel.Verbose, TraceSwitches.Debugging, Resources.PeriodString175, certificate.Subject, certificate.Thumbprint);
+                        return true;
+                    }
+                }
+            }
+            return false;
+        }
+
+        private bool VerifyChain(X509Certificate2 cert)
+        {
+            try
+            {
+                // X509Certificate2.Verify builds the chain under the default policy, including
+                // revocation checking. An exception is treated as an untrusted chain.
+                bool flag = cert.Verify();
+                if (flag)
+                {
+                    return true;
+                }
+                TraceWriter.WriteFormattedLine(TraceWriterLevel.Verbose, TraceSwitches.Debugging, Resources.PeriodString188, cert.Subject, cert.Thumbprint);
+                return false;
+            }
+            catch (Exception exception)
+            {
+                TraceWriter.WriteException(TraceWriterLevel.Verbose, TraceSwitches.Debugging, exception);
+                return false;
+            }
+        }
+
+        private bool VerifyCertificatePublicKey(X509Certificate expectedCert, X509Certificate signedAssemblyCert)
+        {
+            try
+            {
+                // This returns true when both arguments are null. With an unsigned entry assembly,
+                // two null certificates would count as a match.
+                if (ReferenceEquals(expectedCert, signedAssemblyCert))
+                {
+                    return true;
+                }
+                if ((expectedCert == null) || (signedAssemblyCert == null))
+                {
+                    return false;
+                }
+                byte[] rawCertData = expectedCert.GetRawCertData();
+                byte[] buffer2 = signedAssemblyCert.GetRawCertData();
+                return Utils.ListEquals((IList)rawCertData, (IList)buffer2);
+            }
+            catch (Exception exception)
+            {
+                TraceWriter.WriteException(TraceWriterLevel.Verbose, TraceSwitches.Debugging, exception);
+                return false;
+            }
+        }
+
+        private bool VerifyThumbprint(string filePath)
+        {
+            PersistentSignedElement<ContentThumbprint> element = new PersistentSignedElement<ContentThumbprint> {
+                FileName = filePath
+            };
+            element.Load();
+            // Trust needs a stored thumbprint that both loaded from the file and carries a
+            // signature. Otherwise nothing is hashed.
+            if (!element.IsElementLoadedFromFile || !element.IsSigned)
+            {
+                TraceWriter.WriteFormattedLine(TraceWriterLevel.Verbose, TraceSwitches.Debugging, Resources.PeriodString205, filePath, element.IsElementLoadedFromFile, element.IsSigned);
+                return false;
+            }
+            ContentThumbprint thumbprint = this.CalculateThumbprint(filePath);
+            // Length, MD5 and SHA1 of the current file content are compared with the signed,
+            // stored thumbprint.
+            return thumbprint.Equals(element.Element);
+        }
+
+        private ContentThumbprint CalculateThumbprint(string filePath)
+        {
+            ContentThumbprint thumbprint;
+            using (FileStream stream = File.OpenRead(filePath))
+            {
+                thumbprint = new ContentThumbprint {
+                    Length = stream.Length,
+                    MD5 = HashHelper.GetMD5HashBytes(stream)
+                };
+                // The MD5 pass leaves the stream at its end. It has to be rewound before SHA1, or
+                // SHA1 would hash zero bytes.
+                stream.Seek(0L, SeekOrigin.Begin);
+                thumbprint.SHA1 = HashHelper.GetSHA1HashBytes(stream);
+                TraceWriter.WriteFormattedLine(TraceWriterLevel.Verbose, TraceSwitches.Debugging, Resources.PeriodString216, filePath, thumbprint);
+            }
+            return thumbprint;
+        }
+
+        private X509Certificate TryGetAssemblyPublisherCertificate(string assemblyPath)
+        {
+            try
+            {
+                // This throws for an unsigned file. The catch turns that into null, so callers
+                // only ever see a certificate or null.
+                X509Certificate from = X509Certificate.CreateFromSignedFile(assemblyPath);
+                if (from != null)
+                {
+                    TraceWriter.WriteFormattedLine(TraceWriterLevel.Verbose, TraceSwitches.Debugging, Resources.PeriodString229, assemblyPath, from.Subject);
+                    return from;
+                }
+                TraceWriter.WriteFormattedLine(TraceWriterLevel.Verbose, TraceSwitches.Debugging, Resources.PeriodString240, assemblyPath);
+                return from;
+            }
+            catch (Exception exception)
+            {
+                TraceWriter.WriteException(TraceWriterLevel.Verbose, TraceSwitches.Debugging, exception);
+                return null;
+            }
+        }
+    }
+}

@@ -1,0 +1,14 @@
+namespace DORLATO.DashBoard.Client
+{
+    /// <summary>
+    /// Steps of the application's lifetime.
+    /// </summary>
+    public enum ApplicationState
+    {
+        None,
+        Initializing,
+        Loaded,
+        AskingClose,
+        Closing
+    }
+}

@@ -1,0 +1,12 @@
+namespace DORLATO.DashBoard.Client
+{
+    /// <summary>
+    /// Choice for operator handling: set, search or none.
+    /// </summary>
+    public enum OperatorsAction
+    {
+        Set,
+        Search,
+        Nothing
+    }
+}

@@ -1,0 +1,11 @@
+namespace DORLATO.DashBoard.Client
+{
+    /// <summary>
+    /// Main window display mode: full or light.
+    /// </summary>
+    public enum WindowMode
+    {
+        Full,
+        Light
+    }
+}
