@@ -1,6 +1,7 @@
 using System;
 using System.Xml.Serialization;
 using DORLATO.Dashboard.Core.Interfaces;
+using DORLATO.DashBoard.Core.BusinessEntities;
 
 namespace DORLATO.Dashboard.Core.BusinessEntities
 {

@@ -1,5 +1,6 @@
 using DORLATO.Dashboard.Core.Common;
 using DORLATO.Dashboard.Core.Interfaces;
+using DORLATO.DashBoard.Core.BusinessEntities;
 
 namespace DORLATO.Dashboard.Core.BusinessEntities
 {

@@ -3,6 +3,8 @@ using System;
 using DORLATO.Dashboard.Core.EventArguments;
 using DORLATO.Dashboard.Core.Interfaces;
 using DORLATO.Dashboard.Core.Common;
+using DORLATO.DashBoard.Core.BusinessEntities;
+using DORLATO.DashBoard.Core.EventArguments;
 
 namespace DORLATO.Dashboard.Core.BusinessEntities
 {

@@ -1,3 +1,4 @@
+using DORLATO.DashBoard.Core.BusinessEntities;
 namespace DORLATO.Dashboard.Core.BusinessEntities
 {
     public class MonitoredStats

@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Xml.Serialization;
 using DORLATO.Dashboard.Core.Helpers;
+using DORLATO.DashBoard.Core.BusinessEntities;
 
 namespace DORLATO.Dashboard.Core.BusinessEntities
 {

@@ -1,4 +1,5 @@
 using DORLATO.Dashboard.Core.Common;
+using DORLATO.DashBoard.Core.BusinessEntities;
 
 namespace DORLATO.Dashboard.Core.BusinessEntities
 {

@@ -5,6 +5,7 @@ using System.Xml.Serialization;
 using DORLATO.Dashboard.Core.BusinessEntities.RemoteConfiguration;
 using DORLATO.Dashboard.Core.BusinessEntities.ServicesBar;
 using DORLATO.Dashboard.Core.Common;
+using DORLATO.DashBoard.Core.BusinessEntities;
 
 namespace DORLATO.Dashboard.Core.BusinessEntities
 {

@@ -2,6 +2,7 @@ using System;
 using System.Xml.Serialization;
 using System.ComponentModel;
 using DORLATO.Dashboard.Core.Interfaces;
+using DORLATO.DashBoard.Core.BusinessEntities;
 
 namespace DORLATO.Dashboard.Core.BusinessEntities
 {

@@ -1,5 +1,6 @@
 using DORLATO.Dashboard.Resources;
 using System;
+using DORLATO.DashBoard.Core.BusinessEntities;
 
 namespace DORLATO.Dashboard.Core.BusinessEntities
 {

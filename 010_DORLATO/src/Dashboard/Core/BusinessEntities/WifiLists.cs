@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using DORLATO.DashBoard.Core.BusinessEntities;
 
 namespace DORLATO.Dashboard.Core.BusinessEntities
 {

@@ -2,6 +2,7 @@ using System;
 using System.Diagnostics;
 using System.Xml.Serialization;
 using DORLATO.Dashboard.Core.Interfaces;
+using DORLATO.DashBoard.Core.BusinessEntities;
 
 namespace DORLATO.Dashboard.Core.BusinessEntities
 {

@@ -1,4 +1,5 @@
 using DORLATO.Dashboard.Core.BusinessEntities;
+using DORLATO.DashBoard.Core.EventArguments;
 
 namespace DORLATO.Dashboard.Core.EventArguments
 {

@@ -1,4 +1,5 @@
 using System.ComponentModel;
+using DORLATO.DashBoard.Core.EventArguments;
 
 namespace DORLATO.Dashboard.Core.EventArguments
 {

@@ -1,5 +1,6 @@
 using System;
 using DORLATO.DashBoard.Core.Properties;
+using DORLATO.Dashboard.Core.Exceptions;
 
 namespace DORLATO.DashBoard.Core.Exceptions
 {

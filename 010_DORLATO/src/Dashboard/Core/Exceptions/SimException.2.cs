@@ -1,4 +1,5 @@
 using System.Security.Permissions;
+using DORLATO.Dashboard.Core.Exceptions;
 
 namespace DORLATO.DashBoard.Core.Exceptions
 {

@@ -1,4 +1,5 @@
 using DORLATO.DashBoard.Core.Properties;
+using DORLATO.Dashboard.Core.Exceptions;
 
 namespace DORLATO.DashBoard.Core.Exceptions
 {

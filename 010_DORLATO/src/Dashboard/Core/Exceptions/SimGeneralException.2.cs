@@ -1,6 +1,7 @@
 using System;
 using DORLATO.DashBoard.Core.Interfaces;
 using DORLATO.DashBoard.Core.Properties;
+using DORLATO.Dashboard.Core.Exceptions;
 
 namespace DORLATO.DashBoard.Core.Exceptions
 {

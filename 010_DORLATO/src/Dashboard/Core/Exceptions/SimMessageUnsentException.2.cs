@@ -1,3 +1,4 @@
+using DORLATO.Dashboard.Core.Exceptions;
 namespace DORLATO.DashBoard.Core.Exceptions
 {
     public class SimMessageUnsentException : SimException

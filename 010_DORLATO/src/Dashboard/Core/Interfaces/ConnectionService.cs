@@ -1,6 +1,10 @@
 using System;
 using DORLATO.Dashboard.Core.BusinessEntities;
 using DORLATO.Dashboard.Core.Exceptions;
+using DORLATO.DashBoard.Core.BusinessEntities;
+using DORLATO.DashBoard.Core.EventArguments;
+using DORLATO.DashBoard.Core.Exceptions;
+using ConnectionState = DORLATO.Dashboard.Core.BusinessEntities.ConnectionState;
 
 namespace DORLATO.Dashboard.Core.Interfaces
 {

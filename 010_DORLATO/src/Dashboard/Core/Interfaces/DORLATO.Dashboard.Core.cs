@@ -127,7 +127,7 @@ namespace DORLATO.Dashboard.Core.Interfaces
 		bool CheckImmediateQuickRefresh { get; set; }
 		bool CheckQuickRefresh { get; set; }
 		event System.EventHandler RefreshRejected;
-		event System.EventHandler<DORLATO.Dashboard.Core.EventArguments.ElementEventArgs<DORLATO.Dashboard.Core.BusinessEntities.RefreshConstraint>> RefreshForbidden;
+		event System.EventHandler<DORLATO.DashBoard.Core.EventArguments.ElementEventArgs<DORLATO.Dashboard.Core.BusinessEntities.RefreshConstraint>> RefreshForbidden;
 	}
 	public interface IVCardHelper 
 	{
@@ -148,7 +148,7 @@ namespace DORLATO.Dashboard.Core.Interfaces
 		DORLATO.Dashboard.Core.Interfaces.IVpnProfile Profile { get; }
 		string Logo { get; }
 		// Events
-		event System.EventHandler<DORLATO.Dashboard.Core.EventArguments.ElementEventArgs<DORLATO.Dashboard.Core.BusinessEntities.VpnUnchangedState>> TransientStateUnchanged;
+		event System.EventHandler<DORLATO.DashBoard.Core.EventArguments.ElementEventArgs<DORLATO.Dashboard.Core.BusinessEntities.VpnUnchangedState>> TransientStateUnchanged;
 		event System.EventHandler StateChanged;
 		// Methods
 		bool TryInitializeThenSelectAProfile();
@@ -206,11 +206,11 @@ namespace DORLATO.Dashboard.Core.Interfaces
 		event System.EventHandler NeedAutoDisconnect;
 		event System.EventHandler Connecting;
 		event System.EventHandler Disconnecting;
-		event System.EventHandler<DORLATO.Dashboard.Core.EventArguments.ElementEventArgs<DORLATO.Dashboard.Core.BusinessEntities.VpnUnchangedState>> TransientStateUnchanged;
+		event System.EventHandler<DORLATO.DashBoard.Core.EventArguments.ElementEventArgs<DORLATO.Dashboard.Core.BusinessEntities.VpnUnchangedState>> TransientStateUnchanged;
 		event System.EventHandler<DORLATO.Dashboard.Core.EventArguments.DisconnectionEventArgs> Disconnected;
 		event System.EventHandler NoConnectivityFound;
-		event System.EventHandler<DORLATO.Dashboard.Core.EventArguments.ElementEventArgs<DORLATO.Dashboard.Core.BusinessEntities.ActionStatus>> ConnectionCallUnsuccessful;
-		event System.EventHandler<DORLATO.Dashboard.Core.EventArguments.ElementEventArgs<DORLATO.Dashboard.Core.BusinessEntities.ActionStatus>> DisconnectionCallUnsuccessful;
+		event System.EventHandler<DORLATO.DashBoard.Core.EventArguments.ElementEventArgs<DORLATO.Dashboard.Core.BusinessEntities.ActionStatus>> ConnectionCallUnsuccessful;
+		event System.EventHandler<DORLATO.DashBoard.Core.EventArguments.ElementEventArgs<DORLATO.Dashboard.Core.BusinessEntities.ActionStatus>> DisconnectionCallUnsuccessful;
 		/// <summary>
 		/// Cancellable arguments: handlers can set cancel, and the raiser reads it after the
 		/// handlers return.
@@ -223,8 +223,8 @@ namespace DORLATO.Dashboard.Core.Interfaces
 		/// hosts defaults to null, so callers may leave it out. The result is nullable, so no
 		/// connection type is a possible answer.
 		/// </summary>
-		DORLATO.Dashboard.Core.BusinessEntities.MainConnectionType? GetTrafficConnectionType(System.Collections.Generic.IEnumerable<string> hosts = null);
-		bool HandleConnection(DORLATO.Dashboard.Core.BusinessEntities.MainConnectionType mainConnectionType, bool isUnsolicited);
+		DORLATO.DashBoard.Core.BusinessEntities.MainConnectionType? GetTrafficConnectionType(System.Collections.Generic.IEnumerable<string> hosts = null);
+		bool HandleConnection(DORLATO.DashBoard.Core.BusinessEntities.MainConnectionType mainConnectionType, bool isUnsolicited);
 		void AddType(DORLATO.Dashboard.Core.BusinessEntities.VpnType type);
 		bool RemoveType(DORLATO.Dashboard.Core.BusinessEntities.VpnType type);
 		bool TrySelectProfile(DORLATO.Dashboard.Core.Interfaces.IVpnClient client, DORLATO.Dashboard.Core.Interfaces.IVpnProfile profile);
@@ -298,16 +298,16 @@ namespace DORLATO.Dashboard.Core.Interfaces
 	{
 		// Properties
 		bool IsAuthenticated { get; }
-		DORLATO.Dashboard.Core.BusinessEntities.WifiConnection Connection { get; }
+		DORLATO.DashBoard.Core.BusinessEntities.WifiConnection Connection { get; }
 		// Events
 		event System.EventHandler AuthenticationStart;
-		event System.EventHandler<DORLATO.Dashboard.Core.EventArguments.ElementEventArgs<System.Exception>> AuthenticationException;
+		event System.EventHandler<DORLATO.DashBoard.Core.EventArguments.ElementEventArgs<System.Exception>> AuthenticationException;
 		event System.EventHandler AuthenticationEnd;
 		event System.EventHandler LogOffEnd;
 		// Methods
 		void Initialize();
 		bool CanAuthenticate();
-		void Authenticate(DORLATO.Dashboard.Core.BusinessEntities.WifiConnection connection);
+		void Authenticate(DORLATO.DashBoard.Core.BusinessEntities.WifiConnection connection);
 		void LogOff();
 	}
 	public interface IWifiConfiguration : DORLATO.Dashboard.Core.Interfaces.IPluginSupport<string>
@@ -330,7 +330,7 @@ namespace DORLATO.Dashboard.Core.Interfaces
 		System.Collections.Generic.IEnumerable<DORLATO.Dashboard.Core.BusinessEntities.WifiBssInfo> GetNetworkBssInfo();
 		bool Connect(DORLATO.Dashboard.Core.BusinessEntities.WifiProfile wifiProfile);
 		bool Disconnect(System.Guid interfaceGuid);
-		bool IsAutoConnect(DORLATO.Dashboard.Core.BusinessEntities.ProfileType profileType);
+		bool IsAutoConnect(DORLATO.DashBoard.Core.BusinessEntities.ProfileType profileType);
 		/// <summary>
 		/// position is nullable, so leaving it null is allowed and differs from an explicit index.
 		/// </summary>
@@ -351,7 +351,7 @@ namespace DORLATO.Dashboard.Core.Interfaces
 		bool IsSecurityEnabled { get; }
 		DORLATO.Dashboard.Core.BusinessEntities.WifiCipherAlgorithm CipherAlgorithm { get; }
 		DORLATO.Dashboard.Core.BusinessEntities.WifiAuthenticationAlgorithm AuthAlgorithm { get; }
-		DORLATO.Dashboard.Core.BusinessEntities.NetworkType NetworkType { get; }
+		DORLATO.DashBoard.Core.BusinessEntities.NetworkType NetworkType { get; }
 	}
 	public interface IWifiService : DORLATO.Dashboard.Core.Interfaces.IRefreshService, DORLATO.Dashboard.Core.Interfaces.IService, DORLATO.Dashboard.Core.Interfaces.IConnectionEvents<DORLATO.Dashboard.Core.BusinessEntities.WifiProfile>
 	{
@@ -360,21 +360,21 @@ namespace DORLATO.Dashboard.Core.Interfaces
 		IWifiHelper WifiHelper { get; }
 		IOrganizationsIdsHelper OrganizationsIdsHelper { get; }
 		ITaskManager TaskManager { get; }
-		DORLATO.Dashboard.Core.BusinessEntities.WifiConnection MainConnection { get; }
-		DORLATO.Dashboard.Core.Interfaces.IThreadSafeList<DORLATO.Dashboard.Core.BusinessEntities.WifiConnection> ConnectedNetworks { get; }
-		DORLATO.Dashboard.Core.Interfaces.IThreadSafeList<DORLATO.Dashboard.Core.BusinessEntities.WifiInfo> AvailableNetworks { get; }
+		DORLATO.DashBoard.Core.BusinessEntities.WifiConnection MainConnection { get; }
+		DORLATO.Dashboard.Core.Interfaces.IThreadSafeList<DORLATO.DashBoard.Core.BusinessEntities.WifiConnection> ConnectedNetworks { get; }
+		DORLATO.Dashboard.Core.Interfaces.IThreadSafeList<DORLATO.DashBoard.Core.BusinessEntities.WifiInfo> AvailableNetworks { get; }
 		DORLATO.Dashboard.Core.Interfaces.IThreadSafeList<DORLATO.Dashboard.Core.BusinessEntities.WifiProfile> Profiles { get; }
-		event System.EventHandler<DORLATO.Dashboard.Core.EventArguments.ElementEventArgs<DORLATO.Dashboard.Core.BusinessEntities.WifiProfile>> ConnectionForbidden;
+		event System.EventHandler<DORLATO.DashBoard.Core.EventArguments.ElementEventArgs<DORLATO.Dashboard.Core.BusinessEntities.WifiProfile>> ConnectionForbidden;
 		/// <summary>
 		/// Cancellable arguments around a WifiProfile, so handlers can refuse the request.
 		/// </summary>
 		event System.EventHandler<DORLATO.Dashboard.Core.EventArguments.CancelElementEventArgs<DORLATO.Dashboard.Core.BusinessEntities.WifiProfile>> ProfileNeeded;
-		event System.EventHandler<DORLATO.Dashboard.Core.EventArguments.ElementEventArgs<DORLATO.Dashboard.Core.BusinessEntities.ConnectionState>> ConnectionStateChanged;
+		event System.EventHandler<DORLATO.DashBoard.Core.EventArguments.ElementEventArgs<DORLATO.Dashboard.Core.BusinessEntities.ConnectionState>> ConnectionStateChanged;
 		event System.EventHandler Refreshed;
 		event System.EventHandler WifiConfigurationRefreshed;
 		event System.EventHandler MainConnectionProfileTypeChanged;
-		event System.EventHandler<DORLATO.Dashboard.Core.EventArguments.ElementEventArgs<System.Collections.Generic.IList<DORLATO.Dashboard.Core.BusinessEntities.WifiInfo>>> NewNetworksAvailable;
-		event System.EventHandler<DORLATO.Dashboard.Core.EventArguments.ElementEventArgs<System.Collections.Generic.IList<DORLATO.Dashboard.Core.BusinessEntities.WifiInfo>>> DeadNetworks;
+		event System.EventHandler<DORLATO.DashBoard.Core.EventArguments.ElementEventArgs<System.Collections.Generic.IList<DORLATO.DashBoard.Core.BusinessEntities.WifiInfo>>> NewNetworksAvailable;
+		event System.EventHandler<DORLATO.DashBoard.Core.EventArguments.ElementEventArgs<System.Collections.Generic.IList<DORLATO.DashBoard.Core.BusinessEntities.WifiInfo>>> DeadNetworks;
 		void Initialize();
 		void ScanNetworks();
 		void RefreshWifiConfiguration();
@@ -387,10 +387,10 @@ namespace DORLATO.Dashboard.Core.Interfaces
 		/// <summary>
 		/// Returns whether connectivity came within waitTime.
 		/// </summary>
-		bool WaitForConnectivity(DORLATO.Dashboard.Core.BusinessEntities.WifiConnection connection, System.TimeSpan waitTime);
+		bool WaitForConnectivity(DORLATO.DashBoard.Core.BusinessEntities.WifiConnection connection, System.TimeSpan waitTime);
 		bool CreateProfile(DORLATO.Dashboard.Core.BusinessEntities.WifiProfile wifiProfile, string profileKey);
 		bool DeleteProfile(DORLATO.Dashboard.Core.BusinessEntities.WifiProfile wifiProfile);
-		DORLATO.Dashboard.Core.BusinessEntities.ConnectionStats GetStats();
+		DORLATO.DashBoard.Core.BusinessEntities.ConnectionStats GetStats();
 	}
 	public interface IWindow : DORLATO.Dashboard.Core.Interfaces.IWindowIdentifier
 	{
@@ -431,7 +431,7 @@ namespace DORLATO.Dashboard.Core.Interfaces
 	}
 	public interface IWindowsServicesHelper 
 	{
-		event System.EventHandler<DORLATO.Dashboard.Core.EventArguments.ElementEventArgs<string>> ServiceLaunched;
+		event System.EventHandler<DORLATO.DashBoard.Core.EventArguments.ElementEventArgs<string>> ServiceLaunched;
 		bool IsReady(string serviceName);
 		/// <summary>
 		/// The run is given back as a sequence of steps, and a lazy sequence only does its work as
@@ -456,7 +456,7 @@ namespace DORLATO.Dashboard.Core.Interfaces
 		/// firstPageContent takes a page already fetched, such as the one CanAccessInternet returns
 		/// through its out parameter.
 		/// </summary>
-		bool Login(DORLATO.Dashboard.Core.BusinessEntities.AuthenticationInfo authInfo, string firstPageContent);
+		bool Login(DORLATO.DashBoard.Core.BusinessEntities.AuthenticationInfo authInfo, string firstPageContent);
 		/// <summary>
 		/// The nullable result gives three outcomes. Callers must handle null on its own and not
 		/// fold it into false.
@@ -467,7 +467,7 @@ namespace DORLATO.Dashboard.Core.Interfaces
 	{
 		event System.EventHandler<DORLATO.Dashboard.Core.EventArguments.CancelElementEventArgs<System.Uri>> Navigating;
 		bool CanAccessInternet(DORLATO.Dashboard.Core.BusinessEntities.WifiConnectionInfo connectionInfo, out string pageContent);
-		bool Login(DORLATO.Dashboard.Core.BusinessEntities.WifiConnectionInfo connectionInfo, DORLATO.Dashboard.Core.BusinessEntities.AuthenticationInfo result, string firstPageContent);
+		bool Login(DORLATO.Dashboard.Core.BusinessEntities.WifiConnectionInfo connectionInfo, DORLATO.DashBoard.Core.BusinessEntities.AuthenticationInfo result, string firstPageContent);
 		/// <summary>
 		/// The result has the same three states as IWisprClient.LogOff, so null must be handled
 		/// apart from true and false.
@@ -574,11 +574,11 @@ namespace DORLATO.Dashboard.Core.Interfaces.MobileApiHelpers
 		/// </summary>
 		System.Collections.Generic.IDictionary<int, string> OperatorsNames { get; set; }
 		event System.EventHandler RegistrationStateChanged;
-		event System.EventHandler<DORLATO.Dashboard.Core.EventArguments.ElementEventArgs<DORLATO.Dashboard.Core.BusinessEntities.MobileAccessTechnology>> AccessTechnologyChanged;
+		event System.EventHandler<DORLATO.DashBoard.Core.EventArguments.ElementEventArgs<DORLATO.Dashboard.Core.BusinessEntities.MobileAccessTechnology>> AccessTechnologyChanged;
 		/// <summary>
 		/// Signal quality is unsigned, here and in GetSignalQuality, so it is never negative.
 		/// </summary>
-		event System.EventHandler<DORLATO.Dashboard.Core.EventArguments.ElementEventArgs<uint>> SignalQualityChanged;
+		event System.EventHandler<DORLATO.DashBoard.Core.EventArguments.ElementEventArgs<uint>> SignalQualityChanged;
 		string GetNetworkName();
 		uint GetSignalQuality();
 		System.Collections.Generic.IList<DORLATO.Dashboard.Core.BusinessEntities.NetworkOperator> GetNetworksOperators();
@@ -592,7 +592,7 @@ namespace DORLATO.Dashboard.Core.Interfaces.MobileApiHelpers
 		/// lac and cellInfo come back through out parameters next to the registration state, and
 		/// must be assigned before the call returns.
 		/// </summary>
-		DORLATO.Dashboard.Core.BusinessEntities.RegistrationState GetRegistrationInfo(out string lac, out string cellInfo);
+		DORLATO.DashBoard.Core.BusinessEntities.RegistrationState GetRegistrationInfo(out string lac, out string cellInfo);
 	}
 	public interface IATPhonebookHelper : DORLATO.Dashboard.Core.Interfaces.MobileApiHelpers.IATHelper, DORLATO.Dashboard.Core.Interfaces.IService
 	{
@@ -633,7 +633,7 @@ namespace DORLATO.Dashboard.Core.Interfaces.MobileApiHelpers
 		DORLATO.Dashboard.Core.Interfaces.MobileApiHelpers.IATInitializationHelper InitializationHelper { get; }
 		DORLATO.Dashboard.Core.Interfaces.INdisApiHelperFactory NdisApiHelperFactory { get; }
 		DORLATO.Dashboard.Core.BusinessEntities.MobileConnectionType SupportedConnections { get; }
-		DORLATO.Dashboard.Core.BusinessEntities.DeviceType ComPortsType { get; }
+		DORLATO.DashBoard.Core.BusinessEntities.DeviceType ComPortsType { get; }
 		bool CanSaveAuthenticationCredentials { get; }
 		/// <summary>
 		/// Attach retry count and wait interval are read together to pace repeated attach attempts.
@@ -653,7 +653,7 @@ namespace DORLATO.Dashboard.Core.Interfaces.MobileApiHelpers
 		bool IsPduSmsSupported { get; }
 		System.Text.Encoding Ucs2Encoding { get; set; }
 		System.Text.Encoding Gsm7BitEncoding { get; set; }
-		event System.EventHandler<DORLATO.Dashboard.Core.EventArguments.ElementEventArgs<DORLATO.Dashboard.Core.BusinessEntities.SmsContainerPosition>> SmsReceived;
+		event System.EventHandler<DORLATO.DashBoard.Core.EventArguments.ElementEventArgs<DORLATO.Dashboard.Core.BusinessEntities.SmsContainerPosition>> SmsReceived;
 		bool InitializeMessagesStore();
 		bool NotifySmsArrival();
 		DORLATO.Dashboard.Core.BusinessEntities.SmsNumber GetCenterNumber();

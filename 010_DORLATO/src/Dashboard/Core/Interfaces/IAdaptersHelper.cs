@@ -1,5 +1,7 @@
 using System;
 using DORLATO.Dashboard.Core.BusinessEntities;
+using DORLATO.DashBoard.Core.BusinessEntities;
+using DeviceInfo = DORLATO.Dashboard.Core.BusinessEntities.DeviceInfo;
 
 namespace DORLATO.Dashboard.Core.Interfaces
 {

@@ -1,5 +1,6 @@
 using System.Net;
 using DORLATO.Dashboard.Core.BusinessEntities;
+using DORLATO.DashBoard.Core.BusinessEntities;
 
 namespace DORLATO.Dashboard.Core.Interfaces
 {

@@ -2,6 +2,10 @@ using System;
 using DORLATO.Dashboard.Core.BusinessEntities;
 using DORLATO.Dashboard.Core.Common;
 using DORLATO.Dashboard.Core.EventArguments;
+using DORLATO.DashBoard.Core.BusinessEntities;
+using DORLATO.DashBoard.Core.EventArguments;
+using SwitcherMode = DORLATO.Dashboard.Core.BusinessEntities.SwitcherMode;
+using SwitchType = DORLATO.Dashboard.Core.BusinessEntities.SwitchType;
 
 namespace DORLATO.Dashboard.Core.Interfaces
 {

@@ -1,4 +1,5 @@
 using DORLATO.Dashboard.Core.BusinessEntities;
+using DORLATO.DashBoard.Core.BusinessEntities;
 
 namespace DORLATO.Dashboard.Core.Interfaces
 {

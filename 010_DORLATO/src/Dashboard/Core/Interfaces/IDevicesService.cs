@@ -3,6 +3,8 @@ using System.Collections.Generic;
 using DORLATO.Dashboard.Core.BusinessEntities;
 using DORLATO.Dashboard.Core.BusinessEntities.Installation;
 using DORLATO.Dashboard.Core.EventArguments;
+using DORLATO.DashBoard.Core.BusinessEntities;
+using DORLATO.DashBoard.Core.EventArguments;
 
 namespace DORLATO.Dashboard.Core.Interfaces
 {

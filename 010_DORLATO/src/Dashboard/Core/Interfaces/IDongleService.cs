@@ -3,6 +3,7 @@ namespace DORLATO.Dashboard.Core.Interfaces
     using System;
     using BusinessEntities;
     using EventArguments;
+    using DORLATO.DashBoard.Core.EventArguments;
 
     public interface IDongleService : IRefreshService, IConnectionEvents<CompositeDevice>
     {

@@ -1,6 +1,7 @@
 namespace DORLATO.Dashboard.Core.Interfaces
 {
     using BusinessEntities;
+    using DORLATO.DashBoard.Core.BusinessEntities;
 
     public interface IEapServer
     {

@@ -3,6 +3,7 @@ namespace DORLATO.Dashboard.Core.Interfaces
     using System;
 
     using EventArguments;
+    using DORLATO.DashBoard.Core.EventArguments;
 
     public interface IExceptionsHandler
     {

@@ -4,6 +4,7 @@ namespace DORLATO.Dashboard.Core.Interfaces
     using System.ComponentModel;
     using BusinessEntities.ServicesBar;
     using EventArguments;
+    using DORLATO.DashBoard.Core.EventArguments;
 
     public interface IFileLauncher
     {

@@ -4,6 +4,9 @@ namespace DORLATO.Dashboard.Core.Interfaces
     using BusinessEntities;
 
     using EventArguments;
+    using DORLATO.DashBoard.Core.BusinessEntities;
+    using DORLATO.DashBoard.Core.EventArguments;
+    using ConnectionState = DORLATO.Dashboard.Core.BusinessEntities.ConnectionState;
 
     /// <summary>
     /// Tracks the LAN adapters and the state of the current LAN connection.

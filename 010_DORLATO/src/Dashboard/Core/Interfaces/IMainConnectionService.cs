@@ -2,6 +2,7 @@ namespace DORLATO.Dashboard.Core.Interfaces
 {
     using System;
     using BusinessEntities;
+    using DORLATO.DashBoard.Core.BusinessEntities;
 
     /// <summary>
     /// Picks which connection the UI highlights as the main one.

@@ -4,6 +4,7 @@ namespace DORLATO.Dashboard.Core.Interfaces
     using BusinessEntities;
 
     using EventArguments;
+    using DORLATO.DashBoard.Core.EventArguments;
 
     /// <summary>
     /// Polls registration, access technology, cell and roaming data from the dongle.

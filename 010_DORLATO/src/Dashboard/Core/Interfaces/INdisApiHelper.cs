@@ -4,6 +4,10 @@ namespace DORLATO.Dashboard.Core.Interfaces
 
     using BusinessEntities;
     using EventArguments;
+    using DORLATO.DashBoard.Core.BusinessEntities;
+    using DORLATO.DashBoard.Core.EventArguments;
+    using DeviceInfo = DORLATO.Dashboard.Core.BusinessEntities.DeviceInfo;
+    using ConnectionState = DORLATO.Dashboard.Core.BusinessEntities.ConnectionState;
 
     public interface INdisApiHelper : IService, IDisposable
     {

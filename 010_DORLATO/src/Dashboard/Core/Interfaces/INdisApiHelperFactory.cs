@@ -1,6 +1,8 @@
 namespace DORLATO.Dashboard.Core.Interfaces
 {
     using BusinessEntities;
+    using DORLATO.DashBoard.Core.BusinessEntities;
+    using DeviceInfo = DORLATO.Dashboard.Core.BusinessEntities.DeviceInfo;
 
     public interface INdisApiHelperFactory
     {

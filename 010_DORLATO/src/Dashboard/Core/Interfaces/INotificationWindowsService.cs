@@ -3,6 +3,7 @@ namespace DORLATO.Dashboard.Core.Interfaces
     using System;
 
     using EventArguments;
+    using DORLATO.DashBoard.Core.EventArguments;
 
     /// <summary>
     /// Relays show, close and pin notifications from windows to the event subscribers.

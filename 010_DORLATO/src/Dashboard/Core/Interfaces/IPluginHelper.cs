@@ -1,6 +1,8 @@
 namespace DORLATO.Dashboard.Core.Interfaces
 {
     using BusinessEntities;
+    using DORLATO.DashBoard.Core.BusinessEntities;
+    using SimGeneralInfo = DORLATO.Dashboard.Core.BusinessEntities.SimGeneralInfo;
 
     /// <summary>
     /// Gives plugins access to the services, the statistics, and the flasher calls of

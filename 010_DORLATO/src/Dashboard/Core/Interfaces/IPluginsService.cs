@@ -3,6 +3,7 @@ namespace DORLATO.Dashboard.Core.Interfaces
     using BusinessEntities.Plugins;
     using Common;
     using EventArguments;
+    using DORLATO.DashBoard.Core.EventArguments;
 
     public interface IPluginsService : IRefreshService, IExternalHelpersLoaderService
     {

@@ -1,6 +1,7 @@
 using System.Collections.Generic;
 using System.Net;
 using DORLATO.Dashboard.Core.BusinessEntities;
+using DORLATO.DashBoard.Core.BusinessEntities;
 
 namespace DORLATO.Dashboard.Core.Interfaces
 {

@@ -1,6 +1,7 @@
 using System;
 using DORLATO.DashBoard.Core.BusinessEntities;
 using DORLATO.DashBoard.Core.EventArguments;
+using DORLATO.Dashboard.Core.Interfaces;
 
 namespace DORLATO.DashBoard.Core.Interfaces
 {

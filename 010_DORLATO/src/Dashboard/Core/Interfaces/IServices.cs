@@ -2,6 +2,9 @@ using System;
 using DORLATO.Dashboard.Core.BusinessEntities;
 using DORLATO.Dashboard.Core.BusinessEntities.RemoteConfiguration;
 using DORLATO.Dashboard.Core.EventArguments;
+using DORLATO.DashBoard.Core.BusinessEntities;
+using DORLATO.DashBoard.Core.EventArguments;
+using ActionsProgressEventArgs = DORLATO.Dashboard.Core.EventArguments.ActionsProgressEventArgs;
 
 namespace DORLATO.Dashboard.Core.Interfaces
 {

@@ -4,6 +4,18 @@ using DORLATO.Dashboard.Core.BusinessEntities;
 using DORLATO.Dashboard.Core.Common;
 using DORLATO.Dashboard.Core.EventArguments;
 using DORLATO.Dashboard.Core.Interfaces.MobileApiHelpers;
+using DORLATO.DashBoard.Core.BusinessEntities;
+using DORLATO.DashBoard.Core.EventArguments;
+using SmsNumber = DORLATO.Dashboard.Core.BusinessEntities.SmsNumber;
+using SmsContainer = DORLATO.Dashboard.Core.BusinessEntities.SmsContainer;
+using Sms = DORLATO.Dashboard.Core.BusinessEntities.Sms;
+using SimRepository = DORLATO.Dashboard.Core.BusinessEntities.SimRepository;
+using SimGeneralInfo = DORLATO.Dashboard.Core.BusinessEntities.SimGeneralInfo;
+using SimContext = DORLATO.Dashboard.Core.BusinessEntities.SimContext;
+using PinInfo = DORLATO.Dashboard.Core.BusinessEntities.PinInfo;
+using PhonebookMemory = DORLATO.Dashboard.Core.BusinessEntities.PhonebookMemory;
+using PhoneContact = DORLATO.Dashboard.Core.BusinessEntities.PhoneContact;
+using NetworkOperator = DORLATO.Dashboard.Core.BusinessEntities.NetworkOperator;
 
 namespace DORLATO.Dashboard.Core.Interfaces
 {

@@ -3,6 +3,9 @@ using System.Collections.Generic;
 using DORLATO.Dashboard.Core.BusinessEntities;
 using DORLATO.Dashboard.Core.BusinessEntities.RemoteConfiguration;
 using DORLATO.Dashboard.Core.EventArguments;
+using DORLATO.DashBoard.Core.BusinessEntities;
+using DORLATO.DashBoard.Core.EventArguments;
+using NetworkOperator = DORLATO.Dashboard.Core.BusinessEntities.NetworkOperator;
 
 namespace DORLATO.Dashboard.Core.Interfaces
 {

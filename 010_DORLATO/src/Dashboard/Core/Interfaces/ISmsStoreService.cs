@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using DORLATO.Dashboard.Core.BusinessEntities;
 using DORLATO.Dashboard.Core.EventArguments;
+using DORLATO.DashBoard.Core.EventArguments;
 
 namespace DORLATO.Dashboard.Core.Interfaces
 {

@@ -1,4 +1,5 @@
 using System.Xml.Serialization;
+using DORLATO.DashBoard.Core.BusinessEntities;
 
 namespace DORLATO.Dashboard.Core.BusinessEntities.RemoteConfiguration
 {

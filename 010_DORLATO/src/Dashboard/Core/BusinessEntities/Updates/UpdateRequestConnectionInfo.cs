@@ -1,5 +1,6 @@
 using System;
 using System.Xml.Serialization;
+using DORLATO.DashBoard.Core.BusinessEntities;
 
 namespace DORLATO.Dashboard.Core.BusinessEntities.Updates
 {

@@ -1,6 +1,7 @@
 using DORLATO.Dashboard.Core.BusinessEntities.Extra;
 using DORLATO.Dashboard.Core.BusinessEntities.Vpn;
 using System;
+using DORLATO.DashBoard.Core.BusinessEntities;
 
 //summary	
 //	This object keeps stats of the connection live data.
