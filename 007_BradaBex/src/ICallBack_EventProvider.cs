@@ -67,7 +67,7 @@ namespace BradaBex
         }
         public void Dispose()
         {
-            Finalize();
+            Cleanup();
             System.GC.SuppressFinalize(this);
         }
     }

@@ -85,6 +85,8 @@ namespace BradaBex
         /// </summary>
         [MethodImpl(MethodImplOptions.InternalCall, MethodCodeType=MethodCodeType.Runtime)]
         public extern virtual void PELLALIN_GetRxTxCount(out double pTxCount, out double pRxCount);
+
+        public virtual extern event ICallBack_Fire_ResultEventHandler Fire_Result;
     }
 
     /// <summary>
