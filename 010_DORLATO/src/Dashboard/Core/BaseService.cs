@@ -114,7 +114,7 @@ namespace DORLATO.DashBoard.Core
             // are collapsed.
             ExecuteAtStart = true;
             AvoidQuickRefresh = true;
-            AvoidQuickRefreshWaitTime = Properties.Settings.Default.RefreshIntervalIgnore;
+            AvoidQuickRefreshWaitTime = DORLATO.Dashboard.Core.Properties.Settings.Default.RefreshIntervalIgnore;
         }
 
         ~BaseService()

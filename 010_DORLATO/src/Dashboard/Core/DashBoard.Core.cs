@@ -22,5 +22,10 @@ namespace DORLATO.DashBoard.Core
 		public static BooleanSwitch Exceptions = new BooleanSwitch("Exceptions", "");
 		internal static BooleanSwitch DebugAll = new BooleanSwitch("DebugAll", "");
 		public static BooleanSwitch WinDebug = new BooleanSwitch("WinDebug", "");
+		public static BooleanSwitch MobileNetworkInformation = new BooleanSwitch("MobileNetworkInformation", "");
+		public static BooleanSwitch Performance = new BooleanSwitch("Performance", "");
+		public static BooleanSwitch PersistentElement = new BooleanSwitch("PersistentElement", "");
+		public static BooleanSwitch Serialization = new BooleanSwitch("Serialization", "");
+		public static BooleanSwitch UIWarning = new BooleanSwitch("UIWarning", "");
 	}
 }

@@ -1,4 +1,5 @@
-using DORLATO.DashBoard.Core.Interfaces;
+using DORLATO.Dashboard.Core.BusinessEntities;
+using DORLATO.Dashboard.Core.Interfaces;
 
 namespace DORLATO.DashBoard.Core
 {
@@ -59,6 +60,32 @@ namespace DORLATO.DashBoard.Core
         /// </summary>
         /// <value>Path setttings path folder.</value>
         public string ConfigurationPath { get; set; }
+
+        public IAdminHelpersFactory AdminProxyHelpers { get; set; }
+
+        public ISpecificHelpersFactory SpecificHelpers { get; set; }
+
+        public IListsFactory Lists { get; set; }
+
+        public IWindowsFactory WindowsFactory { get; set; }
+
+        public IMsgBoxFactory MsgBoxFactory { get; set; }
+
+        public ICoreUIFactory CoreUI { get; set; }
+
+        public string LocalUserConfigurationPath { get; set; }
+
+        public string AllUsersConfigurationPath { get; set; }
+
+        private UserSettings userSettings;
+
+        /// <summary>
+        /// The user's options, one instance for the whole program, made on first use.
+        /// </summary>
+        public UserSettings UserSettings
+        {
+            get { return userSettings ?? (userSettings = new UserSettings()); }
+        }
 
         #region ctor
 

@@ -1,3 +1,4 @@
+using NotifyObject = DORLATO.Dashboard.Core.BusinessEntities.NotifyObject;
 using DORLATO.DashBoard.Core.BusinessEntities;
 using DORLATO.DashBoard.Core.Interfaces;
 

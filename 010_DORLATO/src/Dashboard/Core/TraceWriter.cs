@@ -1,6 +1,6 @@
 using System;
 using System.Diagnostics;
-using DORLATO.DashBoard.Core.Interfaces;
+using DORLATO.Dashboard.Core.Interfaces;
 
 namespace DORLATO.DashBoard.Core
 {

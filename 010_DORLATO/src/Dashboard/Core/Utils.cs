@@ -1,3 +1,4 @@
+using System.Collections;
 using System;
 using System.Collections.Generic;
 using System.Diagnostics.Contracts;
@@ -6,6 +7,7 @@ using System.Linq;
 using System.Security.Cryptography;
 using System.Text;
 using System.Text.RegularExpressions;
+using DORLATO.DashBoard.Core.Interfaces;
 
 namespace DORLATO.DashBoard.Core
 {
@@ -406,6 +408,61 @@ namespace DORLATO.DashBoard.Core
             }
 
             return Path.Combine(path1, path2);
+        }
+
+        /// <summary>
+        /// Combines two path parts with the alternate separator '/', as in pack URIs; a null part
+        /// is absent, as in CombinePaths.
+        /// </summary>
+        public static string CombineAltPaths(string path1, string path2)
+        {
+            if (path1 == null || path2 == null)
+            {
+                return path1 ?? path2;
+            }
+
+            return path1.TrimEnd(Path.AltDirectorySeparatorChar) + Path.AltDirectorySeparatorChar + path2.TrimStart(Path.AltDirectorySeparatorChar);
+        }
+
+        /// <summary>
+        /// Combines every part, in order, with the alternate separator '/'.
+        /// </summary>
+        public static string CombineMultipleAltPaths(params string[] paths)
+        {
+            string result = null;
+            foreach (var path in paths)
+            {
+                result = CombineAltPaths(result, path);
+            }
+
+            return result;
+        }
+
+        /// <summary>
+        /// Two lists are equal when both are null, or when they have the same count and equal
+        /// items at each index.
+        /// </summary>
+        public static bool ListEquals(IList list1, IList list2)
+        {
+            if (list1 == null || list2 == null)
+            {
+                return list1 == list2;
+            }
+
+            if (list1.Count != list2.Count)
+            {
+                return false;
+            }
+
+            for (int i = 0; i < list1.Count; i++)
+            {
+                if (!Equals(list1[i], list2[i]))
+                {
+                    return false;
+                }
+            }
+
+            return true;
         }
 
         #endregion

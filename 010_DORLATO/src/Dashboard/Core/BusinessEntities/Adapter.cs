@@ -1,9 +1,7 @@
 using System;
 using System.Globalization;
 using System.Net;
-using DORLATO.DashBoard.Core.Diagnostics;
-using DORLATO.DashBoard.Core.Int32Collections;
-using DORLATO.DashBoard.Core.Networks;
+using DORLATO.Dashboard.Core.BusinessEntities;
 
 namespace DORLATO.DashBoard.Core.BusinessEntities
 {
@@ -12,7 +10,7 @@ namespace DORLATO.DashBoard.Core.BusinessEntities
     /// IPAddress properties for display.
     /// </summary>
     [Serializable]
-    public class Adapter : NotifyObject
+    public partial class Adapter : NotifyObject
     {
         private int _gateway;
         private int _ip;

@@ -2,6 +2,7 @@ namespace DORLATO.DashBoard.Core.BusinessEntities
 {
     using System;
     using System.Xml.Serialization;
+    using CompositeDevice = DORLATO.Dashboard.Core.BusinessEntities.CompositeDevice;
 
     /// <summary>
     /// Provides general information about composite device.

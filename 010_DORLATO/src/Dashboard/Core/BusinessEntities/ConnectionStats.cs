@@ -9,21 +9,78 @@ namespace DORLATO.DashBoard.Core.BusinessEntities
     /// </summary>
     public class MinimalConnectionStats
     {
-        public long TotalBytesSent { get; set; }
+        private long _totalBytesSent;
+        private long _totalBytesReceived;
+        private SerializableTimeSpan _duration;
 
-        public long TotalBytesReceived { get; set; }
+        /// <summary>
+        /// Raised when TotalBytesSent or TotalBytesReceived changes, and so Total.
+        /// </summary>
+        public event EventHandler TotalChanged;
+
+        /// <summary>
+        /// Raised when another Duration is set.
+        /// </summary>
+        public event EventHandler DurationChanged;
+
+        public long TotalBytesSent
+        {
+            get { return _totalBytesSent; }
+            set
+            {
+                if (_totalBytesSent != value)
+                {
+                    _totalBytesSent = value;
+                    OnTotalChanged();
+                }
+            }
+        }
+
+        public long TotalBytesReceived
+        {
+            get { return _totalBytesReceived; }
+            set
+            {
+                if (_totalBytesReceived != value)
+                {
+                    _totalBytesReceived = value;
+                    OnTotalChanged();
+                }
+            }
+        }
 
         public DateTime CreationDateTime { get; set; }
 
         [XmlIgnore]
         public int SessionHandle { get; set; }
 
-        public SerializableTimeSpan Duration { get; set; }
+        public SerializableTimeSpan Duration
+        {
+            get { return _duration; }
+            set
+            {
+                if (!ReferenceEquals(_duration, value))
+                {
+                    _duration = value;
+                    OnDurationChanged();
+                }
+            }
+        }
 
         public long Total
         {
             get { return TotalBytesReceived + TotalBytesSent; }
         }
+
+        /// <summary>
+        /// How the consumption is counted against its limit: as a volume of bytes or as a time.
+        /// </summary>
+        public DORLATO.Dashboard.Core.BusinessEntities.UnitType ConsumptionType { get; set; }
+
+        /// <summary>
+        /// The consumption limit, in megabytes for a volume or in hours for a time.
+        /// </summary>
+        public float MaxConsumption { get; set; }
 
         public static MinimalConnectionStats New()
         {
@@ -32,6 +89,24 @@ namespace DORLATO.DashBoard.Core.BusinessEntities
                 CreationDateTime = DateTime.Now,
                 Duration = new SerializableTimeSpan {TimeSpan = TimeSpan.Zero}
             };
+        }
+
+        private void OnTotalChanged()
+        {
+            EventHandler handler = TotalChanged;
+            if (handler != null)
+            {
+                handler(this, EventArgs.Empty);
+            }
+        }
+
+        private void OnDurationChanged()
+        {
+            EventHandler handler = DurationChanged;
+            if (handler != null)
+            {
+                handler(this, EventArgs.Empty);
+            }
         }
     }
     

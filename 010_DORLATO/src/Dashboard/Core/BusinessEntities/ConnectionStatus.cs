@@ -1,6 +1,6 @@
 using System;
 using DORLATO.Dashboard.Core.Exceptions;
-using DORLATO.Dashboard.FxExtensions.Misc;
+using DORLATO.Dashboard.Core.Helpers;
 
 namespace DORLATO.Dashboard.Core.BusinessEntities
 {
@@ -166,7 +166,7 @@ namespace DORLATO.Dashboard.Core.BusinessEntities
             // message : Connected".
             return
                 "Raw value : {0} - Customed message : {1}".FormatWith(
-                    (Exception != null) ? Exception.RawErrorCode : -1, State);
+                    (Exception != null) ? (long)Exception.ErrorCode : -1, State);
         }
     }
 }

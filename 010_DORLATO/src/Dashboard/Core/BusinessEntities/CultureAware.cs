@@ -1,6 +1,7 @@
 using System;
 using System.Xml.Serialization;
 using DORLATO.Dashboard.Core.Interfaces;
+using Factory = DORLATO.DashBoard.Core.Factory;
 
 namespace DORLATO.Dashboard.Core.BusinessEntities
 {

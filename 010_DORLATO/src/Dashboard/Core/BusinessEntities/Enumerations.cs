@@ -239,13 +239,23 @@ namespace DORLATO.DashBoard.Core.BusinessEntities
     }
 
     /// <summary>
-    /// The link currently chosen for traffic, if any.
+    /// The link currently chosen for traffic, if any. WiFi is another name of Wifi; Data, MBB and
+    /// Cellular are other names of Mobile (they share its value, so they compare equal to it).
     /// </summary>
     public enum MainConnectionType
     {
         None,
         Wifi,
-        Mobile
+        Mobile,
+        Lan,
+        Generic,
+        Unknown,
+        Other,
+        ONFI,
+        WiFi = Wifi,
+        Data = Mobile,
+        MBB = Mobile,
+        Cellular = Mobile,
     }
 
     /// <summary>
@@ -258,11 +268,24 @@ namespace DORLATO.DashBoard.Core.BusinessEntities
         Internet
     }
 
+    /// <summary>
+    /// Where a Wi-Fi profile comes from: saved by the user (Favorite), the company's (Corporate),
+    /// none (Other), or one of the kinds the operator's Wi-Fi configuration lists.
+    /// </summary>
     public enum ProfileType
     {
         Favorite,
         Corporate,
         Other,
+        Partner,
+        Public,
+        Generic,
+        Dorlato,
+        Retail,
+        Users,
+        WebTrotter,
+        NDIS,
+        Cie,
     }
 
     /// <summary>
@@ -288,6 +311,11 @@ namespace DORLATO.DashBoard.Core.BusinessEntities
         AdHoc,
     }
 
+    /// <summary>
+    /// Kind of a sub-device of a composite device. Other names share a value: ModemPort,
+    /// BetType1, MobileModem, DataModem and Gobi are Modem; InterfacePort, COMPort and BetType3
+    /// are InteractivePort; Wifi is NetworkCard.
+    /// </summary>
     public enum DeviceType
     {
         Modem,
@@ -295,6 +323,17 @@ namespace DORLATO.DashBoard.Core.BusinessEntities
         UsbHub,
         MassStorage,
         Unknown,
+        NetworkCard,
+        Vpn,
+        ModemPort = Modem,
+        BetType1 = Modem,
+        MobileModem = Modem,
+        DataModem = Modem,
+        Gobi = Modem,
+        InterfacePort = InteractivePort,
+        COMPort = InteractivePort,
+        BetType3 = InteractivePort,
+        Wifi = NetworkCard,
     }
 
     public enum InstallState

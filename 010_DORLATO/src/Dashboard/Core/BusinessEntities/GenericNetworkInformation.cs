@@ -19,7 +19,7 @@ namespace DORLATO.Dashboard.Core.BusinessEntities
 
         public ConnectionStats CurrentStats { get; set; }
 
-        public ConnectionState ConnectionState
+        public DashBoard.Core.BusinessEntities.ConnectionState ConnectionState
         {
             get
             {

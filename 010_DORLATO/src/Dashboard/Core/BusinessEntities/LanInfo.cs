@@ -15,7 +15,7 @@ namespace DORLATO.Dashboard.Core.BusinessEntities
     public class LanInfo : NotifyObject, INetworkInformation
     {
         #region Private Members
-        private ConnectionState _connectionState;
+        private DashBoard.Core.BusinessEntities.ConnectionState _connectionState;
         private ConnectionStats _currentStats;
         private bool _isHighlighted;
         #endregion
@@ -45,7 +45,7 @@ namespace DORLATO.Dashboard.Core.BusinessEntities
         /// <summary>
         /// Gets or sets the state of the connection.
         /// </summary>
-        public ConnectionState ConnectionState
+        public DashBoard.Core.BusinessEntities.ConnectionState ConnectionState
         {
             get { return this._connectionState; }
             set { this.SetProperty("ConnectionState", ref this._connectionState, value, null); }

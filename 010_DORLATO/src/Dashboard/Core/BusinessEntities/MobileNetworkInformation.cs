@@ -5,6 +5,7 @@ using DORLATO.Dashboard.Core.Interfaces;
 using DORLATO.Dashboard.Core.Common;
 using DORLATO.DashBoard.Core.BusinessEntities;
 using DORLATO.DashBoard.Core.EventArguments;
+using DiagnosticSwitches = DORLATO.DashBoard.Core.DiagnosticSwitches;
 
 namespace DORLATO.Dashboard.Core.BusinessEntities
 {
@@ -26,7 +27,7 @@ namespace DORLATO.Dashboard.Core.BusinessEntities
         private SwitcherMode _registrationMode;
 
         private ConnectionStats _currentStats;
-        private ConnectionState _connectionState;
+        private DashBoard.Core.BusinessEntities.ConnectionState _connectionState;
         private ConnectionErrorInfo _errorInfo;
 
         private Adapter _adapterInfo;
@@ -174,7 +175,7 @@ namespace DORLATO.Dashboard.Core.BusinessEntities
             }
         }
 
-        public ConnectionState ConnectionState
+        public DashBoard.Core.BusinessEntities.ConnectionState ConnectionState
         {
             get { return _connectionState; }
             set
@@ -240,7 +241,7 @@ namespace DORLATO.Dashboard.Core.BusinessEntities
         #endregion
        #region Events
 
-        public event EventHandler<ElementEventArgs<ConnectionState>> ConnectionStateChanged;
+        public event EventHandler<ElementEventArgs<DashBoard.Core.BusinessEntities.ConnectionState>> ConnectionStateChanged;
         public event EventHandler Connected;
         public event EventHandler Disconnected;
         #endregion
@@ -266,7 +267,7 @@ namespace DORLATO.Dashboard.Core.BusinessEntities
             // ErrorInfo, AdapterInfo and IsHighlighted are not reset here.
             CurrentStats = ConnectionStats.Empty;
             // Setting Disconnected here also clears IsConnected and can raise Disconnected.
-            ConnectionState = ConnectionState.Disconnected;
+            ConnectionState = DashBoard.Core.BusinessEntities.ConnectionState.Disconnected;
             Battery = null;
         }
         /// <summary>
@@ -281,7 +282,7 @@ namespace DORLATO.Dashboard.Core.BusinessEntities
         /// ConnectionStateChanged is raised first, then IsConnected is updated, which raises
         /// Connected or Disconnected only if it actually flips.
         /// </summary>
-        private void OnConnectionStateChanged(ConnectionState value)
+        private void OnConnectionStateChanged(DashBoard.Core.BusinessEntities.ConnectionState value)
         {
             TraceWriter.WriteFormattedLine(TraceWriterLevel.Debug, DiagnosticSwitches.MobileNetworkInformation, 
                 "Device 0x{0:X} connection state is {1}", GetHashCode(), value);
@@ -291,16 +292,16 @@ namespace DORLATO.Dashboard.Core.BusinessEntities
             var connectionStateHandler = ConnectionStateChanged;
             if (connectionStateHandler != null)
             {
-                connectionStateHandler(this, new ElementEventArgs<ConnectionState>(value));
+                connectionStateHandler(this, new ElementEventArgs<DashBoard.Core.BusinessEntities.ConnectionState>(value));
             }
 
             switch (value)
             {
-                case ConnectionState.Disconnected:
+                case DashBoard.Core.BusinessEntities.ConnectionState.Disconnected:
                     IsConnected = false;
                     break;
 
-                case ConnectionState.Connected:
+                case DashBoard.Core.BusinessEntities.ConnectionState.Connected:
                     IsConnected = true;
                     break;
             }

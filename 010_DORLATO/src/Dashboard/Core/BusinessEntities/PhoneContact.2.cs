@@ -1,9 +1,10 @@
+using NotifyObject = DORLATO.Dashboard.Core.BusinessEntities.NotifyObject;
 using System;
-using SmsNumber;
+using static DORLATO.DashBoard.Core.BusinessEntities.SmsNumber;
 
 namespace DORLATO.DashBoard.Core.BusinessEntities
 {
-    public class PhoneContact : NotifyObject, Interfaces.IUserNumber, System.IComparable<PhoneContact>
+    public class PhoneContact : NotifyObject, DORLATO.DashBoard.Core.Interfaces.IUserNumber, System.IComparable<PhoneContact>
     {
         private string _name;
         private string _number;

@@ -4,7 +4,7 @@ namespace DORLATO.Dashboard.Core.BusinessEntities
 
     using System;
 
-    using SmsNumber;
+    using static SmsNumber;
     using DORLATO.Dashboard.Core.Interfaces;
     using DORLATO.Dashboard.Core.Common;
 

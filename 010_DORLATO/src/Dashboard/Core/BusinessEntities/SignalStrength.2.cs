@@ -1,3 +1,5 @@
+using NotifyObject = DORLATO.Dashboard.Core.BusinessEntities.NotifyObject;
+
 namespace DORLATO.DashBoard.Core.BusinessEntities
 {
     /// <summary>

@@ -1,3 +1,4 @@
+using NotifyObject = DORLATO.Dashboard.Core.BusinessEntities.NotifyObject;
 using System;
 using DORLATO.DashBoard.Core.Interfaces;
 

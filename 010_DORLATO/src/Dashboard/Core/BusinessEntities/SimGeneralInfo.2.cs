@@ -1,7 +1,6 @@
 using System.Diagnostics.CodeAnalysis;
 using DORLATO.DashBoard.Core.BusinessEntities.Interfaces;
-using DORLATO.DashBoard.Core.Helpers;
-using DORLATO.DashBoard.Core.Int32Collections;
+using NotifyObject = DORLATO.Dashboard.Core.BusinessEntities.NotifyObject;
 
 namespace DORLATO.DashBoard.Core.BusinessEntities
 {

@@ -1,8 +1,10 @@
+using NotifyObject = DORLATO.Dashboard.Core.BusinessEntities.NotifyObject;
+
 namespace DORLATO.DashBoard.Core.BusinessEntities
 {
     using System;
 
-    using SmsNumber;
+    using static SmsNumber;
 
     /// <summary>
     /// Represents information per SIM.

@@ -6,6 +6,7 @@ using DORLATO.Dashboard.Core.BusinessEntities.RemoteConfiguration;
 using DORLATO.Dashboard.Core.BusinessEntities.ServicesBar;
 using DORLATO.Dashboard.Core.Common;
 using DORLATO.DashBoard.Core.BusinessEntities;
+using Factory = DORLATO.DashBoard.Core.Factory;
 
 namespace DORLATO.Dashboard.Core.BusinessEntities
 {

@@ -1,3 +1,4 @@
+using NotifyObject = DORLATO.Dashboard.Core.BusinessEntities.NotifyObject;
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -140,7 +141,7 @@ namespace DORLATO.DashBoard.Core.BusinessEntities
                         // Each missing part is shown as the IncompleteMsgPart setting, and the
                         // message stays registered.
                         completeMessage = false;
-                        sb.Append(Properties.Settings.Default.IncompleteMsgPart);
+                        sb.Append(DORLATO.Dashboard.Core.Properties.Settings.Default.IncompleteMsgPart);
                     }
                     else
                     {

@@ -6,6 +6,8 @@ using System.Xml.Serialization;
 using DORLATO.Dashboard.Core.Common;
 using DORLATO.Dashboard.Core.Helpers;
 using DORLATO.Dashboard.Core.Properties;
+using Utils = DORLATO.DashBoard.Core.Utils;
+using SmsHeader = DORLATO.DashBoard.Core.SmsHeader;
 
 namespace DORLATO.Dashboard.Core.BusinessEntities
 {

@@ -21,7 +21,7 @@ namespace DORLATO.DashBoard.Core.BusinessEntities
 
         public SmsGroup()
         {
-            SmsCollection = Factory.Instance.Client.CreateSmsCollection();
+            SmsCollection = Factory.Instance.Lists.CreateCollection<Sms>();
         }
     }
 }

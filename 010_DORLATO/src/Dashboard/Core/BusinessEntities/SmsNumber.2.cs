@@ -1,4 +1,5 @@
 using DORLATO.DashBoard.Core.Interfaces;
+using IPhoneNumberHelper = DORLATO.Dashboard.Core.Interfaces.IPhoneNumberHelper;
 
 namespace DORLATO.DashBoard.Core.BusinessEntities
 {

@@ -26,7 +26,7 @@ namespace DORLATO.DashBoard.Core.BusinessEntities
 
         public SmsStore()
         {
-            SmsGroups = Factory.Instance.Client.CreateCollection<SmsGroup>();
+            SmsGroups = Factory.Instance.Lists.CreateCollection<SmsGroup>();
         }
 
         /// <summary>

@@ -3,6 +3,7 @@ using System.Xml.Serialization;
 using DORLATO.Dashboard.Core.Common;
 using DORLATO.Dashboard.Core.Interfaces;
 using DORLATO.Dashboard.Core.BusinessEntities.Collections;
+using Factory = DORLATO.DashBoard.Core.Factory;
 
 namespace DORLATO.Dashboard.Core.BusinessEntities
 {

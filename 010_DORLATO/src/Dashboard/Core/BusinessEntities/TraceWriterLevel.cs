@@ -9,6 +9,19 @@ namespace DORLATO.Dashboard.Core.BusinessEntities
         User,
         Advanced,
         Expert,
-        Debug
+        Debug,
+
+        // The names that callers of the newer TraceWriter use, on the same scale.
+        Always = None,
+        Critical = User,
+        Error = User,
+        Warning = Advanced,
+        Medium = Advanced,
+        Info = Expert,
+        Information = Expert,
+        Informational = Expert,
+        INFORM = Expert,
+        Verbose = Debug,
+        Development = Debug
     }
 }

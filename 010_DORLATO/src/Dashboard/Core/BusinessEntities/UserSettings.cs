@@ -4,11 +4,9 @@ using System.Globalization;
 using System.Runtime.CompilerServices;
 using System.Security.Permissions;
 using System.Xml.Serialization;
-using DORLATO.Dashboard.Core.Applications.Services.Notification;
 using DORLATO.Dashboard.Core.BusinessEntities.Collections;
 using DORLATO.Dashboard.Core.BusinessEntities.Collections.Specialized;
 using DORLATO.Dashboard.Core.Common;
-using DORLATO.Dashboard.Core.Common.Configuration;
 
 namespace DORLATO.Dashboard.Core.BusinessEntities
 {

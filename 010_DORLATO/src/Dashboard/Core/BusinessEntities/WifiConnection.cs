@@ -1,6 +1,6 @@
 using System;
 using DORLATO.DashBoard.Core.BusinessEntities.Interfaces;
-using DORLATO.DashBoard.Core.Properties;
+using DORLATO.Dashboard.Core.Properties;
 
 namespace DORLATO.DashBoard.Core.BusinessEntities
 {

@@ -32,7 +32,7 @@ namespace DORLATO.Dashboard.Core.BusinessEntities
         {
             // Network may be null, so it is checked before reading ConnectionState; any state
             // other than Connected means not ready.
-            return base.IsReady() && Network != null && Network.ConnectionState == ConnectionState.Connected;
+            return base.IsReady() && Network != null && Network.ConnectionState == DashBoard.Core.BusinessEntities.ConnectionState.Connected;
         }
 
     }

@@ -1,3 +1,4 @@
+using NotifyObject = DORLATO.Dashboard.Core.BusinessEntities.NotifyObject;
 using System;
 using System.Diagnostics.CodeAnalysis;
 using System.Xml.Serialization;

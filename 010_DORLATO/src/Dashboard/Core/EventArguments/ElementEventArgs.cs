@@ -6,7 +6,7 @@ namespace DORLATO.DashBoard.Core.EventArguments
     /// Advanced containing event args implementation.
     /// Event handlers can mark element as handled and event invoker can react on this.
     /// </summary>
-    public class ElementEventArgs<T> : EventArgs
+    public partial class ElementEventArgs<T> : EventArgs
     {
         /// <summary>
         /// The element that has been passed as a value to event.

@@ -6,7 +6,7 @@ namespace DORLATO.DashBoard.Core.EventArguments
     /// <summary>
     /// Both lists start empty and non-null, so handlers can enumerate them without checks.
     /// </summary>
-    public class ElementsChangedEventArgs<T> : EventArgs
+    public partial class ElementsChangedEventArgs<T> : EventArgs
     {
         public IList<T> NewElements { get; protected set; }
         public IList<T> RemovedElements { get; protected set; }

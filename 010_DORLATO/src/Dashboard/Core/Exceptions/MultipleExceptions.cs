@@ -1,3 +1,4 @@
+using BaseException = DORLATO.Dashboard.Core.Exceptions.BaseException;
 using System;
 using System.Collections.Generic;
 using System.Text;

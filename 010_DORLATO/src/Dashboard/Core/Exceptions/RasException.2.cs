@@ -1,3 +1,4 @@
+using BaseException = DORLATO.Dashboard.Core.Exceptions.BaseException;
 using System.Text;
 using DORLATO.DashBoard.Core.Properties;
 

@@ -11,7 +11,7 @@ namespace DORLATO.DashBoard.Core.Exceptions
         /// Initializes a new instance of the "SimPinRerquiredException" class.
         /// </summary>
         public SimPinRerquiredException()
-            : base(Resources.SimPukRequired)
+            : base(Resources.SimPinRequired)
         {
         }
     }

@@ -1,3 +1,5 @@
+using BaseException = DORLATO.Dashboard.Core.Exceptions.BaseException;
+
 namespace DORLATO.DashBoard.Core.Exceptions
 {
     using System;

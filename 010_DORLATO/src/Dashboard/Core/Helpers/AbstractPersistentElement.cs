@@ -6,6 +6,9 @@ using DORLATO.Dashboard.Core.Common;
 using DORLATO.Dashboard.Core.Helpers;
 using DORLATO.Dashboard.Core.Interfaces;
 using DORLATO.Dashboard.Core.Properties;
+using DiagnosticSwitches = DORLATO.DashBoard.Core.DiagnosticSwitches;
+using Factory = DORLATO.DashBoard.Core.Factory;
+using Utils = DORLATO.DashBoard.Core.Utils;
 
 namespace DORLATO.Dashboard.Core.Helpers
 {

@@ -5,6 +5,7 @@ using System;
 using System.Collections.Generic;
 
 using DORLATO.Dashboard.Core.BusinessEntities.Collections;
+using MultipleExceptions = DORLATO.DashBoard.Core.Exceptions.MultipleExceptions;
 
 namespace DORLATO.Dashboard.Core.Helpers
 {

@@ -2,6 +2,7 @@ using System;
 using System.Diagnostics;
 using DORLATO.Dashboard.Core.BusinessEntities;
 using DORLATO.Dashboard.Core.Common;
+using DiagnosticSwitches = DORLATO.DashBoard.Core.DiagnosticSwitches;
 
 namespace DORLATO.Dashboard.Core.Helpers
 {

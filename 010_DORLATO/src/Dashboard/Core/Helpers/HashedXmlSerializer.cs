@@ -6,6 +6,7 @@ using DORLATO.Dashboard.Core.Common;
 namespace DORLATO.Dashboard.Core.Helpers
 {
     using System;
+    using DiagnosticSwitches = DORLATO.DashBoard.Core.DiagnosticSwitches;
 
     public class HashedXmlSerializer
     {

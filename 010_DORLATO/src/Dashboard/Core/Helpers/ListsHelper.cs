@@ -4,6 +4,8 @@ using DORLATO.Dashboard.Core.Interfaces;
 using DORLATO.Dashboard.Core.BusinessEntities;
 using DORLATO.Dashboard.Core.BusinessEntities.Collections;
 using DORLATO.Dashboard.Core.Common;
+using Factory = DORLATO.DashBoard.Core.Factory;
+using DiagnosticSwitches = DORLATO.DashBoard.Core.DiagnosticSwitches;
 
 namespace DORLATO.Dashboard.Core.Helpers
 {

@@ -6,6 +6,7 @@ using System.Xml;
 using DORLATO.Dashboard.Core.BusinessEntities;
 using DORLATO.Dashboard.Core.Common;
 using DORLATO.Dashboard.Core.Helpers.Xml;
+using DiagnosticSwitches = DORLATO.DashBoard.Core.DiagnosticSwitches;
 
 namespace DORLATO.Dashboard.Core.Helpers
 {

@@ -2,6 +2,7 @@ using System;
 using System.IO;
 using System.Reflection;
 using DORLATO.Dashboard.Core.Helpers.Xml;
+using Utils = DORLATO.DashBoard.Core.Utils;
 
 namespace DORLATO.Dashboard.Core.Helpers
 {

@@ -4,7 +4,7 @@ using DORLATO.Dashboard.Core.Exceptions;
 using DORLATO.DashBoard.Core.BusinessEntities;
 using DORLATO.DashBoard.Core.EventArguments;
 using DORLATO.DashBoard.Core.Exceptions;
-using ConnectionState = DORLATO.Dashboard.Core.BusinessEntities.ConnectionState;
+using ConnectionState = DORLATO.DashBoard.Core.BusinessEntities.ConnectionState;
 
 namespace DORLATO.Dashboard.Core.Interfaces
 {

@@ -704,7 +704,7 @@ namespace DORLATO.Dashboard.Core.Interfaces.OperatorConfiguration
 		DORLATO.Dashboard.Core.Interfaces.OperatorConfiguration.IWindowsTitles WindowsTitles { get; }
 		DORLATO.Dashboard.Core.Interfaces.OperatorConfiguration.IOperatorMessages Messages { get; }
 		DORLATO.Dashboard.Core.Interfaces.OperatorConfiguration.IOperatorUrls Urls { get; }
-		DORLATO.Dashboard.Core.Interfaces.OperatorConfiguration.IOperatorAccountInfo AccountInfo { get; }
+		DORLATO.Dashboard.Core.Interfaces.IOperatorAccountInfo AccountInfo { get; }
 		DORLATO.Dashboard.Core.Interfaces.OperatorConfiguration.ISmsConfiguration SmsConfiguration { get; }
 		DORLATO.Dashboard.Core.Interfaces.OperatorConfiguration.IRasConfiguration RasConfiguration { get; }
 		DORLATO.Dashboard.Core.Interfaces.OperatorConfiguration.IWifiConfiguration WifiConfiguration { get; }

@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using DORLATO.DashBoard.Core.BusinessEntities;
+using CompositeDevice = DORLATO.Dashboard.Core.BusinessEntities.CompositeDevice;
 using DORLATO.DashBoard.Core.BusinessEntities.Installation;
 using DORLATO.DashBoard.Core.EventArguments;
 

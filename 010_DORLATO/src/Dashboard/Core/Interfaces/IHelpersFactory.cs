@@ -1,6 +1,7 @@
 namespace DORLATO.Dashboard.Core.Interfaces
 {
     using BusinessEntities;
+    using Microsoft.Win32;
 
     /// <summary>
     /// Creates the platform helpers; most members return a new instance on each call.

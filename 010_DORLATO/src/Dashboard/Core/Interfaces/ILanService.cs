@@ -6,7 +6,7 @@ namespace DORLATO.Dashboard.Core.Interfaces
     using EventArguments;
     using DORLATO.DashBoard.Core.BusinessEntities;
     using DORLATO.DashBoard.Core.EventArguments;
-    using ConnectionState = DORLATO.Dashboard.Core.BusinessEntities.ConnectionState;
+    using ConnectionState = DORLATO.DashBoard.Core.BusinessEntities.ConnectionState;
 
     /// <summary>
     /// Tracks the LAN adapters and the state of the current LAN connection.

@@ -7,7 +7,7 @@ namespace DORLATO.Dashboard.Core.Interfaces
     using DORLATO.DashBoard.Core.BusinessEntities;
     using DORLATO.DashBoard.Core.EventArguments;
     using DeviceInfo = DORLATO.Dashboard.Core.BusinessEntities.DeviceInfo;
-    using ConnectionState = DORLATO.Dashboard.Core.BusinessEntities.ConnectionState;
+    using ConnectionState = DORLATO.DashBoard.Core.BusinessEntities.ConnectionState;
 
     public interface INdisApiHelper : IService, IDisposable
     {

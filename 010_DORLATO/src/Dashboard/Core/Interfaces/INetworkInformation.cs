@@ -3,7 +3,7 @@ namespace DORLATO.Dashboard.Core.Interfaces
     using BusinessEntities;
     using DORLATO.DashBoard.Core.BusinessEntities;
     using SignalStrength = DORLATO.Dashboard.Core.BusinessEntities.SignalStrength;
-    using ConnectionState = DORLATO.Dashboard.Core.BusinessEntities.ConnectionState;
+    using ConnectionState = DORLATO.DashBoard.Core.BusinessEntities.ConnectionState;
 
     public interface INetworkInformation
     {

@@ -1,4 +1,5 @@
 using DORLATO.DashBoard.Core.BusinessEntities;
+using CompositeDevice = DORLATO.Dashboard.Core.BusinessEntities.CompositeDevice;
 using DORLATO.DashBoard.Core.EventArguments;
 
 namespace DORLATO.DashBoard.Core.Interfaces

@@ -1,5 +1,4 @@
 using DORLATO.DashBoard.Core.BusinessEntities;
-using DORLATO.DashBoard.Core.BusinessEntities.Pubs;
 using DORLATO.DashBoard.Core.EventArguments;
 
 namespace DORLATO.DashBoard.Core.Interfaces

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using DORLATO.DashBoard.Core.BusinessEntities;
 using DORLATO.DashBoard.Core.EventArguments;
 using DORLATO.DashBoard.Core.Exceptions;
-using DORLATO.DashBoard.Core.Wrappers;
 
 namespace DORLATO.DashBoard.Core.Interfaces
 {

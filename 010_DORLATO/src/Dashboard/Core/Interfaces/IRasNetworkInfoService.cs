@@ -1,5 +1,6 @@
 using System;
 using DORLATO.DashBoard.Core.BusinessEntities;
+using CompositeDevice = DORLATO.Dashboard.Core.BusinessEntities.CompositeDevice;
 using DORLATO.DashBoard.Core.EventArguments;
 
 namespace DORLATO.DashBoard.Core.Interfaces

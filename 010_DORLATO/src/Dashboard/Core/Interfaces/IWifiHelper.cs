@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using DORLATO.DashBoard.Core.BusinessEntities;
-using DORLATO.DashBoard.Core.Wrappers;
 using DORLATO.DashBoard.Core.EventArguments;
 
 namespace DORLATO.DashBoard.Core.Interfaces

@@ -5,6 +5,7 @@ using DORLATO.Dashboard.Core.BusinessEntities;
 using DORLATO.Dashboard.Core.Interfaces;
 using Timer = System.Timers.Timer;
 using DORLATO.Dashboard.Core.Common;
+using DiagnosticSwitches = DORLATO.DashBoard.Core.DiagnosticSwitches;
 
 namespace DORLATO.Dashboard.Core.Library
 {

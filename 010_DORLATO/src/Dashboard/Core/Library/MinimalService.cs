@@ -3,6 +3,7 @@ using DORLATO.Dashboard.Core.BusinessEntities;
 using DORLATO.Dashboard.Core.EventArguments;
 using DORLATO.Dashboard.Core.Interfaces;
 using DORLATO.DashBoard.Core.EventArguments;
+using DiagnosticSwitches = DORLATO.DashBoard.Core.DiagnosticSwitches;
 
 namespace DORLATO.Dashboard.Core.Library
 {
@@ -174,17 +175,17 @@ namespace DORLATO.Dashboard.Core.Library
 
         protected virtual void OnStarted()
         {
-            TraceWriter.WriteFormattedLine(TraceWriterLevel.Advanced, Common.DiagnosticSwitches.BaseService, "{0} Started.", FriendlyName);
+            TraceWriter.WriteFormattedLine(TraceWriterLevel.Advanced, DiagnosticSwitches.BaseService, "{0} Started.", FriendlyName);
         }
 
         protected virtual void OnSuspended()
         {
-            TraceWriter.WriteFormattedLine(TraceWriterLevel.Advanced, Common.DiagnosticSwitches.BaseService, "{0} Suspended.", FriendlyName);
+            TraceWriter.WriteFormattedLine(TraceWriterLevel.Advanced, DiagnosticSwitches.BaseService, "{0} Suspended.", FriendlyName);
         }
 
         protected virtual void OnStopped()
         {
-            TraceWriter.WriteFormattedLine(TraceWriterLevel.Advanced, Common.DiagnosticSwitches.BaseService, "{0} Stopped.", FriendlyName);
+            TraceWriter.WriteFormattedLine(TraceWriterLevel.Advanced, DiagnosticSwitches.BaseService, "{0} Stopped.", FriendlyName);
         }
     }
 }

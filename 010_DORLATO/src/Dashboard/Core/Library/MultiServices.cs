@@ -1,5 +1,6 @@
 using DORLATO.Dashboard.Core.Interfaces;
 using DORLATO.Dashboard.Core.BusinessEntities.Collections;
+using Factory = DORLATO.DashBoard.Core.Factory;
 
 
 namespace DORLATO.Dashboard.Core.Library

@@ -4,6 +4,7 @@ using DORLATO.Dashboard.Core.Common;
 using DORLATO.Dashboard.Core.Interfaces;
 using DORLATO.Dashboard.Core.Properties;
 using System.Threading;
+using DiagnosticSwitches = DORLATO.DashBoard.Core.DiagnosticSwitches;
 
 namespace DORLATO.Dashboard.Core.Library
 {

@@ -6,6 +6,7 @@ using DORLATO.Dashboard.Core.Common;
 using DORLATO.Dashboard.Core.Helpers;
 using DORLATO.Dashboard.Core.Interfaces;
 using DORLATO.Dashboard.Core.Properties;
+using Factory = DORLATO.DashBoard.Core.Factory;
 
 namespace DORLATO.Dashboard.Core.BusinessEntities.Collections
 {

@@ -11,7 +11,7 @@ namespace DORLATO.Dashboard.Core.BusinessEntities.Collections
     /// List whose reads and writes all go through the base class's safe read and write helpers;
     /// when SortComparer is set, every insert keeps the items in comparer order.
     /// </summary>
-    public class ThreadSafeList<T> : ThreadSafeCollection<T>, IThreadSafeList<T>
+    public class ThreadSafeList<T> : ThreadSafeCollection<T>, IThreadSafeList<T>, IList
     {
         #region Members
 

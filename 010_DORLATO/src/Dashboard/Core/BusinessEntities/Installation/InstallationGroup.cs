@@ -1,6 +1,7 @@
 using System;
 using System.Collections.ObjectModel;
 using System.Xml.Serialization;
+using Factory = DORLATO.DashBoard.Core.Factory;
 
 namespace DORLATO.Dashboard.Core.BusinessEntities.Installation
 {

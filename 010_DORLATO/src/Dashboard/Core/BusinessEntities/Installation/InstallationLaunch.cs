@@ -1,5 +1,5 @@
 using System.Collections.ObjectModel;
-using DORLATO.Dashboard.Core.BusinessEntities.Install;
+using Factory = DORLATO.DashBoard.Core.Factory;
 using DORLATO.Dashboard.Core.Common;
 
 namespace DORLATO.Dashboard.Core.BusinessEntities.Installation

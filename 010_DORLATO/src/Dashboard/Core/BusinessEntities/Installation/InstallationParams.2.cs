@@ -1,4 +1,5 @@
 using DORLATO.DashBoard.Core.Interfaces;
+using CompositeDevice = DORLATO.Dashboard.Core.BusinessEntities.CompositeDevice;
 using System;
 
 namespace DORLATO.DashBoard.Core.BusinessEntities.Installation

@@ -74,7 +74,7 @@ namespace DORLATO.DashBoard.Core.BusinessEntities.Installation
         {
             // Read on every access, so a change to the setting applies to all platforms without an
             // explicit Architecture.
-            get { return Properties.Settings.Default.DefaultArchitecture; }
+            get { return DORLATO.Dashboard.Core.Properties.Settings.Default.DefaultArchitecture; }
         }
         #endregion Properties
     }

@@ -1,6 +1,6 @@
 using System.Collections.ObjectModel;
 using System.Xml.Serialization;
-using DORLATO.Dashboard.Core.BusinessEntities.Install;
+using Factory = DORLATO.DashBoard.Core.Factory;
 using DORLATO.Dashboard.Core.Common;
 
 namespace DORLATO.Dashboard.Core.BusinessEntities.Installation

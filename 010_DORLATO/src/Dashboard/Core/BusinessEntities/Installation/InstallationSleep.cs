@@ -1,4 +1,3 @@
-using DORLATO.Dashboard.Core.BusinessEntities.Install;
 using DORLATO.Dashboard.Core.Common;
 
 namespace DORLATO.Dashboard.Core.BusinessEntities.Installation

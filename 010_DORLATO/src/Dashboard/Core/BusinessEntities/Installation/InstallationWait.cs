@@ -1,6 +1,5 @@
 using System;
 
-using DORLATO.Dashboard.Core.BusinessEntities.Install;
 using DORLATO.Dashboard.Core.Common;
 
 namespace DORLATO.Dashboard.Core.BusinessEntities.Installation

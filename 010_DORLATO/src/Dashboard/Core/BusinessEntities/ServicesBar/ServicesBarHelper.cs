@@ -1,5 +1,3 @@
-using DORLATO.DashBoard.Core.BusinessEntities.Onlines;
-
 namespace DORLATO.DashBoard.Core.BusinessEntities.ServicesBar
 {
     /// <summary>

@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using DORLATO.Dashboard.Core.BusinessEntities.Install;
 using DORLATO.Dashboard.Core.Common;
 
 namespace DORLATO.Dashboard.Core.BusinessEntities.Updates

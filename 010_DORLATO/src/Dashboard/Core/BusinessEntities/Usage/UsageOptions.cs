@@ -1,6 +1,3 @@
-using DORLATO.Dashboard.Core.Serializer;
-using DORLATO.Dashboard.Core.Serializer.Interfaces;
-
 namespace DORLATO.Dashboard.Core.BusinessEntities.Usage
 {
     public class ConsumptionOptions : NotifyObject

@@ -1,4 +1,3 @@
-using DORLATO.Dashboard.Core.BusinessEntities.Extra;
 using DORLATO.Dashboard.Core.BusinessEntities.Vpn;
 using System;
 using DORLATO.DashBoard.Core.BusinessEntities;

@@ -1,4 +1,3 @@
-using DORLATO.Dashboard.Core.BusinessEntities.Extra;
 using System;
 
 //summary	
