@@ -421,7 +421,7 @@ namespace DORLATO.DashBoard.Core
                 return path1 ?? path2;
             }
 
-            return path1.TrimEnd(Path.AltDirectorySeparatorChar) + Path.AltDirectorySeparatorChar + path2.TrimStart(Path.AltDirectorySeparatorChar);
+            return path1.TrimEnd('/') + "/" + path2.TrimStart('/');
         }
 
         /// <summary>
