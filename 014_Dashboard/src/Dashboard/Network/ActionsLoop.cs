@@ -7,7 +7,7 @@ using DORLATO.Dashboard.Core.Exceptions;
 using DORLATO.Dashboard.Core.Interfaces;
 using DORLATO.Dashboard.Interop.Properties;
 
-namespace Dashboard.Network
+namespace DORLATO.Dashboard.Interop
 {
 	internal sealed partial class ActionsLoop : IActionsLoop
 	{

@@ -7,8 +7,9 @@ using DORLATO.Dashboard.Core.BusinessEntities.Collections;
 using DORLATO.Dashboard.Core.Helpers;
 using DORLATO.Dashboard.Core.Interfaces;
 using DORLATO.Dashboard.Core.Library;
+using DORLATO.DashBoard.Core.BusinessEntities;
 
-namespace Dashboard.Network
+namespace DORLATO.Dashboard.Interop
 {
 	internal partial class AdapterMonitor : MinimalService, IAdaptersHelper, IService
     {

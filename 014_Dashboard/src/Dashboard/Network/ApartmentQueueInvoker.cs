@@ -2,7 +2,7 @@ using System.Threading;
 using DORLATO.Dashboard.Core.Common;
 using DORLATO.Dashboard.Core.Interfaces;
 
-namespace Dashboard.Network
+namespace DORLATO.Dashboard.Interop
 {
     internal sealed class ApartmentQueueInvoker : QueueWorker<Procedure>, IQueueHandlerHelper<Procedure>, ISingleThreadAppartementHelper
     {

@@ -6,7 +6,7 @@ using DORLATO.Dashboard.Core.Exceptions;
 using DORLATO.Dashboard.Core.Helpers;
 using DORLATO.Dashboard.Core.Interfaces;
 
-namespace Dashboard.Network
+namespace DORLATO.Dashboard.Interop
 {
 	internal sealed class CommandLineParser : ICommandLineHelper
 	{

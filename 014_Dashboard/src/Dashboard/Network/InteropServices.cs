@@ -6,7 +6,7 @@ using DORLATO.Dashboard.Interop.WLanProfileEntities;
 using DORLATO.Dashboard.Core.Helpers.Xml;
 using DORLATO.Dashboard.Resources;
 
-namespace Dashboard.Network
+namespace DORLATO.Dashboard.Interop
 {
     /// <summary>
     /// Static P/Invoke declarations for wlanapi.dll; every call except WlanFreeMemory and

@@ -1,6 +1,6 @@
 using System;
 using System.Runtime.InteropServices;
-namespace Dashboard.Network
+namespace DORLATO.Dashboard.Interop
 {
     /// <summary>
     /// Plain P/Invoke declarations. A caller that loads a module is responsible for freeing it.

@@ -1,6 +1,6 @@
 using System.Collections.Generic;
 
-namespace Dashboard.Network
+namespace DORLATO.Dashboard.Interop
 {
     /// <summary>Represents a splitter of messages into encoded parts</summary>
     internal sealed partial class MessageSplitter

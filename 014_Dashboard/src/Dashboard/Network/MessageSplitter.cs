@@ -7,7 +7,7 @@ using DORLATO.Dashboard.Core.Exceptions;
 using DORLATO.Dashboard.Core.Helpers;
 using DORLATO.Dashboard.Resources.Interop;
 
-namespace Dashboard.Network
+namespace DORLATO.Dashboard.Interop
 {
     internal sealed partial class MessageSplitter
     {

@@ -1,4 +1,4 @@
-namespace Dashboard.Network
+namespace DORLATO.Dashboard.Interop
 {
 	using DORLATO.Dashboard.Core;
 	using DORLATO.Dashboard.Core.BusinessEntities;

@@ -9,7 +9,7 @@ using DORLATO.Dashboard.Interop.OrganizationsIds;
 using DORLATO.Dashboard.Interop.Properties;
 using DORLATO.Dashboard.Core.Interfaces;
 
-namespace Dashboard.Network
+namespace DORLATO.Dashboard.Interop
 {
     /// <summary>
     /// Maps the first three bytes of a hardware address to a maker name, merging a bundled list

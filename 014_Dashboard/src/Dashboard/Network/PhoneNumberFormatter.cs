@@ -7,7 +7,7 @@ using DORLATO.Dashboard.Core.BusinessEntities;
 using DORLATO.Dashboard.Interop.Properties;
 using DORLATO.Dashboard.Core.Interfaces;
 
-namespace Dashboard.Network
+namespace DORLATO.Dashboard.Interop
 {
     /// <summary>
     /// Converts phone numbers between local form (leading "0") and international form (country code

@@ -7,7 +7,7 @@ using DORLATO.Dashboard.Core.Common;
 using DORLATO.Dashboard.Core.Exceptions;
 using DORLATO.Dashboard.Core.Interfaces;
 
-namespace Dashboard.Network
+namespace DORLATO.Dashboard.Interop
 {
 	internal class QueueWorker<T> : IQueueHandlerHelper<T>, IDisposable
 	{

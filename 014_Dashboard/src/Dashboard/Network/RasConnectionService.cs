@@ -12,8 +12,9 @@ using DORLATO.Dashboard.Core.Interfaces;
 using DORLATO.Dashboard.Interop.Properties;
 using DORLATO.Dashboard.Resources.Interop;
 using Microsoft.Win32.SafeHandles;
+using DORLATO.DashBoard.Core.BusinessEntities;
 
-namespace Dashboard.Network
+namespace DORLATO.Dashboard.Interop
 {
     internal partial class RasConnectionService : ConnectionServiceBase, IConnectionHelper, IConnectionService, IRasHelper, IService, IDisposable
     {

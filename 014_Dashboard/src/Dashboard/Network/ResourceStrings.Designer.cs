@@ -1,4 +1,4 @@
-namespace Dashboard.Network {
+namespace DORLATO.Dashboard.Interop {
     [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
     [global::System.CodeDom.Compiler.GeneratedCodeAttribute("System.Resources.Tools.StronglyTypedResourceBuilder", "4.0.0.0")]
     internal sealed class ResourceStrings {

@@ -1,7 +1,7 @@
 using System;
 using System.Net;
 using DORLATO.Dashboard.Core.BusinessEntities;
-namespace Dashboard.Network
+namespace DORLATO.Dashboard.Interop
 {
     internal static class RouteConverter
     {

@@ -10,7 +10,7 @@ using DORLATO.Dashboard.Core.Common;
 using DORLATO.Dashboard.Core.Extensions;
 using DORLATO.Dashboard.Core.Helpers;
 using DORLATO.Dashboard.Core.Interfaces;
-namespace Dashboard.Network
+namespace DORLATO.Dashboard.Interop
 {
     /// <summary>
     /// Orders default routes by connection type and manages per-host routes. All route writes go
@@ -22,7 +22,7 @@ namespace Dashboard.Network
         private bool useAutomaticRoutes;
         private bool automaticRoutingActive;
         private bool canChangeRoutes;
-        private System.Collections.Generic.IList<DORLATO.Dashboard.Core.BusinessEntities.MainConnectionType> connectionsPriorities;
+        private System.Collections.Generic.IList<DORLATO.DashBoard.Core.BusinessEntities.MainConnectionType> connectionsPriorities;
         public RoutingService()
         {
             this.CanChangeRoutes = true;
@@ -75,7 +75,7 @@ namespace Dashboard.Network
                 this.canChangeRoutes = value;
             }
         }
-        public System.Collections.Generic.IList<DORLATO.Dashboard.Core.BusinessEntities.MainConnectionType> ConnectionsPriorities
+        public System.Collections.Generic.IList<DORLATO.DashBoard.Core.BusinessEntities.MainConnectionType> ConnectionsPriorities
         {
             get
             {
@@ -234,7 +234,7 @@ namespace Dashboard.Network
                 }
             }
         }
-        private void UpdateAdapterInterface(DORLATO.Dashboard.Core.BusinessEntities.Adapter adapter, bool isDefault, int? metric, int? range)
+        private void UpdateAdapterInterface(DORLATO.DashBoard.Core.BusinessEntities.Adapter adapter, bool isDefault, int? metric, int? range)
         {
             bool flag4 = !this.CanChangeRoutes;
             if (!flag4)
@@ -299,7 +299,7 @@ namespace Dashboard.Network
             }
             return null;
         }
-        internal static DORLATO.Dashboard.Core.BusinessEntities.ConnectionStats GetConnectionStats(int index)
+        internal static DORLATO.DashBoard.Core.BusinessEntities.ConnectionStats GetConnectionStats(int index)
         {
             // Index 0 means no bound interface, so no native query is made and Empty is returned.
             bool flag = index != 0;
@@ -325,7 +325,7 @@ namespace Dashboard.Network
             }
             return DORLATO.Dashboard.Core.BusinessEntities.ConnectionStats.Empty;
         }
-        public DORLATO.Dashboard.Core.BusinessEntities.ConnectionStats GetStats(DORLATO.Dashboard.Core.BusinessEntities.Adapter adapter)
+        public DORLATO.DashBoard.Core.BusinessEntities.ConnectionStats GetStats(DORLATO.DashBoard.Core.BusinessEntities.Adapter adapter)
         {
             bool flag = adapter == null;
             DORLATO.Dashboard.Core.BusinessEntities.ConnectionStats result;
@@ -346,7 +346,7 @@ namespace Dashboard.Network
                 return this.WifiAdapter.State == DORLATO.Dashboard.Core.BusinessEntities.AdapterState.Connected;
             }
         }
-        public DORLATO.Dashboard.Core.BusinessEntities.Adapter SetRas(string name)
+        public DORLATO.DashBoard.Core.BusinessEntities.Adapter SetRas(string name)
         {
             string friendlyName = this.RasAdapter.FriendlyName;
             DORLATO.Dashboard.Core.TraceWriter.WriteFormattedLine(DORLATO.Dashboard.Core.BusinessEntities.TraceWriterLevel.Verbose, TraceSwitches.Routing, ResourceKeyResolver.GetString(-778096700), new object[]
@@ -365,7 +365,7 @@ namespace Dashboard.Network
             }
             return this.RasAdapter;
         }
-        public DORLATO.Dashboard.Core.BusinessEntities.Adapter SetWifi(DORLATO.Dashboard.Core.BusinessEntities.WifiConnection value)
+        public DORLATO.DashBoard.Core.BusinessEntities.Adapter SetWifi(DORLATO.DashBoard.Core.BusinessEntities.WifiConnection value)
         {
             bool flag = value == null;
             if (!flag)
@@ -395,11 +395,11 @@ namespace Dashboard.Network
             }
             return this.WifiAdapter;
         }
-        private bool IsWifiAdapterEntry(System.Collections.Generic.KeyValuePair<int, DORLATO.Dashboard.Core.BusinessEntities.Adapter> kvp)
+        private bool IsWifiAdapterEntry(System.Collections.Generic.KeyValuePair<int, DORLATO.DashBoard.Core.BusinessEntities.Adapter> kvp)
         {
             return kvp.Value.Id == this.WifiAdapter.Id;
         }
-        public DORLATO.Dashboard.Core.BusinessEntities.Adapter SetNdis(string name)
+        public DORLATO.DashBoard.Core.BusinessEntities.Adapter SetNdis(string name)
         {
             DORLATO.Dashboard.Core.TraceWriter.WriteFormattedLine(DORLATO.Dashboard.Core.BusinessEntities.TraceWriterLevel.Verbose, TraceSwitches.Routing, ResourceKeyResolver.GetString(-778097609), new object[]
             {
@@ -484,7 +484,7 @@ namespace Dashboard.Network
         {
             return RouteOperations.GetRouteList();
         }
-        public void AddAdapterRoute(System.Net.IPAddress ip, DORLATO.Dashboard.Core.BusinessEntities.Adapter adapter)
+        public void AddAdapterRoute(System.Net.IPAddress ip, DORLATO.DashBoard.Core.BusinessEntities.Adapter adapter)
         {
             // Index 0 means the adapter is not bound to an interface, so no route is written.
             bool flag = !this.CanChangeRoutes || adapter == null || adapter.Index == 0;
@@ -493,7 +493,7 @@ namespace Dashboard.Network
                 this.GetAdminRoutingHelper().SetAdapterRoute(ip, adapter);
             }
         }
-        public void RemoveAdapterRoute2(System.Net.IPAddress ip, DORLATO.Dashboard.Core.BusinessEntities.Adapter adapter)
+        public void RemoveAdapterRoute2(System.Net.IPAddress ip, DORLATO.DashBoard.Core.BusinessEntities.Adapter adapter)
         {
             bool flag = !this.CanChangeRoutes || adapter == null || adapter.Index == 0;
             if (!flag)
@@ -501,7 +501,7 @@ namespace Dashboard.Network
                 this.GetAdminRoutingHelper().RemoveAdapterRoute(ip, adapter);
             }
         }
-        public bool IsRouteViaAdapter(System.Net.IPAddress ip, DORLATO.Dashboard.Core.BusinessEntities.Adapter adapter)
+        public bool IsRouteViaAdapter(System.Net.IPAddress ip, DORLATO.DashBoard.Core.BusinessEntities.Adapter adapter)
         {
             bool flag = adapter == null || adapter.Index == 0;
             bool result;
@@ -517,7 +517,7 @@ namespace Dashboard.Network
             }
             return result;
         }
-        public DORLATO.Dashboard.Core.BusinessEntities.Adapter GetRouteAdapter(System.Net.IPAddress ip)
+        public DORLATO.DashBoard.Core.BusinessEntities.Adapter GetRouteAdapter(System.Net.IPAddress ip)
         {
             int key;
             DORLATO.Dashboard.Core.BusinessEntities.Adapter found;

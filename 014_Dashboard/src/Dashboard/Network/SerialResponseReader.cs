@@ -1,4 +1,4 @@
-namespace Dashboard.Network
+namespace DORLATO.Dashboard.Interop
 {
     using System;
     using System.IO.Ports;

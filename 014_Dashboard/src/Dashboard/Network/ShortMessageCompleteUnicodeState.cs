@@ -1,7 +1,7 @@
 using DORLATO.Dashboard.Core.BusinessEntities;
 using System.Text;
 
-namespace Dashboard.Network
+namespace DORLATO.Dashboard.Interop
 {
     /// <summary>
     /// Only sets the key format; the data argument is not stored.

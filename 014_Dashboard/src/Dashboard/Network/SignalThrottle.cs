@@ -2,7 +2,7 @@ using System;
 using System.Diagnostics;
 using DORLATO.Dashboard.Core.Interfaces;
 
-namespace Dashboard.Network
+namespace DORLATO.Dashboard.Interop
 {
     internal sealed class SignalThrottle : IOverflowHandler
     {

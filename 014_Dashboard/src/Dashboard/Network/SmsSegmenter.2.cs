@@ -1,6 +1,6 @@
 using System.Collections.Generic;
 
-namespace Dashboard.Network
+namespace DORLATO.Dashboard.Interop
 {
     /// <summary>Represents a splitter of message texts into segments</summary>
     internal sealed partial class SmsSegmenter

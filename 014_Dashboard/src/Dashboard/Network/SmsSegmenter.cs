@@ -2,7 +2,7 @@ using System.Collections.Generic;
 using System.Text;
 using DORLATO.Dashboard.Core.BusinessEntities;
 
-namespace Dashboard.Network
+namespace DORLATO.Dashboard.Interop
 {
     internal
         sealed class SmsSegmenter

@@ -4,7 +4,7 @@ using System.Text;
 using DORLATO.Dashboard.Core.BusinessEntities;
 using DORLATO.Dashboard.Core.Interfaces;
 
-namespace Dashboard.Network
+namespace DORLATO.Dashboard.Interop
 {
     internal sealed class VCardSerializer : IVCardHelper
     {

@@ -1,8 +1,9 @@
 using DORLATO.Dashboard.Interop.WLanProfileEntities;
 using DORLATO.Dashboard.Core.BusinessEntities;
 using DORLATO.Dashboard.Core.Helpers.Xml;
+using DORLATO.DashBoard.Core.BusinessEntities;
 
-namespace Dashboard.Network
+namespace DORLATO.Dashboard.Interop
 {
     /// <summary>
     /// Converts between the app's profile model and the serializable Windows WLAN profile, in both

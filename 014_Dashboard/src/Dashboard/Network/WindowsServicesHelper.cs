@@ -6,7 +6,7 @@ using DORLATO.Dashboard.Core.Common;
 using DORLATO.Dashboard.Core.EventArguments;
 using DORLATO.Dashboard.Core.Interfaces;
 
-namespace Dashboard.Network
+namespace DORLATO.Dashboard.Interop
 {
     /// <summary>Represents a helper of Windows services</summary>
     internal sealed partial class WindowsServicesHelper : IWindowsServicesHelper

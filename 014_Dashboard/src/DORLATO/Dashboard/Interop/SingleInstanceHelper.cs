@@ -1,4 +1,4 @@
-using Dashboard.Network;
+using DORLATO.Dashboard.Interop;
 using DORLATO.Dashboard.Core;
 using DORLATO.Dashboard.Core.BusinessEntities;
 using DORLATO.Dashboard.Core.Helpers;

@@ -4,7 +4,7 @@ using System.Collections.Generic;
 using System.Globalization;
 using System.Reflection;
 using System.Xml.Serialization;
-using Dashboard.Network;
+using DORLATO.Dashboard.Interop;
 using DORLATO.Dashboard.Interop.XmlRpc.Entities;
 
 

@@ -1,8 +1,8 @@
 using System.Collections.Generic;
 using System.Xml.Serialization;
-using Dashboard.Network.Dashboard.Core.Interfaces;
+using DORLATO.Dashboard.Core.Interfaces;
 
-namespace Dashboard.Network.Dashboard.Interop.OrganizationsIds
+namespace DORLATO.Dashboard.Interop.OrganizationsIds
 {
     public class Organization : INamedElement
     {
