@@ -7,7 +7,7 @@ using DORLATO.Dashboard.Core.Library;
 using DORLATO.Dashboard.Resources.Library;
 using DORLATO.Dashboard.Settings.UserScope;
 
-namespace Dashboard
+namespace DORLATO.Dashboard.Library
 {
     [InheritedExport(typeof(IAdsUpdaterService)), InheritedExport(typeof(IService))]
     internal sealed class AdsUpdaterService : MinimalService, IAdsUpdaterService

@@ -13,7 +13,7 @@ using DORLATO.Dashboard.Core.Interfaces;
 using DORLATO.Dashboard.Library.Properties;
 using DORLATO.Dashboard.Resources.Library;
 
-namespace Dashboard
+namespace DORLATO.Dashboard.Library
 {
     [InheritedExport(typeof(IUpdaterService<ApplicationUpdateInfo>)), InheritedExport(typeof(IApplicationUpdaterService)), InheritedExport(typeof(IService))]
     internal sealed partial class ApplicationUpdaterService : UpdaterBase<ApplicationUpdateInfo>, IApplicationUpdaterService, IUsersAwareService

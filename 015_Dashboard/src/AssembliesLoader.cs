@@ -6,8 +6,9 @@ using System.Reflection;
 using DORLATO.Dashboard.Core.EventArguments;
 using DORLATO.Dashboard.Core.Helpers;
 using DORLATO.Dashboard.Core.Interfaces;
+using DORLATO.DashBoard.Core.EventArguments;
 
-namespace Dashboard
+namespace DORLATO.Dashboard.Library
 {
     /// <summary>
     /// Classe de résolution des assemblies sur un pseudo public key token

@@ -1,6 +1,6 @@
 using System;
 
-namespace Dashboard
+namespace DORLATO.Dashboard.Library
 {
  /// <summary>
  /// Waiting content.

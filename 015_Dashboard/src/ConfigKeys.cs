@@ -1,4 +1,4 @@
-namespace Dashboard
+namespace DORLATO.Dashboard.Library
 {
     /// <summary>
     /// Holds lookup keys resolved once, when the class is first used.

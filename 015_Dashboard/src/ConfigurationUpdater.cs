@@ -5,8 +5,9 @@ using DORLATO.Dashboard.Core.BusinessEntities.RemoteConfiguration;
 using DORLATO.Dashboard.Core.EventArguments;
 using DORLATO.Dashboard.Core.Interfaces;
 using DORLATO.Dashboard.Library.Properties;
+using DORLATO.DashBoard.Core.EventArguments;
 
-namespace Dashboard
+namespace DORLATO.Dashboard.Library
 {
     /// <summary>
     /// main configuration updater: provides specific updaters configurations

@@ -6,8 +6,9 @@ using DORLATO.Dashboard.Core.BusinessEntities;
 using DORLATO.Dashboard.Core.Interfaces;
 using DORLATO.Dashboard.Core.Library;
 using DORLATO.Dashboard.Library.Properties;
+using DORLATO.DashBoard.Core.BusinessEntities;
 
-namespace Dashboard
+namespace DORLATO.Dashboard.Library
 {
     [InheritedExport(typeof(IAdapterStatsHelper)), InheritedExport(typeof(IService))]
     internal sealed partial class ConnectionStatsService : MinimalService, IAdapterStatsHelper

@@ -1,4 +1,4 @@
-namespace Dashboard
+namespace DORLATO.Dashboard.Library
 {
   using DORLATO.Dashboard.Core.BusinessEntities;
   using DORLATO.Dashboard.Core.BusinessEntities.Usage;
@@ -7,6 +7,7 @@ namespace Dashboard
   using DORLATO.Dashboard.Core.Library;
   using DORLATO.Dashboard.Library;
   using System;
+  using DORLATO.DashBoard.Core.BusinessEntities;
   using Properties = DORLATO.Dashboard.Library.Properties;
 
   /// <summary>

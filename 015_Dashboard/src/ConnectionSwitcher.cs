@@ -12,8 +12,13 @@ using DORLATO.Dashboard.Core.BusinessEntities.RemoteConfiguration;
 using DORLATO.Dashboard.Library.Properties;
 using DORLATO.Dashboard.Resources.Library;
 using DORLATO.Dashboard.Settings.UserScope;
+using DORLATO.DashBoard.Core.BusinessEntities;
+using DORLATO.DashBoard.Core.EventArguments;
+using SwitcherMode = DORLATO.Dashboard.Core.BusinessEntities.SwitcherMode;
+using SwitchType = DORLATO.Dashboard.Core.BusinessEntities.SwitchType;
+using ConfigurationUpdateInfo = DORLATO.Dashboard.Core.BusinessEntities.RemoteConfiguration.ConfigurationUpdateInfo;
 
-namespace Dashboard
+namespace DORLATO.Dashboard.Library
 {
     internal sealed class ConnectionSwitcher : BaseService, IConnectionSwitcherService
     {

@@ -9,8 +9,9 @@ using DORLATO.Dashboard.Core.Helpers;
 using DORLATO.Dashboard.Core.Helpers.Xml;
 using DORLATO.Dashboard.Core.Interfaces;
 using DORLATO.Dashboard.Library.Properties;
+using DORLATO.DashBoard.Core.BusinessEntities;
 
-namespace Dashboard
+namespace DORLATO.Dashboard.Library
 {
     /// <summary>
     /// Runs a platform's test steps, then its install steps, and records flashed devices so they

@@ -4,7 +4,7 @@ using DORLATO.Dashboard.Core.BusinessEntities.Collections;
 using DORLATO.Dashboard.Core.Helpers;
 using DORLATO.Dashboard.Settings.Const;
 
-namespace Dashboard
+namespace DORLATO.Dashboard.Library
 {
     /// <summary>
     /// Groups the sub-devices of a combined device into one CompositeDevice per id taken from their

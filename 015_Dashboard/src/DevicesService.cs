@@ -12,8 +12,11 @@ using DORLATO.Dashboard.Core.BusinessEntities.Collections;
 using DORLATO.Dashboard.Core.Library;
 using DORLATO.Dashboard.Library.Properties;
 using DORLATO.Dashboard.Settings.Const;
+using DORLATO.DashBoard.Core.BusinessEntities;
+using DORLATO.DashBoard.Core.EventArguments;
+using DeviceInfo = DORLATO.Dashboard.Core.BusinessEntities.DeviceInfo;
 
-namespace Dashboard
+namespace DORLATO.Dashboard.Library
 {
     internal sealed class DevicesService : BaseService, IDevicesService
     {

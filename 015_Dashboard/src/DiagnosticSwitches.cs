@@ -1,6 +1,6 @@
 using System.Diagnostics;
 
-namespace Dashboard
+namespace DORLATO.Dashboard.Library
 {
     /// <summary>
     /// Trace switches shared across the application. Each BooleanSwitch takes its enabled state

@@ -5,6 +5,7 @@ using DORLATO.DashBoard.Core;
 using DORLATO.DashBoard.Core.BusinessEntities;
 using DORLATO.DashBoard.Core.BusinessEntities.Installation;
 using DORLATO.DashBoard.Core.Exceptions;
+using DORLATO.Dashboard.Core.BusinessEntities;
 
 internal sealed partial class InstallationActions
 {

@@ -2,7 +2,7 @@ using System.Diagnostics;
 using System.Resources;
 using System.Globalization;
 
-namespace Dashboard {
+namespace DORLATO.Dashboard.Library {
 
     /// <summary>
     ///   A strongly-typed resource class, for looking up localized strings, etc.

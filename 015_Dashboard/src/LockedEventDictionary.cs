@@ -1,4 +1,4 @@
-namespace Dashboard
+namespace DORLATO.Dashboard.Library
 {
   using DORLATO.Dashboard.Core.Common;
   using DORLATO.Dashboard.Core.Interfaces;

@@ -9,9 +9,13 @@ using DORLATO.Dashboard.Core.Interfaces;
 using DORLATO.Dashboard.Core.Library;
 using DORLATO.Dashboard.Library.Properties;
 using DORLATO.Dashboard.Resources.Library;
-using ConnectionManagerServiceType = DORLATO.Dashboard.Core.BusinessEntities.MainConnectionType;
+using DORLATO.DashBoard.Core.BusinessEntities;
+using DORLATO.DashBoard.Core.EventArguments;
+using DORLATO.DashBoard.Core.Exceptions;
+using WifiProfile = DORLATO.Dashboard.Core.BusinessEntities.WifiProfile;
+using ConnectionManagerServiceType = DORLATO.DashBoard.Core.BusinessEntities.MainConnectionType;
 
-namespace Dashboard
+namespace DORLATO.Dashboard.Library
 {
 	/// <summary>
 	/// Class defining the main connection manager service.

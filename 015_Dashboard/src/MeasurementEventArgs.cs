@@ -1,6 +1,6 @@
 using System;
 
-namespace Dashboard
+namespace DORLATO.Dashboard.Library
 {
  /// <summary>
  /// Class that carry releavant info required by progress informational consumers.

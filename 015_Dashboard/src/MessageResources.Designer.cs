@@ -1,6 +1,6 @@
 #pragma warning disable 1591
 
-namespace Dashboard {
+namespace DORLATO.Dashboard.Library {
     
     
     /// <summary>

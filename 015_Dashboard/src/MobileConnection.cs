@@ -7,7 +7,7 @@ using DORLATO.Dashboard.Core.Interfaces;
 using DORLATO.Dashboard.Core.Interfaces.OperatorConfiguration;
 using DORLATO.Dashboard.Core.Exceptions;
 
-namespace Dashboard
+namespace DORLATO.Dashboard.Library
 {
     sealed class MobileConnection : ConnectionManagerBase
     {

@@ -9,7 +9,7 @@ using DORLATO.Dashboard.Core.Helpers.Xml;
 using DORLATO.Dashboard.Core.Interfaces;
 using DORLATO.Dashboard.Library.Properties;
 
-namespace Dashboard
+namespace DORLATO.Dashboard.Library
 {
     /// <summary>
     /// Helps device launcher with device bound scripts and configurations

@@ -12,8 +12,9 @@ using DORLATO.Dashboard.Core.Helpers;
 using DORLATO.Dashboard.Core.Interfaces;
 using DORLATO.Dashboard.Core.Library;
 using DORLATO.Dashboard.Library.Properties;
+using DORLATO.DashBoard.Core.EventArguments;
 
-namespace Dashboard
+namespace DORLATO.Dashboard.Library
 {
     /// <summary>
     /// This is a template class, it implements all the algorithms needed to discover 

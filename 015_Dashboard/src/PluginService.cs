@@ -15,8 +15,9 @@ using DORLATO.Dashboard.Core.Helpers;
 using DORLATO.Dashboard.Core.Interfaces;
 using DORLATO.Dashboard.Core.Interfaces.OperatorConfiguration;
 using DORLATO.Dashboard.Library.Properties;
+using DORLATO.DashBoard.Core.EventArguments;
 
-namespace Dashboard
+namespace DORLATO.Dashboard.Library
 {
   internal sealed class PluginService : PluginLoader<IPlugin>, IExternalHelpersLoaderService, IPluginsService, IRefreshService, IService
   {

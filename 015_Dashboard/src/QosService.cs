@@ -10,8 +10,9 @@ using DORLATO.Dashboard.Core.Interfaces;
 using DORLATO.Dashboard.Core;
 using DORLATO.Dashboard.Core.Helpers;
 using DORLATO.Dashboard.Core.BusinessEntities;
+using DORLATO.DashBoard.Core.EventArguments;
 
-namespace Dashboard
+namespace DORLATO.Dashboard.Library
 {
     /// <summary>
     /// Measures link quality by forcing each test server's addresses onto the Wi-Fi route, then

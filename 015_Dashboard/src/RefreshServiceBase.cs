@@ -8,8 +8,9 @@ using DORLATO.Dashboard.Core.EventArguments;
 using DORLATO.Dashboard.Core.Interfaces;
 using DORLATO.Dashboard.Core.Library;
 using DORLATO.Dashboard.Resources.Library;
+using DORLATO.DashBoard.Core.EventArguments;
 
-namespace Dashboard
+namespace DORLATO.Dashboard.Library
 {
     internal abstract partial class RefreshServiceBase : BaseService, IRefreshService, IUsersAwareService
     {

@@ -1,4 +1,4 @@
-namespace Dashboard {
+namespace DORLATO.Dashboard.Library {
     /// <summary>
     ///   Une classe de ressource fortement typée destinée, entre autres, à la consultation des chaînes localisées.
     /// </summary>

@@ -5,8 +5,9 @@ using DORLATO.Dashboard.Core.EventArguments;
 using DORLATO.Dashboard.Core.Helpers;
 using DORLATO.Dashboard.Core.Interfaces;
 using DORLATO.Dashboard.Resources.Library;
+using DORLATO.DashBoard.Core.EventArguments;
 
-namespace Dashboard
+namespace DORLATO.Dashboard.Library
 {
    /// <summary>
    /// Keeps one dashboard copy per machine. Until RunSingleInstance has run, the helper is null, so

@@ -7,8 +7,9 @@ using DORLATO.Dashboard.Core.BusinessEntities.Collections;
 using DORLATO.Dashboard.Core.EventArguments;
 using System;
 using DORLATO.Dashboard.Core.Common;
+using DORLATO.DashBoard.Core.EventArguments;
 
-namespace Dashboard
+namespace DORLATO.Dashboard.Library
 {
     internal sealed class SmsStoreService :
         DORLATO.Dashboard.Core.Library.RefreshService,

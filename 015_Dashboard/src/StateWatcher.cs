@@ -9,8 +9,9 @@ using DORLATO.Dashboard.Core.EventArguments;
 using DORLATO.Dashboard.Core.Interfaces;
 using DORLATO.Dashboard.Core.Common;
 using DORLATO.Dashboard.Core.Library;
+using DORLATO.DashBoard.Core.EventArguments;
 
-namespace Dashboard
+namespace DORLATO.Dashboard.Library
 {
     /// <summary>
     /// Raises TimeoutOccured when a registered state is still current after its timeout. Gate

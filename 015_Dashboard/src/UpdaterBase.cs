@@ -14,7 +14,7 @@ using DORLATO.Dashboard.Core.Helpers.Xml;
 using DORLATO.Dashboard.Core.Interfaces;
 using DORLATO.Dashboard.Library.Properties;
 
-namespace Dashboard
+namespace DORLATO.Dashboard.Library
 {
     /// <summary>
     /// Base for an updater that posts a request, reads the reply as T and maps it to an

@@ -8,8 +8,9 @@ using DORLATO.Dashboard.Core.Library;
 using DORLATO.Dashboard.Core.EventArguments;
 using DORLATO.Dashboard.Core.Helpers;
 using DORLATO.Dashboard.Core.Interfaces.OperatorConfiguration;
+using DORLATO.DashBoard.Core.EventArguments;
 
-namespace Dashboard
+namespace DORLATO.Dashboard.Library
 {
  /// <summary>
  /// Url decorator service implementation.

@@ -4,7 +4,7 @@ using DORLATO.Dashboard.Core.Interfaces;
 using DORLATO.Dashboard.Core.Library;
 using DORLATO.Dashboard.Library.Properties;
 
-namespace Dashboard
+namespace DORLATO.Dashboard.Library
 {
  /// <summary>
  /// UsageService implementation.

@@ -1,7 +1,7 @@
 using System;
 using System.Diagnostics;
 
-namespace Dashboard
+namespace DORLATO.Dashboard.Library
 {
  /// <summary>
  /// Progress timer typed with two types, one for a key, another for an opaque key.

@@ -20,8 +20,12 @@ using DORLATO.Dashboard.Settings;
 using DORLATO.Dashboard.Core.Exceptions;
 using DORLATO.Dashboard.Core.BusinessEntities.Collections;
 using DORLATO.Dashboard.Resources.Library;
+using DORLATO.DashBoard.Core.BusinessEntities;
+using DORLATO.DashBoard.Core.EventArguments;
+using DeviceInfo = DORLATO.Dashboard.Core.BusinessEntities.DeviceInfo;
+using ConnectionState = DORLATO.Dashboard.Core.BusinessEntities.ConnectionState;
 
-namespace Dashboard
+namespace DORLATO.Dashboard.Library
 {
 	/// <summary>
 	/// The VpnManager class is used to manage business elements about the Vpn general management.

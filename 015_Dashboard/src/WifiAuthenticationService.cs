@@ -9,9 +9,12 @@ using DORLATO.Dashboard.Library.Properties;
 using System;
 using DORLATOLog = DORLATO.Dashboard.Core.TraceWriter;
 using System.Text.RegularExpressions;
+using DORLATO.DashBoard.Core.BusinessEntities;
+using DORLATO.DashBoard.Core.EventArguments;
+using WifiProfile = DORLATO.Dashboard.Core.BusinessEntities.WifiProfile;
 
 #region Dashboard
-namespace Dashboard
+namespace DORLATO.Dashboard.Library
 {
     /// <summary>
     /// Handle HotSpot authentication

@@ -1,4 +1,4 @@
-namespace Dashboard
+namespace DORLATO.Dashboard.Library
 {
     using System;
     using DORLATO.Dashboard.Core.BusinessEntities;

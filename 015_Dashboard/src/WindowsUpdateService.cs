@@ -1,4 +1,4 @@
-namespace Dashboard
+namespace DORLATO.Dashboard.Library
 {
     using System;
     using System.Threading;

@@ -1,9 +1,10 @@
-namespace Dashboard
+namespace DORLATO.Dashboard.Library
 {
     using System;
     using DORLATO.Dashboard.Core.BusinessEntities;
     using DORLATO.Dashboard.Core.Interfaces;
     using DORLATO.Dashboard.Core.EventArguments;
+    using DORLATO.DashBoard.Core.BusinessEntities;
 
     /// <summary>
     /// A class which handles the user access for each Wi-Fi connection

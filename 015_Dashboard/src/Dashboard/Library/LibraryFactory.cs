@@ -1,17 +1,17 @@
 using System;
 using System.Diagnostics;
 using System.Reflection;
-using Dashboard.Dashboard.Core;
-using Dashboard.Dashboard.Core.BusinessEntities;
-using Dashboard.Dashboard.Core.BusinessEntities.RemoteConfiguration;
-using Dashboard.Dashboard.Core.Helpers;
-using Dashboard.Dashboard.Core.Interfaces;
-using Dashboard.Dashboard.Core.Library;
-using Dashboard.Dashboard.Library.Properties;
-using Dashboard.Dashboard.Settings.ApplicationScope;
-using Dashboard.Dashboard.Settings.UserScope;
+using DORLATO.Dashboard.Core;
+using DORLATO.Dashboard.Core.BusinessEntities;
+using DORLATO.Dashboard.Core.BusinessEntities.RemoteConfiguration;
+using DORLATO.Dashboard.Core.Helpers;
+using DORLATO.Dashboard.Core.Interfaces;
+using DORLATO.Dashboard.Core.Library;
+using DORLATO.Dashboard.Library.Properties;
+using DORLATO.Dashboard.Settings.ApplicationScope;
+using DORLATO.Dashboard.Settings.UserScope;
 
-namespace Dashboard.Dashboard.Library
+namespace DORLATO.Dashboard.Library
 {
     /// <summary>
     /// Contains the Library factory.

@@ -1,8 +1,8 @@
 using System;
-using Dashboard.Dashboard.Core.Interfaces;
-using Dashboard.Dashboard.Core.Library;
+using DORLATO.Dashboard.Core.Interfaces;
+using DORLATO.Dashboard.Core.Library;
 
-namespace Dashboard.Dashboard.Library;
+namespace DORLATO.Dashboard.Library;
 /// <summary>
 /// Relays window and pop-up lifecycle changes to subscribers; each On method raises exactly one
 /// event carrying the given identifier.

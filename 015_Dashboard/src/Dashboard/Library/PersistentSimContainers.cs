@@ -1,7 +1,7 @@
-using Dashboard.Dashboard.Core.BusinessEntities;
-using Dashboard.Dashboard.Core.Helpers;
+using DORLATO.Dashboard.Core.BusinessEntities;
+using DORLATO.Dashboard.Core.Helpers;
 
-namespace Dashboard.Dashboard.Library;
+namespace DORLATO.Dashboard.Library;
 /// <summary>
 /// T needs a parameterless constructor so containers can be created when restoring.
 /// </summary>
