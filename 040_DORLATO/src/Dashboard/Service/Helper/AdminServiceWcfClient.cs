@@ -8,6 +8,7 @@ using DORLATO.Dashboard.Core.BusinessEntities.Installation;
 using DORLATO.Dashboard.Core.Common;
 using DORLATO.Dashboard.Core.Interfaces;
 using DORLATO.Dashboard.WcfHelper;
+using Adapter = DORLATO.DashBoard.Core.BusinessEntities.Adapter;
 
 namespace DORLATO.Dashboard.Service.Helper
 {
