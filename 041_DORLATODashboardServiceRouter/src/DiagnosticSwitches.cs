@@ -8,6 +8,6 @@ namespace DORLATO.Dashboard.Service.Router
 		/// Gates the Router trace output, for example the route counts written by
 		/// RouterActions.Execute.
 		/// </summary>
-		internal static readonly BooleanSwitch Router = new BooleanSwitch("Router", Resources.DiagSwitch_Router_Description);
+		internal static readonly BooleanSwitch Router = new BooleanSwitch("Router", Properties.Resources.DiagSwitch_Router_Description);
 	}
 }

@@ -32,17 +32,17 @@ namespace DORLATO.Dashboard.Service.Router
             // Compare first according to preferences
             if (TypesPreferences != null)
             {
-	            var typeIndexOfFirst = TypesPreferences.IndexOf(first.NetworkInterfaceType);
-	            var typeIndexOfSecond = TypesPreferences.IndexOf(second.NetworkInterfaceType);
+	            var typeIndexOfFirst = TypesPreferences.IndexOf((ExNetworkInterfaceType)first.NetworkInterfaceType);
+	            var typeIndexOfSecond = TypesPreferences.IndexOf((ExNetworkInterfaceType)second.NetworkInterfaceType);
 	            // If first type has index greater than -1, that means it is mentioned in Preferences. If
-	            // its index is lower than the second - first is better (1)
-	            if (typeIndexOfFirst != -1 && typeIndexOfFirst < typeIndexOfSecond)
+	            // its index is lower than the second's, or the second is not mentioned - first is better (1)
+	            if (typeIndexOfFirst != -1 && (typeIndexOfSecond == -1 || typeIndexOfFirst < typeIndexOfSecond))
 	            {
 		            return 1;
 	            }
 	            // Compare second to type if the second one is preferred. If second has better index than the
-	            // first, the second is better (-1)
-	            if (typeIndexOfSecond != -1 && typeIndexOfFirst > typeIndexOfSecond)
+	            // first, or the first is not mentioned, the second is better (-1)
+	            if (typeIndexOfSecond != -1 && (typeIndexOfFirst == -1 || typeIndexOfFirst > typeIndexOfSecond))
 	            {
 		            return -1;
 	            }

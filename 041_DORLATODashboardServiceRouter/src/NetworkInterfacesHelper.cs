@@ -3,7 +3,7 @@ using System.Linq;
 using System.Net;
 using System.Net.NetworkInformation;
 using System.Net.Sockets;
-using DORLATO.Dashboard.Core;
+using DORLATO.DashBoard.Core;
 using DORLATO.Dashboard.Core.BusinessEntities;
 using DORLATO.Dashboard.Core.Interfaces;
 using DORLATO.Dashboard.Service.Router.BusinessEntities;

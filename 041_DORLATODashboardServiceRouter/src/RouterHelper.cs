@@ -9,7 +9,7 @@ using DORLATO.Dashboard.Core.BusinessEntities;
 using DORLATO.Dashboard.Core.Helpers;
 using DORLATO.Dashboard.Core.Interfaces;
 using DORLATO.Dashboard.Core.Library;
-using DORLATO.Dashboard.Core.TaskManagement;
+using Factory = DORLATO.DashBoard.Core.Factory;
 using DORLATO.Dashboard.Service.Router.BusinessEntities;
 using DORLATO.Dashboard.Service.Router.Properties;
 
@@ -476,12 +476,14 @@ namespace DORLATO.Dashboard.Service.Router
 				{
 					if (mask == null)
 					{
-						// With no mask or prefix, the route is a single host: prefix 32 for IPv4
-						// and 128 for IPv6.
-						mask = IPAddress.None;
+						// With no mask, the prefix length gives it. With no mask or prefix, the
+						// route is a single host: prefix 32 for IPv4 and 128 for IPv6.
+						mask = prefixLength.HasValue ? GetMaskV4(prefixLength.Value) : IPAddress.None;
 					}
+					// Mask and prefix length describe the same destination, so that the route
+					// read back later is the same row (see IsSameRow) and is not replaced again.
 					prefixLength = prefixLength ??
-					               32;
+					               GetPrefixLength(mask);
 				}
 				else
 				{
@@ -494,6 +496,31 @@ namespace DORLATO.Dashboard.Service.Router
 				}
 				actions.PrepareToAdd(index, ip, mask, prefixLength.Value, gateway);
 			}
+		}
+
+		private static IPAddress GetMaskV4(Byte prefixLength)
+		{
+			Int32 bits = Math.Min((Int32)prefixLength, 32);
+			UInt32 mask = bits == 0 ? 0u : UInt32.MaxValue << (32 - bits);
+			return new IPAddress(new[] { (Byte)(mask >> 24), (Byte)(mask >> 16), (Byte)(mask >> 8), (Byte)mask });
+		}
+
+		private static Byte GetPrefixLength(IPAddress mask)
+		{
+			// Counts the leading one bits of the mask.
+			Byte length = 0;
+			foreach (Byte part in mask.GetAddressBytes())
+			{
+				for (Int32 bit = 7; bit >= 0 && (part & (1 << bit)) != 0; bit--)
+				{
+					length++;
+				}
+				if (part != 0xFF)
+				{
+					break;
+				}
+			}
+			return length;
 		}
 
 		private static void PrepareToAddDefault(Int32 index, IPAddress gateway, RouterActions actions)
