@@ -29,6 +29,11 @@ namespace DORLATO.SimEap.AuthLibrary {
             resourceCulture = value;
         }
         
+        internal static byte GetRequestCode() {
+            object obj = GetResourceManager().GetObject("RequestCode", resourceCulture);
+            return ((byte)(obj));
+        }
+        
         internal static byte GetSuccessCode() {
             object obj = GetResourceManager().GetObject("SuccessCode", resourceCulture);
             return ((byte)(obj));

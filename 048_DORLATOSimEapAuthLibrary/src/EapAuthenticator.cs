@@ -3,7 +3,7 @@ using System.Collections.Generic;
 
 using DORLATO.DashBoard.Core;
 using DORLATO.DashBoard.Core.BusinessEntities;
-using DORLATO.DashBoard.Core.Interfaces;
+using DORLATO.Dashboard.Core.Interfaces;
 
 
 namespace DORLATO.SimEap.AuthLibrary

@@ -1,6 +1,6 @@
 using DORLATO.DashBoard.Core;
-using DORLATO.DashBoard.Core.BusinessEntities;
-using DORLATO.DashBoard.Core.Interfaces;
+using DORLATO.Dashboard.Core.BusinessEntities;
+using DORLATO.Dashboard.Core.Interfaces;
 
 
 namespace DORLATO.SimEap.AuthLibrary
