@@ -8,6 +8,7 @@ namespace DORLATO.Dashboard.Settings.Helpers
     using DORLATO.Dashboard.Core.BusinessEntities;
     using DORLATO.Dashboard.Core.EventArguments;
     using DORLATO.Dashboard.Core.Helpers;
+    using Factory = DORLATO.DashBoard.Core.Factory;
 
     /// <summary>
     /// Service pour gérer les restrictions d'écriture sur les paramètres de l'ihm.
