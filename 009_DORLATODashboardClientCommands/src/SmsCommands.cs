@@ -83,6 +83,69 @@ namespace DORLATO.Dashboard.ClientCommands
             private set;
         }
 
+        /// <summary>
+        /// Sends the SMS being written
+        /// </summary>
+        public static RoutedCommand SendSms
+        {
+            get;
+            private set;
+        }
+
+        /// <summary>
+        /// Saves the SMS being written as a draft
+        /// </summary>
+        public static RoutedCommand SaveDraft
+        {
+            get;
+            private set;
+        }
+
+        /// <summary>
+        /// Adds the sender of an SMS to the contacts
+        /// </summary>
+        public static RoutedCommand AddContact
+        {
+            get;
+            private set;
+        }
+
+        /// <summary>
+        /// Edits the selected contact
+        /// </summary>
+        public static RoutedCommand UpdateContact
+        {
+            get;
+            private set;
+        }
+
+        /// <summary>
+        /// Removes the selected contacts
+        /// </summary>
+        public static RoutedCommand RemoveContact
+        {
+            get;
+            private set;
+        }
+
+        /// <summary>
+        /// Exports the selected contacts
+        /// </summary>
+        public static RoutedCommand Export
+        {
+            get;
+            private set;
+        }
+
+        /// <summary>
+        /// Switches the SMS being read between the message view and the chat view
+        /// </summary>
+        public static RoutedCommand Switch
+        {
+            get;
+            private set;
+        }
+
 
         /// <summary>
         /// Each SMS command is created once here, and handlers match it by instance when the
@@ -100,6 +163,13 @@ namespace DORLATO.Dashboard.ClientCommands
             Reply = new ExRoutedCommand();
             Forward = new ExRoutedCommand();
             Resend = new ExRoutedCommand();
+            SendSms = new ExRoutedCommand();
+            SaveDraft = new ExRoutedCommand();
+            AddContact = new ExRoutedCommand();
+            UpdateContact = new ExRoutedCommand();
+            RemoveContact = new ExRoutedCommand();
+            Export = new ExRoutedCommand();
+            Switch = new ExRoutedCommand();
         }
     }
 }

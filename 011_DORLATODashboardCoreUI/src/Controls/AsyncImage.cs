@@ -4,6 +4,7 @@ using System.Windows.Controls;
 using System.Windows.Media;
 
 using DORLATO.Dashboard.Core;
+using Factory = DORLATO.DashBoard.Core.Factory;
 using DORLATO.Dashboard.CoreUI.Helpers;
 using DORLATO.Dashboard.CoreUI.Converters;
 using DORLATO.Dashboard.Core.Common;

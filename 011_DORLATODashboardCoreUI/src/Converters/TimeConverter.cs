@@ -52,11 +52,11 @@ namespace DORLATO.Dashboard.CoreUI.Converters
         {
             switch (type)
             {
-                case UnitType.VolumeInBytes:                    
+                case UnitType.Volume:                    
                     return Units.VolumeBytes;           
-                case UnitType.SpeedInBytes:
+                case UnitType.BytesSpeed:
                     return Units.SpeedBytes;
-                case UnitType.SpeedInBits:
+                case UnitType.BitsSpeed:
                     return Units.SpeedBits;
                 default:
                     // Unknown unit types get an empty list, not null, so AddRange still works.
@@ -79,13 +79,13 @@ namespace DORLATO.Dashboard.CoreUI.Converters
         {
             switch (unit)
             {
-                case TimeUnit.Second:
+                case TimeUnit.Seconds:
                     break;
-                case TimeUnit.Minute:
+                case TimeUnit.Minutes:
                     return TimeSpan.FromMinutes(elementValue);                    
-                case TimeUnit.Hour:
+                case TimeUnit.Hours:
                     return TimeSpan.FromHours(elementValue);                       
-                case TimeUnit.Day:
+                case TimeUnit.Days:
                     return TimeSpan.FromDays(elementValue);                        
                 default:
                    break;

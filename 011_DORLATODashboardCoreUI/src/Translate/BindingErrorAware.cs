@@ -44,9 +44,9 @@ namespace DORLATO.Dashboard.CoreUI.Translate
         {
             // TaskManager stays null when no factory helpers exist, and HandleError then
             // dereferences it.
-            if (Core.Factory.Instance.Helpers != null)
+            if (DashBoard.Core.Factory.Instance.Helpers != null)
             {
-                TaskManager = Core.Factory.Instance.Helpers.CreateTaskManager();
+                TaskManager = DashBoard.Core.Factory.Instance.Helpers.CreateTaskManager();
             }
         }
 

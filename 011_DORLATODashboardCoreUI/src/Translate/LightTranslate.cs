@@ -6,7 +6,6 @@ using DORLATO.Dashboard.Core.Interfaces;
 using System.ComponentModel;
 using DORLATO.Dashboard.Core;
 using DORLATO.Dashboard.Core.Common;
-using DORLATO.Dashboard.Core.Extensions;
 
 namespace DORLATO.Dashboard.CoreUI.Translate
 {
@@ -60,12 +59,12 @@ namespace DORLATO.Dashboard.CoreUI.Translate
             ResourceKey = resourceKey;
             ResourceFile = Properties.GlobalResources.LightTranslateDefaultFile;
 
-            if (Core.Factory.Instance.Helpers != null)
+            if (DashBoard.Core.Factory.Instance.Helpers != null)
             {
-                TaskManager = Core.Factory.Instance.Helpers.CreateTaskManager();
+                TaskManager = DashBoard.Core.Factory.Instance.Helpers.CreateTaskManager();
                 // The helpers check does not cover CoreUI, so CoreUI must be available whenever
                 // Helpers is.
-                UICultureHelper = Core.Factory.Instance.CoreUI.UICultureHelper;
+                UICultureHelper = DashBoard.Core.Factory.Instance.CoreUI.UICultureHelper;
             }
         }
 

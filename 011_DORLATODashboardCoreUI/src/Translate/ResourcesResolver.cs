@@ -37,9 +37,9 @@ namespace DORLATO.Dashboard.CoreUI.Translate
         {
             // Without a CoreUI factory UICultureHelper remains null and ResourceFile cannot be
             // set.
-            if (Core.Factory.Instance.CoreUI != null)
+            if (DashBoard.Core.Factory.Instance.CoreUI != null)
             {
-                UICultureHelper = Core.Factory.Instance.CoreUI.UICultureHelper;
+                UICultureHelper = DashBoard.Core.Factory.Instance.CoreUI.UICultureHelper;
             }
 
             ResConverter = new ResourcesResolverConverter();

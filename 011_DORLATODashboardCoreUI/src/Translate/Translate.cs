@@ -1,5 +1,6 @@
 using System.Xml.Serialization;
 using System.Windows.Data;
+using System.Windows;
 using DORLATO.Dashboard.Core.BusinessEntities;
 using System.Windows.Markup;
 

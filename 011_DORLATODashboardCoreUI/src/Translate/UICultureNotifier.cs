@@ -4,6 +4,7 @@ using System.Collections.Generic;
 using System.Windows;
 using System.Windows.Data;
 using DORLATO.Dashboard.Core;
+using Factory = DORLATO.DashBoard.Core.Factory;
 using DORLATO.Dashboard.Core.BusinessEntities.Collections;
 using DORLATO.Dashboard.Core.Interfaces;
 
