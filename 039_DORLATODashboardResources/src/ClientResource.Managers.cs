@@ -1,5 +1,6 @@
 // The translation tables that ClientResource.ResourceManagers gathers: each class hands out the
 // ResourceManager of its .resx beside it (keys are looked up by name at run time).
+using System.Globalization;
 using System.Resources;
 
 namespace DORLATO.Dashboard.Resources.Client
@@ -61,7 +62,15 @@ namespace DORLATO.Dashboard.Resources.Client
 
 namespace DORLATO.Dashboard.Resources.SIM
 {
-    public class PinCode { public static ResourceManager ResourceManager { get; } = new ResourceManager("DORLATO.Dashboard.Resources.SIM.PinCode", typeof(PinCode).Assembly); }
+    public class PinCode
+    {
+        public static ResourceManager ResourceManager { get; } = new ResourceManager("DORLATO.Dashboard.Resources.SIM.PinCode", typeof(PinCode).Assembly);
+
+        public static CultureInfo Culture { get; set; }
+
+        public static string PinModificationMessage { get { return ResourceManager.GetString("PinModificationMessage", Culture); } }
+        public static string PinUnlockMessage { get { return ResourceManager.GetString("PinUnlockMessage", Culture); } }
+    }
 }
 
 namespace DORLATO.Dashboard.Resources.Units
@@ -74,8 +83,28 @@ namespace DORLATO.Dashboard.Resources.Units
 
 namespace DORLATO.Dashboard.Resources.UI
 {
-    public class Messages { public static ResourceManager ResourceManager { get; } = new ResourceManager("DORLATO.Dashboard.Resources.UI.Messages", typeof(Messages).Assembly); }
-    public class Titles { public static ResourceManager ResourceManager { get; } = new ResourceManager("DORLATO.Dashboard.Resources.UI.Titles", typeof(Titles).Assembly); }
+    public class Messages
+    {
+        public static ResourceManager ResourceManager { get; } = new ResourceManager("DORLATO.Dashboard.Resources.UI.Messages", typeof(Messages).Assembly);
+
+        public static CultureInfo Culture { get; set; }
+
+        public static string AskContinueStartOnError { get { return ResourceManager.GetString("AskContinueStartOnError", Culture); } }
+        public static string DeactivateWifiAccessForUsbDonge { get { return ResourceManager.GetString("DeactivateWifiAccessForUsbDonge", Culture); } }
+        public static string Initializing { get { return ResourceManager.GetString("Initializing", Culture); } }
+        public static string MoreInfo { get { return ResourceManager.GetString("MoreInfo", Culture); } }
+    }
+
+    public class Titles
+    {
+        public static ResourceManager ResourceManager { get; } = new ResourceManager("DORLATO.Dashboard.Resources.UI.Titles", typeof(Titles).Assembly);
+
+        public static CultureInfo Culture { get; set; }
+
+        public static string Information { get { return ResourceManager.GetString("Information", Culture); } }
+        public static string Question { get { return ResourceManager.GetString("Question", Culture); } }
+        public static string Warning { get { return ResourceManager.GetString("Warning", Culture); } }
+    }
 }
 
 namespace DORLATO.Dashboard.Resources.Externals

@@ -27,5 +27,6 @@ namespace DORLATO.DashBoard.Core
 		public static BooleanSwitch PersistentElement = new BooleanSwitch("PersistentElement", "");
 		public static BooleanSwitch Serialization = new BooleanSwitch("Serialization", "");
 		public static BooleanSwitch UIWarning = new BooleanSwitch("UIWarning", "");
+		public static BooleanSwitch Gui = new BooleanSwitch("Gui", "");
 	}
 }

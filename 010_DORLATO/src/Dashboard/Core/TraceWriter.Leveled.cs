@@ -151,6 +151,17 @@ namespace DORLATO.Dashboard.Core
             VisualTraceEnabled = true;
         }
 
+        /// <summary>
+        /// Turns tracing off again, the trace window included; lines whose own switch is on are
+        /// still written.
+        /// </summary>
+        public static void DeactivateDebug()
+        {
+            DiagnosticSwitches.WinDebug.Enabled = false;
+            DiagnosticSwitches.DebugAll.Enabled = false;
+            VisualTraceEnabled = false;
+        }
+
         public static void Flush()
         {
             Trace.Flush();

@@ -6,6 +6,8 @@ using DORLATO.Dashboard.Core.Common;
 using DORLATO.Dashboard.Core.Exceptions;
 using DORLATO.Dashboard.Core.Interfaces;
 using DORLATO.Dashboard.Interop.Properties;
+using Factory = DORLATO.DashBoard.Core.Factory;
+using MultipleExceptions = DORLATO.DashBoard.Core.Exceptions.MultipleExceptions;
 
 namespace DORLATO.Dashboard.Interop
 {
@@ -94,7 +96,7 @@ namespace DORLATO.Dashboard.Interop
 				
 					Procedure procedure;
 					
-					while (enumerator.TryGetNextOne(out procedure)) {
+					while (enumerator.TryGetNext(out procedure)) {
 						procedure();
 					}
 				
@@ -115,7 +117,7 @@ namespace DORLATO.Dashboard.Interop
 				
 					T item;
 					
-					while (enumerator.TryGetNextOne(out item)) {
+					while (enumerator.TryGetNext(out item)) {
 						action(item);
 					}
 				

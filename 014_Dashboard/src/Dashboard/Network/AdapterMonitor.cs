@@ -8,6 +8,8 @@ using DORLATO.Dashboard.Core.Helpers;
 using DORLATO.Dashboard.Core.Interfaces;
 using DORLATO.Dashboard.Core.Library;
 using DORLATO.DashBoard.Core.BusinessEntities;
+using DeviceInfo = DORLATO.Dashboard.Core.BusinessEntities.DeviceInfo;
+using Factory = DORLATO.DashBoard.Core.Factory;
 
 namespace DORLATO.Dashboard.Interop
 {

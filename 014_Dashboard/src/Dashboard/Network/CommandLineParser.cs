@@ -39,13 +39,13 @@ namespace DORLATO.Dashboard.Interop
                 else
                 {
                     // Unquoted lines split after the first space-free token ending in a known
-                    // executable extension; if none matches, the whole text is returned as the
-                    // program.
-                    match = RegexHelper.RegexMatch(file_name, "([^\\s]*\\.(exe|com|bat|pif|cmd|scr)\\b)(.*)");
+                    // executable extension, in any case; if none matches, the whole text is
+                    // returned as the program. Group 2 is the extension, group 3 the arguments.
+                    match = RegexHelper.RegexMatch(file_name, "([^\\s]*\\.(exe|com|bat|pif|cmd|scr)\\b)(.*)", RegexOptions.IgnoreCase);
                     if (match.Success)
                     {
                         file_name = match.Groups[1].Value;
-                        file_args = match.Groups[2].Value;
+                        file_args = match.Groups[3].Value;
                     }
                 }
 			}

@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using DORLATO.Dashboard.Core.BusinessEntities;
 
 namespace DORLATO.Dashboard.Interop
 {
@@ -9,7 +10,7 @@ namespace DORLATO.Dashboard.Interop
         /// <param name="pSms">Message to split</param>
         /// <param name="pLengthInfo">Length information of the message</param>
         /// <returns>All encoded parts of the message</returns>
-        internal static IEnumerable<string> SplitParts(Sms pSms, SmsLengthInfo pLengthInfo)
+        private IEnumerable<string> CreatePartEnumerable(Sms pSms, SmsLengthInfo pLengthInfo)
         {
             // The segments are buffered because the part count must be known before any header is
             // built.
@@ -31,8 +32,8 @@ namespace DORLATO.Dashboard.Interop
                 // Each header carries the reference, this part's index and the total, e.g. index 1
                 // of 3.
                 var lHeader = lIsMultipart ? BuildUdh(lReference, lIndex, lParts.Count) : new byte[0];
-                var lUserData = MessageFormatter.EncodeUserData(lHeader, lParts[lIndex], pLengthInfo);
-                yield return MessageFormatter.EncodeSmsPdu(pSms, lIsMultipart, pLengthInfo.Encoding, lUserData.GetLength(), lUserData.GetHex());
+                var lUserData = this.EncodeUserData(lHeader, lParts[lIndex], pLengthInfo);
+                yield return this.EncodeSmsPdu(pSms, lIsMultipart, pLengthInfo.Encoding, lUserData.GetLength(), lUserData.GetHex());
             }
         }
     }

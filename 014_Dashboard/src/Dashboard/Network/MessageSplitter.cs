@@ -554,7 +554,7 @@ namespace DORLATO.Dashboard.Interop
             SmsNumber result = new SmsNumber();
             result.SetType(type);
 
-            if (result.NumberType == SmsNumberType.Alphanumeric)
+            if (result.NumberType == SmsNumberType.AlphaNumeric)
             {
                 result.Number = DecodeAlphanumericAddress(pdu, ref index, size);
             }

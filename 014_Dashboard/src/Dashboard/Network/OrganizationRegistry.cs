@@ -8,6 +8,7 @@ using DORLATO.Dashboard.Core.Helpers.Xml;
 using DORLATO.Dashboard.Interop.OrganizationsIds;
 using DORLATO.Dashboard.Interop.Properties;
 using DORLATO.Dashboard.Core.Interfaces;
+using Factory = DORLATO.DashBoard.Core.Factory;
 
 namespace DORLATO.Dashboard.Interop
 {

@@ -12,6 +12,8 @@ namespace DORLATO.Dashboard.Interop
     using System.Reflection;
     using System.Security.Cryptography.X509Certificates;
     using System.Text.RegularExpressions;
+    using Factory = DORLATO.DashBoard.Core.Factory;
+    using Utils = DORLATO.DashBoard.Core.Utils;
 
     internal sealed class ProcessVerifier : IProcessVerifierHelper
     {

@@ -13,6 +13,10 @@ using DORLATO.Dashboard.Interop.Properties;
 using DORLATO.Dashboard.Resources.Interop;
 using Microsoft.Win32.SafeHandles;
 using DORLATO.DashBoard.Core.BusinessEntities;
+using ConnectionState = DORLATO.DashBoard.Core.BusinessEntities.ConnectionState;
+using ConnectionErrorType = DORLATO.DashBoard.Core.BusinessEntities.ConnectionErrorType;
+using SerializableTimeSpan = DORLATO.DashBoard.Core.BusinessEntities.SerializableTimeSpan;
+using Factory = DORLATO.DashBoard.Core.Factory;
 
 namespace DORLATO.Dashboard.Interop
 {
@@ -487,7 +491,7 @@ namespace DORLATO.Dashboard.Interop
                 dialParams.PrimaryName = name;
             }
             IntPtr handle = IntPtr.Zero;
-            TraceWriter.WriteFormattedLine(TraceWriterLevel.Verbose, TraceSwitches.Ras, "Calling RasDial for entry {0}, user name {1}.", new object[] { dialParams.Description, dialParams.Target });
+            TraceWriter.WriteFormattedLine(TraceWriterLevel.Verbose, TraceSwitches.Ras, "Calling RasDial for entry {0}, user name {1}.", new object[] { dialParams.PrimaryName, dialParams.Description });
             this.SetConnectionRequested(true);
             uint result = NativeRasApi.RasDial(IntPtr.Zero, null, dialParams, notifierType, notifier, ref handle);
             // Every dial result, success included, is recorded, so ShouldCreateAdapter sees the

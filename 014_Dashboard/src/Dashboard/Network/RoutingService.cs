@@ -7,9 +7,9 @@ using DORLATO.Dashboard.Core;
 using DORLATO.Dashboard.Core.BusinessEntities;
 using DORLATO.Dashboard.Core.BusinessEntities.Collections;
 using DORLATO.Dashboard.Core.Common;
-using DORLATO.Dashboard.Core.Extensions;
 using DORLATO.Dashboard.Core.Helpers;
 using DORLATO.Dashboard.Core.Interfaces;
+using ConnectionErrorType = DORLATO.DashBoard.Core.BusinessEntities.ConnectionErrorType;
 namespace DORLATO.Dashboard.Interop
 {
     /// <summary>
@@ -133,7 +133,7 @@ namespace DORLATO.Dashboard.Interop
             if (!flag)
             {
                 // A RAS route takes precedence over an NDIS route when both exist.
-                DORLATO.Dashboard.Core.BusinessEntities.Adapter adapter = rasRoute.HasValue ? this.RasAdapter : this.NdisAdapter;
+                DORLATO.DashBoard.Core.BusinessEntities.Adapter adapter = rasRoute.HasValue ? this.RasAdapter : this.NdisAdapter;
                 DORLATO.Dashboard.Core.TraceWriter.WriteFormattedLine(DORLATO.Dashboard.Core.BusinessEntities.TraceWriterLevel.Info, TraceSwitches.Routing, ResourceKeyResolver.GetString(-778096791), new object[]
                 {
                     adapter.Metric,
@@ -217,7 +217,7 @@ namespace DORLATO.Dashboard.Interop
             isDefault = false;
             foreach (ForwardRow route in routes)
             {
-                DORLATO.Dashboard.Core.BusinessEntities.Adapter adapter;
+                DORLATO.DashBoard.Core.BusinessEntities.Adapter adapter;
                 bool flag2 = this.AllAdapters.TryGetValue(route.ForwardIfIndex, out adapter);
                 if (flag2)
                 {
@@ -309,7 +309,7 @@ namespace DORLATO.Dashboard.Interop
                 flag = (stats != null);
                 if (flag)
                 {
-                    DORLATO.Dashboard.Core.BusinessEntities.ConnectionStats result = new DORLATO.Dashboard.Core.BusinessEntities.ConnectionStats
+                    DORLATO.DashBoard.Core.BusinessEntities.ConnectionStats result = new DORLATO.DashBoard.Core.BusinessEntities.ConnectionStats
                     {
                         TotalBytesReceived = stats.GetBytesReceived(),
                         TotalBytesSent = stats.GetBytesSent(),
@@ -323,15 +323,15 @@ namespace DORLATO.Dashboard.Interop
                     return result;
                 }
             }
-            return DORLATO.Dashboard.Core.BusinessEntities.ConnectionStats.Empty;
+            return DORLATO.DashBoard.Core.BusinessEntities.ConnectionStats.Empty;
         }
         public DORLATO.DashBoard.Core.BusinessEntities.ConnectionStats GetStats(DORLATO.DashBoard.Core.BusinessEntities.Adapter adapter)
         {
             bool flag = adapter == null;
-            DORLATO.Dashboard.Core.BusinessEntities.ConnectionStats result;
+            DORLATO.DashBoard.Core.BusinessEntities.ConnectionStats result;
             if (flag)
             {
-                result = DORLATO.Dashboard.Core.BusinessEntities.ConnectionStats.Empty;
+                result = DORLATO.DashBoard.Core.BusinessEntities.ConnectionStats.Empty;
             }
             else
             {
@@ -343,7 +343,7 @@ namespace DORLATO.Dashboard.Interop
         {
             get
             {
-                return this.WifiAdapter.State == DORLATO.Dashboard.Core.BusinessEntities.AdapterState.Connected;
+                return this.WifiAdapter.State == DORLATO.DashBoard.Core.BusinessEntities.AdapterState.Connected;
             }
         }
         public DORLATO.DashBoard.Core.BusinessEntities.Adapter SetRas(string name)
@@ -372,16 +372,16 @@ namespace DORLATO.Dashboard.Interop
             {
                 DORLATO.Dashboard.Core.TraceWriter.WriteFormattedLine(DORLATO.Dashboard.Core.BusinessEntities.TraceWriterLevel.Verbose, TraceSwitches.Routing, ResourceKeyResolver.GetString(-778097626), new object[]
                 {
-                    value.InterfaceDescription
+                    value.InterfaceName
                 });
                 this.WifiAdapter.Id = value.InterfaceGuid;
-                this.WifiAdapter.FriendlyName = value.InterfaceDescription;
+                this.WifiAdapter.FriendlyName = value.InterfaceName;
                 this.WifiAdapter.Type = NetworkInterfaceType.Wireless80211;
                 value.AdapterInfo = this.WifiAdapter;
-                KeyValuePair<int, DORLATO.Dashboard.Core.BusinessEntities.Adapter> kvp;
+                KeyValuePair<int, DORLATO.DashBoard.Core.BusinessEntities.Adapter> kvp;
                 // Drops a stale entry in AllAdapters that shares the Wi-Fi Id but is a different
                 // object from WifiAdapter.
-                flag = (!this.AllAdapters.TryGetFirst(new Predicate<KeyValuePair<int, DORLATO.Dashboard.Core.BusinessEntities.Adapter>>(this.IsWifiAdapterEntry), out kvp) || object.ReferenceEquals(kvp.Value, this.WifiAdapter));
+                flag = (!this.AllAdapters.TryGetFirst(new Predicate<KeyValuePair<int, DORLATO.DashBoard.Core.BusinessEntities.Adapter>>(this.IsWifiAdapterEntry), out kvp) || object.ReferenceEquals(kvp.Value, this.WifiAdapter));
                 if (!flag)
                 {
                     this.AllAdapters.Remove(kvp.Key);
@@ -520,8 +520,8 @@ namespace DORLATO.Dashboard.Interop
         public DORLATO.DashBoard.Core.BusinessEntities.Adapter GetRouteAdapter(System.Net.IPAddress ip)
         {
             int key;
-            DORLATO.Dashboard.Core.BusinessEntities.Adapter found;
-            DORLATO.Dashboard.Core.BusinessEntities.Adapter result;
+            DORLATO.DashBoard.Core.BusinessEntities.Adapter found;
+            DORLATO.DashBoard.Core.BusinessEntities.Adapter result;
             if (this.TryGetBestRouteIndex(ip, out key) && this.AllAdapters.TryGetValue(key, out found))
             {
                 result = found;

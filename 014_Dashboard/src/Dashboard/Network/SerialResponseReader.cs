@@ -7,6 +7,7 @@ namespace DORLATO.Dashboard.Interop
     using DORLATO.Dashboard.Core;
     using DORLATO.Dashboard.Core.BusinessEntities;
     using DORLATO.Dashboard.Core.Interfaces;
+    using Factory = DORLATO.DashBoard.Core.Factory;
 
     /// <summary>
     /// Serial device wrapper which buffers the incoming data and looks up the responses in it.

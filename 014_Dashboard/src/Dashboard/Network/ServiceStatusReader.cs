@@ -5,7 +5,7 @@ using System.Runtime.InteropServices;
 namespace DORLATO.Dashboard.Interop
 {
     /// <summary>Represents a reader for the IP forward table</summary>
-    internal static class ServiceStatusReader
+    internal static partial class ServiceStatusReader
     {
         /// <summary>Error returned when the buffer is too small</summary>
         private const int ErrorInsufficientBuffer = 122;

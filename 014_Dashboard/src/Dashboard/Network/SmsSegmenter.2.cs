@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using DORLATO.Dashboard.Core.BusinessEntities;
 
 namespace DORLATO.Dashboard.Interop
 {

@@ -2,6 +2,9 @@ using DORLATO.Dashboard.Interop.WLanProfileEntities;
 using DORLATO.Dashboard.Core.BusinessEntities;
 using DORLATO.Dashboard.Core.Helpers.Xml;
 using DORLATO.DashBoard.Core.BusinessEntities;
+using WifiProfile = DORLATO.Dashboard.Core.BusinessEntities.WifiProfile;
+using WifiAuthenticationAlgorithm = DORLATO.Dashboard.Core.BusinessEntities.WifiAuthenticationAlgorithm;
+using WifiCipherAlgorithm = DORLATO.Dashboard.Core.BusinessEntities.WifiCipherAlgorithm;
 
 namespace DORLATO.Dashboard.Interop
 {
@@ -24,7 +27,7 @@ namespace DORLATO.Dashboard.Interop
             var isAutoConnect = wlanProfile.connectionMode == WLANProfileConnectionMode.auto;
             var security = wlanProfile.MSM.security.authEncryption;
 
-            return new WifiInfo()
+            return new WifiProfile()
             {
                 ProfileName = wlanProfile.name,
                 Ssid = wlanProfile.SSIDConfig[0].SSID[0].name,
@@ -37,8 +40,7 @@ namespace DORLATO.Dashboard.Interop
         }
 
         /// <summary>
-        /// Unlisted ciphers such as TKIP and AES fall back to None, so a read-then-write round trip
-        /// does not keep them.
+        /// Unlisted ciphers fall back to None.
         /// </summary>
         private static WifiCipherAlgorithm RemapCipherAlgorithm(WLANProfileMSMSecurityAuthEncryptionEncryption encryption)
         {
@@ -52,6 +54,10 @@ namespace DORLATO.Dashboard.Interop
                     return WifiCipherAlgorithm.WEP40;
                 case WLANProfileMSMSecurityAuthEncryptionEncryption.WEP104:
                     return WifiCipherAlgorithm.WEP104;
+                case WLANProfileMSMSecurityAuthEncryptionEncryption.TKIP:
+                    return WifiCipherAlgorithm.TKIP;
+                case WLANProfileMSMSecurityAuthEncryptionEncryption.AES:
+                    return WifiCipherAlgorithm.AES;
                 default:
                     return WifiCipherAlgorithm.None;
             }
@@ -135,6 +141,10 @@ namespace DORLATO.Dashboard.Interop
                     return WLANProfileMSMSecurityAuthEncryptionEncryption.WEP40;
                 case WifiCipherAlgorithm.WEP104:
                     return WLANProfileMSMSecurityAuthEncryptionEncryption.WEP104;
+                case WifiCipherAlgorithm.TKIP:
+                    return WLANProfileMSMSecurityAuthEncryptionEncryption.TKIP;
+                case WifiCipherAlgorithm.AES:
+                    return WLANProfileMSMSecurityAuthEncryptionEncryption.AES;
                 default:
                     return WLANProfileMSMSecurityAuthEncryptionEncryption.none;
             }

@@ -15,6 +15,7 @@ namespace DORLATO.Dashboard.Interop
     using DORLATO.Dashboard.Interop.Properties;
 
     using DevicesSettings = DORLATO.Dashboard.Interop.Properties.DevicesSettings;
+    using Factory = DORLATO.DashBoard.Core.Factory;
 
     /// <summary>
     /// Class which provides the default RAS entry parameters for the modem connection.

@@ -7,7 +7,7 @@ namespace DORLATO.Dashboard.Core.BusinessEntities
     /// </summary>
     public class ConnectionErrorInfo
     {
-        public ConnectionErrorInfo(uint code, string message, ConnectionState state, bool canConnect, bool canDisconnect)
+        public ConnectionErrorInfo(uint code, string message, DORLATO.DashBoard.Core.BusinessEntities.ConnectionState state, bool canConnect, bool canDisconnect)
         {
             Code = code;
             Message = message;
@@ -26,7 +26,7 @@ namespace DORLATO.Dashboard.Core.BusinessEntities
         /// </summary>
         public string Message { get; private set; }
 
-        public ConnectionState State { get; private set; }
+        public DORLATO.DashBoard.Core.BusinessEntities.ConnectionState State { get; private set; }
 
         public bool CanConnect { get; private set; }
 

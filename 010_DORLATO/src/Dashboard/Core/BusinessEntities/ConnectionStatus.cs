@@ -27,7 +27,14 @@ namespace DORLATO.Dashboard.Core.BusinessEntities
         UnconnectedSilent,
         DisconnectedAuto,
         ManualDisconnected,
-        Aborted
+        Aborted,
+
+        // States of the VPN clients: disconnected, a disconnection asked and not yet done, a
+        // disconnection that left part of the tunnel up, a client installed but turned off.
+        Disconnected,
+        DisconnectionRequested,
+        PartiallyDisconnected,
+        InstalledButDisabled
     }
 
     /// <summary>

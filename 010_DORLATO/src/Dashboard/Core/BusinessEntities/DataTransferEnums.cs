@@ -13,7 +13,14 @@ namespace DORLATO.Dashboard.Core.BusinessEntities
         WPA = 0x00000004,
         WPA_PSK = 0x00000008,
         WPA2 = 0x00000010,
-        WPA2_PSK = 0x00000020
+        WPA2_PSK = 0x00000020,
+
+        // The names that the Wi-Fi profile mapper of Interop uses.
+        SharedKey = Shared,
+        WpaEnterprise = WPA,
+        WpaPersonal = WPA_PSK,
+        Wpa2Enterprise = WPA2,
+        Wpa2Personal = WPA2_PSK,
     }
 
     /// <summary>
@@ -25,6 +32,9 @@ namespace DORLATO.Dashboard.Core.BusinessEntities
         None = 0x00000000,
         WEP = 0x00000001,
         TKIP = 0x00000002,
-        AES = 0x00000004
+        AES = 0x00000004,
+        // WEP with a 40-bit or a 104-bit key, as the Wi-Fi profile mapper of Interop names them.
+        WEP40 = 0x00000008,
+        WEP104 = 0x00000010,
     };
 }

@@ -39,6 +39,15 @@ namespace DORLATO.DashBoard.Core.BusinessEntities
         FramingError,
         BufferOverrunError,
         UnknownProtocol,
+
+        // The names that Interop's connection statistics use: the incoming errors, discards and
+        // unknown-protocol packets, the outgoing errors and discards, the CRC errors of RAS.
+        Errors = InError,
+        Discards = InDiscard,
+        Unknown = UnknownProtocol,
+        Interrupted = OutError,
+        OutOfRange = OutDiscard,
+        CrcErr = CrcError,
     }
 
     /// <summary>
@@ -265,7 +274,10 @@ namespace DORLATO.DashBoard.Core.BusinessEntities
     {
 		InvalidIp,
         Local,
-        Internet
+        Internet,
+
+        // The name that Interop's routing service uses for an adapter that reaches the internet.
+        Connected = Internet
     }
 
     /// <summary>
@@ -309,6 +321,10 @@ namespace DORLATO.DashBoard.Core.BusinessEntities
     {
         Infrastructure,
         AdHoc,
+
+        // The names that the Wi-Fi profile mapper of Interop uses.
+        InfrastructureNetwork = Infrastructure,
+        AdHocNetwork = AdHoc,
     }
 
     /// <summary>

@@ -4,6 +4,9 @@ using DORLATO.Dashboard.Core.Formatters;
 
 namespace DORLATO.Dashboard.Core.BusinessEntities
 {
+	// The older DashBoard SerializableTimeSpan is in the same serialized graphs (a SIM repository
+	// holds both), so this one takes its own XML type name.
+	[XmlType("SerializableTimeSpanText")]
 	public class SerializableTimeSpan : IFormattable
 	{
 		[XmlIgnore]

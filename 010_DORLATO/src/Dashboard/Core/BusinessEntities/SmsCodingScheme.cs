@@ -13,5 +13,10 @@ namespace DORLATO.Dashboard.Core.BusinessEntities
 
         Range = 0x000000c0,
 
+        // The names that the PDU coder of Interop uses: general data coding (00xx) and the
+        // data coding / message class group (1111, under the 0xC0 mask).
+        DefaultEncoding = Default,
+        MessageClass = Waiting,
+
     }
 }

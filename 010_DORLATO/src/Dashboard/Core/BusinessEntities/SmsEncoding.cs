@@ -14,5 +14,10 @@ namespace DORLATO.Dashboard.Core.BusinessEntities
         Reserved = 0x0000000c,
 
         Range = 0x0000000c,
+
+        // The names that the PDU coder of Interop uses.
+        PDUASCII = Default,
+        PDUBinary = EightBit,
+        PDUUnicode = Ucs2,
     }
 }

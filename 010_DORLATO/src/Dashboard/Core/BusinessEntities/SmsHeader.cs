@@ -20,5 +20,12 @@ namespace DORLATO.Dashboard.Core.BusinessEntities
         HasStatusReport = 0x20,
         HasUserDataHeader = 0x40,
         ReplyPathExists = 0x80,
+
+        // The names that the PDU coder of Interop uses; HeaderError is the relative validity
+        // period format that its SMS-SUBMIT first octet carries.
+        SmsDeliverMessage = Deliver,
+        SmsSubmitMessage = Submit,
+        HeaderError = TimeStampRelativeFormat,
+        HasUDH = HasUserDataHeader,
     }
 }

@@ -29,6 +29,11 @@ namespace DORLATO.Dashboard.Core.BusinessEntities
         public TimeSpan? Timeout { get; set; }
         public RequestCachePolicy CachePolicy { get; set; }
 
+        /// <summary>
+        /// Null leaves the user agent of the web helper.
+        /// </summary>
+        public string UserAgent { get; set; }
+
         #endregion
 
         #region Methods

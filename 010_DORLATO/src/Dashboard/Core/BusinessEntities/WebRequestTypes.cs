@@ -7,6 +7,11 @@ namespace DORLATO.Dashboard.Core.BusinessEntities
     {
         TextXml,
         FormData,
-        DataStream
+        DataStream,
+
+        /// <summary>
+        /// An update request: an XML document posted to an update server.
+        /// </summary>
+        Update
     }
 }

@@ -16,6 +16,15 @@ namespace DORLATO.DashBoard.Core.Exceptions
             Exceptions = new List<Exception>();
         }
 
+        /// <summary>
+        /// The header introduces the messages of the exceptions collected later.
+        /// </summary>
+        public MultipleExceptions(string header)
+            : this()
+        {
+            Header = header;
+        }
+
         public IList<Exception> Exceptions { get; private set; }
 
         public string Header { get; set; }

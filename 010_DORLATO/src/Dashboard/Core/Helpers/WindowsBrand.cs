@@ -9,6 +9,11 @@ namespace DORLATO.Dashboard.Core.Helpers
         Eight,
         Seven,
         Vista,
-        Xp
+        Xp,
+
+        // The names that Interop's Windows version checks use.
+        WindowsVista = Vista,
+        Windows7 = Seven,
+        Win7 = Seven,
     }
 }

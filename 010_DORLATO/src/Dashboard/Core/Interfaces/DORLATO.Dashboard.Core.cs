@@ -484,7 +484,11 @@ namespace DORLATO.Dashboard.Core.Interfaces
 		DontShow,
 		Popup,
 		Show,
-		Auto
+		Auto,
+		// The names the exceptions handler uses, on the same numbers.
+		Shut = DontShow,
+		Dialog = Show,
+		ShowDepends = Auto
 	}
 }
 

@@ -7,6 +7,9 @@ namespace DORLATO.Dashboard.Core.BusinessEntities.Collections
     {
         Read,
         UncertainWrite,
-        Write
+        Write,
+
+        // The name that Interop's routing service uses.
+        Exclusive = Write
     }
 }

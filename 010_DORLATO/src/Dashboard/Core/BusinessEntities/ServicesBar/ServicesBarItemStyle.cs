@@ -24,6 +24,15 @@ namespace DORLATO.Dashboard.Core.BusinessEntities.ServicesBar
 
         SwitchStyle,
 
-        Refresh
+        Refresh,
+
+        /// <summary>
+        /// Names used by the services bar service for the styles above.
+        /// </summary>
+        Account = MyAccount,
+        Credit = Balance,
+        Find = Hotspots,
+        ServicesTV = TV,
+        VpnConnection = Vpn
     }
 }

@@ -1,0 +1,10 @@
+namespace DORLATO.Dashboard.Interop
+{
+    /// <summary>
+    /// RASET_* values of RASENTRY.dwType.
+    /// </summary>
+    internal enum RasEntryType
+    {
+        Phone = 1,
+    }
+}

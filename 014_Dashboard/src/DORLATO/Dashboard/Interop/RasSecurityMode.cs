@@ -1,0 +1,10 @@
+namespace DORLATO.Dashboard.Interop
+{
+    /// <summary>
+    /// ET_* values of RASENTRY.dwEncryptionType.
+    /// </summary>
+    internal enum RasSecurityMode
+    {
+        Optional = 3,
+    }
+}

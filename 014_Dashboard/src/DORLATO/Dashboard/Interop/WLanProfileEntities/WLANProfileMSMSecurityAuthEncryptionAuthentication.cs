@@ -1,0 +1,15 @@
+using System.Xml.Serialization;
+
+namespace DORLATO.Dashboard.Interop.WLanProfileEntities
+{
+    [XmlType(AnonymousType = true, Namespace = "http://www.microsoft.com/networking/WLAN/profile/v1")]
+    public enum WLANProfileMSMSecurityAuthEncryptionAuthentication
+    {
+        open,
+        shared,
+        WPA,
+        WPAPSK,
+        WPA2,
+        WPA2PSK,
+    }
+}
