@@ -97,7 +97,7 @@ namespace Dashboard.Tests
         {
             var groups = PluginsGroups.Default.Properties.Cast<System.Configuration.SettingsProperty>()
                 .Select(p => (string)PluginsGroups.Default[p.Name]).ToList();
-            Assert.Equal(12, groups.Distinct().Count(g => !string.IsNullOrEmpty(g)));
+            Assert.Equal(groups.Count, groups.Distinct().Count(g => !string.IsNullOrEmpty(g)));
 
             Assert.Empty(DORLATO.Dashboard.Settings.Const.ProductsIds.Balong);
             Assert.NotNull(DORLATO.Dashboard.Settings.Const.DevicesPaths.WebTrotter);

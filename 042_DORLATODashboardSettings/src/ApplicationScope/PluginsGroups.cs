@@ -122,5 +122,14 @@ namespace DORLATO.Dashboard.Settings.ApplicationScope {
                 return ((string)(this["MsisdnRetrieval"]));
             }
         }
+
+        [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
+        [global::System.Configuration.ApplicationScopedSettingAttribute()]
+        [global::System.Configuration.DefaultSettingValueAttribute("SimHelpers")]
+        public string SimHelpers {
+            get {
+                return ((string)(this["SimHelpers"]));
+            }
+        }
     }
 }

@@ -8,7 +8,7 @@ using DORLATO.Dashboard.Core;
 using DORLATO.Dashboard.Core.BusinessEntities;
 using DORLATO.Dashboard.Core.BusinessEntities.Collections;
 using DORLATO.Dashboard.Core.Common;
-using DORLATO.Dashboard.Core.EventArguments;
+using DORLATO.DashBoard.Core.EventArguments;
 using DORLATO.Dashboard.Core.Exceptions;
 using DORLATO.Dashboard.Core.Interfaces;
 using DORLATO.Dashboard.UI.BusinessEntities;
@@ -16,6 +16,9 @@ using DORLATO.Dashboard.UI.Properties;
 using DORLATO.Dashboard.UI.Windows;
 
 using ICommand = System.Windows.Input.ICommand;
+using DiagnosticSwitches = DORLATO.DashBoard.Core.DiagnosticSwitches;
+using Factory = DORLATO.DashBoard.Core.Factory;
+using MultipleExceptions = DORLATO.DashBoard.Core.Exceptions.MultipleExceptions;
 using Resources = DORLATO.Dashboard.Resources.UI;
 using UIWindowIdentifiers = DORLATO.Dashboard.UI.Common.UIWindowIdentifiers;
 using UiCommands = DORLATO.Dashboard.CoreUI.Commands;
@@ -174,7 +177,7 @@ namespace DORLATO.Dashboard.UI.Helpers
             }
             else
             {
-                linkText = Resources.Messages.MoreInfo;
+                linkText = Resources.UI.Messages.MoreInfo;
                 linkCommand = UiCommands.Gui.MsgBox;
             }
         }

@@ -9,6 +9,7 @@ using DORLATO.Dashboard.CoreUI.Helpers;
 using DORLATO.Dashboard.UI.Windows;
 
 using Titles = DORLATO.Dashboard.Resources.UI.Titles;
+using DiagnosticSwitches = DORLATO.DashBoard.Core.DiagnosticSwitches;
 
 namespace DORLATO.Dashboard.UI.Helpers
 {

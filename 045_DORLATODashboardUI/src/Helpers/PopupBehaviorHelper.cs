@@ -45,8 +45,8 @@ namespace DORLATO.Dashboard.UI.Helpers
 
         static PopupBehaviorHelper()
         {
-            if(Core.Factory.Instance.Helpers != null)
-                TaskManager = Core.Factory.Instance.Helpers.CreateTaskManager();
+            if(DashBoard.Core.Factory.Instance.Helpers != null)
+                TaskManager = DashBoard.Core.Factory.Instance.Helpers.CreateTaskManager();
         }
 
         public PopupBehaviorHelper(IPopupWindow popup)

@@ -38,7 +38,7 @@ namespace DORLATO.Dashboard.UI.Helpers
 
         public PopupColumn()
         {
-            LockHelper = Core.Factory.Instance.Helpers.CreateLockHelper();
+            LockHelper = DashBoard.Core.Factory.Instance.Helpers.CreateLockHelper();
             LockHelper.DefaultTimeout = TimeSpan.Zero;
             Popups = new List<IPopupWindow>();
         }

@@ -13,6 +13,7 @@ using DORLATO.Dashboard.UI.BusinessEntities;
 using DORLATO.Dashboard.UI.Windows;
 using DORLATO.Dashboard.UI.Windows.Native;
 using DORLATO.Dashboard.UI.Properties;
+using DiagnosticSwitches = DORLATO.DashBoard.Core.DiagnosticSwitches;
 
 namespace DORLATO.Dashboard.UI.Helpers
 {
@@ -37,7 +38,7 @@ namespace DORLATO.Dashboard.UI.Helpers
         public PopupPositionService()
         {
             this.Columns = new Stack<PopupColumn>();
-            LockHelper = Core.Factory.Instance.Helpers.CreateLockHelper();
+            LockHelper = DashBoard.Core.Factory.Instance.Helpers.CreateLockHelper();
             // A zero default timeout; each call passes its own wait from PopupLockWait.
             LockHelper.DefaultTimeout = TimeSpan.Zero;
             UpdateDevicePlacementRectangle();

@@ -54,20 +54,20 @@ namespace DORLATO.Dashboard.UI.Helpers
         static void OnLockNameChanged(DependencyObject d, DependencyPropertyChangedEventArgs e)
         {
             UIElement uiElement = d as UIElement;
-            if (uiElement == null || Core.Factory.Instance.Library == null)
+            if (uiElement == null || DashBoard.Core.Factory.Instance.Library == null)
                 return;
 
             if (e.OldValue != null)
             {
                 var h = GetLockHandler(uiElement);
-                Core.Factory.Instance.Library.Services.UserSettings.SettingsLockedChanged -= h;
+                DashBoard.Core.Factory.Instance.Library.Services.UserSettings.SettingsLockedChanged -= h;
             }
 
             string settingName = e.NewValue as string;
             if (settingName != null)
             {
                 EventHandler handler = (object s, EventArgs ee) => UpdateLock(uiElement, settingName);
-                Core.Factory.Instance.Library.Services.UserSettings.SettingsLockedChanged += handler;
+                DashBoard.Core.Factory.Instance.Library.Services.UserSettings.SettingsLockedChanged += handler;
                 SetLockHandler(uiElement, handler);
                 UpdateLock(uiElement, settingName);
             }

@@ -48,7 +48,7 @@ namespace DORLATO.Dashboard.UI.Properties {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to &lt;{0}&gt;.
+        ///   Looks up a localized string similar to &lt;TextBlock xmlns=&quot;http://schemas.microsoft.com/winfx/2006/xaml/presentation&quot; TextWrapping=&quot;Wrap&quot;&gt;{0}&lt;/TextBlock&gt;.
         /// </summary>
         public static string XamlTextFormat {
             get {

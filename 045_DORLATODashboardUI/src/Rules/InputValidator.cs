@@ -3,6 +3,7 @@ using DORLATO.Dashboard.Core.BusinessEntities.Cache;
 using DORLATO.Dashboard.Core.Interfaces;
 using DORLATO.Dashboard.UI.Controls;
 using System;
+using Factory = DORLATO.DashBoard.Core.Factory;
 using System.Threading;
 using System.Windows;
 using System.Windows.Input;

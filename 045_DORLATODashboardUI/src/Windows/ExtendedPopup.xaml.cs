@@ -4,17 +4,19 @@ using System.Timers;
 using System.Windows;
 using System.Windows.Controls.Primitives;
 using System.Windows.Input;
-using DORLATO.DashBoard.Core;
-using DORLATO.DashBoard.Core.BusinessEntities;
-using DORLATO.DashBoard.Core.Interfaces;
-using DORLATO.DashBoard.Client.Properties;
+using DORLATO.Dashboard.Core.BusinessEntities;
+using DORLATO.Dashboard.Core.Interfaces;
+using DORLATO.Dashboard.UI.BusinessEntities;
+using DORLATO.Dashboard.UI.Helpers;
+using DORLATO.Dashboard.UI.Properties;
+using Factory = DORLATO.DashBoard.Core.Factory;
 
-namespace DORLATO.DashBoard.Client
+namespace DORLATO.Dashboard.UI.Windows
 {
     /// <summary>
     /// Logique d'interaction pour ExtendedPopup.xaml
     /// </summary>
-    public partial class ExtendedPopup
+    public partial class ExtendedPopup : Popup, IPopupWindow
     {
 
         public static readonly DependencyProperty ContentProperty =
@@ -22,6 +24,14 @@ namespace DORLATO.DashBoard.Client
 
         public static readonly DependencyProperty TitleProperty =
             DependencyProperty.Register("Title", typeof(string), typeof(ExtendedPopup), new UIPropertyMetadata(null));
+
+        public static readonly DependencyProperty IsPinnedProperty =
+            DependencyProperty.Register("IsPinned", typeof(bool), typeof(ExtendedPopup), new UIPropertyMetadata(false, OnIsPinnedChanged));
+
+        public static readonly DependencyProperty CanPinProperty =
+            DependencyProperty.Register("CanPin", typeof(bool), typeof(ExtendedPopup), new UIPropertyMetadata(false));
+
+        public event EventHandler IsPinnedChanged;
 
 
         #region properties
@@ -48,6 +58,41 @@ namespace DORLATO.DashBoard.Client
         }
 
         public double Top { get; set; }
+
+        /// <summary>
+        /// Left edge of the place taken in the popup columns.
+        /// </summary>
+        public double Left { get; set; }
+
+        /// <summary>
+        /// A pinned popup is not closed by the timeout, and takes the first places of the columns.
+        /// </summary>
+        public bool IsPinned
+        {
+            get { return (bool)GetValue(IsPinnedProperty); }
+            set { SetValue(IsPinnedProperty, value); }
+        }
+
+        public bool CanPin
+        {
+            get { return (bool)GetValue(CanPinProperty); }
+            set { SetValue(CanPinProperty, value); }
+        }
+
+        public object PopupContent
+        {
+            get { return Content; }
+            set { Content = value; }
+        }
+
+        public string GroupId { get; set; }
+
+        public Guid InstanceId { get; private set; }
+
+        /// <summary>
+        /// The place taken in the popup columns for the current opening; null while closed.
+        /// </summary>
+        private Point? Position { get; set; }
         protected System.Timers.Timer Timer { get; set; }
 
         protected bool ShouldClose { get; set; }
@@ -59,29 +104,31 @@ namespace DORLATO.DashBoard.Client
         // initialize properties that will not be changed next
         static ExtendedPopup()
         {
-            // One placement service is shared by all popups so they stack without overlapping; its
-            // size is the primary screen only.
-            PositionService = new PopupPositionService
-                                  {
-                                      PlacementSize = new Size(SystemParameters.FullPrimaryScreenWidth, SystemParameters.FullPrimaryScreenHeight)
-                                  };
-            TaskManager = Factory.Instance.Library.CreateTaskManager();
+            // One placement service is shared by all popups and popup windows so they stack without
+            // overlapping; its size is the work area of the screen.
+            PositionService = Singleton<PopupPositionService>.Instance;
+            TaskManager = Factory.Instance.Helpers.CreateTaskManager();
         }
 
 
 
         public ExtendedPopup()
         {
+            InstanceId = Guid.NewGuid();
             InitializeComponent();
             // The placement rectangle covers the whole screen, so the points returned by
             // placePopup are read as screen coordinates.
-            PlacementRectangle = new Rect(new Point(), PositionService.PlacementSize);
+            PlacementRectangle = new Rect(new Point(), PositionService.PixelsPlacementSize);
             this.CustomPopupPlacementCallback += placePopup;
             Timer = new System.Timers.Timer();
             // The timer is armed in OnOpened; on expiry it only asks to close, and a popup under
             // the mouse stays open.
-            Timer.Interval = Settings.Default.PopupTimeout.TotalMilliseconds;
+            Timer.Interval = GlobalSettings.Default.PopupTimeout.TotalMilliseconds;
             Timer.Elapsed += Timer_Elapsed;
+
+            // Commands the popup does not handle itself (its links) go to the main window, unless
+            // the caller names another target.
+            CommandsTarget = Application.Current == null ? null : Application.Current.MainWindow;
 
             // let the popup handle the commands executed on connectControl
             CommandManager.AddCanExecuteHandler(this, HelpCmdCanExecute);
@@ -124,7 +171,14 @@ namespace DORLATO.DashBoard.Client
         protected override void OnOpened(EventArgs e)
         {
             base.OnOpened(e);
-            Timer.Start();
+            if (IsPinned)
+            {
+                PositionService.RefreshPopups();
+            }
+            else
+            {
+                Timer.Start();
+            }
         }
 
         protected override void OnMouseLeave(MouseEventArgs e)
@@ -142,6 +196,7 @@ namespace DORLATO.DashBoard.Client
         protected override void OnClosed(EventArgs e)
         {
             base.OnClosed(e);
+            Position = null;
             // The slot is released off the UI thread; the position lock serialises this against
             // placement of new popups.
             TaskManager.ExecuteBackground(() => PositionService.Remove(this));
@@ -156,10 +211,66 @@ namespace DORLATO.DashBoard.Client
         }
         protected CustomPopupPlacement[] placePopup(Size popupSize, Size targetSize, Point offset)
         {
-            // Each call reserves a slot in the column stack; the placement callback may run more
-            // than once for one opening.
-            var position = PositionService.NextPosition(this, popupSize);
-            return new[] { new CustomPopupPlacement(position, PopupPrimaryAxis.None) };
+            // The callback may run more than once for one opening: only the first run takes a
+            // slot in the column stack, the others give back the same place.
+            if (Position == null)
+            {
+                Position = TakePosition(popupSize);
+            }
+            return new[] { new CustomPopupPlacement(Position.Value, PopupPrimaryAxis.None) };
+        }
+
+        /// <summary>
+        /// Takes a new place for the open popup (the columns were cleared to be filled again).
+        /// </summary>
+        public void GetNewPosition()
+        {
+            if (!IsOpen)
+            {
+                return;
+            }
+
+            UIElement child = Child;
+            Position = TakePosition(child == null ? new Size() : child.RenderSize);
+            // A change of offset makes the popup run its placement again.
+            double horizontalOffset = HorizontalOffset;
+            HorizontalOffset = horizontalOffset + 1;
+            HorizontalOffset = horizontalOffset;
+        }
+
+        private Point TakePosition(Size popupSize)
+        {
+            Point position = PositionService.NextPosition(this, popupSize);
+            Left = position.X;
+            return position;
+        }
+
+        private static void OnIsPinnedChanged(DependencyObject sender, DependencyPropertyChangedEventArgs e)
+        {
+            ((ExtendedPopup)sender).OnIsPinnedChanged();
+        }
+
+        /// <summary>
+        /// Pinning stops the timeout; unpinning an open popup starts it again. The columns are then
+        /// refilled so pinned popups come first.
+        /// </summary>
+        private void OnIsPinnedChanged()
+        {
+            if (IsPinned)
+            {
+                Timer.Stop();
+                ShouldClose = false;
+            }
+            else if (IsOpen)
+            {
+                Timer.Start();
+            }
+
+            IsPinnedChanged?.Invoke(this, EventArgs.Empty);
+            if (IsOpen)
+            {
+                PositionService.RefreshPopups();
+            }
         }
 
         #endregion
@@ -180,7 +291,7 @@ namespace DORLATO.DashBoard.Client
             }
         }
 
-        void Close()
+        public void Close()
         {
             IsOpen = false;
             Timer.Stop();

@@ -3,9 +3,12 @@ using System.Windows;
 using System.Windows.Input;
 using System.Windows.Media.Animation;
 using System.Windows.Media.Effects;
-using DORLATO.DashBoard.Core;
+using DORLATO.Dashboard.Core;
+using DORLATO.Dashboard.CoreUI.Helpers;
+using DiagnosticSwitches = DORLATO.DashBoard.Core.DiagnosticSwitches;
+using Titles = DORLATO.Dashboard.Resources.UI.Titles;
 
-namespace DORLATO.DashBoard.Client
+namespace DORLATO.Dashboard.UI.Windows
 {
     public partial class MsgBoxWindow : BaseWindow
     {
@@ -101,7 +104,7 @@ namespace DORLATO.DashBoard.Client
             var result = false;
             // Invoke is expected to run the lambda before returning, or result and the remembered
             // answer would still hold their initial values.
-            Invoke(() => result = Show(type, message, buttons,defaultButton, playSound, ref shouldRememberAnswer));
+            UIInvoker.InvokeInApp(() => result = Show(type, message, buttons,defaultButton, playSound, ref shouldRememberAnswer));
             rememberAnswer = shouldRememberAnswer;
             return result;
         }
@@ -175,13 +178,13 @@ namespace DORLATO.DashBoard.Client
             switch (type)
             {
                 case MessageBoxImage.Question:
-                    return Properties.Resources.QuestionTitle;
+                    return Titles.Question;
 
                 case MessageBoxImage.Exclamation:
-                    return Properties.Resources.WarningTitle;
+                    return Titles.Warning;
 
                 default:
-                    return Properties.Resources.InformationTitle;
+                    return Titles.Information;
             }
         }
 

@@ -54,7 +54,9 @@ namespace DORLATO.Dashboard.Core
                 return;
             }
 
-            var line = string.Format(CultureInfo.InvariantCulture, "[{0}] {1} {2}: {3}", s != null ? s.DisplayName : string.Empty, DateTime.Now.TimeOfDay, level, message);
+            // "[switch] time: " starts the line as in the older writer, which the trace viewer parses
+            // into category, time and text; the level leads the text.
+            var line = string.Format(CultureInfo.InvariantCulture, "[{0}] {1}: {2}: {3}", s != null ? s.DisplayName : string.Empty, DateTime.Now.TimeOfDay, level, message);
             try
             {
                 Trace.WriteLine(line);

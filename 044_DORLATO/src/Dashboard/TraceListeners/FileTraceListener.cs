@@ -3,6 +3,8 @@ using System.Diagnostics;
 using System.IO;
 using DORLATO.Dashboard.Core;
 using DORLATO.Dashboard.Core.Helpers;
+using Factory = DORLATO.DashBoard.Core.Factory;
+using Utils = DORLATO.DashBoard.Core.Utils;
 
 namespace DORLATO.Dashboard.TraceListeners
     {

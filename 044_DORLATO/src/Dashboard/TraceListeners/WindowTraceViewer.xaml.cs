@@ -18,6 +18,8 @@ using DORLATO.Dashboard.CoreUI.Helpers;
 using DORLATO.Dashboard.TraceListeners.Commands;
 using DORLATO.Dashboard.UI.Windows;
 using MessageBox = System.Windows.MessageBox;
+using DiagnosticSwitches = DORLATO.DashBoard.Core.DiagnosticSwitches;
+using Factory = DORLATO.DashBoard.Core.Factory;
 
 namespace DORLATO.Dashboard.TraceListeners
     {

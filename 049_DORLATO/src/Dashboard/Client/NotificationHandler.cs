@@ -1,5 +1,6 @@
 using DORLATO.DashBoard.Core;
 using DORLATO.DashBoard.Core.Interfaces;
+using DORLATO.Dashboard.UI.Windows;
 using System;
 
 namespace DORLATO.DashBoard.Client

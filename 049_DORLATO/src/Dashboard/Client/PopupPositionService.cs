@@ -3,6 +3,8 @@ using System.Windows;
 using DORLATO.DashBoard.Core;
 using DORLATO.DashBoard.Core.Interfaces;
 using DORLATO.DashBoard.Client.Properties;
+using DORLATO.Dashboard.UI.Helpers;
+using DORLATO.Dashboard.UI.Windows;
 
 namespace DORLATO.DashBoard.Client
 {
