@@ -10,7 +10,7 @@ using DORLATO.Dashboard.Settings.UserScope;
 namespace DORLATO.Dashboard.Library
 {
     [InheritedExport(typeof(IAdsUpdaterService)), InheritedExport(typeof(IService))]
-    internal sealed class AdsUpdaterService : MinimalService, IAdsUpdaterService
+    internal sealed partial class AdsUpdaterService : MinimalService, IAdsUpdaterService
     {
         #region Fields
 
@@ -26,7 +26,7 @@ namespace DORLATO.Dashboard.Library
 
         public override string FriendlyName
         {
-            get { return Resources.AdsUpdaterServiceName; }
+            get { return Properties.Resources.AdsUpdaterServiceName; }
         }
 
         public IOperatorPlugins<IAdsConfigurationService> AdsConfiguration

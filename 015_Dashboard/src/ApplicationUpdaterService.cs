@@ -12,6 +12,8 @@ using DORLATO.Dashboard.Core.Helpers;
 using DORLATO.Dashboard.Core.Interfaces;
 using DORLATO.Dashboard.Library.Properties;
 using DORLATO.Dashboard.Resources.Library;
+using Factory = DORLATO.DashBoard.Core.Factory;
+using Utils = DORLATO.DashBoard.Core.Utils;
 
 namespace DORLATO.Dashboard.Library
 {
@@ -67,7 +69,7 @@ namespace DORLATO.Dashboard.Library
 
         public override string FriendlyName
         {
-            get { return Resources.AppUpdaterName; }
+            get { return Properties.Resources.AppUpdaterName; }
         }
 
         protected override string SwallowedErrorsMessage { get { return UpdateErrorMessages.Application; } }

@@ -7,6 +7,7 @@ using DORLATO.Dashboard.Core.EventArguments;
 using DORLATO.Dashboard.Core.Helpers;
 using DORLATO.Dashboard.Core.Interfaces;
 using DORLATO.DashBoard.Core.EventArguments;
+using Utils = DORLATO.DashBoard.Core.Utils;
 
 namespace DORLATO.Dashboard.Library
 {
@@ -26,9 +27,9 @@ namespace DORLATO.Dashboard.Library
 
         static AssemblyResolver()
         {
-            SetAssemblyInfoList(DORLATO.Dashboard.Core.Factory.Instance.Lists.CreateThreadSafeList<AssemblyInfo>(false, false));
-            SetAssemblyInfos(DORLATO.Dashboard.Core.Factory.Instance.Lists.CreateThreadSafeDictionary<AssemblyKey, AssemblyInfo>(false, false));
-            SetLoadedAssemblies(DORLATO.Dashboard.Core.Factory.Instance.Lists.CreateThreadSafeDictionary<AssemblyKey, Assembly>(false, false));
+            SetAssemblyInfoList(DORLATO.DashBoard.Core.Factory.Instance.Lists.CreateThreadSafeList<AssemblyInfo>(false, false));
+            SetAssemblyInfos(DORLATO.DashBoard.Core.Factory.Instance.Lists.CreateThreadSafeDictionary<AssemblyKey, AssemblyInfo>(false, false));
+            SetLoadedAssemblies(DORLATO.DashBoard.Core.Factory.Instance.Lists.CreateThreadSafeDictionary<AssemblyKey, Assembly>(false, false));
             // The AssemblyResolve handler is registered once per AppDomain, the first time the
             // type is used.
             AppDomain.CurrentDomain.AssemblyResolve += OnAssemblyResolve;

@@ -77,7 +77,7 @@ namespace DORLATO.Dashboard.Library
         /// <summary>
         /// Every received configuration is processed, with no comparison against the previous one.
         /// </summary>
-        protected override bool ShouldCheckUpdate(UpdateEventArgs<ConfigurationUpdateInfo> updateEventArgs)
+        protected override bool ShouldCheckUpdate(DORLATO.Dashboard.Core.EventArguments.UpdateEventArgs<ConfigurationUpdateInfo> updateEventArgs)
         {
             return true;
         }

@@ -7,6 +7,7 @@ using DORLATO.Dashboard.Core.Interfaces;
 using DORLATO.Dashboard.Core.Library;
 using DORLATO.Dashboard.Library.Properties;
 using DORLATO.DashBoard.Core.BusinessEntities;
+using SerializableTimeSpan = DORLATO.DashBoard.Core.BusinessEntities.SerializableTimeSpan;
 
 namespace DORLATO.Dashboard.Library
 {
@@ -48,7 +49,7 @@ namespace DORLATO.Dashboard.Library
 
         public override string FriendlyName
         {
-            get { return Resources.AdapterStatsHelperName; }
+            get { return Properties.Resources.AdapterStatsHelperName; }
         }
 
         #endregion

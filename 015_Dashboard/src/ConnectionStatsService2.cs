@@ -8,7 +8,8 @@ namespace DORLATO.Dashboard.Library
   using DORLATO.Dashboard.Library;
   using System;
   using DORLATO.DashBoard.Core.BusinessEntities;
-  using Properties = DORLATO.Dashboard.Library.Properties;
+  using SerializableTimeSpan = DORLATO.DashBoard.Core.BusinessEntities.SerializableTimeSpan;
+  using DORLATO.Dashboard.Library.Properties;
 
   /// <summary>
   /// Periodically reads live traffic for mobile, Wi-Fi and wired links, records peaks, and adds
@@ -30,7 +31,7 @@ namespace DORLATO.Dashboard.Library
 
       // Every refresh runs under this lock helper, so two refreshes never update the totals at
       // once.
-      SetLockHelper(DORLATO.Dashboard.Core.Factory.Instance.Helpers.CreateLockHelper());
+      SetLockHelper(DORLATO.DashBoard.Core.Factory.Instance.Helpers.CreateLockHelper());
 
       GetLockHelper().DefaultTimeout = LockWait.Default.CurrentStatsRefresh;
 
@@ -202,7 +203,7 @@ namespace DORLATO.Dashboard.Library
       if (connection != null)
       {
         var liveStatistics = GetWifiService().GetStats();
-        Update(connection, liveStatistics, WifiStats, WifiUsage());
+        Update(new MainConnectionService.WifiInformation(connection), liveStatistics, WifiStats, WifiUsage());
       }
     }
 

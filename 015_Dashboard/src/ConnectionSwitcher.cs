@@ -93,7 +93,7 @@ namespace DORLATO.Dashboard.Library
         }
 
         /// <summary>
-        /// The service may run only when the mode is not DEACTIVATED, the SIM is ready, the main
+        /// The service may run only when the mode is not Manual, the SIM is ready, the main
         /// connection is not ONFI, and either no dongle is present, it is not abroad, or the user
         /// allows abroad connections.
         /// </summary>
@@ -101,7 +101,7 @@ namespace DORLATO.Dashboard.Library
         {
             bool allowAbroadConnections = DongleService.CurrentDongle == null || !DongleService.CurrentDongle.NetworkInformation.IsAbroad ||
                                           ClientSettings.Default.AllowsAbroadConnections;
-            return Mode != SwitcherMode.DEACTIVATED && DongleService.IsSimReady && GetMainConnectionService().MainConnectionType != MainConnectionType.ONFI && allowAbroadConnections;
+            return Mode != SwitcherMode.Manual && DongleService.IsSimReady && GetMainConnectionService().MainConnectionType != MainConnectionType.ONFI && allowAbroadConnections;
         }
 
         public IMainConnectionService GetMainConnectionService()
@@ -168,9 +168,9 @@ namespace DORLATO.Dashboard.Library
             {
                 switch (GetConnectionStatus())
                 {
-                    case SwitchType.SWITCH_TO_WIFI:
+                    case SwitchType.ToWifi:
                         return SwitchToWifiParams;
-                    case SwitchType.SWITCH_TO_3G:
+                    case SwitchType.To3G:
                         return SwitchTo3GParams;
                     
                     default:
@@ -297,7 +297,7 @@ namespace DORLATO.Dashboard.Library
         }
 
         /// <summary>
-        /// Entering ADVISORY or AUTO clears refusals and the retry timer so the user's new choice
+        /// Entering SemiAutomatic or Automatic clears refusals and the retry timer so the user's new choice
         /// is honoured at once after the start delay.
         /// </summary>
         private void OnSwitchModeChanged(SwitcherMode mode)
@@ -309,13 +309,13 @@ namespace DORLATO.Dashboard.Library
 
             switch (mode)
             {
-                case SwitcherMode.ADVISORY:
-                case SwitcherMode.AUTO:
+                case SwitcherMode.SemiAutomatic:
+                case SwitcherMode.Automatic:
                     RejectedPopupCount = 0;
                     StartAndRefresh(Qos.Default.StartDelay);
                     GetRetryTimer().Stop();
                     break;
-                case SwitcherMode.DEACTIVATED:
+                case SwitcherMode.Manual:
                     Stop();
                     break;
             }
@@ -354,7 +354,7 @@ namespace DORLATO.Dashboard.Library
             {
                 SwitchType nextSwitch = GetConnectionStatus();
 
-                // This check runs before NOT_READY so that a user who reached the refusal limit
+                // This check runs before Nothing so that a user who reached the refusal limit
                 // keeps the service stopped until Mode is set again, which resets the counter.
                 if (HasReachedMaximumPopups(nextSwitch))
                 {
@@ -365,7 +365,7 @@ namespace DORLATO.Dashboard.Library
                     return;
                 }
 
-                if (nextSwitch == SwitchType.NOT_READY)
+                if (nextSwitch == SwitchType.Nothing)
                 {
                     // Le Switcher vient d'être démarré et n'a pas encore eu l'occasion de savoir à quel réseau on était connecté.
                     Interval = Qos.Default.SwitchNotReadyRetryInterval;
@@ -446,9 +446,9 @@ namespace DORLATO.Dashboard.Library
         {
             switch (nextSwitch)
             {
-                case SwitchType.SWITCH_TO_3G:
+                case SwitchType.To3G:
                     return RejectedPopupCount >= SwitchToWifiParams.MaximumPopUp;
-                case SwitchType.SWITCH_TO_WIFI:
+                case SwitchType.ToWifi:
                     return RejectedPopupCount >= SwitchTo3GParams.MaximumPopUp;
                 default:
                     return false;
@@ -465,7 +465,7 @@ namespace DORLATO.Dashboard.Library
 
         private void RaiseQosCalculated(SwitchType type, double? qos)
         {
-            QosCalculationEventArgs switchCalculationEvent = new QosCalculationEventArgs { Qos = qos, Type = type };
+            QosCalculationEventArgs switchCalculationEvent = new QosCalculationEventArgs { Qos = qos, Type = (DORLATO.DashBoard.Core.BusinessEntities.SwitchType)type };
             
             if (QosCalculated != null)
             {
@@ -485,17 +485,17 @@ namespace DORLATO.Dashboard.Library
             
             switch (currentStatus)
             {
-                case SwitchType.NOT_READY:
+                case SwitchType.Nothing:
                     Interval = Qos.Default.SwitchNotReadyRetryInterval;
                     break;
 
-                case SwitchType.SWITCH_TO_WIFI:
+                case SwitchType.ToWifi:
                     {
                         // On 3G a switch to Wi‑Fi requires a known QoS strictly above the
                         // threshold; an unknown QoS keeps the current connection.
                         if (qos.HasValue && qos.Value > SwitchToWifiParams.Threshold)
                         {
-                            SwitchTo(SwitchToWifiParams, SwitchType.SWITCH_TO_WIFI);
+                            SwitchTo(SwitchToWifiParams, SwitchType.ToWifi);
                         }
                         else
                         {
@@ -504,13 +504,13 @@ namespace DORLATO.Dashboard.Library
                         break;
                     }
 
-                case SwitchType.SWITCH_TO_3G:
+                case SwitchType.To3G:
                     {
                         // On Wi‑Fi an unknown QoS is treated as bad, so a failed calculation
                         // proposes 3G; equal to the threshold does not switch.
                         if (!qos.HasValue || qos.Value < SwitchTo3GParams.Threshold)
                         {
-                            SwitchTo(SwitchTo3GParams, SwitchType.SWITCH_TO_3G);
+                            SwitchTo(SwitchTo3GParams, SwitchType.To3G);
                         }
                         else
                         {
@@ -555,12 +555,12 @@ namespace DORLATO.Dashboard.Library
         }
 
         /// <summary>
-        /// AUTO switches without asking. In advisory mode a Switching handler decides by
+        /// Automatic switches without asking. In semi-automatic mode a Switching handler decides by
         /// cancelling; with no handler the switch counts as refused.
         /// </summary>
         private bool Switch(SwitchType type)
         {
-            if (Mode == SwitcherMode.AUTO)
+            if (Mode == SwitcherMode.Automatic)
             {
                 return true;
             }
@@ -582,28 +582,28 @@ namespace DORLATO.Dashboard.Library
         }
 
         /// <summary>
-        /// An INTERNET state maps to proposing 3G and MOBILE to proposing Wi‑Fi. No dongle, an ONFI
-        /// main connection or any other state gives NOT_READY.
+        /// A Wi‑Fi main connection maps to proposing 3G and a mobile one to proposing Wi‑Fi. No
+        /// dongle, an ONFI main connection or any other connection gives Nothing.
         /// </summary>
         private SwitchType GetConnectionStatus()
         {
             if (DongleService.CurrentDongle != null
                 && GetMainConnectionService().MainConnectionType != MainConnectionType.ONFI)
             {
-                switch (DongleService.CurrentDongle.NetworkInformation.ConnectionState)
+                switch (GetMainConnectionService().MainConnectionType)
                 {
-                    case ConnectionState.INTERNET:
+                    case MainConnectionType.Wifi:
                         {
-                            return SwitchType.SWITCH_TO_3G;
+                            return SwitchType.To3G;
                         }
-                    case ConnectionState.MOBILE:
+                    case MainConnectionType.Mobile:
                         {
-                            return SwitchType.SWITCH_TO_WIFI;
+                            return SwitchType.ToWifi;
                         }
                 }
             }
 
-            return SwitchType.NOT_READY;
+            return SwitchType.Nothing;
         }
 
         private bool CanSwitchTo(SwitchParams switchParams)
@@ -616,7 +616,7 @@ namespace DORLATO.Dashboard.Library
         }
 
         /// <summary>
-        /// A null params object, as when the status is NOT_READY, still resets the counter but
+        /// A null params object, as when the status is Nothing, still resets the counter but
         /// leaves the interval unchanged.
         /// </summary>
         private void AcceptSwitch(SwitchParams switchParams)
@@ -657,7 +657,7 @@ namespace DORLATO.Dashboard.Library
         #endregion
 
         #region Event Handlers
-        private void ConfigurationUpdaterService_UpdateSucceeded(object sender, UpdateEventArgs<ConfigurationUpdateInfo> e)
+        private void ConfigurationUpdaterService_UpdateSucceeded(object sender, DORLATO.Dashboard.Core.EventArguments.UpdateEventArgs<ConfigurationUpdateInfo> e)
         {
             SwitcherInfo info = e.Info.SwitcherInfo;
 

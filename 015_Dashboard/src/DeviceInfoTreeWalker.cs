@@ -1,4 +1,4 @@
-using DORLATO.DashBoard.Core.BusinessEntities;
+using DORLATO.Dashboard.Core.BusinessEntities;
 using System.Collections.Generic;
 
 /// <summary>

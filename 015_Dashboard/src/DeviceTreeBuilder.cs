@@ -3,6 +3,7 @@ using DORLATO.Dashboard.Core.BusinessEntities;
 using DORLATO.Dashboard.Core.BusinessEntities.Collections;
 using DORLATO.Dashboard.Core.Helpers;
 using DORLATO.Dashboard.Settings.Const;
+using DeviceType = DORLATO.DashBoard.Core.BusinessEntities.DeviceType;
 
 namespace DORLATO.Dashboard.Library
 {
@@ -51,7 +52,7 @@ namespace DORLATO.Dashboard.Library
         {
             foreach (string item in DevicesPaths.MixedDevicesPatterns)
             {
-                System.Text.RegularExpressions.Match match = device.InstanceId.RegexMatch(item);
+                System.Text.RegularExpressions.Match match = RegexHelper.RegexMatch(device.InstanceId, item);
                 if (match.Success)
                     return match.Groups[1].Value;
             }

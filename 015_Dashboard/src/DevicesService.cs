@@ -15,6 +15,7 @@ using DORLATO.Dashboard.Settings.Const;
 using DORLATO.DashBoard.Core.BusinessEntities;
 using DORLATO.DashBoard.Core.EventArguments;
 using DeviceInfo = DORLATO.Dashboard.Core.BusinessEntities.DeviceInfo;
+using Factory = DORLATO.DashBoard.Core.Factory;
 
 namespace DORLATO.Dashboard.Library
 {
@@ -656,7 +657,6 @@ namespace DORLATO.Dashboard.Library
                     // Update could not be done via a simple update
                     needsFullRefresh = true;
                 }
-                return changed;
             });
 
             // Execute updates

@@ -1,4 +1,4 @@
-using DORLATO.DashBoard.Core;
+using DORLATO.Dashboard.Core;
 using DORLATO.DashBoard.Core.BusinessEntities.Installation;
 using System.Collections.Generic;
 using System.Diagnostics;

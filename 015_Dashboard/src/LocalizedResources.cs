@@ -1,3 +1,4 @@
+using System;
 using System.Diagnostics;
 using System.Resources;
 using System.Globalization;
@@ -47,13 +48,13 @@ namespace DORLATO.Dashboard.Library {
         internal static long GetFirstLongResource()
         {
             object obj = GetResourceManager().GetObject("XpSp2PatchFileSizeInBytes", resourceCulture);
-            return ((long)(obj));
+            return Convert.ToInt64(obj, CultureInfo.InvariantCulture);
         }
         
         internal static long GetSecondLongResource()
         {
             object obj = GetResourceManager().GetObject("WmaVc9FileSizeInBytes", resourceCulture);
-            return ((long)(obj));
+            return Convert.ToInt64(obj, CultureInfo.InvariantCulture);
         }
     }
 }

@@ -16,7 +16,7 @@ namespace DORLATO.Dashboard.Library
 
     public LockedEventDictionary()
     {
-      SetLockHelper(DORLATO.Dashboard.Core.Factory.Instance.Helpers.CreateLockHelper());
+      SetLockHelper(DORLATO.DashBoard.Core.Factory.Instance.Helpers.CreateLockHelper());
     }
 
     protected ILockHelper? GetLockHelper()

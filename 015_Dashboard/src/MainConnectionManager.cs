@@ -14,6 +14,8 @@ using DORLATO.DashBoard.Core.EventArguments;
 using DORLATO.DashBoard.Core.Exceptions;
 using WifiProfile = DORLATO.Dashboard.Core.BusinessEntities.WifiProfile;
 using ConnectionManagerServiceType = DORLATO.DashBoard.Core.BusinessEntities.MainConnectionType;
+using ConnectionState = DORLATO.Dashboard.Core.BusinessEntities.ConnectionState;
+using Factory = DORLATO.DashBoard.Core.Factory;
 
 namespace DORLATO.Dashboard.Library
 {

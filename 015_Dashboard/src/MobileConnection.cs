@@ -6,6 +6,7 @@ using DORLATO.Dashboard.Core.BusinessEntities;
 using DORLATO.Dashboard.Core.Interfaces;
 using DORLATO.Dashboard.Core.Interfaces.OperatorConfiguration;
 using DORLATO.Dashboard.Core.Exceptions;
+using Factory = DORLATO.DashBoard.Core.Factory;
 
 namespace DORLATO.Dashboard.Library
 {

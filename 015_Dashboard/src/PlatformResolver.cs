@@ -8,6 +8,8 @@ using DORLATO.Dashboard.Core.Helpers;
 using DORLATO.Dashboard.Core.Helpers.Xml;
 using DORLATO.Dashboard.Core.Interfaces;
 using DORLATO.Dashboard.Library.Properties;
+using Factory = DORLATO.DashBoard.Core.Factory;
+using Utils = DORLATO.DashBoard.Core.Utils;
 
 namespace DORLATO.Dashboard.Library
 {

@@ -13,6 +13,8 @@ using DORLATO.Dashboard.Core.Interfaces;
 using DORLATO.Dashboard.Core.Library;
 using DORLATO.Dashboard.Library.Properties;
 using DORLATO.DashBoard.Core.EventArguments;
+using Factory = DORLATO.DashBoard.Core.Factory;
+using Utils = DORLATO.DashBoard.Core.Utils;
 
 namespace DORLATO.Dashboard.Library
 {
@@ -21,7 +23,7 @@ namespace DORLATO.Dashboard.Library
     /// all the classes that implement a particular interface.
     /// </summary>
     /// <typeparam name="T">The type to search</typeparam>
-    internal abstract class PluginLoader<T> : RefreshService, IExternalHelpersLoaderService
+    internal abstract partial class PluginLoader<T> : RefreshService, IExternalHelpersLoaderService
     {
         /// <summary>
         /// This variable holds the information about the state of the remote 
@@ -710,8 +712,9 @@ namespace DORLATO.Dashboard.Library
         /// <returns>True if both instances of the assemblies have the same public key.</returns>
         private static bool KeysAreEqual(AssemblyName candidateName, AssemblyName baseName)
         {
-            byte[] keyBaseName = candidateName.GetPublicKey();
-            byte[] keyCandidateName = baseName.GetPublicKey();
+            // A runtime may give null rather than an empty key for an unsigned name.
+            byte[] keyBaseName = candidateName.GetPublicKey() ?? new byte[0];
+            byte[] keyCandidateName = baseName.GetPublicKey() ?? new byte[0];
 
             return Utils.ListEquals(keyBaseName, keyCandidateName);
         }

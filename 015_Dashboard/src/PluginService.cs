@@ -5,7 +5,6 @@ using System.Reflection;
 using DORLATO.Dashboard.Core;
 using DORLATO.Dashboard.Core.BusinessEntities;
 using DORLATO.Dashboard.Core.BusinessEntities.Collections;
-using DORLATO.Dashboard.Core.BusinessEntities.OperatorConfiguration;
 using DORLATO.Dashboard.Core.BusinessEntities.Plugins;
 using DORLATO.Dashboard.Core.BusinessEntities.RemoteConfiguration;
 using DORLATO.Dashboard.Core.BusinessEntities.Updates;
@@ -16,6 +15,8 @@ using DORLATO.Dashboard.Core.Interfaces;
 using DORLATO.Dashboard.Core.Interfaces.OperatorConfiguration;
 using DORLATO.Dashboard.Library.Properties;
 using DORLATO.DashBoard.Core.EventArguments;
+using Factory = DORLATO.DashBoard.Core.Factory;
+using Utils = DORLATO.DashBoard.Core.Utils;
 
 namespace DORLATO.Dashboard.Library
 {
@@ -27,7 +28,7 @@ namespace DORLATO.Dashboard.Library
 
     public PluginService()
     {
-      SetRootPath(ExternalAssembliesSettings.Default.PluginsPath);
+      SetRootPath(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, ExternalAssembliesSettings.Default.PluginsPath));
       SetSearchPattern(ExternalAssembliesSettings.Default.PluginsFilter);
       SetLoadedPlugins(Factory.Instance.Lists.CreateThreadSafeList<IPlugin>(false, false));
       PluginsToActivate        = Factory.Instance.Lists.CreateThreadSafeList<IPlugin>(false, false);
@@ -124,7 +125,7 @@ namespace DORLATO.Dashboard.Library
         }
       }
     }
-    private void OnRemoteConfigurationSucceeded(object sender, UpdateEventArgs<ConfigurationUpdateInfo> e)
+    private void OnRemoteConfigurationSucceeded(object sender, DORLATO.Dashboard.Core.EventArguments.UpdateEventArgs<ConfigurationUpdateInfo> e)
     {
       IWebClient webClient = BuildModularUpgradeWebClient(e.Info.Plugins);
       webClient.DownloadFiles();
@@ -385,7 +386,7 @@ namespace DORLATO.Dashboard.Library
       return base.ShouldLoadAssembly(assemblyNameToCheck);
     }
 
-    protected override void SetupService(IPlugin service)
+    protected override void AfterLoad(IPlugin service)
     {
       InitializePlugin(service);
       if (IsPluginActive(service))
@@ -393,7 +394,7 @@ namespace DORLATO.Dashboard.Library
         ActivatePlugin(service);
       }
     }
-    protected override void TeardownService(IPlugin service)
+    protected override void BeforeUnload(IPlugin service)
     {
       DeactivatePlugin(service);
     }

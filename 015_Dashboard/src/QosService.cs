@@ -11,6 +11,7 @@ using DORLATO.Dashboard.Core;
 using DORLATO.Dashboard.Core.Helpers;
 using DORLATO.Dashboard.Core.BusinessEntities;
 using DORLATO.DashBoard.Core.EventArguments;
+using Factory = DORLATO.DashBoard.Core.Factory;
 
 namespace DORLATO.Dashboard.Library
 {

@@ -96,7 +96,7 @@ namespace DORLATO.Dashboard.Library
             }
             else
             {
-                TraceWriter.WriteLine(TraceWriterLevel.Warning, DiagnosticSwitches.DiagnosticSwitch10, Resources.RefreshDeferredBecauseOfLimitedAccess);
+                TraceWriter.WriteLine(TraceWriterLevel.Warning, DiagnosticSwitches.DiagnosticSwitch10, Properties.Resources.RefreshDeferredBecauseOfLimitedAccess);
 
                 if ((_refreshForbidden != null) && invokeEvents)
                 {
@@ -113,7 +113,7 @@ namespace DORLATO.Dashboard.Library
                 return;
             }
 
-            TraceWriter.WriteLine(TraceWriterLevel.Warning, DiagnosticSwitches.DiagnosticSwitch10, Resources.RefreshDeferredBecauseOfLimitedAccess);
+            TraceWriter.WriteLine(TraceWriterLevel.Warning, DiagnosticSwitches.DiagnosticSwitch10, Properties.Resources.RefreshDeferredBecauseOfLimitedAccess);
         }
 
         /// <summary>
@@ -126,7 +126,7 @@ namespace DORLATO.Dashboard.Library
             if (!UsersAwareCheckForRefresh())
             {
                 TraceWriter.WriteFormattedLine(TraceWriterLevel.Info, DiagnosticSwitches.DiagnosticSwitch10,
-                    Resources.QuickCheckIsNotEnabled, this.FriendlyName);
+                    Properties.Resources.QuickCheckIsNotEnabled, this.FriendlyName);
 
                 CheckForUpdates();
                 return;

@@ -9,7 +9,7 @@ using DORLATO.DashBoard.Core.EventArguments;
 namespace DORLATO.Dashboard.Library
 {
     /// <summary>
-    /// Raises a timeout when the network stays in Registering for longer than the configured
+    /// Raises a timeout when the network stays in Searching (registering) for longer than the configured
     /// registration timeout.
     /// </summary>
     internal sealed class RegistrationStateWatcher : StateWatcher<RegistrationState>
@@ -20,7 +20,7 @@ namespace DORLATO.Dashboard.Library
         {
             base.Initialize();
 
-            Register(RegistrationState.Registering, RasSettings.Default.RegistrationTimeout);
+            Register(RegistrationState.Searching, RasSettings.Default.RegistrationTimeout);
 
             // Removing the handler before adding it means a repeated Initialize never subscribes
             // twice.

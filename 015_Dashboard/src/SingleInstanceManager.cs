@@ -6,6 +6,7 @@ using DORLATO.Dashboard.Core.Helpers;
 using DORLATO.Dashboard.Core.Interfaces;
 using DORLATO.Dashboard.Resources.Library;
 using DORLATO.DashBoard.Core.EventArguments;
+using Utils = DORLATO.DashBoard.Core.Utils;
 
 namespace DORLATO.Dashboard.Library
 {
@@ -42,7 +43,7 @@ namespace DORLATO.Dashboard.Library
 
       public bool RunSingleInstance()
       {
-         SetHelper(DORLATO.Dashboard.Core.Factory.Instance.SingleInstance.CreateSingleInstanceHelper());
+         SetHelper(DORLATO.DashBoard.Core.Factory.Instance.SingleInstance.CreateSingleInstanceHelper());
          var sessionUser = GetHelper().GetSessionUserName();
 
          // An empty session user means no other session holds the app, so the check falls through
@@ -62,7 +63,7 @@ namespace DORLATO.Dashboard.Library
 
          try
          {
-            IFirstAppInstance pair = DORLATO.Dashboard.Core.Factory.Instance.Client.CreateFirstInstanceHelper();
+            IFirstAppInstance pair = DORLATO.DashBoard.Core.Factory.Instance.Client.CreateFirstInstanceHelper();
             pair.AskClose += OnHelperAskClose;
             pair.AskShow += OnHelperAskShow;
             // From here on Stop ends the first-instance role, not the plain helper.

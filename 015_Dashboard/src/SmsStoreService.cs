@@ -19,7 +19,7 @@ namespace DORLATO.Dashboard.Library
         private IThreadSafeStack<SmsNotificationEventArgs> smsNotifications;
         public SmsStoreService()
         {
-            SetNotificationStack(DORLATO.Dashboard.Core.Factory.Instance.Lists.CreateThreadSafeStack<SmsNotificationEventArgs>(false, false));
+            SetNotificationStack(DORLATO.DashBoard.Core.Factory.Instance.Lists.CreateThreadSafeStack<SmsNotificationEventArgs>(false, false));
         }
         public override string FriendlyName
         {
@@ -515,7 +515,7 @@ namespace DORLATO.Dashboard.Library
         {
             return sms != null &&
                 sms.User != null &&
-                sms.User.NumberType != SmsNumberType.Special && 
+                sms.User.NumberType != SmsNumberType.NetworkSpecific && 
                 this.GetOperatorConfigurationService().Current != null &&
                 this.GetOperatorConfigurationService().Current.SmsConfiguration.ImportantSenders != null &&
                 !this.GetOperatorConfigurationService().Current.SmsConfiguration.ImportantSenders.Contains(sms.User.Number);

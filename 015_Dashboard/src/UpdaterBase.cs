@@ -13,6 +13,7 @@ using DORLATO.Dashboard.Core.Exceptions;
 using DORLATO.Dashboard.Core.Helpers.Xml;
 using DORLATO.Dashboard.Core.Interfaces;
 using DORLATO.Dashboard.Library.Properties;
+using MainConnectionType = DORLATO.DashBoard.Core.BusinessEntities.MainConnectionType;
 
 namespace DORLATO.Dashboard.Library
 {
@@ -21,7 +22,7 @@ namespace DORLATO.Dashboard.Library
     /// UpdateState. Each check runs under SyncObject, and UpdateEnded is raised whatever the
     /// outcome.
     /// </summary>
-    internal abstract class UpdaterBase<T> : RefreshServiceBase, IUpdaterService<T> where T : UpdateInfo
+    internal abstract partial class UpdaterBase<T> : RefreshServiceBase, IUpdaterService<T> where T : UpdateInfo
     {
         private bool isUpdating;
         private IWebClient webClient;
@@ -39,12 +40,12 @@ namespace DORLATO.Dashboard.Library
             SwallowErrors = true;
             AvoidQuickRefreshWaitTime = UpdaterSettings.Default.UpdateQuickRefreshTimeWait;
             SetXmlSerializer(XmlSerializerHelper.GetXmlSerializer<T>());
-            SetWebClient(DORLATO.Dashboard.Core.Factory.Instance.Helpers.CreateWebClient());
+            SetWebClient(DORLATO.DashBoard.Core.Factory.Instance.Helpers.CreateWebClient());
 
             // On ne veut pas de refresh automatique au démarrage
             ExecuteAtStart = false;
             SetNumberMasker(new NumberMasker());
-            SetWebHelper(DORLATO.Dashboard.Core.Factory.Instance.Helpers.CreateWebHelper());
+            SetWebHelper(DORLATO.DashBoard.Core.Factory.Instance.Helpers.CreateWebHelper());
             SetWebRequestOptions(new WebRequestOptions
                                     {
                                         FollowRedirections = true,
@@ -110,7 +111,7 @@ namespace DORLATO.Dashboard.Library
 
         protected string GetApplicationId()
         {
-            return DORLATO.Dashboard.Core.Factory.Instance.Library.ApplicationId;
+            return DORLATO.DashBoard.Core.Factory.Instance.Library.ApplicationId;
         }
 
         /// <summary>
@@ -118,7 +119,7 @@ namespace DORLATO.Dashboard.Library
         /// </summary>
         public static Version GetCurrentVersion()
         {
-            return DORLATO.Dashboard.Core.Factory.Instance.Library.EntryAssemblyVersionInfo.CurrentVersion;
+            return DORLATO.DashBoard.Core.Factory.Instance.Library.EntryAssemblyVersionInfo.CurrentVersion;
         }
 
         /// <summary>
@@ -205,7 +206,7 @@ namespace DORLATO.Dashboard.Library
         /// Message de l'exception levée lors d'un échec de la mise à jour
         /// </summary>
         /// <returns>Message</returns>
-        protected abstract string GetDownloadErrorMessage();
+        protected virtual string GetDownloadErrorMessage() { return SwallowedErrorsMessage; }
 
         /// <summary>
         /// Méthode à redéfinir pour cibler une adresse web
@@ -242,7 +243,7 @@ namespace DORLATO.Dashboard.Library
         protected override RefreshConstraint GetRefreshConstraint()
         {
             if (GetDongleService().SimService.SimHelper.CurrentInfo.NetworkInfo.IsAbroad
-                && GetDongleService().GetConnectionState() != ConnectionState.Disconnected)
+                && GetDongleService().GetConnectionState() == ConnectionState.Connected)
                 return RefreshConstraint.Roaming;
             else
                 return RefreshConstraint.None;
@@ -464,7 +465,7 @@ namespace DORLATO.Dashboard.Library
         {
             TraceWriter.WriteFormattedLine(TraceWriterLevel.Info, DiagnosticSwitches.DiagnosticSwitch10, StringResolver.GetString(-940361505), request.GetLabel());
             TraceWriter.WriteLine(TraceWriterLevel.Verbose, DiagnosticSwitches.DiagnosticSwitch10, Encoding.UTF8.GetString(data));
-            var responseData = GetWebHelper().PostData(request.GetLabel(), data, GetWebRequestOptions());
+            var responseData = GetWebHelper().PostData(request.GetLabel(), data, GetRequestOptions());
             TraceWriter.WriteFormattedLine(TraceWriterLevel.Info, DiagnosticSwitches.DiagnosticSwitch10, StringResolver.GetString(-940361480), request.GetLabel());
             TraceWriter.WriteLine(TraceWriterLevel.Verbose, DiagnosticSwitches.DiagnosticSwitch10, responseData);
             return responseData;
@@ -558,7 +559,7 @@ namespace DORLATO.Dashboard.Library
                     case MainConnectionType.Wifi:
                         // This cast throws when MainConnection is not a WifiProfile; the catch
                         // below turns that into the fallback string.
-                        return ((WifiProfile)Services.WifiService.MainConnection).ProfileType;
+                        return ((DORLATO.Dashboard.Core.BusinessEntities.WifiProfile)Services.WifiService.MainConnection).ProfileType;
                     case MainConnectionType.Mobile:
                         // Throws when no dongle is present; the catch returns the fallback string.
                         return GetDongleService().CurrentDongle.NetworkInformation.AccessTechnology;

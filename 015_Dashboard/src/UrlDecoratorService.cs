@@ -9,6 +9,7 @@ using DORLATO.Dashboard.Core.EventArguments;
 using DORLATO.Dashboard.Core.Helpers;
 using DORLATO.Dashboard.Core.Interfaces.OperatorConfiguration;
 using DORLATO.DashBoard.Core.EventArguments;
+using Factory = DORLATO.DashBoard.Core.Factory;
 
 namespace DORLATO.Dashboard.Library
 {

@@ -16,7 +16,7 @@ using DORLATO.Dashboard.Core.BusinessEntities.Vpn;
 using DORLATO.Dashboard.Core.EventArguments;
 using DORLATO.Dashboard.Core.Helpers;
 using DORLATO.Dashboard.Core.Interfaces;
-using DORLATO.Dashboard.Settings;
+using UserScope = DORLATO.Dashboard.Settings.UserScope;
 using DORLATO.Dashboard.Core.Exceptions;
 using DORLATO.Dashboard.Core.BusinessEntities.Collections;
 using DORLATO.Dashboard.Resources.Library;
@@ -24,6 +24,8 @@ using DORLATO.DashBoard.Core.BusinessEntities;
 using DORLATO.DashBoard.Core.EventArguments;
 using DeviceInfo = DORLATO.Dashboard.Core.BusinessEntities.DeviceInfo;
 using ConnectionState = DORLATO.Dashboard.Core.BusinessEntities.ConnectionState;
+using Factory = DORLATO.DashBoard.Core.Factory;
+using WebRequestOptions = DORLATO.Dashboard.Core.BusinessEntities.WebRequestOptions;
 
 namespace DORLATO.Dashboard.Library
 {

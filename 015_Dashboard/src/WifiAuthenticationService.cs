@@ -12,6 +12,8 @@ using System.Text.RegularExpressions;
 using DORLATO.DashBoard.Core.BusinessEntities;
 using DORLATO.DashBoard.Core.EventArguments;
 using WifiProfile = DORLATO.Dashboard.Core.BusinessEntities.WifiProfile;
+using ConnectionState = DORLATO.DashBoard.Core.BusinessEntities.ConnectionState;
+using Factory = DORLATO.DashBoard.Core.Factory;
 
 #region Dashboard
 namespace DORLATO.Dashboard.Library

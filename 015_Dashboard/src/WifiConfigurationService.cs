@@ -5,7 +5,7 @@ namespace DORLATO.Dashboard.Library
     using DORLATO.Dashboard.Core.Helpers;
     using DORLATO.Dashboard.Core.Interfaces;
     using DORLATO.Dashboard.Core.Library;
-    using DORLATO.Dashboard.Core.Plugins.Manager;
+    using ProfileType = DORLATO.DashBoard.Core.BusinessEntities.ProfileType;
     using DORLATO.Dashboard.Library.Properties;
 
     /// <summary>

@@ -8,7 +8,7 @@ namespace DORLATO.Dashboard.Library
     using DORLATO.Dashboard.Core.Helpers;
     using DORLATO.Dashboard.Core.Interfaces;
     using DORLATO.Dashboard.Core.Library;
-    using DORLATO.Dashboard.Core.Plugins.Manager;
+    using DORLATO.DashBoard.Core.BusinessEntities;
     using DORLATO.Dashboard.Library.Properties;
 
     /// <summary>
@@ -51,7 +51,7 @@ namespace DORLATO.Dashboard.Library
             // The device helper is created here rather than injected, because its setter is
             // private. The other dependencies must be set through their setters before Initialize
             // or OnStopped runs.
-            this.SetDevicesHelper(DORLATO.Dashboard.Core.Factory.Instance.Helpers.CreateDeviceHelper());
+            this.SetDevicesHelper(DORLATO.DashBoard.Core.Factory.Instance.Helpers.CreateDeviceHelper());
         }
 
         /// <summary>
@@ -213,9 +213,9 @@ namespace DORLATO.Dashboard.Library
                 // on any other device never trigger the deactivation.
                 if (CompositeDevice.IsCorp(device.InstanceId))
                 {
-                    // A device counts as failed if its install state is Error or its problem flags
-                    // include DeviceFailed. The first one found ends the scan.
-                    if (device.InstallState == InstallState.Error || EnumHelper.HasFlag(device.Problem, DeviceProblem.DeviceFailed))
+                    // A device counts as failed if its install state is Error or its problem is
+                    // DeviceFailed (a problem code, not a flag). The first one found ends the scan.
+                    if (device.InstallState == InstallState.Error || device.Problem == DeviceProblem.DeviceFailed)
                     {
                         TraceWriter.WriteFormattedLine(TraceWriterLevel.Verbose, DiagnosticSwitches.DiagnosticSwitch06, "WindowsUpdateService ==> At least one device is in Error State (InstanceID:{0}, State:{1}, Problem:{2}).", device.InstanceId, device.InstallState, device.Problem);
                         return true;

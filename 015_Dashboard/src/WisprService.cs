@@ -28,7 +28,7 @@ namespace DORLATO.Dashboard.Library
         {
             // The web helper comes from the core factory and is passed to each matched client in
             // GetWisprClient.
-            this.SetWebHelper(DORLATO.Dashboard.Core.Factory.Instance.Helpers.CreateWebHelper());
+            this.SetWebHelper(DORLATO.DashBoard.Core.Factory.Instance.Helpers.CreateWebHelper());
         }
 
         /// <summary>

@@ -76,6 +76,28 @@ namespace DORLATO.Dashboard.Core
         }
 
         /// <summary>
+        /// A line with a System.Diagnostics level and no switch; TraceLevel.Off writes nothing.
+        /// </summary>
+        public static void WriteLine(TraceLevel level, string message)
+        {
+            switch (level)
+            {
+                case TraceLevel.Error:
+                    WriteLine(TraceWriterLevel.Error, null, message);
+                    break;
+                case TraceLevel.Warning:
+                    WriteLine(TraceWriterLevel.Warning, null, message);
+                    break;
+                case TraceLevel.Info:
+                    WriteLine(TraceWriterLevel.Information, null, message);
+                    break;
+                case TraceLevel.Verbose:
+                    WriteLine(TraceWriterLevel.Verbose, null, message);
+                    break;
+            }
+        }
+
+        /// <summary>
         /// The older calls without a level go to the older writer.
         /// </summary>
         public static void WriteLine(BooleanSwitch s, string message)

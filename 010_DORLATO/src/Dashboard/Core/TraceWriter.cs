@@ -7,15 +7,16 @@ namespace DORLATO.DashBoard.Core
     public static class TraceWriter
     {
         /// <summary>
-        /// If Factory.Instance.Helpers is null when this type is first used, TraceHelper stays null
-        /// and every line is written synchronously.
+        /// If Factory.Instance.Helpers is null when this type is first used, or gives no
+        /// asynchronous helper, TraceHelper stays null and every line is written synchronously.
         /// </summary>
         static TraceWriter()
         {
             if (Factory.Instance.Helpers != null)
             {
                 TraceHelper = Factory.Instance.Helpers.CreateAsynchronousHelper<string>();
-                TraceHelper.Action = WriteLine;
+                if (TraceHelper != null)
+                    TraceHelper.Action = WriteLine;
             }
         }
        

@@ -10,6 +10,7 @@ using DORLATO.Dashboard.Core.Library;
 using DORLATO.Dashboard.Library.Properties;
 using DORLATO.Dashboard.Settings.ApplicationScope;
 using DORLATO.Dashboard.Settings.UserScope;
+using Factory = DORLATO.DashBoard.Core.Factory;
 
 namespace DORLATO.Dashboard.Library
 {

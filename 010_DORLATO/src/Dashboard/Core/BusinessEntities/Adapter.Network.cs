@@ -57,6 +57,21 @@ namespace DORLATO.DashBoard.Core.BusinessEntities
         public IPAddress IPv6Address { get; set; }
 
         /// <summary>
+        /// The interface identifier as Windows writes it, the GUID in braces:
+        /// "{4D36E972-E325-11CE-BFC1-08002BE10318}".
+        /// </summary>
+        [XmlIgnore]
+        public string InterfaceId
+        {
+            get { return Name.ToString("B").ToUpperInvariant(); }
+        }
+
+        /// <summary>
+        /// Plug and Play instance id of the adapter's device ("USB\VID_..."); null when unknown.
+        /// </summary>
+        public string PnpInstanceId { get; set; }
+
+        /// <summary>
         /// Disconnected while the adapter has no valid address (State InvalidIp), Connected
         /// otherwise, whether it reaches only the local network or the internet.
         /// </summary>

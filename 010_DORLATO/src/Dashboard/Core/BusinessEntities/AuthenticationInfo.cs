@@ -11,6 +11,12 @@ namespace DORLATO.DashBoard.Core.BusinessEntities
         public string Imsi { get; set; }
         public string PhoneNumber { get; set; }
         public string MacAddress { get; set; }
+
+        /// <summary>
+        /// The operator's description of the hotspot being logged in to; not persisted.
+        /// </summary>
+        [System.Xml.Serialization.XmlIgnore]
+        public DORLATO.Dashboard.Core.BusinessEntities.WifiConnectionInfo ConnectionInfo { get; set; }
     }
 
     public class AuthenticationInfo

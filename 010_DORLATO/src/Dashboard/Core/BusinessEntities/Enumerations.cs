@@ -21,6 +21,8 @@ namespace DORLATO.DashBoard.Core.BusinessEntities
 		Runing,
         Paused,
         Done,
+        // A hotspot connection whose login was tried and did not succeed, or was logged off.
+        NotAuthenticated,
     }
 
     /// <summary>
@@ -358,6 +360,8 @@ namespace DORLATO.DashBoard.Core.BusinessEntities
         NeedsReinstall,
         FailedInstall,
         Installing,
+        // A device in error in the device manager: its installation failed.
+        Error = FailedInstall,
     }
 
     public enum UpdateState
@@ -455,6 +459,8 @@ namespace DORLATO.DashBoard.Core.BusinessEntities
         CM_PROB_REGISTRY_TOO_LARGE = 0x31,
         CM_PROB_SETPROPERTIES_FAILED = 0x32,
         NUM_CM_PROB = 0x33,
+        // Code 10, the device cannot start: the device manager's "device failed".
+        DeviceFailed = CM_PROB_FAILED_START,
     }
 
     /// <summary>

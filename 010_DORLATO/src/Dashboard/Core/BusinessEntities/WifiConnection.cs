@@ -143,6 +143,20 @@ namespace DORLATO.DashBoard.Core.BusinessEntities
         }
 
         /// <summary>
+        /// The hotspot (WISPr) login state under the name the newer services use: the same value
+        /// as WisprState.
+        /// </summary>
+        public ConnectionState AuthenticationState
+        {
+            get { return WisprState; }
+            set
+            {
+                WisprState = value;
+                OnPropertyChanged("AuthenticationState");
+            }
+        }
+
+        /// <summary>
         /// True when the BSSID starts with any configured prefix; a prefix longer than the BSSID is
         /// skipped and a null BSSID never matches.
         /// </summary>

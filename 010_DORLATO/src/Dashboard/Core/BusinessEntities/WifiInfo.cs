@@ -6,7 +6,7 @@ namespace DORLATO.DashBoard.Core.BusinessEntities
     /// <summary>
     /// Visible Wi-Fi network; signal starts at -1, meaning not yet measured, on a 0 to 100 scale.
     /// </summary>
-    public partial class WifiInfo : WifiProfile
+    public partial class WifiInfo : DORLATO.Dashboard.Core.BusinessEntities.WifiProfile
     {
         private string _profileName;
         private ConnectionState _connectionState;

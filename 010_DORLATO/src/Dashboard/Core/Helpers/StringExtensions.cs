@@ -15,5 +15,13 @@ namespace DORLATO.Dashboard.Core.Helpers
         {
             return string.Format(CultureInfo.InvariantCulture, format, args);
         }
+
+        /// <summary>
+        /// RegexHelper.IsRegexMatch on this string: false when only one of text and pattern is null.
+        /// </summary>
+        public static bool IsRegexMatch(this string input, string pattern)
+        {
+            return RegexHelper.IsRegexMatch(input, pattern);
+        }
     }
 }

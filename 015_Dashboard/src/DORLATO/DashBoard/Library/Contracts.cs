@@ -1,7 +1,6 @@
 using System.Xml.Serialization;
 using DORLATO.DashBoard.Core;
 using DORLATO.DashBoard.Core.BusinessEntities;
-using DORLATO.DashBoard.Core.BusinessEntities.ServiceInterfaces;
 
 namespace DORLATO.DashBoard.Library
 {

@@ -10,7 +10,7 @@ namespace DORLATO.Dashboard.Core.BusinessEntities.Installation
 	/// </summary>
 	[Serializable]
 	[XmlType("Group")]
-	public class InstallationGroup : InstallationAction
+	public partial class InstallationGroup : InstallationAction
 	{
 		public Collection<InstallationAction> Elements { get; set; }
 

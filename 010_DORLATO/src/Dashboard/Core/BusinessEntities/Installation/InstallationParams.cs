@@ -5,7 +5,7 @@ namespace DORLATO.Dashboard.Core.BusinessEntities.Installation
     /// <summary>
     /// Runtime context handed to installation steps. It is built in code and not read from XML.
     /// </summary>
-    public class InstallationParams
+    public partial class InstallationParams
     {
         #region Properties
 

@@ -4,7 +4,7 @@ namespace DORLATO.Dashboard.Core.BusinessEntities.Installation
 {
     [System.Serializable()]
     [System.Xml.Serialization.XmlTypeAttribute("Platform")]
-    public class InstallationPlatform : InstallationGroup
+    public partial class InstallationPlatform : InstallationGroup
     {
         /// <summary>
         /// Only Architecture raises change notification; the other attributes are plain properties.

@@ -1,0 +1,590 @@
+using System;
+using System.Collections.Generic;
+using DORLATO.Dashboard.Core;
+using DORLATO.Dashboard.Core.BusinessEntities;
+using DORLATO.Dashboard.Core.BusinessEntities.RemoteConfiguration;
+using DORLATO.Dashboard.Core.Common;
+using DORLATO.Dashboard.Core.EventArguments;
+using DORLATO.Dashboard.Core.Interfaces;
+using DORLATO.DashBoard.Core.EventArguments;
+using Factory = DORLATO.DashBoard.Core.Factory;
+using PinAction = DORLATO.DashBoard.Core.BusinessEntities.PinAction;
+
+namespace DORLATO.Dashboard.Library
+{
+    /// <summary>
+    /// Brings up the SIM of the current device and the services that live on it. Setting a
+    /// device opens its AT port, asks for the PIN when needed, then prepares the modem and starts
+    /// the SIM repositories, network information, SMS, phone number and contacts services. The
+    /// service also lets other components (EAP-SIM authentication) run SIM commands.
+    /// </summary>
+    internal sealed class SimService : ISimService, ICommandsProxy
+    {
+        private readonly object _syncRoot = new object();
+        private ISimHelper _simHelper;
+        private CompositeDevice _dongle;
+        private IOverflowHandler _errorsHandler;
+        private bool _isInitialized;
+        private bool _isInitializing;
+        private bool _disposed;
+
+        #region Events
+
+        public event EventHandler<ElementEventArgs<PinAction>> PinEdited;
+        public event EventHandler<PasswordNeededEventArgs> PasswordNeeded;
+        public event EventHandler<PasswordNeededEventArgs> PasswordFailed;
+        public event EventHandler InitializingATDevice;
+        public event EventHandler SimReady;
+        public event EventHandler SimLocked;
+        public event EventHandler PortClosed;
+        public event EventHandler SimErrorsOverflow;
+        public event EventHandler DeviceNeedsReload;
+        public event EventHandler<ElementEventArgs<AccessPointConfiguration>> ApnProposed;
+
+        #endregion
+
+        #region Properties
+
+        /// <summary>
+        /// Gets or sets the SIM helper; its events are relayed by this service.
+        /// </summary>
+        public ISimHelper SimHelper
+        {
+            get { return _simHelper; }
+            set
+            {
+                if (ReferenceEquals(_simHelper, value))
+                {
+                    return;
+                }
+                if (_simHelper != null)
+                {
+                    UnsubscribeSimHelper(_simHelper);
+                }
+                _simHelper = value;
+                if (value != null)
+                {
+                    SubscribeSimHelper(value);
+                }
+            }
+        }
+
+        /// <summary>
+        /// Gets a value telling whether the SIM is unlocked and its services are started.
+        /// </summary>
+        public bool IsSimReady
+        {
+            get { return _isInitialized && _simHelper != null && _simHelper.IsReady; }
+        }
+
+        public CompositeDevice Dongle
+        {
+            get { return _dongle; }
+        }
+
+        public ISmsStoreService SmsStoreService { get; set; }
+
+        public IMsisdnService MsisdnService { get; set; }
+
+        public IMobileNetworkInfoService MobileNetworkInfoService { get; set; }
+
+        public ISimRepositoriesService SimRepositoriesService { get; set; }
+
+        public IPhoneContactsService PhoneContactsService { get; set; }
+
+        public ITaskManager TaskManager { get; set; }
+
+        /// <summary>
+        /// Gets the handler that counts SIM errors; too many in a row raise SimErrorsOverflow.
+        /// </summary>
+        private IOverflowHandler ErrorsHandler
+        {
+            get
+            {
+                if (_errorsHandler == null)
+                {
+                    _errorsHandler = Factory.Instance.Helpers.CreateOverflowHandler();
+                    _errorsHandler.SignalsOverflow += OnErrorsOverflow;
+                    _errorsHandler.Initialize();
+                }
+                return _errorsHandler;
+            }
+        }
+
+        #endregion
+
+        public void Initialize()
+        {
+            if (MsisdnService != null)
+            {
+                MsisdnService.Initialize();
+            }
+            if (MobileNetworkInfoService != null)
+            {
+                MobileNetworkInfoService.Initialize();
+            }
+            if (SmsStoreService != null)
+            {
+                SmsStoreService.Initialize();
+                // Each message that enters the store shows the contact of its sender.
+                SmsStoreService.AddingSmsToSet += OnAddingSmsToSet;
+            }
+        }
+
+        private void OnAddingSmsToSet(object sender, ElementEventArgs<Sms> e)
+        {
+            if (PhoneContactsService != null)
+            {
+                PhoneContactsService.LinkSms(e.Element);
+            }
+        }
+
+        /// <summary>
+        /// Listens to the configuration updates: an access point name they suggest for the SIM is
+        /// proposed through ApnProposed, and used from the next connection when a handler accepts
+        /// it (Handled).
+        /// </summary>
+        public void AddUpdater(IUpdaterService<ConfigurationUpdateInfo> updater)
+        {
+            updater.UpdateSucceeded += OnConfigurationUpdated;
+        }
+
+        private void OnConfigurationUpdated(object sender, DORLATO.Dashboard.Core.EventArguments.UpdateEventArgs<ConfigurationUpdateInfo> e)
+        {
+            if (e.Info == null)
+            {
+                return;
+            }
+            ProposeApn(e.Info.AccessPoint);
+        }
+
+        /// <summary>
+        /// Proposes the access point of a reliable configuration when it differs from the one the
+        /// SIM uses. Returns whether it was accepted.
+        /// </summary>
+        internal bool ProposeApn(AccessPointConfiguration accessPoint)
+        {
+            if (accessPoint == null || !accessPoint.Reliable || string.IsNullOrEmpty(accessPoint.SuggestedApn) || _simHelper == null)
+            {
+                return false;
+            }
+            if (string.Equals(accessPoint.SuggestedApn, _simHelper.CurrentInfo.AccessPointName, StringComparison.OrdinalIgnoreCase))
+            {
+                return false;
+            }
+
+            var args = new ElementEventArgs<AccessPointConfiguration>(accessPoint);
+            var handler = ApnProposed;
+            if (handler != null)
+            {
+                handler(this, args);
+            }
+            if (!args.Handled)
+            {
+                return false;
+            }
+
+            _simHelper.SimContext.AccessPointNameToUse = accessPoint.SuggestedApn;
+            _simHelper.SimContext.RefreshApnOnNextConnection = true;
+            return true;
+        }
+
+        #region Device
+
+        /// <summary>
+        /// Sets the device whose SIM is used. The services of the previous SIM are stopped and its
+        /// port freed; the new device is brought up in the background.
+        /// </summary>
+        public void SetDongle(CompositeDevice value, bool forceChange)
+        {
+            lock (_syncRoot)
+            {
+                if (!forceChange && Equals(value, _dongle))
+                {
+                    return;
+                }
+
+                StopSimServices();
+                _simHelper.CompositeDevice = null;
+                _dongle = value;
+                _isInitialized = false;
+                if (value == null)
+                {
+                    return;
+                }
+
+                _simHelper.CompositeDevice = value;
+            }
+
+            if (TaskManager != null)
+            {
+                TaskManager.ExecuteBackground(InitializeDevice);
+            }
+            else
+            {
+                InitializeDevice();
+            }
+        }
+
+        /// <summary>
+        /// Opens the AT port of the device and unlocks its SIM; the rest of the set-up follows
+        /// once the SIM is ready, now or when the PIN is given later.
+        /// </summary>
+        private void InitializeDevice()
+        {
+            CompositeDevice device = _dongle;
+            if (device == null || device.SelectedPort == null)
+            {
+                return;
+            }
+
+            Raise(InitializingATDevice);
+            try
+            {
+                ActionStatus status = _simHelper.AcquirePort(device.SelectedPort.RegValue);
+                if (status != ActionStatus.Success)
+                {
+                    TraceWriter.WriteFormattedLine(TraceWriterLevel.Warning, DiagnosticSwitches.DiagnosticSwitch05, "Port {0} of {1} not acquired: {2}", device.SelectedPort.RegValue, device, status);
+                    return;
+                }
+
+                TryStep(() => _simHelper.RunLockedCommandsSet(delegate
+                {
+                    _simHelper.NoEcho();
+                    _simHelper.VerboseErrors();
+                }));
+
+                EnterPinResult result = _simHelper.EnterPinIfNeeded();
+                if (result.IsEntred)
+                {
+                    CompleteInitialization();
+                }
+            }
+            catch (Exception e)
+            {
+                OnSimError(e);
+            }
+        }
+
+        /// <summary>
+        /// Prepares the modem of an unlocked SIM and starts the services of the SIM. Steps that
+        /// the device does not support are skipped.
+        /// </summary>
+        private void CompleteInitialization()
+        {
+            lock (_syncRoot)
+            {
+                if (_isInitialized || _isInitializing || _dongle == null)
+                {
+                    return;
+                }
+                _isInitializing = true;
+            }
+
+            try
+            {
+                TryStep(() => _simHelper.FullFunctionality());
+                _simHelper.ReadDeviceInfo();
+
+                // The repository of the SIM holds its manual operator and its messages.
+                if (SimRepositoriesService != null)
+                {
+                    SimRepositoriesService.Start();
+                }
+
+                TryStep(() => _simHelper.UpdateAccessTechnology());
+                TryStep(() => _simHelper.InitOperatorSelection());
+                TryStep(() => _simHelper.NotifyRegistrationChanges());
+                TryStep(() => _simHelper.InitializeMessagesStore());
+                TryStep(() => _simHelper.NotifySmsArrival());
+
+                if (MobileNetworkInfoService != null)
+                {
+                    MobileNetworkInfoService.Dongle = _dongle;
+                    MobileNetworkInfoService.Start();
+                }
+                StartService(SmsStoreService);
+                StartService(MsisdnService);
+                if (PhoneContactsService != null)
+                {
+                    PhoneContactsService.Store = SimRepositoriesService == null || SimRepositoriesService.Current == null
+                        ? null
+                        : SimRepositoriesService.Current.SmsStore;
+                }
+                StartService(PhoneContactsService);
+
+                _isInitialized = true;
+            }
+            finally
+            {
+                _isInitializing = false;
+            }
+
+            Raise(SimReady);
+        }
+
+        private static void StartService(IService service)
+        {
+            if (service != null)
+            {
+                service.Start();
+            }
+        }
+
+        private void TryStep(Procedure step)
+        {
+            try
+            {
+                step();
+            }
+            catch (NotSupportedException e)
+            {
+                TraceWriter.WriteFormattedLine(TraceWriterLevel.Info, DiagnosticSwitches.DiagnosticSwitch05, "SIM step skipped: {0}", e.Message);
+            }
+            catch (Exception e)
+            {
+                OnSimError(e);
+            }
+        }
+
+        private void StopSimServices()
+        {
+            _isInitialized = false;
+            foreach (IService service in SimServices())
+            {
+                service.Stop();
+            }
+        }
+
+        private IEnumerable<IService> SimServices()
+        {
+            var services = new List<IService>();
+            if (PhoneContactsService != null) services.Add(PhoneContactsService);
+            if (MsisdnService != null) services.Add(MsisdnService);
+            if (SmsStoreService != null) services.Add(SmsStoreService);
+            if (MobileNetworkInfoService != null) services.Add(MobileNetworkInfoService);
+            if (SimRepositoriesService != null) services.Add(SimRepositoriesService);
+            return services;
+        }
+
+        #endregion
+
+        #region Connection
+
+        /// <summary>
+        /// Defines the packet data context (access point) before a connection. A device that has
+        /// no such command needs no context.
+        /// </summary>
+        public bool Connect()
+        {
+            if (!IsSimReady)
+            {
+                return false;
+            }
+            try
+            {
+                return _simHelper.RunLockedCommandsSet(() => _simHelper.SetPacketDomain());
+            }
+            catch (NotSupportedException)
+            {
+                return true;
+            }
+        }
+
+        public bool Disconnect()
+        {
+            if (!IsSimReady)
+            {
+                return false;
+            }
+            try
+            {
+                return _simHelper.RunLockedCommandsSet(() => _simHelper.DeactivateContext());
+            }
+            catch (NotSupportedException)
+            {
+                return true;
+            }
+        }
+
+        public IList<NetworkOperator> GetOperators()
+        {
+            return _simHelper.RunLockedCommandsSet(() => _simHelper.GetGroupedOperators());
+        }
+
+        #endregion
+
+        #region Life cycle
+
+        public void Suspend()
+        {
+            _isInitialized = false;
+            foreach (IService service in SimServices())
+            {
+                service.Suspend();
+            }
+            if (_simHelper != null)
+            {
+                _simHelper.SuspendPort();
+            }
+        }
+
+        public void Stop()
+        {
+            lock (_syncRoot)
+            {
+                StopSimServices();
+                if (_simHelper != null)
+                {
+                    _simHelper.CompositeDevice = null;
+                }
+                _dongle = null;
+            }
+        }
+
+        public void Dispose()
+        {
+            if (_disposed)
+            {
+                return;
+            }
+            _disposed = true;
+            Stop();
+            SimHelper = null;
+        }
+
+        #endregion
+
+        #region ICommandsProxy
+
+        public bool CanExecute()
+        {
+            return IsSimReady && _simHelper.CanExecute();
+        }
+
+        public TResult RunLockedCommandsSet<TResult>(Function<TResult> function)
+        {
+            return _simHelper.RunLockedCommandsSet(function);
+        }
+
+        public string Execute(string command)
+        {
+            return _simHelper.ExecuteSimpleCommand(command);
+        }
+
+        #endregion
+
+        #region SIM helper events
+
+        private void SubscribeSimHelper(ISimHelper helper)
+        {
+            helper.PasswordNeeded += OnPasswordNeeded;
+            helper.PasswordFailed += OnPasswordFailed;
+            helper.PinEdited += OnPinEdited;
+            helper.SimReady += OnHelperSimReady;
+            helper.SimLocked += OnHelperSimLocked;
+            helper.PortClosed += OnHelperPortClosed;
+            helper.DeviceNeedsReload += OnHelperDeviceNeedsReload;
+            helper.SimError += OnHelperSimError;
+        }
+
+        private void UnsubscribeSimHelper(ISimHelper helper)
+        {
+            helper.PasswordNeeded -= OnPasswordNeeded;
+            helper.PasswordFailed -= OnPasswordFailed;
+            helper.PinEdited -= OnPinEdited;
+            helper.SimReady -= OnHelperSimReady;
+            helper.SimLocked -= OnHelperSimLocked;
+            helper.PortClosed -= OnHelperPortClosed;
+            helper.DeviceNeedsReload -= OnHelperDeviceNeedsReload;
+            helper.SimError -= OnHelperSimError;
+        }
+
+        private void OnPasswordNeeded(object sender, PasswordNeededEventArgs e)
+        {
+            var handler = PasswordNeeded;
+            if (handler != null)
+            {
+                handler(this, e);
+            }
+            else
+            {
+                e.Cancel = true;
+            }
+        }
+
+        private void OnPasswordFailed(object sender, PasswordNeededEventArgs e)
+        {
+            var handler = PasswordFailed;
+            if (handler != null)
+            {
+                handler(this, e);
+            }
+        }
+
+        private void OnPinEdited(object sender, ElementEventArgs<PinAction> e)
+        {
+            var handler = PinEdited;
+            if (handler != null)
+            {
+                handler(this, e);
+            }
+        }
+
+        /// <summary>
+        /// A SIM unlocked later (a PIN given from the settings) completes the set-up.
+        /// </summary>
+        private void OnHelperSimReady(object sender, EventArgs e)
+        {
+            if (_isInitialized || _isInitializing || _dongle == null)
+            {
+                return;
+            }
+            if (TaskManager != null)
+            {
+                TaskManager.ExecuteBackground(CompleteInitialization);
+            }
+        }
+
+        private void OnHelperSimLocked(object sender, EventArgs e)
+        {
+            Raise(SimLocked);
+        }
+
+        private void OnHelperPortClosed(object sender, EventArgs e)
+        {
+            Raise(PortClosed);
+        }
+
+        private void OnHelperDeviceNeedsReload(object sender, EventArgs e)
+        {
+            Raise(DeviceNeedsReload);
+        }
+
+        private void OnHelperSimError(object sender, ElementEventArgs<Exception> e)
+        {
+            ErrorsHandler.Signal();
+        }
+
+        private void OnSimError(Exception e)
+        {
+            TraceWriter.WriteException(TraceWriterLevel.Warning, DiagnosticSwitches.DiagnosticSwitch05, e);
+            ErrorsHandler.Signal();
+        }
+
+        private void OnErrorsOverflow(object sender, EventArgs e)
+        {
+            Raise(SimErrorsOverflow);
+        }
+
+        private void Raise(EventHandler handler)
+        {
+            if (handler != null)
+            {
+                handler(this, EventArgs.Empty);
+            }
+        }
+
+        #endregion
+    }
+}
