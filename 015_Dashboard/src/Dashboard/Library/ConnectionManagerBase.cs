@@ -199,7 +199,7 @@ namespace DORLATO.Dashboard.Library
                 _dongle.NetworkInformation.ConnectionState = linkState;
             }
 
-            var status = new ConnectionStatus(ToConnectionState(linkState));
+            var status = new ConnectionStatus(ConnectionStatus.FromLinkState(linkState));
             if (errorInfo != null && errorInfo.Code != 0)
             {
                 status.Exception = new MobileConnectionException(ConnectionType, errorInfo.Code, errorInfo.Message);
@@ -312,29 +312,6 @@ namespace DORLATO.Dashboard.Library
         #endregion
 
         #region State mapping
-
-        /// <summary>
-        /// The state a link of the host reports, as the dashboard shows it. A link being set up or
-        /// authenticated is connecting; one being taken down still counts as connected.
-        /// </summary>
-        internal static ConnectionState ToConnectionState(LinkState linkState)
-        {
-            switch (linkState)
-            {
-                case LinkState.Connected:
-                case LinkState.Disconnecting:
-                    return ConnectionState.Connected;
-                case LinkState.Connecting:
-                case LinkState.Authenticating:
-                case LinkState.Authenticated:
-                case LinkState.GettingInformation:
-                    return ConnectionState.Connecting;
-                case LinkState.Error:
-                    return ConnectionState.Error;
-                default:
-                    return ConnectionState.Unconnected;
-            }
-        }
 
         /// <summary>
         /// The state stored in a device's network information for a dashboard state.

@@ -277,7 +277,7 @@ namespace DORLATO.Dashboard.Library
                     CreateConnectors(device);
                 }
                 CurrentConnector = SelectPreferredConnector();
-                SetState(device == null ? ConnectionState.Unconnected : ConnectionManagerBase.ToConnectionState(device.NetworkInformation.ConnectionState));
+                SetState(device == null ? ConnectionState.Unconnected : ConnectionStatus.FromLinkState(device.NetworkInformation.ConnectionState));
             }
 
             RaiseDongle(CurrentDongleChanged, device);
@@ -693,7 +693,7 @@ namespace DORLATO.Dashboard.Library
             }
             if (connector == null)
             {
-                return ConnectionManagerBase.ToConnectionState(dongle.NetworkInformation.ConnectionState);
+                return ConnectionStatus.FromLinkState(dongle.NetworkInformation.ConnectionState);
             }
 
             ConnectionErrorInfo errorInfo;
@@ -702,7 +702,7 @@ namespace DORLATO.Dashboard.Library
             {
                 return UpdateConnectionStatus().State;
             }
-            return ConnectionManagerBase.ToConnectionState(linkState);
+            return ConnectionStatus.FromLinkState(linkState);
         }
 
         public ConnectionStatus UpdateConnectionStatus()

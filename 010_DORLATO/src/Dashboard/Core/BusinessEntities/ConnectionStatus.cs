@@ -123,6 +123,32 @@ namespace DORLATO.Dashboard.Core.BusinessEntities
         {
         }
 
+        /// <summary>
+        /// The coarser state a status carries for the state a link reports: every step of setting
+        /// up is Connecting, a link being taken down still counts as connected, an error stays an
+        /// error, and anything else is Unconnected.
+        /// </summary>
+        public static ConnectionState FromLinkState(DORLATO.DashBoard.Core.BusinessEntities.ConnectionState linkState)
+        {
+            switch (linkState)
+            {
+                case DORLATO.DashBoard.Core.BusinessEntities.ConnectionState.Connected:
+                case DORLATO.DashBoard.Core.BusinessEntities.ConnectionState.Disconnecting:
+                    return ConnectionState.Connected;
+                case DORLATO.DashBoard.Core.BusinessEntities.ConnectionState.Connecting:
+                case DORLATO.DashBoard.Core.BusinessEntities.ConnectionState.Authenticating:
+                case DORLATO.DashBoard.Core.BusinessEntities.ConnectionState.Notification:
+                case DORLATO.DashBoard.Core.BusinessEntities.ConnectionState.GettingInformation:
+                case DORLATO.DashBoard.Core.BusinessEntities.ConnectionState.Authenticated:
+                case DORLATO.DashBoard.Core.BusinessEntities.ConnectionState.Paused:
+                    return ConnectionState.Connecting;
+                case DORLATO.DashBoard.Core.BusinessEntities.ConnectionState.Error:
+                    return ConnectionState.Error;
+                default:
+                    return ConnectionState.Unconnected;
+            }
+        }
+
         public ConnectionStatus(ConnectionState connectionState)
         {
             State = connectionState;

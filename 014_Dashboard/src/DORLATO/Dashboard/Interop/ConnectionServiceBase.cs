@@ -9,7 +9,6 @@ using DORLATO.Dashboard.Core.Library;
 using DORLATO.DashBoard.Core.BusinessEntities;
 using DORLATO.DashBoard.Core.EventArguments;
 using ConnectionState = DORLATO.DashBoard.Core.BusinessEntities.ConnectionState;
-using StatusState = DORLATO.Dashboard.Core.BusinessEntities.ConnectionState;
 using Factory = DORLATO.DashBoard.Core.Factory;
 
 namespace DORLATO.Dashboard.Interop
@@ -271,35 +270,9 @@ namespace DORLATO.Dashboard.Interop
             {
                 return;
             }
-            ConnectionStatus status = new ConnectionStatus(ConnectionServiceBase.ToStatusState(state));
+            ConnectionStatus status = new ConnectionStatus(ConnectionStatus.FromLinkState(state));
             status.Exception = exception;
             handlers(this, new ElementEventArgs<ConnectionStatus>(status));
-        }
-
-        /// <summary>
-        /// Maps a connection state to the coarser state that ConnectionStatus carries: every step
-        /// of setting up is Connecting, a link being taken down still counts as connected, and
-        /// anything else is Unconnected.
-        /// </summary>
-        internal static StatusState ToStatusState(ConnectionState state)
-        {
-            switch (state)
-            {
-                case ConnectionState.Connected:
-                case ConnectionState.Disconnecting:
-                    return StatusState.Connected;
-                case ConnectionState.Connecting:
-                case ConnectionState.Authenticating:
-                case ConnectionState.Notification:
-                case ConnectionState.GettingInformation:
-                case ConnectionState.Authenticated:
-                case ConnectionState.Paused:
-                    return StatusState.Connecting;
-                case ConnectionState.Error:
-                    return StatusState.Error;
-                default:
-                    return StatusState.Unconnected;
-            }
         }
 
         public void Dispose()
