@@ -116,5 +116,19 @@ namespace DORLATO.DashBoard.Optimizer
 
 			return false;
 		}
+
+		/// <summary>
+		/// Two XML values are equal when their markup is the same.
+		/// </summary>
+		private bool AreEquals(XmlNode first, XmlNode second)
+		{
+			if (ReferenceEquals(first, second))
+				return true;
+
+			if (first != null && second != null)
+				return first.OuterXml == second.OuterXml;
+
+			return false;
+		}
 	}
 }

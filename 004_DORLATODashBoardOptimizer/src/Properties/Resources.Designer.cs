@@ -48,5 +48,32 @@ namespace DORLATO.DashBoard.Optimizer.Properties {
                 resourceCulture = value;
             }
         }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Optimisations.
+        /// </summary>
+        internal static string OptimisationsText {
+            get {
+                return ResourceManager.GetString("OptimisationsText", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Backups (restore).
+        /// </summary>
+        internal static string BackupsText {
+            get {
+                return ResourceManager.GetString("BackupsText", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Backup.
+        /// </summary>
+        internal static string BackupName {
+            get {
+                return ResourceManager.GetString("BackupName", resourceCulture);
+            }
+        }
     }
 }
