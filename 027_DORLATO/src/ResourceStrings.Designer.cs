@@ -16,5 +16,74 @@ namespace DORLATO {
         [global::System.Diagnostics.CodeAnalysis.SuppressMessageAttribute("Microsoft.Performance", "CA1811:AvoidUncalledPrivateCode")]
         internal ResourceStrings() {
         }
+
+        [global::System.ComponentModel.EditorBrowsableAttribute(global::System.ComponentModel.EditorBrowsableState.Advanced)]
+        internal static global::System.Resources.ResourceManager ResourceManager {
+            get {
+                if (object.ReferenceEquals(resourceMan, null)) {
+                    global::System.Resources.ResourceManager temp = new global::System.Resources.ResourceManager("DORLATO.ResourceStrings", typeof(ResourceStrings).Assembly);
+                    resourceMan = temp;
+                }
+                return resourceMan;
+            }
+        }
+
+        [global::System.ComponentModel.EditorBrowsableAttribute(global::System.ComponentModel.EditorBrowsableState.Advanced)]
+        internal static global::System.Globalization.CultureInfo Culture {
+            get {
+                return resourceCulture;
+            }
+            set {
+                resourceCulture = value;
+            }
+        }
+
+        internal static string PassWord {
+            get {
+                return ResourceManager.GetString("PassWord", resourceCulture);
+            }
+        }
+
+        internal static string UserName {
+            get {
+                return ResourceManager.GetString("UserName", resourceCulture);
+            }
+        }
+
+        internal static string WisprConfirmLink {
+            get {
+                return ResourceManager.GetString("WisprConfirmLink", resourceCulture);
+            }
+        }
+
+        internal static string WisprFailureMessage {
+            get {
+                return ResourceManager.GetString("WisprFailureMessage", resourceCulture);
+            }
+        }
+
+        internal static string WisprLogOffUrl {
+            get {
+                return ResourceManager.GetString("WisprLogOffUrl", resourceCulture);
+            }
+        }
+
+        internal static string WisprMessageType {
+            get {
+                return ResourceManager.GetString("WisprMessageType", resourceCulture);
+            }
+        }
+
+        internal static string WisprRedirect {
+            get {
+                return ResourceManager.GetString("WisprRedirect", resourceCulture);
+            }
+        }
+
+        internal static string WisprResponseCode {
+            get {
+                return ResourceManager.GetString("WisprResponseCode", resourceCulture);
+            }
+        }
     }
 }

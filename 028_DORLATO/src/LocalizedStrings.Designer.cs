@@ -21,5 +21,26 @@ namespace DORLATO {
         {
         }
 
+        [global::System.ComponentModel.EditorBrowsableAttribute(global::System.ComponentModel.EditorBrowsableState.Advanced)]
+        internal static global::System.Resources.ResourceManager ResourceManager
+        {
+            get
+            {
+                if (object.ReferenceEquals(_resourceManager, null))
+                {
+                    _resourceManager = new global::System.Resources.ResourceManager("DORLATO.LocalizedStrings", typeof(LocalizedStrings).Assembly);
+                }
+                return _resourceManager;
+            }
+        }
+
+        /// <summary>
+        ///   Seed of the session hash given to the native library.
+        /// </summary>
+        internal static string GetHashSeed()
+        {
+            return ResourceManager.GetString("HashSeed", _resourceCulture);
+        }
+
     }
 }

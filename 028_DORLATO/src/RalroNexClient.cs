@@ -1,5 +1,6 @@
 using DORLATO.Dashboard.Core;
 using DORLATO.Dashboard.Core.Interfaces;
+using AuthenticationInfo = DORLATO.DashBoard.Core.BusinessEntities.AuthenticationInfo;
 using System.Text;
 using DORLATO.Dashboard.Core.BusinessEntities;
 using DORLATO.Dashboard.Core.Helpers;

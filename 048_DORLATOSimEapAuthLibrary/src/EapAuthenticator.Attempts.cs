@@ -25,8 +25,8 @@ namespace DORLATO.SimEap.AuthLibrary
 		/// <summary>Raised before each web request of the hotspot context (a handler may cancel it)</summary>
 		public event EventHandler<CancelElementEventArgs<Uri>> Navigating
 		{
-			add { this.wispr.WebHelper.Navigating += value; }
-			remove { this.wispr.WebHelper.Navigating -= value; }
+			add { this.wispr.WebHelper.Navigating += value; this.wispr.WisprService.Navigating += value; }
+			remove { this.wispr.WebHelper.Navigating -= value; this.wispr.WisprService.Navigating -= value; }
 		}
 
 		/// <summary>Raised when an authenticator gives credentials, before LogIn returns them</summary>
@@ -61,17 +61,25 @@ namespace DORLATO.SimEap.AuthLibrary
 		/// <returns>true, false, or null when log-off is not available</returns>
 		public bool? LogOff(WifiConnectionInfo connectionInfo)
 		{
-			return this.wispr.LogOff();
+			return this.wispr.LogOff(connectionInfo);
 		}
 
 		#endregion
 
 		#region Methods private
 
-		/// <summary>Runs one authenticator; a result other than None is announced by Authenticating</summary>
+		/// <summary>
+		/// Runs one authenticator; a user name and password (Basic) must then open the hotspot's
+		/// portal, while an EAP-SIM acceptance opens it by itself. A result other than None is
+		/// announced by Authenticating.
+		/// </summary>
 		private AuthenticationInfo AuthenticateViaEap(AuthenticatorBase eap, AuthenticationParams authParams)
 		{
 			AuthenticationInfo authInfo = eap.AuthenticateWith(authParams) ?? new AuthenticationInfo { Mode = AuthenticationMode.None };
+			if (authInfo.Mode == AuthenticationMode.Basic && !this.wispr.Login(authParams.ConnectionInfo, authInfo))
+			{
+				authInfo = new AuthenticationInfo { Mode = AuthenticationMode.None };
+			}
 			if (authInfo.Mode != AuthenticationMode.None)
 			{
 				EventHandler<ElementEventArgs<AuthenticationInfo>> handler = this.Authenticating;

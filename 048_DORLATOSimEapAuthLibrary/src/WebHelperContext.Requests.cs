@@ -1,6 +1,8 @@
 using System;
 
 using DORLATO.DashBoard.Core;
+using DORLATO.DashBoard.Core.BusinessEntities;
+using DORLATO.Dashboard.Core.BusinessEntities;
 using DORLATO.Dashboard.Core.Interfaces;
 
 namespace DORLATO.SimEap.AuthLibrary
@@ -15,7 +17,20 @@ namespace DORLATO.SimEap.AuthLibrary
 
 		#endregion
 
+		#region Member fields
+
+		/// <summary>WISPr clients of the hotspots (plug-ins of the WisprClients group)</summary>
+		private IWisprService wisprService;
+
+		#endregion
+
 		#region Properties
+
+		/// <summary>The WISPr clients, the one that fits a Wi-Fi connection answering for it (created at first use)</summary>
+		public IWisprService WisprService
+		{
+			get { return this.wisprService ?? (this.wisprService = Factory.Instance.Library.CreateWisprService()); }
+		}
 
 		/// <summary>Accès aux composants web</summary>
 		public IWebHelper WebHelper
@@ -53,6 +68,27 @@ namespace DORLATO.SimEap.AuthLibrary
 		#endregion
 
 		#region Methods public
+
+		/// <summary>
+		/// Logs in to the portal of the connection's hotspot with the credentials, through the WISPr
+		/// client that fits the connection.
+		/// </summary>
+		/// <returns>true when the portal lets the user through (already, or after the login)</returns>
+		public bool Login(WifiConnectionInfo connectionInfo, AuthenticationInfo authInfo)
+		{
+			string page;
+			if (this.WisprService.CanAccessInternet(connectionInfo, out page))
+			{
+				return true;
+			}
+			return this.WisprService.Login(connectionInfo, authInfo, page);
+		}
+
+		/// <summary>Logs off through the WISPr client of the connection, else by the log-off address</summary>
+		public bool? LogOff(WifiConnectionInfo connectionInfo)
+		{
+			return this.WisprService.LogOff(connectionInfo) ?? this.LogOff();
+		}
 
 		/// <summary>Déconnecte l'utilisateur du portail par son adresse de déconnexion</summary>
 		/// <returns>true when the portal answered, false when the request failed, null without a log-off address</returns>

@@ -73,6 +73,7 @@ namespace DORLATO.Dashboard.Library
         public INotificationWindowsService NotificationWindowsService { get; set; }
         public IFileLauncher FileLauncher { get; set; }
         public IUrlDecoratorService UrlDecoratorService { get; set; }
+        public IWebHelper WebHelper { get; set; }
 
         public IAdaptersHelper AdaptersHelper { get; set; }
         public IRoutingHelper RoutingHelper { get; set; }

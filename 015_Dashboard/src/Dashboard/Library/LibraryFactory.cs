@@ -480,6 +480,7 @@ namespace DORLATO.Dashboard.Library
             connectionSwitcherService.SetMainConnectionService(services.MainConnectionService);
 
             // Plugins handler new instances
+            services.WebHelper = Factory.Instance.Helpers.CreateWebHelper();
             services.PluginsHandler.PluginHelper = GeneratePluginHelper(services);
             services.PluginsHandler.ConfigurationUpdater = services.ConfigurationUpdaterService;
 
@@ -676,9 +677,11 @@ namespace DORLATO.Dashboard.Library
             WisprService wisprService = new WisprService();
             // The WISPr client is chosen among plugins of the WISPr clients group, keyed by the
             // WiFi connection info.
-            wisprService.SetWisprClientSelector(
+            ISelector<WifiConnectionInfo, IWisprClient> wisprClients =
                 CreatePluginsSelector<WifiConnectionInfo, IWisprClient>(
-                    PluginsGroups.Default.WisprClients));
+                    PluginsGroups.Default.WisprClients);
+            wisprClients.Initialize();
+            wisprService.SetWisprClientSelector(wisprClients);
             return wisprService;
         }
 

@@ -54,6 +54,10 @@ namespace DORLATO.Dashboard.Core.Interfaces
         INotificationWindowsService NotificationWindowsService { get; set; }
         IFileLauncher FileLauncher { get; set; }
         IUrlDecoratorService UrlDecoratorService { get; set; }
+        /// <summary>
+        /// The web helper that plug-ins hand to their web clients.
+        /// </summary>
+        IWebHelper WebHelper { get; set; }
         ITaskManager TaskManager { get; set; }
 
         IAdaptersHelper AdaptersHelper { get; set; }

@@ -2,6 +2,8 @@ using DORLATO.Dashboard.Core;
 using DORLATO.Dashboard.Core.BusinessEntities;
 using DORLATO.Dashboard.Core.Exceptions;
 using DORLATO.Dashboard.Core.Interfaces;
+using AuthenticationInfo = DORLATO.DashBoard.Core.BusinessEntities.AuthenticationInfo;
+using ProfileType = DORLATO.DashBoard.Core.BusinessEntities.ProfileType;
 
 using DORLATO.Dashboard.Plugins.IxdeLin.Properties;
 

@@ -1,0 +1,263 @@
+using System;
+using System.Collections.Generic;
+using System.Diagnostics;
+using System.IO;
+using System.Linq;
+using System.Net;
+using System.Reflection;
+using System.Runtime.InteropServices;
+using System.Runtime.Remoting.Messaging;
+using System.Runtime.Remoting.Proxies;
+using System.Xml.Linq;
+using DORLATO.Dashboard.Core.BusinessEntities;
+using DORLATO.Dashboard.Core.Interfaces;
+using DORLATO.Dashboard.Library;
+using DORLATO.Dashboard.Library.Helpers;
+using DORLATO.Dashboard.Library.Properties;
+using DORLATO.SimEap.AuthLibrary;
+using Xunit;
+using AuthenticationMode = DORLATO.DashBoard.Core.BusinessEntities.AuthenticationMode;
+using ConnectionState = DORLATO.DashBoard.Core.BusinessEntities.ConnectionState;
+using Factory = DORLATO.DashBoard.Core.Factory;
+using WifiConnection = DORLATO.DashBoard.Core.BusinessEntities.WifiConnection;
+
+namespace Dashboard.Tests
+{
+    /// <summary>
+    /// Hotspot login and log-off (D17) through WifiAuthenticationService, the SIM authenticators of
+    /// 048 and the WISPr client plug-ins loaded from out/app/Plugins/, against the captive-portal
+    /// stand-in (stubs/wispr) on 127.0.0.1; the credentials come from a plug-in of the default
+    /// authenticator (IDashBoardProxy), as no plug-in of the tree gives them yet.
+    /// </summary>
+    public class HotspotTests : IDisposable
+    {
+        internal static readonly string Root = Path.GetFullPath(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "../../../.."));
+        static readonly string Plugins = Path.Combine(Root, "out", "app", "Plugins");
+        static readonly Dictionary<Tuple<System.Configuration.SettingsBase, string>, object> SavedSettings = new Dictionary<Tuple<System.Configuration.SettingsBase, string>, object>();
+        readonly string directory = Path.Combine(Path.GetTempPath(), "dashboard-hotspot-" + Guid.NewGuid().ToString("N"));
+        readonly Process portal;
+        readonly string probe;
+        static LibraryFactory library;
+        internal readonly IServices Services;
+        internal readonly CredentialsPlugin Credentials = new CredentialsPlugin();
+        internal readonly List<string> Navigated = new List<string>();
+
+        [DllImport("__Internal")]
+        static extern void mono_dllmap_insert(IntPtr assembly, string dll, string func, string tdll, string tfunc);
+
+        public HotspotTests()
+        {
+            // The plug-in loader loads assemblies from their bytes, so Mono reads no dll.config
+            // beside them: the mapping of RalroNex's dll.config is registered for the process.
+            foreach (var map in XDocument.Load(Path.Combine(Plugins, "DORLATO.Dashboard.Plugins.RalroNex.dll.config")).Descendants("dllmap"))
+                mono_dllmap_insert(IntPtr.Zero, (string)map.Attribute("dll"), null, Path.Combine(Plugins, (string)map.Attribute("target")), null);
+
+            Factory.Instance.LocalUserConfigurationPath = directory;
+            Factory.Instance.AllUsersConfigurationPath = directory;
+            Factory.Instance.Lists = new DORLATO.Dashboard.Core.ListsFactory();
+            Factory.Instance.SpecificHelpers = new DORLATO.Dashboard.Helpers.Specific.SpecificHelpersFactory();
+            Factory.Instance.Helpers = new Fake(typeof(IHelpersFactory))
+                .On("CreateTaskManager", a => new TaskManager(null))
+                .On("CreateWebHelper", a => new WebHelper())
+                .On("CreateLockHelper", a => new LockHelper())
+                .On("CreateActionsLoop", a => new Fake(typeof(IActionsLoop)).On("SyncForEach", ForEach).As<IActionsLoop>())
+                .As<IHelpersFactory>();
+            Factory.Instance.Authenticator = new AuthenticatorFactory();
+            // The plug-in loader keeps what it loaded for the whole process, so the services and
+            // their plug-ins are created once, by the first test.
+            if (library == null)
+            {
+                library = new LibraryFactory();
+                Factory.Instance.Library = library;
+                Set(ExternalAssembliesSettings.Default, "PluginsPath", Plugins);
+                Set(ExternalAssembliesSettings.Default, "DiscoverElementsUsingCustomAttributes", false);
+                Set(ExternalAssembliesSettings.Default, "PluginsAvoidQuickRefresh", false);
+                IServices services = library.CreateServices();
+                services.WebHelper = new WebHelper();
+                var pluginHelper = new PluginHelper();
+                pluginHelper.SetServices(services);
+                services.PluginsHandler.PluginHelper = pluginHelper;
+                services.PluginsHandler.Initialize();
+                services.PluginsHandler.Start();
+            }
+            Factory.Instance.Library = library;
+            Services = library.Services;
+
+            portal = Process.Start(new ProcessStartInfo("python3", "\"" + Path.Combine(Root, "stubs", "wispr", "portal.py") + "\" user secret")
+            {
+                UseShellExecute = false,
+                RedirectStandardOutput = true
+            });
+            probe = "http://127.0.0.1:" + portal.StandardOutput.ReadLine() + "/probe";
+            foreach (string plugin in new[] { "IxdeLin", "RalroNex" })
+            {
+                var settings = PluginSettings(plugin);
+                var urls = (System.Collections.Specialized.StringCollection)settings["WisprTestUrls"];
+                urls.Clear();
+                urls.Add(probe);
+            }
+        }
+
+        public void Dispose()
+        {
+            portal.Kill();
+            portal.WaitForExit();
+            foreach (var saved in SavedSettings)
+                saved.Key.Item1[saved.Key.Item2] = saved.Value;
+            SavedSettings.Clear();
+            if (Directory.Exists(directory))
+                Directory.Delete(directory, true);
+        }
+
+        internal static void Set(System.Configuration.SettingsBase settings, string name, object value)
+        {
+            var key = Tuple.Create(settings, name);
+            if (!SavedSettings.ContainsKey(key))
+                SavedSettings[key] = settings[name];
+            settings[name] = value;
+        }
+
+        /// <summary>The settings of a plug-in as the loader loaded it (its own copy of the assembly).</summary>
+        static System.Configuration.SettingsBase PluginSettings(string plugin)
+        {
+            var assembly = AppDomain.CurrentDomain.GetAssemblies().Last(a => a.GetName().Name == "DORLATO.Dashboard.Plugins." + plugin);
+            var type = assembly.GetType("DORLATO.Dashboard.Plugins." + plugin + ".Properties.ClientSettings", true);
+            return (System.Configuration.SettingsBase)type.GetProperty("Default", BindingFlags.Public | BindingFlags.Static).GetValue(null);
+        }
+
+        bool PortalLetsThrough()
+        {
+            using (var client = new System.Net.WebClient())
+                return !client.DownloadString(probe).Contains("WISPAccessGatewayParam");
+        }
+
+        /// <summary>The authentication service as the Library's factory wires it, on a Wi-Fi connection whose profile names the client.</summary>
+        internal WifiAuthenticationService CreateService(WifiConnection connection)
+        {
+            var sim = new Fake(typeof(ISimHelper))
+                .On("get_CurrentInfo", a => new SimGeneralInfo { Imsi = "208011234567890" });
+            var msisdn = new Fake(typeof(IMsisdnService)).On("get_CurrentNumber", a => "0612345678");
+            var service = new WifiAuthenticationService();
+            service.SetWifiService(new Fake(typeof(DORLATO.Dashboard.Core.Interfaces.IWifiService)).On("get_MainConnection", a => connection).As<DORLATO.Dashboard.Core.Interfaces.IWifiService>());
+            service.SetSimService(new Fake(typeof(ISimService))
+                .On("get_IsSimReady", a => true)
+                .On("get_SimHelper", a => sim.As<ISimHelper>())
+                .On("get_MsisdnService", a => msisdn.As<IMsisdnService>()).As<ISimService>());
+            service.SetCommandsProxy(new Fake(typeof(ICommandsProxy)).On("RunLockedCommandsSet", a => ((Delegate)a[0]).DynamicInvoke()).As<ICommandsProxy>());
+            service.SetQosService(new Fake(typeof(IQosService)).On("MakeUrlUseWifi", a => { Navigated.Add(a[0].ToString()); return true; }).As<IQosService>());
+            service.SetPluginsService(new Fake(typeof(IPluginsService))
+                .On("DoForEachPlugin", a => { ((DORLATO.Dashboard.Core.Common.Procedure<IPlugin>)a[0])(Credentials); Services.PluginsHandler.DoForEachPlugin((DORLATO.Dashboard.Core.Common.Procedure<IPlugin>)a[0]); return null; })
+                .As<IPluginsService>());
+            service.Initialize();
+            return service;
+        }
+
+        static object ForEach(object[] args)
+        {
+            foreach (object item in (System.Collections.IEnumerable)args[0])
+            {
+                try
+                {
+                    ((Delegate)args[1]).DynamicInvoke(item);
+                }
+                catch (TargetInvocationException)
+                {
+                    if (!(bool)args[2])
+                        throw;
+                }
+            }
+            return null;
+        }
+
+        internal static WifiConnection Connection(string authenticator)
+        {
+            return new WifiConnection
+            {
+                AdapterInfo = new DORLATO.DashBoard.Core.BusinessEntities.Adapter { MacAddress = new byte[] { 0, 0x11, 0x22, 0x33, 0x44, 0x55 } },
+                ConnectionInfo = new WifiConnectionInfo { Ssid = "Hotspot", Authenticator = authenticator }
+            };
+        }
+
+        [Theory]
+        [InlineData("IxdeLin")]
+        [InlineData("RalroNex")]
+        public void LogsInToThePortalAndLogsOff(string client)
+        {
+            var connection = Connection(client);
+            var service = CreateService(connection);
+            int ends = 0;
+            service.AuthenticationEnd += (s, e) => ends++;
+
+            Credentials.Password = "wrong";
+            service.Authenticate(connection);
+            Assert.Equal(ConnectionState.NotAuthenticated, connection.AuthenticationState);
+            Assert.Equal(AuthenticationMode.None, connection.AuthMode);
+            Assert.False(PortalLetsThrough());
+
+            Credentials.Password = "secret";
+            service.Authenticate(connection);
+            Assert.Equal(ConnectionState.Authenticated, connection.AuthenticationState);
+            Assert.Equal(AuthenticationMode.Basic, connection.AuthMode);
+            Assert.True(PortalLetsThrough());
+            Assert.Equal(2, ends);
+
+            service.LogOff();
+            Assert.Equal(ConnectionState.NotAuthenticated, connection.AuthenticationState);
+            Assert.False(PortalLetsThrough());
+            if (client == "IxdeLin")
+                Assert.Contains(Navigated, url => url.EndsWith("/login", StringComparison.Ordinal));
+        }
+
+        /// <summary>A plug-in that gives user name and password to the default authenticator after an empty command exchange.</summary>
+        internal sealed class CredentialsPlugin : DORLATO.Dashboard.Core.Library.Plugin, IDashBoardProxy
+        {
+            public string Password;
+            public override string FriendlyName { get { return "Credentials"; } }
+            protected override bool IsEnabled { get { return true; } }
+            public override void Initialize() { }
+            protected override void OnPluginStarted() { }
+            protected override void OnPluginSuspended() { }
+            protected override void OnPluginStopped() { }
+            public void Initialize(string macAddress, string phoneNumber) { }
+            public void StartCommands() { }
+            public bool MoveNextCommand() { return false; }
+            public string GetCommand() { return null; }
+            public void SetResponse(string response) { }
+            public void Stop() { }
+            public bool LogOff() { return false; }
+            public bool CanAccessInternet() { return false; }
+
+            public void GetCredentials(out AuthenticationMode mode, out string user, out string password)
+            {
+                mode = Password == null ? AuthenticationMode.None : AuthenticationMode.Basic;
+                user = "user";
+                password = Password;
+            }
+        }
+
+        /// <summary>Stand-in for an interface: a call runs the handler given for its name, or gives the default value.</summary>
+        internal sealed class Fake : RealProxy
+        {
+            readonly Dictionary<string, Func<object[], object>> calls = new Dictionary<string, Func<object[], object>>();
+
+            public Fake(Type type) : base(type) { }
+
+            public Fake On(string name, Func<object[], object> handler) { calls[name] = handler; return this; }
+
+            public T As<T>() { return (T)GetTransparentProxy(); }
+
+            public override IMessage Invoke(IMessage message)
+            {
+                var call = (IMethodCallMessage)message;
+                var method = (MethodInfo)call.MethodBase;
+                Func<object[], object> handler;
+                object result = null;
+                if (calls.TryGetValue(method.Name, out handler))
+                    result = handler(call.Args);
+                else if (method.ReturnType.IsValueType && method.ReturnType != typeof(void))
+                    result = Activator.CreateInstance(method.ReturnType);
+                return new ReturnMessage(result, null, 0, call.LogicalCallContext, call);
+            }
+        }
+    }
+}
