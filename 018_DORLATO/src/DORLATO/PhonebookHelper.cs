@@ -47,8 +47,8 @@ namespace DORLATO
                 {
                     Index = int.Parse(match.Groups[1].Value),
                     Number = match.Groups[2].Value,
-                    Type = int.Parse(match.Groups[3].Value),
-                    Name = ConvertIfHexaBasedContactName(match.Groups[4].Value, range)
+                    Type = int.Parse(match.Groups[4].Value),
+                    Name = ConvertIfHexaBasedContactName(match.Groups[5].Value, range)
                 };
             }
         }

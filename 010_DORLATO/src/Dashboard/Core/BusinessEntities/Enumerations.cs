@@ -64,7 +64,11 @@ namespace DORLATO.DashBoard.Core.BusinessEntities
         Unknown,
         Roaming,
         Initializing,
-        Locked
+        Locked,
+
+        // The names the generic AT networks helper uses for the registration codes 1 and 0.
+        HomeCircuitSwitched = Registred,
+        UnknownOrNotSearching = NotRegistred
     }
 
     public enum NetworkSelectionStatus

@@ -10,6 +10,15 @@ namespace DORLATO.Dashboard.Core.BusinessEntities
         Puk,
         Pin2,
         Puk2,
-        Other
+        Other,
+
+        // The names the generic AT PIN helper uses, on the same numbers; a SIM locked to its
+        // device (PH-SIM PIN) is in another lock.
+        NotLocked = Ready,
+        SimPin = Pin,
+        SimPuk = Puk,
+        SimPin2 = Pin2,
+        SimLock = Other,
+        Unknown = Other
     }
 }

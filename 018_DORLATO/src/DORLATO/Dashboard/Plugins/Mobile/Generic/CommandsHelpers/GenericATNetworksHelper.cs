@@ -4,9 +4,11 @@ using System.Globalization;
 using System.Text.RegularExpressions;
 using DORLATO.Dashboard.Core;
 using DORLATO.Dashboard.Core.BusinessEntities;
-using DORLATO.Dashboard.Core.EventArguments;
+using DORLATO.DashBoard.Core.EventArguments;
 using DORLATO.Dashboard.Core.Interfaces.MobileApiHelpers;
 using DORLATO.Dashboard.Plugins.Mobile.Generic.Properties;
+using NetworkSelectionStatus = DORLATO.DashBoard.Core.BusinessEntities.NetworkSelectionStatus;
+using RegistrationState = DORLATO.DashBoard.Core.BusinessEntities.RegistrationState;
 
 namespace DORLATO.Dashboard.Plugins.Mobile.Generic.CommandsHelpers
 {
@@ -305,17 +307,16 @@ namespace DORLATO.Dashboard.Plugins.Mobile.Generic.CommandsHelpers
                     value.Mode = ConvertModeToSwitcherMode(match.Groups[1].Captures[0].Value);
                 }
 
-                // The pattern defines only groups 1 to 4, so group 6 never captures and
-                // AccessTechno is left at its default. Name is read from group 4, the trailing
-                // "(\d?)" field.
-                if (match.Groups[6].Captures.Count > 0)
+                // Group 3 is the operator, group 4 its access technology (empty when the modem
+                // gives none).
+                if (match.Groups[4].Value.Length > 0)
                 {
-                    value.AccessTechno = ConvertSpeed(Int32.Parse(match.Groups[6].Captures[0].Value, CultureInfo.InvariantCulture));
+                    value.AccessTechno = ConvertSpeed(Int32.Parse(match.Groups[4].Value, CultureInfo.InvariantCulture));
                 }
 
-                if (match.Groups[4].Captures.Count > 0)
+                if (match.Groups[3].Captures.Count > 0)
                 {
-                    value.Name = match.Groups[4].Value;
+                    value.Name = match.Groups[3].Value;
                 }
             }
             return value;
