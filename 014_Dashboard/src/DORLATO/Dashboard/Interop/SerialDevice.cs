@@ -85,7 +85,8 @@ namespace DORLATO.Dashboard.Interop
 
         public string ReadResponse()
         {
-            return this.port.IsOpen ? this.port.ReadExisting() : string.Empty;
+            // Mono's ReadExisting waits for ReadTimeout, then throws, when nothing has come.
+            return this.port.IsOpen && this.port.BytesToRead > 0 ? this.port.ReadExisting() : string.Empty;
         }
 
         public void Send(string data)

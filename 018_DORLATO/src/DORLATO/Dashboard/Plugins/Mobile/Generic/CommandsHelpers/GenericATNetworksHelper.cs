@@ -18,6 +18,7 @@ namespace DORLATO.Dashboard.Plugins.Mobile.Generic.CommandsHelpers
         {
             SupportsManualOperators = true;
             SupportsRegistrationAutoNotifications = true;
+            OperatorsNames = new Dictionary<int, string>();
         }
 
         public override string FriendlyName
@@ -128,7 +129,7 @@ namespace DORLATO.Dashboard.Plugins.Mobile.Generic.CommandsHelpers
 
         public virtual RegistrationState GetRegistrationInfo(out string lac, out string cellInfo)
         {
-            var state = GetRegistrationState("AT+CREG?", "\\+CREG:\\s*(\\d),?(\\d)?\\,?(\\\"(\\d?\\p{XDigit}{4})\\\")?\\,?(\\\".{8}\\\")?", AsyncAnswersHelper.RegistrationAnswer, out lac, out cellInfo);
+            var state = GetRegistrationState("AT+CREG?", "\\+CREG:\\s*(\\d),?(\\d)?\\,?(\\\"(\\d?[0-9A-Fa-f]{4})\\\")?\\,?(\\\".{8}\\\")?", AsyncAnswersHelper.RegistrationAnswer, out lac, out cellInfo);
 
             // Only when circuit-switched registration is home or unknown is the packet-domain
             // state checked, and it replaces the first state unless it is unknown. lac and
@@ -136,7 +137,7 @@ namespace DORLATO.Dashboard.Plugins.Mobile.Generic.CommandsHelpers
             if (state == RegistrationState.HomeCircuitSwitched || state == RegistrationState.UnknownOrNotSearching)
             {
                 var gprsState = GetRegistrationState("AT+CGREG?",
-                    "\\+CGREG:\\s*(\\d),?(\\d)?\\,?(\\\"(\\d?\\p{XDigit}{4})\\\")",
+                    "\\+CGREG:\\s*(\\d),?(\\d)?\\,?(\\\"(\\d?[0-9A-Fa-f]{4})\\\")",
                     AsyncAnswersHelper.DataRegistrationAnswer,
                     out lac, out cellInfo);
 
@@ -151,8 +152,9 @@ namespace DORLATO.Dashboard.Plugins.Mobile.Generic.CommandsHelpers
         }
 
         /// <summary>
-        /// Group 1 is the stat field, cast straight to RegistrationState, so the enum values must
-        /// follow the numeric codes the modem sends. Any failure or missing stat gives
+        /// The stat field is cast straight to RegistrationState, so the enum values must follow
+        /// the numeric codes the modem sends: group 2 in a reply to the read command ("+CREG:
+        /// n,stat"), group 1 in a notification ("+CREG: stat"). Any failure or missing stat gives
         /// UnknownOrNotSearching, with lac and cellInfo left null.
         /// </summary>
         private RegistrationState GetRegistrationState(string command, string pattern, AsyncSimAnswer answer, out string lac, out string cellInfo)
@@ -186,7 +188,8 @@ namespace DORLATO.Dashboard.Plugins.Mobile.Generic.CommandsHelpers
                         cellInfo = match.Groups[4].Captures[0].Value;
                     }
 
-                    return (RegistrationState)Convert.ToInt32(match.Groups[1].Captures[0].Value, CultureInfo.InvariantCulture);
+                    Group stat = match.Groups[2].Success ? match.Groups[2] : match.Groups[1];
+                    return (RegistrationState)Convert.ToInt32(stat.Value, CultureInfo.InvariantCulture);
                 }
             }
             catch (Exception exc)
@@ -436,8 +439,7 @@ namespace DORLATO.Dashboard.Plugins.Mobile.Generic.CommandsHelpers
 
                     string newName;
                     // A name from OperatorsNames takes precedence. Otherwise the long name from
-                    // group 3 is used, falling back to group 4 when group 3 is empty. A null
-                    // OperatorsNames throws here.
+                    // group 3 is used, falling back to group 4 when group 3 is empty.
                     if (!OperatorsNames.TryGetValue(shortName, out newName))
                     {
                         newName = match.Groups[3].Captures[i].Value;
