@@ -32,26 +32,16 @@ namespace Dashboard.Tests
     public class HotspotTests : IDisposable
     {
         internal static readonly string Root = Path.GetFullPath(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "../../../.."));
-        static readonly string Plugins = Path.Combine(Root, "out", "app", "Plugins");
         static readonly Dictionary<Tuple<System.Configuration.SettingsBase, string>, object> SavedSettings = new Dictionary<Tuple<System.Configuration.SettingsBase, string>, object>();
         readonly string directory = Path.Combine(Path.GetTempPath(), "dashboard-hotspot-" + Guid.NewGuid().ToString("N"));
         readonly Process portal;
         readonly string probe;
-        static LibraryFactory library;
         internal readonly IServices Services;
         internal readonly CredentialsPlugin Credentials = new CredentialsPlugin();
         internal readonly List<string> Navigated = new List<string>();
 
-        [DllImport("__Internal")]
-        static extern void mono_dllmap_insert(IntPtr assembly, string dll, string func, string tdll, string tfunc);
-
         public HotspotTests()
         {
-            // The plug-in loader loads assemblies from their bytes, so Mono reads no dll.config
-            // beside them: the mapping of RalroNex's dll.config is registered for the process.
-            foreach (var map in XDocument.Load(Path.Combine(Plugins, "DORLATO.Dashboard.Plugins.RalroNex.dll.config")).Descendants("dllmap"))
-                mono_dllmap_insert(IntPtr.Zero, (string)map.Attribute("dll"), null, Path.Combine(Plugins, (string)map.Attribute("target")), null);
-
             Factory.Instance.LocalUserConfigurationPath = directory;
             Factory.Instance.AllUsersConfigurationPath = directory;
             Factory.Instance.Lists = new DORLATO.Dashboard.Core.ListsFactory();
@@ -60,28 +50,11 @@ namespace Dashboard.Tests
                 .On("CreateTaskManager", a => new TaskManager(null))
                 .On("CreateWebHelper", a => new WebHelper())
                 .On("CreateLockHelper", a => new LockHelper())
-                .On("CreateActionsLoop", a => new Fake(typeof(IActionsLoop)).On("SyncForEach", ForEach).As<IActionsLoop>())
+                .On("CreateActionsLoop", a => new DORLATO.Dashboard.Interop.ActionsLoop())
                 .As<IHelpersFactory>();
             Factory.Instance.Authenticator = new AuthenticatorFactory();
-            // The plug-in loader keeps what it loaded for the whole process, so the services and
-            // their plug-ins are created once, by the first test.
-            if (library == null)
-            {
-                library = new LibraryFactory();
-                Factory.Instance.Library = library;
-                Set(ExternalAssembliesSettings.Default, "PluginsPath", Plugins);
-                Set(ExternalAssembliesSettings.Default, "DiscoverElementsUsingCustomAttributes", false);
-                Set(ExternalAssembliesSettings.Default, "PluginsAvoidQuickRefresh", false);
-                IServices services = library.CreateServices();
-                services.WebHelper = new WebHelper();
-                var pluginHelper = new PluginHelper();
-                pluginHelper.SetServices(services);
-                services.PluginsHandler.PluginHelper = pluginHelper;
-                services.PluginsHandler.Initialize();
-                services.PluginsHandler.Start();
-            }
-            Factory.Instance.Library = library;
-            Services = library.Services;
+            Factory.Instance.Library = PluginsHost.Library.Value;
+            Services = PluginsHost.Library.Value.Services;
 
             portal = Process.Start(new ProcessStartInfo("python3", "\"" + Path.Combine(Root, "stubs", "wispr", "portal.py") + "\" user secret")
             {
@@ -105,6 +78,7 @@ namespace Dashboard.Tests
             foreach (var saved in SavedSettings)
                 saved.Key.Item1[saved.Key.Item2] = saved.Value;
             SavedSettings.Clear();
+            ExternalAssembliesSettings.Default.Reload();
             if (Directory.Exists(directory))
                 Directory.Delete(directory, true);
         }
@@ -150,23 +124,6 @@ namespace Dashboard.Tests
                 .As<IPluginsService>());
             service.Initialize();
             return service;
-        }
-
-        static object ForEach(object[] args)
-        {
-            foreach (object item in (System.Collections.IEnumerable)args[0])
-            {
-                try
-                {
-                    ((Delegate)args[1]).DynamicInvoke(item);
-                }
-                catch (TargetInvocationException)
-                {
-                    if (!(bool)args[2])
-                        throw;
-                }
-            }
-            return null;
         }
 
         internal static WifiConnection Connection(string authenticator)

@@ -4,9 +4,11 @@ using System.Globalization;
 using System.Text.RegularExpressions;
 using DORLATO.Dashboard.Core;
 using DORLATO.Dashboard.Core.BusinessEntities;
-using DORLATO.Dashboard.Core.EventArguments;
+using DORLATO.DashBoard.Core.EventArguments;
 using DORLATO.Dashboard.Core.Interfaces.MobileApiHelpers;
 using DORLATO.Dashboard.Plugins.Mobile.Generic.Properties;
+using NetworkSelectionStatus = DORLATO.DashBoard.Core.BusinessEntities.NetworkSelectionStatus;
+using RegistrationState = DORLATO.DashBoard.Core.BusinessEntities.RegistrationState;
 
 namespace DORLATO.Dashboard.Plugins.Mobile.Generic.CommandsHelpers
 {
@@ -16,6 +18,7 @@ namespace DORLATO.Dashboard.Plugins.Mobile.Generic.CommandsHelpers
         {
             SupportsManualOperators = true;
             SupportsRegistrationAutoNotifications = true;
+            OperatorsNames = new Dictionary<int, string>();
         }
 
         public override string FriendlyName
@@ -126,7 +129,7 @@ namespace DORLATO.Dashboard.Plugins.Mobile.Generic.CommandsHelpers
 
         public virtual RegistrationState GetRegistrationInfo(out string lac, out string cellInfo)
         {
-            var state = GetRegistrationState("AT+CREG?", "\\+CREG:\\s*(\\d),?(\\d)?\\,?(\\\"(\\d?\\p{XDigit}{4})\\\")?\\,?(\\\".{8}\\\")?", AsyncAnswersHelper.RegistrationAnswer, out lac, out cellInfo);
+            var state = GetRegistrationState("AT+CREG?", "\\+CREG:\\s*(\\d),?(\\d)?\\,?(\\\"(\\d?[0-9A-Fa-f]{4})\\\")?\\,?(\\\".{8}\\\")?", AsyncAnswersHelper.RegistrationAnswer, out lac, out cellInfo);
 
             // Only when circuit-switched registration is home or unknown is the packet-domain
             // state checked, and it replaces the first state unless it is unknown. lac and
@@ -134,7 +137,7 @@ namespace DORLATO.Dashboard.Plugins.Mobile.Generic.CommandsHelpers
             if (state == RegistrationState.HomeCircuitSwitched || state == RegistrationState.UnknownOrNotSearching)
             {
                 var gprsState = GetRegistrationState("AT+CGREG?",
-                    "\\+CGREG:\\s*(\\d),?(\\d)?\\,?(\\\"(\\d?\\p{XDigit}{4})\\\")",
+                    "\\+CGREG:\\s*(\\d),?(\\d)?\\,?(\\\"(\\d?[0-9A-Fa-f]{4})\\\")",
                     AsyncAnswersHelper.DataRegistrationAnswer,
                     out lac, out cellInfo);
 
@@ -149,8 +152,9 @@ namespace DORLATO.Dashboard.Plugins.Mobile.Generic.CommandsHelpers
         }
 
         /// <summary>
-        /// Group 1 is the stat field, cast straight to RegistrationState, so the enum values must
-        /// follow the numeric codes the modem sends. Any failure or missing stat gives
+        /// The stat field is cast straight to RegistrationState, so the enum values must follow
+        /// the numeric codes the modem sends: group 2 in a reply to the read command ("+CREG:
+        /// n,stat"), group 1 in a notification ("+CREG: stat"). Any failure or missing stat gives
         /// UnknownOrNotSearching, with lac and cellInfo left null.
         /// </summary>
         private RegistrationState GetRegistrationState(string command, string pattern, AsyncSimAnswer answer, out string lac, out string cellInfo)
@@ -184,7 +188,8 @@ namespace DORLATO.Dashboard.Plugins.Mobile.Generic.CommandsHelpers
                         cellInfo = match.Groups[4].Captures[0].Value;
                     }
 
-                    return (RegistrationState)Convert.ToInt32(match.Groups[1].Captures[0].Value, CultureInfo.InvariantCulture);
+                    Group stat = match.Groups[2].Success ? match.Groups[2] : match.Groups[1];
+                    return (RegistrationState)Convert.ToInt32(stat.Value, CultureInfo.InvariantCulture);
                 }
             }
             catch (Exception exc)
@@ -305,17 +310,16 @@ namespace DORLATO.Dashboard.Plugins.Mobile.Generic.CommandsHelpers
                     value.Mode = ConvertModeToSwitcherMode(match.Groups[1].Captures[0].Value);
                 }
 
-                // The pattern defines only groups 1 to 4, so group 6 never captures and
-                // AccessTechno is left at its default. Name is read from group 4, the trailing
-                // "(\d?)" field.
-                if (match.Groups[6].Captures.Count > 0)
+                // Group 3 is the operator, group 4 its access technology (empty when the modem
+                // gives none).
+                if (match.Groups[4].Value.Length > 0)
                 {
-                    value.AccessTechno = ConvertSpeed(Int32.Parse(match.Groups[6].Captures[0].Value, CultureInfo.InvariantCulture));
+                    value.AccessTechno = ConvertSpeed(Int32.Parse(match.Groups[4].Value, CultureInfo.InvariantCulture));
                 }
 
-                if (match.Groups[4].Captures.Count > 0)
+                if (match.Groups[3].Captures.Count > 0)
                 {
-                    value.Name = match.Groups[4].Value;
+                    value.Name = match.Groups[3].Value;
                 }
             }
             return value;
@@ -435,8 +439,7 @@ namespace DORLATO.Dashboard.Plugins.Mobile.Generic.CommandsHelpers
 
                     string newName;
                     // A name from OperatorsNames takes precedence. Otherwise the long name from
-                    // group 3 is used, falling back to group 4 when group 3 is empty. A null
-                    // OperatorsNames throws here.
+                    // group 3 is used, falling back to group 4 when group 3 is empty.
                     if (!OperatorsNames.TryGetValue(shortName, out newName))
                     {
                         newName = match.Groups[3].Captures[i].Value;
