@@ -49,18 +49,15 @@ namespace Dashboard.Tests
             Factory.Instance.Helpers = new Fake(typeof(IHelpersFactory))
                 .On("CreateTaskManager", a => new TaskManager(null))
                 .On("CreateWebHelper", a => new WebHelper())
-                .On("CreateLockHelper", a => new LockHelper())
+                .On("CreateLockHelper", a => new LockHelper { DefaultTimeout = TimeSpan.FromMinutes(1) })
                 .On("CreateActionsLoop", a => new DORLATO.Dashboard.Interop.ActionsLoop())
+                .On("CreateOverflowHandler", a => new DORLATO.Dashboard.Interop.SignalThrottle())
                 .As<IHelpersFactory>();
             Factory.Instance.Authenticator = new AuthenticatorFactory();
             Factory.Instance.Library = PluginsHost.Library.Value;
             Services = PluginsHost.Library.Value.Services;
 
-            portal = Process.Start(new ProcessStartInfo("python3", "\"" + Path.Combine(Root, "stubs", "wispr", "portal.py") + "\" user secret")
-            {
-                UseShellExecute = false,
-                RedirectStandardOutput = true
-            });
+            portal = StandIn("wispr/portal.py", "user", "secret");
             probe = "http://127.0.0.1:" + portal.StandardOutput.ReadLine() + "/probe";
             foreach (string plugin in new[] { "IxdeLin", "RalroNex" })
             {
@@ -81,6 +78,17 @@ namespace Dashboard.Tests
             ExternalAssembliesSettings.Default.Reload();
             if (Directory.Exists(directory))
                 Directory.Delete(directory, true);
+        }
+
+        /// <summary>Starts a stand-in of stubs/ (a Python program), which prints where it listens first.</summary>
+        static Process StandIn(string program, params string[] arguments)
+        {
+            return Process.Start(new ProcessStartInfo("python3", "\"" + Path.Combine(Root, "stubs", program) + "\" " + string.Join(" ", arguments))
+            {
+                UseShellExecute = false,
+                RedirectStandardInput = true,
+                RedirectStandardOutput = true
+            });
         }
 
         internal static void Set(System.Configuration.SettingsBase settings, string name, object value)
@@ -106,18 +114,29 @@ namespace Dashboard.Tests
         }
 
         /// <summary>The authentication service as the Library's factory wires it, on a Wi-Fi connection whose profile names the client.</summary>
-        internal WifiAuthenticationService CreateService(WifiConnection connection)
+        /// <remarks>Without a SIM service, a ready SIM whose commands the test does not look at.</remarks>
+        internal WifiAuthenticationService CreateService(WifiConnection connection, SimService simService = null)
         {
             var sim = new Fake(typeof(ISimHelper))
                 .On("get_CurrentInfo", a => new SimGeneralInfo { Imsi = "208011234567890" });
             var msisdn = new Fake(typeof(IMsisdnService)).On("get_CurrentNumber", a => "0612345678");
             var service = new WifiAuthenticationService();
             service.SetWifiService(new Fake(typeof(DORLATO.Dashboard.Core.Interfaces.IWifiService)).On("get_MainConnection", a => connection).As<DORLATO.Dashboard.Core.Interfaces.IWifiService>());
-            service.SetSimService(new Fake(typeof(ISimService))
-                .On("get_IsSimReady", a => true)
-                .On("get_SimHelper", a => sim.As<ISimHelper>())
-                .On("get_MsisdnService", a => msisdn.As<IMsisdnService>()).As<ISimService>());
-            service.SetCommandsProxy(new Fake(typeof(ICommandsProxy)).On("RunLockedCommandsSet", a => ((Delegate)a[0]).DynamicInvoke()).As<ICommandsProxy>());
+            if (simService != null)
+            {
+                // As the Library's factory wires it: the SIM service is also the commands proxy.
+                simService.MsisdnService = msisdn.As<IMsisdnService>();
+                service.SetSimService(simService);
+                service.SetCommandsProxy(simService);
+            }
+            else
+            {
+                service.SetSimService(new Fake(typeof(ISimService))
+                    .On("get_IsSimReady", a => true)
+                    .On("get_SimHelper", a => sim.As<ISimHelper>())
+                    .On("get_MsisdnService", a => msisdn.As<IMsisdnService>()).As<ISimService>());
+                service.SetCommandsProxy(new Fake(typeof(ICommandsProxy)).On("RunLockedCommandsSet", a => ((Delegate)a[0]).DynamicInvoke()).As<ICommandsProxy>());
+            }
             service.SetQosService(new Fake(typeof(IQosService)).On("MakeUrlUseWifi", a => { Navigated.Add(a[0].ToString()); return true; }).As<IQosService>());
             service.SetPluginsService(new Fake(typeof(IPluginsService))
                 .On("DoForEachPlugin", a => { ((DORLATO.Dashboard.Core.Common.Procedure<IPlugin>)a[0])(Credentials); Services.PluginsHandler.DoForEachPlugin((DORLATO.Dashboard.Core.Common.Procedure<IPlugin>)a[0]); return null; })
@@ -163,6 +182,63 @@ namespace Dashboard.Tests
             Assert.False(PortalLetsThrough());
             if (client == "IxdeLin")
                 Assert.Contains(Navigated, url => url.EndsWith("/login", StringComparison.Ordinal));
+        }
+
+        /// <summary>
+        /// EAP-SIM (D18): the SIM of the modem stand-in (stubs/atmodem) answers through AT+CSIM, the
+        /// server stand-in (stubs/eapsim) holds the same Ki; the secret of 048's settings signs
+        /// the frames both ways.
+        /// </summary>
+        [Fact]
+        public void EapSimIsAcceptedWithTheSharedSecretAndRejectedWithAnother()
+        {
+            var modem = StandIn("atmodem/atmodem.py", "--no-pin", "--ki", "00112233445566778899AABBCCDDEEFF");
+            var server = StandIn("eapsim/server.py", "shared", "00112233445566778899AABBCCDDEEFF", "0612345678@hotspot", "2030-01-01");
+            SimService simService = null;
+            try
+            {
+                string port = modem.StandardOutput.ReadLine();
+                var device = new CompositeDevice { Id = 1, VendorId = "SIMULATED", IsVirtual = true };
+                device.Devices.Add(new DeviceInfo { Id = "Simulated modem", Parent = 1, FriendlyName = "Simulated modem", RegValue = "Simulated modem", Type = DORLATO.DashBoard.Core.BusinessEntities.DeviceType.BetType1 });
+                device.Devices.Add(new DeviceInfo { Id = port, Parent = 1, RegValue = port, Type = DORLATO.DashBoard.Core.BusinessEntities.DeviceType.BetType3 });
+                device.Validate();
+                simService = new SimService { SimHelper = new SimHelper() };
+                simService.SetDongle(device, true);
+                Assert.True(simService.IsSimReady);
+
+                var eap = DORLATO.SimEap.AuthLibrary.Properties.Settings.Default;
+                Set(eap, "EapEnabled", true);
+                Set(eap, "ServerHost", "127.0.0.1");
+                Set(eap, "ServerPort", int.Parse(server.StandardOutput.ReadLine()));
+                Set(eap, "SharedSecret", "shared");
+                var connection = Connection("IxdeLin");
+                var service = CreateService(connection, simService);
+                var errors = new List<Exception>();
+                service.AuthenticationException += (s, e) => errors.Add(e.Element);
+
+                service.Authenticate(connection);
+                Assert.Empty(errors);
+                Assert.Equal(AuthenticationMode.EapSim, connection.AuthMode);
+                Assert.Equal(ConnectionState.Authenticated, connection.AuthenticationState);
+
+                // The server refuses the frames signed with another secret; its answer, signed
+                // with its own, is refused in turn.
+                Set(eap, "SharedSecret", "other");
+                service.Authenticate(connection);
+                Assert.Equal(EapErrorType.InvalidEapPacket, Assert.IsType<EapException>(Assert.Single(errors)).ErrorType);
+                Assert.Equal(AuthenticationMode.None, connection.AuthMode);
+                Assert.Equal(ConnectionState.NotAuthenticated, connection.AuthenticationState);
+            }
+            finally
+            {
+                if (simService != null)
+                    simService.SetDongle(null, true);
+                foreach (var process in new[] { modem, server })
+                {
+                    process.Kill();
+                    process.WaitForExit();
+                }
+            }
         }
 
         /// <summary>A plug-in that gives user name and password to the default authenticator after an empty command exchange.</summary>
