@@ -1,0 +1,133 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Threading;
+using DORLATO.Dashboard.Core;
+using DORLATO.Dashboard.Core.BusinessEntities;
+using DORLATO.Dashboard.Core.Exceptions;
+using DORLATO.Dashboard.Core.Interfaces;
+using DORLATO.Dashboard.Core.Interfaces.OperatorConfiguration;
+using DORLATO.Dashboard.Interop;
+using DORLATO.Dashboard.Library;
+using DORLATO.DashBoard.Core.EventArguments;
+using Xunit;
+using ConnectionStats = DORLATO.DashBoard.Core.BusinessEntities.ConnectionStats;
+using DeviceType = DORLATO.DashBoard.Core.BusinessEntities.DeviceType;
+using Factory = DORLATO.DashBoard.Core.Factory;
+
+namespace Dashboard.Tests
+{
+    /// <summary>
+    /// The jobs that end in a Windows facility, run against its stand-in in stubs/ (the native ones
+    /// through the dllmap of DORLATO.Dashboard.Interop.dll.config).
+    /// </summary>
+    public class WindowsFacilitiesTests : IDisposable
+    {
+        private readonly string _directory;
+        private readonly LibraryServicesTests.Fake<IHelpersFactory> _helpers = new LibraryServicesTests.Fake<IHelpersFactory>();
+
+        public WindowsFacilitiesTests()
+        {
+            _directory = Path.Combine(Path.GetTempPath(), "dashboard-facilities-" + Guid.NewGuid().ToString("N"));
+            Factory.Instance.LocalUserConfigurationPath = _directory;
+            Factory.Instance.AllUsersConfigurationPath = _directory;
+            Factory.Instance.Lists = new ListsFactory();
+            Factory.Instance.SpecificHelpers = new DORLATO.Dashboard.Helpers.Specific.SpecificHelpersFactory();
+            Factory.Instance.Library = new LibraryFactory();
+            // The helpers as the client's HelpersFactory creates them.
+            _helpers.On("CreateLockHelper", a => new DORLATO.Dashboard.Library.Helpers.LockHelper())
+                    .On("CreateRasHelper", a => new RasConnectionService())
+                    .On("get_ThreadsHelper", a => new LibraryServicesTests.Fake<IThreadsHelper>().Object);
+            Factory.Instance.Helpers = _helpers.Object;
+        }
+
+        public void Dispose()
+        {
+            Environment.SetEnvironmentVariable("RASAPI32_ACCOUNT", null);
+            if (Directory.Exists(_directory))
+            {
+                Directory.Delete(_directory, true);
+            }
+        }
+
+        private static bool WaitFor(Func<bool> condition)
+        {
+            for (int i = 0; i < 500 && !condition(); i++)
+            {
+                Thread.Sleep(10);
+            }
+            return condition();
+        }
+
+        // --- Dial-up over RAS (D4, D22): the operator's entry and number, the user's credentials.
+
+        private static DongleService DongleWithModem(out CompositeDevice device)
+        {
+            var ras = new LibraryServicesTests.Fake<IRasConfiguration>()
+                .On("get_MobileConnectivityName", a => "DORLATO 3G+")
+                .On("get_DialNumber", a => "*99***1#");
+            var configuration = new LibraryServicesTests.Fake<IOperatorConfiguration>().On("get_RasConfiguration", a => ras.Object);
+            var sim = new LibraryServicesTests.Fake<ISimHelper>()
+                .On("get_SimContext", a => new SimContext { AccessPointNameToUse = "websfr" });
+            var simService = new LibraryServicesTests.Fake<ISimService>()
+                .On("get_IsSimReady", a => true)
+                .On("get_SimHelper", a => sim.Object)
+                .On("Connect", a => true);
+            var dongle = new DongleService { SimService = simService.Object };
+            dongle.SetOperatorConfigurationService(new LibraryServicesTests.Fake<IOperatorConfigurationService>().On("get_Current", a => configuration.Object).Object);
+            device = new CompositeDevice();
+            device.Devices.Add(new DeviceInfo { Type = DeviceType.Modem, FriendlyName = "HUAWEI Mobile Connect - 3G Modem" });
+            dongle.SetDongle(device, true);
+            return dongle;
+        }
+
+        private static void SetCredentials(DongleService dongle, string password)
+        {
+            dongle.UpdateConnectionProperties(new RasProperties { Name = "DORLATO 3G+", DialProperties = new DialProperties { UserName = "websfr", Password = password } }, true);
+        }
+
+        [Fact]
+        public void DialUpConnectsWithTheOperatorsEntryAndHangsUp()
+        {
+            Environment.SetEnvironmentVariable("RASAPI32_ACCOUNT", "websfr:websfr");
+            CompositeDevice device;
+            DongleService dongle = DongleWithModem(out device);
+            SetCredentials(dongle, "websfr");
+
+            Assert.Equal(ActionStatus.Success, dongle.ConnectAsync());
+            Assert.True(WaitFor(() => dongle.GetConnectionState() == ConnectionState.Connected));
+            // The entry as the dial wrote it, read back from the phone book.
+            var helper = (IRasHelper)((ConnectionManagerBase)dongle.CurrentConnector).ConnectionHelper;
+            RasProperties entry = helper.GetConnectionProperties("DORLATO 3G+");
+            Assert.Equal("*99***1#", entry.PhoneNumber);
+            Assert.Equal("HUAWEI Mobile Connect - 3G Modem", entry.PortName);
+            Assert.Equal("websfr", entry.DialProperties.UserName);
+            Assert.True(entry.IsPap && entry.IsChap && entry.IsMsChapV2);
+            Assert.Equal(236800u, dongle.CurrentConnector.GetStats().Speed);
+
+            Assert.Equal(ActionStatus.Success, dongle.DisconnectSync());
+            Assert.Equal(ConnectionState.Unconnected, dongle.GetConnectionState());
+            Assert.Same(ConnectionStats.Empty, dongle.CurrentConnector.GetStats());
+        }
+
+        [Fact]
+        public void DialUpWithAWrongPasswordReportsTheNetworksRefusal()
+        {
+            Environment.SetEnvironmentVariable("RASAPI32_ACCOUNT", "websfr:websfr");
+            CompositeDevice device;
+            DongleService dongle = DongleWithModem(out device);
+            SetCredentials(dongle, "wrong");
+            var errors = new List<MobileConnectionException>();
+            dongle.ConnectionErrorOccured += (s, e) => errors.Add(e.Element);
+
+            Assert.Equal(ActionStatus.Failure, dongle.ConnectSync());
+            Assert.Contains(errors, e => e.ErrorCode == 691);
+            Assert.NotEqual(ConnectionState.Connected, dongle.GetConnectionState());
+
+            // With the right password, the modem is free for the next dial.
+            SetCredentials(dongle, "websfr");
+            Assert.Equal(ActionStatus.Success, dongle.ConnectSync());
+            Assert.Equal(ActionStatus.Success, dongle.DisconnectSync());
+        }
+    }
+}
