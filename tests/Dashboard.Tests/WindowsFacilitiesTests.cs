@@ -1,6 +1,9 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
+using System.Linq;
+using System.Net;
+using System.Net.NetworkInformation;
 using System.Threading;
 using DORLATO.Dashboard.Core;
 using DORLATO.Dashboard.Core.BusinessEntities;
@@ -11,6 +14,7 @@ using DORLATO.Dashboard.Interop;
 using DORLATO.Dashboard.Library;
 using DORLATO.DashBoard.Core.EventArguments;
 using Xunit;
+using Adapter = DORLATO.DashBoard.Core.BusinessEntities.Adapter;
 using ConnectionStats = DORLATO.DashBoard.Core.BusinessEntities.ConnectionStats;
 using DeviceType = DORLATO.DashBoard.Core.BusinessEntities.DeviceType;
 using Factory = DORLATO.DashBoard.Core.Factory;
@@ -44,6 +48,7 @@ namespace Dashboard.Tests
         public void Dispose()
         {
             Environment.SetEnvironmentVariable("RASAPI32_ACCOUNT", null);
+            Environment.SetEnvironmentVariable("IPHLPAPI_ROUTE_TABLE", null);
             if (Directory.Exists(_directory))
             {
                 Directory.Delete(_directory, true);
@@ -128,6 +133,34 @@ namespace Dashboard.Tests
             SetCredentials(dongle, "websfr");
             Assert.Equal(ActionStatus.Success, dongle.ConnectSync());
             Assert.Equal(ActionStatus.Success, dongle.DisconnectSync());
+        }
+
+        // --- Routes (D37): the admin side writes the table, the client reads its best route.
+
+        [Fact]
+        public void RouteAddedIsFoundAndRouteDeletedIsGone()
+        {
+            // The table as the stand-in keeps it for the programs that share it: seeded from this
+            // machine's routes.
+            Environment.SetEnvironmentVariable("IPHLPAPI_ROUTE_TABLE", Path.Combine(Directory.CreateDirectory(_directory).FullName, "routes"));
+            int loopback = NetworkInterface.LoopbackInterfaceIndex;
+            var routes = new NetworkRouteService();
+            var route = new RouteInfo { Destination = IPAddress.Parse("10.123.45.0"), Mask = IPAddress.Parse("255.255.255.0"), PrefixLength = 24, NextHop = IPAddress.Parse("127.0.0.1"), InterfaceIndex = loopback, Metric = 1 };
+
+            Assert.True(routes.CreateRoute(route));
+            RouteInfo found = routes.GetRoutes().Single(r => route.Destination.Equals(r.Destination));
+            Assert.Equal(loopback, found.InterfaceIndex);
+            Assert.Equal(IPAddress.Parse("127.0.0.1"), found.NextHop);
+            // Raised to the interface's metric, as Windows would.
+            Assert.True(found.Metric > 1);
+            var client = new RoutingService();
+            Assert.True(client.IsRouteViaAdapter(IPAddress.Parse("10.123.45.67"), new Adapter { Index = loopback }));
+
+            Assert.True(routes.DeleteRoute(route));
+            Assert.DoesNotContain(routes.GetRoutes(), r => route.Destination.Equals(r.Destination));
+            Assert.False(client.IsRouteViaAdapter(IPAddress.Parse("10.123.45.67"), new Adapter { Index = loopback }));
+            // Deleting it again finds nothing to delete.
+            Assert.False(routes.DeleteRoute(route));
         }
     }
 }
