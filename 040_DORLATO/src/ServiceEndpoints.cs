@@ -3,6 +3,7 @@ namespace DORLATO
     using System;
     using System.ServiceModel;
     using System.ServiceModel.Channels;
+    using DORLATO.Dashboard.Service.Helper.Properties;
 
     /// <summary>
     /// Service binding
@@ -54,15 +55,43 @@ namespace DORLATO
         /// </summary>
         static ServiceEndpoints()
         {
-            Address2 = new Uri("net.pipe://127.0.0.1/AdminServiceWcf");
             Confidentiality = "CONFIDENTIALITY_KEY_PLACEHOLDER";
-            Binding2 = new NetNamedPipeBinding(NetNamedPipeSecurityMode.None);
+            AesConfidentiality = "CONFIDENTIALITY_KEY_PLACEHOLDER";
+            ReadAddresses();
+            // A setting changed at run time applies to the clients created afterwards.
+            Settings.Default.PropertyChanged += (sender, e) => ReadAddresses();
+        }
+
+        /// <summary>
+        /// Reads both addresses from the settings (by default the named pipes of the admin
+        /// service); each binding follows its address's scheme.
+        /// </summary>
+        private static void ReadAddresses()
+        {
+            Address2 = new Uri(Settings.Default.AdminServiceAddress);
+            Binding2 = CreateBinding(Address2);
             EndpointAddress2 = new EndpointAddress(Address2);
 
-            Address = new Uri("net.pipe://127.0.0.1/AdminServiceWcfLimited");
-            AesConfidentiality = "CONFIDENTIALITY_KEY_PLACEHOLDER";
-            Binding = new NetNamedPipeBinding(NetNamedPipeSecurityMode.None);
+            Address = new Uri(Settings.Default.AdminServiceLimitedAddress);
+            Binding = CreateBinding(Address);
             EndpointAddress = new EndpointAddress(Address);
+        }
+
+        /// <summary>
+        /// net.pipe (the default), net.tcp or http, with no security: the service listens on
+        /// this machine only.
+        /// </summary>
+        private static Binding CreateBinding(Uri address)
+        {
+            switch (address.Scheme)
+            {
+                case "http":
+                    return new BasicHttpBinding();
+                case "net.tcp":
+                    return new NetTcpBinding(SecurityMode.None);
+                default:
+                    return new NetNamedPipeBinding(NetNamedPipeSecurityMode.None);
+            }
         }
 
         /// <summary>

@@ -14,15 +14,11 @@ namespace Dashboard.Tests
     // AdminServiceWcfClient.ServiceDown is static: these tests must not run beside each other.
     public class ServiceHelperTests
     {
-        // The admin client as the program builds it. Its endpoint is the hard-coded net.pipe one of
-        // ServiceEndpoints, whose channel Mono cannot even create, so the test swaps in a BasicHttp endpoint on
-        // 127.0.0.1 first.
+        // The admin client as the program builds it, pointed by its setting at a BasicHttp endpoint on 127.0.0.1
+        // (Mono cannot create the default named-pipe channel).
         private static AdminServiceWcfClient ClientAt(Uri address)
         {
-            var endpoints = typeof(AdminServiceWcfClient).Assembly.GetType("DORLATO.ServiceEndpoints", true);
-            const BindingFlags Static = BindingFlags.Static | BindingFlags.NonPublic;
-            endpoints.GetProperty("Binding", Static).SetValue(null, new BasicHttpBinding());
-            endpoints.GetProperty("EndpointAddress", Static).SetValue(null, new EndpointAddress(address));
+            DORLATO.Dashboard.Service.Helper.Properties.Settings.Default["AdminServiceLimitedAddress"] = address.ToString();
             return new AdminServiceWcfClient();
         }
 

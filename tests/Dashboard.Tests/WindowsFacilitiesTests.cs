@@ -1,5 +1,7 @@
 using System;
 using System.Collections.Generic;
+using System.ComponentModel;
+using System.Diagnostics;
 using System.IO;
 using System.Linq;
 using System.Net;
@@ -7,11 +9,13 @@ using System.Net.NetworkInformation;
 using System.Threading;
 using DORLATO.Dashboard.Core;
 using DORLATO.Dashboard.Core.BusinessEntities;
+using DORLATO.Dashboard.Core.BusinessEntities.Installation;
 using DORLATO.Dashboard.Core.Exceptions;
 using DORLATO.Dashboard.Core.Interfaces;
 using DORLATO.Dashboard.Core.Interfaces.OperatorConfiguration;
 using DORLATO.Dashboard.Interop;
 using DORLATO.Dashboard.Library;
+using DORLATO.Dashboard.Service.Helper;
 using DORLATO.DashBoard.Core.EventArguments;
 using Xunit;
 using Adapter = DORLATO.DashBoard.Core.BusinessEntities.Adapter;
@@ -28,6 +32,7 @@ namespace Dashboard.Tests
     public class WindowsFacilitiesTests : IDisposable
     {
         private readonly string _directory;
+        private Process _adminService;
         private readonly LibraryServicesTests.Fake<IHelpersFactory> _helpers = new LibraryServicesTests.Fake<IHelpersFactory>();
 
         public WindowsFacilitiesTests()
@@ -49,6 +54,10 @@ namespace Dashboard.Tests
         {
             Environment.SetEnvironmentVariable("RASAPI32_ACCOUNT", null);
             Environment.SetEnvironmentVariable("IPHLPAPI_ROUTE_TABLE", null);
+            if (_adminService != null && !_adminService.HasExited)
+            {
+                _adminService.Kill();
+            }
             if (Directory.Exists(_directory))
             {
                 Directory.Delete(_directory, true);
@@ -161,6 +170,87 @@ namespace Dashboard.Tests
             Assert.False(client.IsRouteViaAdapter(IPAddress.Parse("10.123.45.67"), new Adapter { Index = loopback }));
             // Deleting it again finds nothing to delete.
             Assert.False(routes.DeleteRoute(route));
+        }
+
+        // --- The admin service (D16, D37's route writes, D38): its stand-in on a free port of
+        // 127.0.0.1, where the admin client's setting points; both share the route table.
+
+        private string StateFile
+        {
+            get { return Path.Combine(_directory, "adminservice-state.xml"); }
+        }
+
+        private void StartAdminService()
+        {
+            Environment.SetEnvironmentVariable("IPHLPAPI_ROUTE_TABLE", Path.Combine(Directory.CreateDirectory(_directory).FullName, "routes"));
+            var probe = new System.Net.Sockets.TcpListener(IPAddress.Loopback, 0);
+            probe.Start();
+            int port = ((IPEndPoint)probe.LocalEndpoint).Port;
+            probe.Stop();
+            string program = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "ServiceHandler.exe");
+            _adminService = Process.Start(new ProcessStartInfo("mono", string.Format("\"{0}\" --serve http://127.0.0.1:{1}/ \"{2}\"", program, port, StateFile))
+            {
+                UseShellExecute = false,
+                RedirectStandardOutput = true
+            });
+            Assert.Equal("listening", _adminService.StandardOutput.ReadLine());
+            DORLATO.Dashboard.Service.Helper.Properties.Settings.Default["AdminServiceLimitedAddress"] = string.Format("http://127.0.0.1:{0}/AdminServiceWcfLimited", port);
+        }
+
+        [Fact]
+        public void AdminServiceWritesTheRoutesTheClientAsksForUntilItIsStopped()
+        {
+            StartAdminService();
+            var admin = new AdminServiceWcfClient();
+            var client = new RoutingService();
+            client.SetAdminRoutingHelper(admin);
+            var loopback = new Adapter { Index = NetworkInterface.LoopbackInterfaceIndex, Gateway = (int)IPAddress.Loopback.Address };
+            IPAddress host = IPAddress.Parse("10.98.76.54");
+
+            client.AddAdapterRoute(host, loopback);
+            Assert.True(client.IsRouteViaAdapter(host, loopback));
+            Assert.Contains(client.GetRoutes(), r => host.Equals(r.Destination) && IPAddress.Loopback.Equals(r.NextHop));
+            client.RemoveAdapterRoute2(host, loopback);
+            Assert.DoesNotContain(client.GetRoutes(), r => host.Equals(r.Destination));
+
+            // A pending-install mark is kept by the service.
+            admin.MarkFinishInstall(FinishInstallReason.Reboot);
+            Assert.Equal(FinishInstallReason.Reboot, admin.IsFinishInstallPending(FinishInstallReason.All));
+
+            // Stopped, the service is reported down and the call gives its default.
+            _adminService.Kill();
+            _adminService.WaitForExit();
+            int down = 0;
+            CancelEventHandler handler = (s, e) => down++;
+            AdminServiceWcfClient.ServiceDown += handler;
+            try
+            {
+                Assert.False(admin.SetAdapterRoute(host, loopback));
+                Assert.True(down > 0);
+            }
+            finally
+            {
+                AdminServiceWcfClient.ServiceDown -= handler;
+            }
+        }
+
+        // --- Windows services (D16): Mono's ServiceController reads nothing, so the helper sees
+        // the service stopped and its dependencies unknown; the admin calls reach the service.
+
+        [Fact]
+        public void WindowsServiceStartGoesThroughTheAdminService()
+        {
+            StartAdminService();
+            var helper = new WindowsServicesHelper();
+            Assert.False(helper.IsReady("Wlansvc"));
+            Assert.Equal(new[] { ServiceRunStepStatus.Unknown }, helper.RunService("Wlansvc").Select(step => step.Status).ToArray());
+
+            var admin = new AdminServiceWcfClient();
+            Assert.True(admin.MakeServiceStartAutomatic("Wlansvc"));
+            Assert.True(admin.RunService("Wlansvc"));
+            var state = System.Xml.Linq.XElement.Load(StateFile);
+            Assert.Equal("Wlansvc", (string)state.Element("StartAutomatic"));
+            Assert.Equal("Wlansvc", (string)state.Element("RunService"));
         }
     }
 }

@@ -89,6 +89,11 @@ namespace DORLATO.Dashboard.Interop
             {
                 return false;
             }
+            catch (NotImplementedException)
+            {
+                // Mono's ServiceController reads no state at all.
+                return false;
+            }
         }
 
         /// <summary>

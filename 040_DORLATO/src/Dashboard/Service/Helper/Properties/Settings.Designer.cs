@@ -21,5 +21,30 @@ namespace DORLATO.Dashboard.Service.Helper.Properties {
                 return ((int)(this["MaxConnectionRetry"]));
             }
         }
+        
+        /// <summary>
+        /// Address of the admin service's full endpoint; the binding follows its scheme
+        /// (net.pipe, net.tcp or http).
+        /// </summary>
+        [global::System.Configuration.ApplicationScopedSettingAttribute()]
+        [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
+        [global::System.Configuration.DefaultSettingValueAttribute("net.pipe://127.0.0.1/AdminServiceWcf")]
+        public string AdminServiceAddress {
+            get {
+                return ((string)(this["AdminServiceAddress"]));
+            }
+        }
+        
+        /// <summary>
+        /// Address of the admin service's limited endpoint, the one the admin client calls.
+        /// </summary>
+        [global::System.Configuration.ApplicationScopedSettingAttribute()]
+        [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
+        [global::System.Configuration.DefaultSettingValueAttribute("net.pipe://127.0.0.1/AdminServiceWcfLimited")]
+        public string AdminServiceLimitedAddress {
+            get {
+                return ((string)(this["AdminServiceLimitedAddress"]));
+            }
+        }
     }
 }
