@@ -46,6 +46,7 @@ namespace Dashboard.Tests
             // The helpers as the client's HelpersFactory creates them.
             _helpers.On("CreateLockHelper", a => new DORLATO.Dashboard.Library.Helpers.LockHelper())
                     .On("CreateRasHelper", a => new RasConnectionService())
+                    .On("CreateWifiHelper", a => new WifiHelper())
                     .On("get_ThreadsHelper", a => new LibraryServicesTests.Fake<IThreadsHelper>().Object);
             Factory.Instance.Helpers = _helpers.Object;
         }
@@ -54,6 +55,7 @@ namespace Dashboard.Tests
         {
             Environment.SetEnvironmentVariable("RASAPI32_ACCOUNT", null);
             Environment.SetEnvironmentVariable("IPHLPAPI_ROUTE_TABLE", null);
+            Environment.SetEnvironmentVariable("WLANAPI_NETWORKS", null);
             if (_adminService != null && !_adminService.HasExited)
             {
                 _adminService.Kill();
@@ -251,6 +253,42 @@ namespace Dashboard.Tests
             var state = System.Xml.Linq.XElement.Load(StateFile);
             Assert.Equal("Wlansvc", (string)state.Element("StartAutomatic"));
             Assert.Equal("Wlansvc", (string)state.Element("RunService"));
+        }
+
+        // --- Wi-Fi (D14, D15): the networks the stand-in offers, a profile written as XML and
+        // read back, a connection made with its key, then undone.
+
+        [Fact]
+        public void WifiScansConnectsAndDisconnectsWithTheProfileItSaves()
+        {
+            Environment.SetEnvironmentVariable("WLANAPI_NETWORKS", "DORLATO-WIFI,WPA2PSK,AES,secret-key,80;Hotspot,open,none,,55");
+            var wifi = new WifiService { AutoRefresh = false };
+            ((DORLATO.Dashboard.Core.Library.RefreshService)wifi).TaskManager = new LibraryServicesTests.Fake<ITaskManager>()
+                .On("ExecuteLatest", a => ((Delegate)a[2]).DynamicInvoke() == null).Object;
+            wifi.AvailableNetworks.SortComparer = new WifiPrioritySorter();
+            wifi.Start();
+
+            wifi.ScanNetworks();
+            Assert.True(WaitFor(() => wifi.AvailableNetworks.Items.Any(n => n.Ssid == "DORLATO-WIFI")));
+            DORLATO.DashBoard.Core.BusinessEntities.WifiInfo network = wifi.AvailableNetworks.Items.Single(n => n.Ssid == "DORLATO-WIFI");
+            Assert.Equal(80, network.SignalQuality.Current);
+            Assert.True(network.IsSecurityEnabled);
+
+            var profile = new WifiProfile { Ssid = "DORLATO-WIFI", InterfaceGuid = network.InterfaceGuid, AuthAlgorithm = WifiAuthenticationAlgorithm.Wpa2Personal, CipherAlgorithm = WifiCipherAlgorithm.AES };
+            Assert.True(wifi.CreateProfile(profile, "secret-key"));
+            WifiProfile saved = wifi.Profiles.Items.Single();
+            Assert.Equal("DORLATO-WIFI", saved.ProfileName);
+            Assert.Equal(WifiCipherAlgorithm.AES, saved.CipherAlgorithm);
+
+            Assert.Equal(ActionStatus.Success, wifi.Connect(saved));
+            Assert.True(WaitFor(() => wifi.MainConnection != null && wifi.MainConnection.Ssid == "DORLATO-WIFI"));
+            wifi.Disconnect(saved);
+            Assert.True(WaitFor(() => wifi.ConnectedNetworks.Count == 0));
+
+            Assert.True(wifi.DeleteProfile(saved));
+            Assert.Empty(wifi.Profiles.Items);
+            // A profile that is not there is not deleted.
+            Assert.False(wifi.DeleteProfile(new WifiProfile { Ssid = "Nowhere", InterfaceGuid = network.InterfaceGuid }));
         }
     }
 }
