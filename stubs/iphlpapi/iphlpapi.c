@@ -8,7 +8,7 @@
  * IPHLPAPI_ROUTE_TABLE names a file, the table lives there (locked while used), so that programs
  * using this stand-in (the client and the admin-service stand-in) share it; otherwise it lives in
  * memory. NotifyRouteChange answers ERROR_IO_PENDING and never signals (a .so cannot set Mono's
- * events). GetIfEntry and GetIfEntry2 are not served.
+ * events). GetIfEntry and GetIfEntry2 give an interface's counters from /sys/class/net.
  * Built by 014_Dashboard's project into libiphlpapi.so, mapped by DORLATO.Dashboard.Interop.dll.config.
  */
 #include <stdint.h>
@@ -74,6 +74,36 @@ typedef struct {
     uint32_t reachableTime;
     uint8_t transmitOffload, receiveOffload, disableDefaultRoutes;
 } MIB_IPINTERFACE_ROW;
+
+typedef struct { uint32_t d1; uint16_t d2, d3; uint8_t d4[8]; } GUID;
+
+typedef struct {
+    uint64_t luid;
+    uint32_t ifIndex;
+    GUID guid;
+    uint16_t alias[257], description[257];
+    uint32_t physicalAddressLength;
+    uint8_t physicalAddress[32], permanentPhysicalAddress[32];
+    uint32_t mtu, type;
+    int32_t tunnelType, mediaType, physicalMediumType, accessType, directionType;
+    uint8_t flags;
+    int32_t operStatus, adminStatus, mediaConnectState;
+    GUID networkGuid;
+    int32_t connectionType;
+    uint64_t speed, receiveLinkSpeed, inOctets, inUcastPkts, inNUcastPkts, inDiscards, inErrors, inUnknownProtos;
+    uint64_t inUcastOctets, inMulticastOctets, inBroadcastOctets, outOctets, outUcastPkts, outNUcastPkts;
+    uint64_t outDiscards, outErrors, outUcastOctets, outMulticastOctets, outBroadcastOctets, outQLen;
+} MIB_IF_ROW2;
+
+typedef struct {
+    uint16_t name[256];
+    uint32_t index, type, mtu, speed, physAddrLen;
+    uint8_t physAddr[8];
+    uint32_t adminStatus, operStatus, lastChange;
+    uint32_t inOctets, inUcastPkts, inNUcastPkts, inDiscards, inErrors, inUnknownProtos;
+    uint32_t outOctets, outUcastPkts, outNUcastPkts, outDiscards, outErrors, outQLen, descrLen;
+    uint8_t descr[256];
+} MIB_IFROW;
 
 /* One route: IPv4 addresses sit in the first 4 bytes, in network order. */
 typedef struct {
@@ -347,6 +377,109 @@ int GetIpInterfaceEntry(MIB_IPINTERFACE_ROW *row)
     row->nlMtu = read_number(name, "mtu", 1500);
     row->connected = read_number(name, "carrier", 1) == 1;
     row->sitePrefixLength = 64;
+    return 0;
+}
+
+/* An interface of this machine and its counters, as /sys/class/net gives them. */
+typedef struct { char name[IF_NAMESIZE]; int up, loopback, wireless; long mtu, speed, flags; long rx, tx, rxPackets, txPackets, rxDropped, txDropped, rxErrors, txErrors, multicast; uint8_t mac[6]; } interface_stats;
+
+static int read_interface(uint32_t index, interface_stats *s)
+{
+    char path[128];
+    unsigned int m[6];
+    FILE *f;
+    int i;
+    memset(s, 0, sizeof *s);
+    if (!if_indextoname(index, s->name)) return 0;
+    s->mtu = read_number(s->name, "mtu", 1500);
+    s->speed = read_number(s->name, "speed", 0);
+    s->rx = read_number(s->name, "statistics/rx_bytes", 0);
+    s->tx = read_number(s->name, "statistics/tx_bytes", 0);
+    s->rxPackets = read_number(s->name, "statistics/rx_packets", 0);
+    s->txPackets = read_number(s->name, "statistics/tx_packets", 0);
+    s->rxDropped = read_number(s->name, "statistics/rx_dropped", 0);
+    s->txDropped = read_number(s->name, "statistics/tx_dropped", 0);
+    s->rxErrors = read_number(s->name, "statistics/rx_errors", 0);
+    s->txErrors = read_number(s->name, "statistics/tx_errors", 0);
+    s->multicast = read_number(s->name, "statistics/multicast", 0);
+    snprintf(path, sizeof path, "/sys/class/net/%s/flags", s->name);
+    if ((f = fopen(path, "r"))) { if (fscanf(f, "%lx", &s->flags) != 1) s->flags = 0; fclose(f); }
+    s->up = s->flags & 1;           /* IFF_UP */
+    s->loopback = (s->flags & 8) != 0; /* IFF_LOOPBACK */
+    snprintf(path, sizeof path, "/sys/class/net/%s/wireless", s->name);
+    s->wireless = access(path, F_OK) == 0;
+    snprintf(path, sizeof path, "/sys/class/net/%s/address", s->name);
+    if ((f = fopen(path, "r"))) {
+        if (fscanf(f, "%x:%x:%x:%x:%x:%x", &m[0], &m[1], &m[2], &m[3], &m[4], &m[5]) == 6) for (i = 0; i < 6; i++) s->mac[i] = m[i];
+        fclose(f);
+    }
+    return 1;
+}
+
+/* IF_TYPE: software loopback 24, IEEE 802.11 71, Ethernet 6. */
+static uint32_t interface_type(const interface_stats *s) { return s->loopback ? 24 : s->wireless ? 71 : 6; }
+
+uint32_t GetIfEntry2(MIB_IF_ROW2 *row)
+{
+    interface_stats s;
+    uint32_t index;
+    size_t i;
+    if (!row) return ERROR_INVALID_PARAMETER;
+    index = row->ifIndex;
+    if (!read_interface(index, &s)) return ERROR_NOT_FOUND;
+    memset(row, 0, sizeof *row);
+    row->luid = row->ifIndex = index;
+    for (i = 0; s.name[i]; i++) row->alias[i] = row->description[i] = (unsigned char)s.name[i];
+    row->physicalAddressLength = s.loopback ? 0 : 6;
+    memcpy(row->physicalAddress, s.mac, 6);
+    memcpy(row->permanentPhysicalAddress, s.mac, 6);
+    row->mtu = s.mtu;
+    row->type = interface_type(&s);
+    row->operStatus = s.up ? 1 : 2; /* IfOperStatusUp, Down */
+    row->adminStatus = s.up ? 1 : 2;
+    row->mediaConnectState = s.up ? 1 : 2;
+    row->speed = row->receiveLinkSpeed = s.speed > 0 ? (uint64_t)s.speed * 1000000 : 0;
+    row->inOctets = s.rx;
+    row->inUcastPkts = s.rxPackets - s.multicast;
+    row->inNUcastPkts = s.multicast;
+    row->inDiscards = s.rxDropped;
+    row->inErrors = s.rxErrors;
+    row->outOctets = s.tx;
+    row->outUcastPkts = s.txPackets;
+    row->outDiscards = s.txDropped;
+    row->outErrors = s.txErrors;
+    return 0;
+}
+
+uint32_t GetIfEntry(MIB_IFROW *row)
+{
+    interface_stats s;
+    uint32_t index;
+    size_t i;
+    if (!row) return ERROR_INVALID_PARAMETER;
+    index = row->index;
+    if (!read_interface(index, &s)) return ERROR_NOT_FOUND;
+    memset(row, 0, sizeof *row);
+    row->index = index;
+    for (i = 0; s.name[i]; i++) row->name[i] = (unsigned char)s.name[i];
+    row->type = interface_type(&s);
+    row->mtu = s.mtu;
+    row->speed = s.speed > 0 ? (uint32_t)(s.speed * 1000000) : 0;
+    row->physAddrLen = s.loopback ? 0 : 6;
+    memcpy(row->physAddr, s.mac, 6);
+    row->adminStatus = s.up ? 1 : 2;
+    row->operStatus = s.up ? 5 : 0; /* operational, non-operational */
+    row->inOctets = s.rx;
+    row->inUcastPkts = s.rxPackets - s.multicast;
+    row->inNUcastPkts = s.multicast;
+    row->inDiscards = s.rxDropped;
+    row->inErrors = s.rxErrors;
+    row->outOctets = s.tx;
+    row->outUcastPkts = s.txPackets;
+    row->outDiscards = s.txDropped;
+    row->outErrors = s.txErrors;
+    row->descrLen = strlen(s.name);
+    memcpy(row->descr, s.name, row->descrLen);
     return 0;
 }
 

@@ -73,6 +73,11 @@ namespace Dashboard.Tests
             Assert.Equal(564, Marshal.SizeOf(typeof(RasConnectionStatus)));
             Assert.Equal(60, Marshal.SizeOf(typeof(RasLinkStatistics)));
             Assert.Equal(296, Marshal.SizeOf(typeof(RasDeviceInfo)));
+            Assert.Equal(532, Marshal.SizeOf(typeof(WlanInterfaceInfo)));
+            Assert.Equal(628, Marshal.SizeOf(typeof(WlanAvailableNetwork)));
+            Assert.Equal(516, Marshal.SizeOf(typeof(WlanProfileInfo)));
+            Assert.Equal(604, Marshal.SizeOf(typeof(WlanConnectionAttributes)));
+            Assert.Equal(40, Marshal.SizeOf(typeof(WlanNotificationData)));
         }
 
         [Fact]

@@ -167,6 +167,14 @@ namespace Dashboard.Tests
             var client = new RoutingService();
             Assert.True(client.IsRouteViaAdapter(IPAddress.Parse("10.123.45.67"), new Adapter { Index = loopback }));
 
+            // The interface's counters are the machine's: a datagram sent to itself is counted.
+            long received = client.GetStats(new Adapter { Index = loopback }).TotalBytesReceived;
+            using (var udp = new System.Net.Sockets.UdpClient())
+            {
+                udp.Send(new byte[512], 512, new IPEndPoint(IPAddress.Loopback, 9));
+            }
+            Assert.True(client.GetStats(new Adapter { Index = loopback }).TotalBytesReceived >= received + 512);
+
             Assert.True(routes.DeleteRoute(route));
             Assert.DoesNotContain(routes.GetRoutes(), r => route.Destination.Equals(r.Destination));
             Assert.False(client.IsRouteViaAdapter(IPAddress.Parse("10.123.45.67"), new Adapter { Index = loopback }));
@@ -218,6 +226,15 @@ namespace Dashboard.Tests
             // A pending-install mark is kept by the service.
             admin.MarkFinishInstall(FinishInstallReason.Reboot);
             Assert.Equal(FinishInstallReason.Reboot, admin.IsFinishInstallPending(FinishInstallReason.All));
+            // An elevated program (the updater) is started, and its exit code read back.
+            int processId = admin.StartAdminProcess("/bin/sh", "-c \"exit 3\"");
+            Assert.True(WaitFor(() => admin.GetProcessInfo(processId).ExitCode.HasValue));
+            Assert.Equal(3, admin.GetProcessInfo(processId).ExitCode);
+            // A downloaded plug-in is copied where the user may not write.
+            string plugin = Path.Combine(_directory, "plugin.dll");
+            File.WriteAllText(plugin, "plug-in");
+            admin.CopyFileContent(plugin, plugin + ".copy");
+            Assert.Equal("plug-in", File.ReadAllText(plugin + ".copy"));
 
             // Stopped, the service is reported down and the call gives its default.
             _adminService.Kill();
