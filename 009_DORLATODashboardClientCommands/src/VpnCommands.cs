@@ -28,11 +28,53 @@ namespace DORLATO.Dashboard.ClientCommands
         /// <summary>
         /// Runs once per application domain, before the first use of any member.
         /// </summary>
+        public static ICommand ConnectProfile
+        {
+            get;
+            private set;
+        }
+        public static ICommand DisconnectProfile
+        {
+            get;
+            private set;
+        }
+        public static ICommand AddProfile
+        {
+            get;
+            private set;
+        }
+        public static ICommand DeleteProfile
+        {
+            get;
+            private set;
+        }
+        public static ICommand EditProfile
+        {
+            get;
+            private set;
+        }
+        public static ICommand ExportProfile
+        {
+            get;
+            private set;
+        }
+        public static ICommand EditClient
+        {
+            get;
+            private set;
+        }
         static VpnCommands()
         {
             Connect = new ExRoutedCommand();
             Disconnect = new ExRoutedCommand();
             ManageVpn = new ExRoutedCommand();
+            ConnectProfile = new ExRoutedCommand();
+            DisconnectProfile = new ExRoutedCommand();
+            AddProfile = new ExRoutedCommand();
+            DeleteProfile = new ExRoutedCommand();
+            EditProfile = new ExRoutedCommand();
+            ExportProfile = new ExRoutedCommand();
+            EditClient = new ExRoutedCommand();
         }
     }
 }

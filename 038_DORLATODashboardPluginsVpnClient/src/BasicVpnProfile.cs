@@ -117,14 +117,14 @@ namespace DORLATO.Dashboard.Plugins.VpnClient.BusinessEntities
         }
 
         /// <summary>
-        /// With no Info the profile reports CantConnect rather than keeping a stale state.
+        /// With no Info the profile reports Error rather than keeping a stale state.
         /// </summary>
         private void ForceUpdateState(BasicVpnInfo info)
         {
             if (info != null)
                 State = info.State;
             else
-                State = ConnectionState.CantConnect;
+                State = ConnectionState.Error;
         }
 
         public event EventHandler StateChanged;

@@ -1,3 +1,5 @@
+using Factory = DORLATO.DashBoard.Core.Factory;
+using DiagnosticSwitches = DORLATO.DashBoard.Core.DiagnosticSwitches;
 using System;
 using System.Diagnostics;
 using System.IO;
@@ -172,7 +174,7 @@ namespace DORLATO.Dashboard.Plugins.VpnClient.Clients
 
 		protected virtual bool LaunchDisconnection(VpnLaunchInfo info)
 		{
-			return this.Launch(info, ConnectionState.Disconnecting, this.WarnDisconnectionStaticStates);
+			return this.Launch(info, ConnectionState.DisconnectionRequested, this.WarnDisconnectionStaticStates);
 		}
 
 		public override void CheckForAdapter()
@@ -200,7 +202,7 @@ namespace DORLATO.Dashboard.Plugins.VpnClient.Clients
 					}
 					break;
 				
-				case ConnectionState.Disconnecting:
+				case ConnectionState.DisconnectionRequested:
 					if (this.State != ConnectionState.Disconnected) {
 						this.RaiseTransientStateUnchanged(connectionState, false);
 					}

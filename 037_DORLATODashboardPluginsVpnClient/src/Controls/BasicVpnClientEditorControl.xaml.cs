@@ -1,4 +1,4 @@
-using DORLATO.Dashboard.Plugins.VpnClient.Clients;
+using DORLATO.Dashboard.Plugins.VpnClient.BusinessEntities;
 using System.Windows.Controls;
 using System.Windows.Input;
 using DORLATO.Dashboard.Core.BusinessEntities;

@@ -1,3 +1,5 @@
+using Factory = DORLATO.DashBoard.Core.Factory;
+using DiagnosticSwitches = DORLATO.DashBoard.Core.DiagnosticSwitches;
 using System;
 using System.Windows;
 
@@ -9,9 +11,7 @@ using DORLATO.Dashboard.CoreUI.Commands;
 using DORLATO.Dashboard.CoreUI.Helpers;
 using DORLATO.Dashboard.Core;
 using DORLATO.Dashboard.Core.Common;
-using DORLATO.Dashboard.Core.Factories;
 using DORLATO.Dashboard.Core.Helpers;
-using DORLATO.Dashboard.Core.Services;
 using DORLATO.Dashboard.Core.Interfaces;
 using System.Windows.Input;
 using System.Collections.Generic;
@@ -240,6 +240,11 @@ namespace DORLATO.Dashboard.Plugins.VpnClient.Controls
         #endregion
 
         #region Routed Event Handling
+
+        private void CanExecuteAlways(object sender, CanExecuteRoutedEventArgs e)
+        {
+            e.CanExecute = true;
+        }
 
         protected virtual void Apply_Executed(object sender, ExecutedRoutedEventArgs e)
         {

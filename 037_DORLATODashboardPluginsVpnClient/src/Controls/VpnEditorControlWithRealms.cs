@@ -1,3 +1,5 @@
+using Factory = DORLATO.DashBoard.Core.Factory;
+using DiagnosticSwitches = DORLATO.DashBoard.Core.DiagnosticSwitches;
 using System;
 using System.Collections.Generic;
 using System.Windows;
@@ -6,7 +8,6 @@ using System.Windows.Input;
 using DORLATO.Dashboard.UI.Controls;
 using DORLATO.Dashboard.Core;
 using DORLATO.Dashboard.Core.Common;
-using DORLATO.Dashboard.Core.Factories;
 using DORLATO.Dashboard.Core.Helpers;
 using DORLATO.Dashboard.Core.Interfaces;
 using DORLATO.Dashboard.Core.BusinessEntities;

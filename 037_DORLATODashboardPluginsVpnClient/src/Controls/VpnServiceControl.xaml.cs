@@ -1,3 +1,5 @@
+using Factory = DORLATO.DashBoard.Core.Factory;
+using DiagnosticSwitches = DORLATO.DashBoard.Core.DiagnosticSwitches;
 using System;
 using System.Collections;
 using System.Diagnostics;
@@ -8,7 +10,8 @@ using System.Windows.Input;
 using DORLATO.Dashboard.Core;
 using DORLATO.Dashboard.Core.BusinessEntities;
 using DORLATO.Dashboard.Core.Common;
-using DORLATO.Dashboard.Core.Converters;
+using DORLATO.DashBoard.Core.EventArguments;
+using MainConnectionType = DORLATO.DashBoard.Core.BusinessEntities.MainConnectionType;
 using DORLATO.Dashboard.Core.EventArguments;
 using DORLATO.Dashboard.Core.Interfaces;
 using DORLATO.Dashboard.CoreUI.Controls;
@@ -51,6 +54,11 @@ namespace DORLATO.Dashboard.Plugins.VpnClient.Controls
         #endregion
 
         #region Properties
+
+        /// <summary>
+        /// Shows each client with the template its reader-template plug-in gives.
+        /// </summary>
+        public ClientTemplateSelector ClientTemplateSelector { get; } = new ClientTemplateSelector();
 
         public IPluginsListener<ResourceDictionary> PluginsListener
         {
@@ -99,7 +107,7 @@ namespace DORLATO.Dashboard.Plugins.VpnClient.Controls
             // Adds each Type-to-DataTemplate pair from the reader-template plugin group to the
             // client template selector on the UI thread, then refreshes so the list reflects the
             // current connection.
-            PluginsListener.Register(PluginsGroups.Default.ReaderTemplate, collection => TaskManager.InvokeInUI(() => VpnService.ClientTemplateSelector.Tags.AddRange(from DictionaryEntry item in collection where item.Key is Type && item.Value is DataTemplate select item.ToDeterminedTag<Type, DataTemplate>("ClientTemplateSelector"))), collection => TaskManager.InvokeInUI(() => collection.Cast<DictionaryEntry>().Any(item => item.Key is Type && item.Value is DataTemplate)));
+            PluginsListener.Register(PluginsGroups.Default.ReaderTemplate, collection => TaskManager.InvokeInUI(() => ClientTemplateSelector.Tags.AddRange(from DictionaryEntry item in collection where item.Key is Type && item.Value is DataTemplate select item.ToDeterminedTag<Type, DataTemplate>("ClientTemplateSelector"))), collection => TaskManager.InvokeInUI(() => collection.Cast<DictionaryEntry>().Any(item => item.Key is Type && item.Value is DataTemplate)));
             RefreshClientList();
         }
 
@@ -340,7 +348,7 @@ namespace DORLATO.Dashboard.Plugins.VpnClient.Controls
         {
             // Left unhandled so EditClient keeps bubbling to an ancestor binding.
             e.Handled = false;
-            sender.ContinueBubbling(e);
+            CommandsHelper.ContinueBubbling(sender, e);
         }
 
         private void ExecuteAddProfile(object sender, ExecutedRoutedEventArgs e)
@@ -378,7 +386,7 @@ namespace DORLATO.Dashboard.Plugins.VpnClient.Controls
             var profile = e.Parameter as IVpnProfile;
             if (Ask(null, VpnClientRes.DeleteProfileConfirmation, false))
             {
-                execute = () => profile.VpnClient.DeleteProfile(profile);
+                execute = () => VpnService.DeleteProfile(profile);
                 TaskManager.ExecuteBackground(mDeleteSignal, execute);
             }
         }

@@ -1,3 +1,5 @@
+using Factory = DORLATO.DashBoard.Core.Factory;
+using DiagnosticSwitches = DORLATO.DashBoard.Core.DiagnosticSwitches;
 using System;
 using DORLATO.Dashboard.Core;
 using DORLATO.Dashboard.Core.BusinessEntities;

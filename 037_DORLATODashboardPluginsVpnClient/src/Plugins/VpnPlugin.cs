@@ -12,7 +12,7 @@ namespace DORLATO.Dashboard.Plugins.VpnClient.Plugins
     {
         public VpnPlugin()
         {
-            GroupName = ApplicationScope.PluginsGroups.Default.MainTabs;
+            GroupName = Settings.ApplicationScope.PluginsGroups.Default.MainTabs;
             SupportedOperators.Add(Constants.Dorlato);
         }
 
@@ -59,7 +59,7 @@ namespace DORLATO.Dashboard.Plugins.VpnClient.Plugins
             {
                 Header = new CultureAwareLabel
                 {
-                    ResourceFile = () => VpnClientRes.ResourceManager,
+                    ResourceFile = ResourceFiles.VpnClient,
                     ResourceKey = "VpnTabTitle"
                 },
                 Content = new VpnServiceControl

@@ -28,5 +28,6 @@ namespace DORLATO.DashBoard.Core
 		public static BooleanSwitch Serialization = new BooleanSwitch("Serialization", "");
 		public static BooleanSwitch UIWarning = new BooleanSwitch("UIWarning", "");
 		public static BooleanSwitch Gui = new BooleanSwitch("Gui", "");
+		public static BooleanSwitch Vpn = new BooleanSwitch("Vpn", "");
 	}
 }

@@ -14,7 +14,7 @@ namespace DORLATO.Dashboard.Core.BusinessEntities
     {
         private string _name;
         private DeviceInfo _device;
-        private DashBoard.Core.BusinessEntities.ConnectionState _state;
+        private ConnectionState _state;
 
         /// <summary>
         /// Id of the network interface found for Device by the last UpdateAdapter; null when none.
@@ -52,7 +52,7 @@ namespace DORLATO.Dashboard.Core.BusinessEntities
         public bool AutoDisconnectOnStateUnchanged { get; set; }
 
         [XmlIgnore]
-        public DashBoard.Core.BusinessEntities.ConnectionState State
+        public ConnectionState State
         {
             get { return _state; }
             set { SetProperty("State", ref _state, value, OnStateChanged); }
@@ -134,11 +134,11 @@ namespace DORLATO.Dashboard.Core.BusinessEntities
 
             if (networkInterface != null && networkInterface.OperationalStatus == OperationalStatus.Up)
             {
-                State = DashBoard.Core.BusinessEntities.ConnectionState.Connected;
+                State = ConnectionState.Connected;
             }
             else
             {
-                State = DashBoard.Core.BusinessEntities.ConnectionState.Disconnected;
+                State = ConnectionState.Disconnected;
             }
         }
 
@@ -161,7 +161,7 @@ namespace DORLATO.Dashboard.Core.BusinessEntities
                 && string.Equals(first, second, StringComparison.OrdinalIgnoreCase);
         }
 
-        private void OnStateChanged(DashBoard.Core.BusinessEntities.ConnectionState value)
+        private void OnStateChanged(ConnectionState value)
         {
             EventHandler handler = StateChanged;
             if (handler != null)
