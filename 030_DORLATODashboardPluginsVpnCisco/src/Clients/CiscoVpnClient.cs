@@ -5,6 +5,8 @@ namespace DORLATO.Dashboard.Plugins.Vpn.Cisco.Clients
     using DORLATO.Dashboard.Core.BusinessEntities;
     using DORLATO.Dashboard.Core.Exceptions;
     using DORLATO.Dashboard.Plugins.VpnClient.Clients;
+    using DORLATO.Dashboard.Plugins.VpnClient.BusinessEntities;
+    using Factory = DORLATO.DashBoard.Core.Factory;
     using System;
     using System.Collections.Generic;
     using Core.Interfaces;
@@ -14,7 +16,7 @@ namespace DORLATO.Dashboard.Plugins.Vpn.Cisco.Clients
     /// <summary>
     /// Defines the <see cref="CiscoVpnClient"/> class.
     /// </summary>
-    public class CiscoVpnClient : StandardVpnClient<CiscoVpnProfile>
+    public class CiscoVpnClient : StandardVpnClient<CiscoVpnProfile, GenericVpnInfo>, IVpnClient
     {
         /// <summary>
         /// Defines the _registryHelper
@@ -41,7 +43,7 @@ namespace DORLATO.Dashboard.Plugins.Vpn.Cisco.Clients
         {
             // Tunnels is created once in the constructor and is never null afterwards. Initialize
             // fills it and the editor appends to it, possibly from other threads.
-            this.Logo = new ResourcesHelper().GetLinkedResourcePath(Resources.CiscoLogo);
+            this.Logo = new Core.Helpers.ResourcesHelper().GetLinkedResourcePath(Resources.CiscoLogo);
             this.Tunnels = (IList<string>)Factory.Instance.Lists.CreateThreadSafeList<string>(true);
         }
 
@@ -108,10 +110,6 @@ namespace DORLATO.Dashboard.Plugins.Vpn.Cisco.Clients
             // Always true once the check above has passed.
             if (!string.IsNullOrEmpty(InstallPath))
             {
-                this.Profile.Info.Connection.FileName = Path.Combine(this.InstallPath, Resources.ConnectExecutableName);
-
-                this.Profile.Info.Disconnection.FileName = Path.Combine(this.InstallPath, Resources.DisconnectExecutableName);
-
                 // Tunnels is not cleared first, so calling Initialize twice lists each profile
                 // twice.
                 this.PushListValues();
@@ -119,11 +117,26 @@ namespace DORLATO.Dashboard.Plugins.Vpn.Cisco.Clients
         }
 
         /// <summary>
+        /// The selected profile's connection, run by the client program of the install folder.
+        /// </summary>
+        protected override VpnLaunchInfo GetConnectionLaunchInfo()
+        {
+            this.Profile.Info.Connection.FileName = Path.Combine(this.InstallPath, Resources.ConnectExecutableName);
+            return new VpnLaunchInfo { File = this.Profile.Info.Connection };
+        }
+
+        protected override VpnLaunchInfo GetDisconnectionLaunchInfo()
+        {
+            this.Profile.Info.Disconnection.FileName = Path.Combine(this.InstallPath, Resources.DisconnectExecutableName);
+            return new VpnLaunchInfo { File = this.Profile.Info.Disconnection };
+        }
+
+        /// <summary>
         /// Initializes the Registry Helper
         /// </summary>
         private void InitializeRegistryHelper()
         {
-            this.RegistryHelper = Factory.Instance.Helpers.CreateRegistryHelper(RegistryView.Default);
+            this.RegistryHelper = Factory.Instance.Helpers.CreateRegistryHelper(Microsoft.Win32.RegistryView.Default);
         }
 
         /// <summary>
@@ -138,16 +151,17 @@ namespace DORLATO.Dashboard.Plugins.Vpn.Cisco.Clients
         /// <summary>
         /// Connects client.
         /// </summary>
-        public override void Connect()
+        protected override bool LaunchConnection(VpnLaunchInfo info)
         {
-            base.Connect();
+            bool result = base.LaunchConnection(info);
             this.IsConnected = true;
+            return result;
         }
 
         /// <summary>
         /// Disconnects client.
         /// </summary>
-        public override void Disconnect()
+        protected override bool LaunchDisconnection(VpnLaunchInfo info)
         {
             // The process is killed only when the setting is on and this instance itself
             // connected. IsConnected is tracked in memory only and is not read from the system.
@@ -156,8 +170,9 @@ namespace DORLATO.Dashboard.Plugins.Vpn.Cisco.Clients
                 this.KillProcess();
             }
 
-            base.Disconnect();
+            bool result = base.LaunchDisconnection(info);
             this.IsConnected = false;
+            return result;
         }
 
         /// <summary>

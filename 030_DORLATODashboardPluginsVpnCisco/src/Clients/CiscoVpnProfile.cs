@@ -4,7 +4,7 @@ namespace DORLATO.Dashboard.Plugins.Vpn.Cisco.Clients
     using Core.Common;
     using Properties;
     using DORLATO.Dashboard.Core.Interfaces;
-    using DORLATO.Dashboard.Plugins.VpnClient.Clients;
+    using DORLATO.Dashboard.Plugins.VpnClient.BusinessEntities;
     using System;
 
     /// <summary>
@@ -79,7 +79,7 @@ namespace DORLATO.Dashboard.Plugins.Vpn.Cisco.Clients
         CiscoVpnProfile ICloneable<CiscoVpnProfile>.Clone()
         {
             // The cast assumes the base Clone returns the runtime type, CiscoVpnProfile.
-            return (CiscoVpnProfile)this.Clone();
+            return (CiscoVpnProfile)((ICloneable<IVpnProfile>)this).Clone();
         }
         #endregion
     }

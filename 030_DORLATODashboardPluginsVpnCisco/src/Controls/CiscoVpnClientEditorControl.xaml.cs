@@ -58,12 +58,12 @@ namespace DORLATO.Dashboard.Plugins.Vpn.Cisco.Controls
         /// </summary>
         /// <param name="d">Sender dependency object.</param>
         /// <param name="e">Dependency property changed arguments.</param>
-        protected override void OnVpnClientChanged(DependencyObject d, DependencyPropertyChangedEventArgs e)
+        protected override void OnVpnClientChanged(DependencyPropertyChangedEventArgs e)
         {
             // Returns quietly when the new value is not a CiscoVpnClient or the sender is not this
             // editor type, so a null or foreign client leaves Devices as it was.
             var newClient = e.NewValue as CiscoVpnClient;
-            var editor = d as CiscoVpnClientEditorControl;
+            var editor = this;
 
             if (newClient == null || editor == null)
             {
@@ -72,7 +72,7 @@ namespace DORLATO.Dashboard.Plugins.Vpn.Cisco.Controls
 
             // The device list is rebuilt each time the client changes, filtered by the Cisco
             // device string, so the editor never shows devices from an earlier client.
-            editor.Devices = newClient.VpnService.GetDevices(Properties.Resources.CiscoDeviceString);
+            editor.Devices = newClient.VpnService.GetDevices(Properties.Resources.CiscoDeviceString, true);
 
             TraceWriter.WriteLine(TraceSwitches.TraceSwitch, "Cisco Vpn Client set Device...");
 
@@ -80,7 +80,7 @@ namespace DORLATO.Dashboard.Plugins.Vpn.Cisco.Controls
             // picks a device for the profile.
             if (newClient.Profile.Info.Device != null)
             {
-                TraceWriter.WriteFormattedLine(TraceSwitches.TraceSwitch, "Device Found: {0}", newClient.Profile.Info.Device.FriendlyName);
+                TraceWriter.WriteFormattedLine(DORLATO.Dashboard.Core.BusinessEntities.TraceWriterLevel.Information, TraceSwitches.TraceSwitch, "Device Found: {0}", newClient.Profile.Info.Device.FriendlyName);
             }
             else
             {

@@ -1,6 +1,7 @@
 namespace DORLATO.Dashboard.Plugins.Vpn.Cisco.Plugins
 {
     using DORLATO.Dashboard.Core;
+    using Factory = DORLATO.DashBoard.Core.Factory;
     using DORLATO.Dashboard.Plugins.Vpn.Cisco.Properties;
     using DORLATO.Dashboard.Plugins.VpnClient.Plugins;
 

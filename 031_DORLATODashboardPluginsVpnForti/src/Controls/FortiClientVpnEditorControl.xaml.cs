@@ -2,6 +2,7 @@ using DORLATO.Dashboard.Core;
 using DORLATO.Dashboard.Core.BusinessEntities;
 using DORLATO.Dashboard.Core.Common;
 using DORLATO.Dashboard.Plugins.Vpn.Forti.Clients;
+using DORLATO.Dashboard.Plugins.Vpn.Forti.BusinessEntities;
 using DORLATO.Dashboard.Plugins.VpnClient.Controls;
 using System.Windows;
 using System.Windows.Controls;

@@ -1,7 +1,6 @@
 using System.Windows;
 
 using DORLATO.Dashboard.UI.Controls;
-using DORLATO.Dashboard.UI.Localization;
 using DORLATO.Dashboard.Plugins.Vpn.Forti.BusinessEntities;
 using DORLATO.Dashboard.Plugins.VpnClient;
 using DORLATO.Dashboard.Plugins.VpnClient.BusinessEntities;

@@ -78,6 +78,14 @@ namespace DORLATO.Dashboard.Plugins.VpnClient.Plugins
         /// <summary>
         /// These lifecycle hooks intentionally do nothing for VPN plugins.
         /// </summary>
+        /// <summary>
+        /// Enabled unless a plug-in's own setting says otherwise.
+        /// </summary>
+        protected override bool IsEnabled
+        {
+            get { return true; }
+        }
+
         protected override void OnPluginStarted()
         {
         }

@@ -26,6 +26,14 @@ namespace DORLATO.Dashboard.Plugins.VpnClient.Plugins
             }
         }
 
+        /// <summary>
+        /// Enabled unless a plug-in's own setting says otherwise.
+        /// </summary>
+        protected override bool IsEnabled
+        {
+            get { return true; }
+        }
+
         protected override void OnPluginStarted()
         {
         }
