@@ -105,19 +105,28 @@ namespace DORLATO.Dashboard.Plugins.VpnClient.Clients
 			}
 		}
 
+		private bool TryInitialize()
+		{
+			try
+			{
+				this.Initialize();
+				return true;
+			}
+			catch (Exception ex)
+			{
+				TraceWriter.WriteException(TraceWriterLevel.Warning, DiagnosticSwitches.Vpn, ex);
+				return false;
+			}
+		}
+
 		/// <summary>
 		/// Selects the first profile when none is selected yet; false when the client has no
 		/// profile or cannot be initialized.
 		/// </summary>
 		public bool TryInitializeThenSelectAProfile()
 		{
-			try
+			if (!this.TryInitialize())
 			{
-				this.Initialize();
-			}
-			catch (Exception ex)
-			{
-				TraceWriter.WriteException(TraceWriterLevel.Warning, DiagnosticSwitches.Vpn, ex);
 				return false;
 			}
 
@@ -129,16 +138,16 @@ namespace DORLATO.Dashboard.Plugins.VpnClient.Clients
 		}
 
 		/// <summary>
-		/// Selects the profile whose key (see GetKey) is the one given.
+		/// Selects the profile whose key (see GetKey) is the one given; false when the client
+		/// cannot be initialized.
 		/// </summary>
 		public bool TrySelectProfile(string key)
 		{
-			if (string.IsNullOrEmpty(key))
+			if (string.IsNullOrEmpty(key) || !this.TryInitialize())
 			{
 				return false;
 			}
 
-			this.Initialize();
 			foreach (T candidate in this.Profiles)
 			{
 				if (this.GetKey(candidate) == key)

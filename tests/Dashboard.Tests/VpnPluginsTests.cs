@@ -1,0 +1,304 @@
+using System;
+using System.Collections.Generic;
+using System.Diagnostics;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using System.Runtime.Remoting.Messaging;
+using System.Runtime.Remoting.Proxies;
+using System.Threading;
+using DORLATO.Dashboard.Core;
+using DORLATO.Dashboard.Core.BusinessEntities;
+using DORLATO.Dashboard.Core.Exceptions;
+using DORLATO.Dashboard.Core.Interfaces;
+using DORLATO.Dashboard.CoreUI;
+using DORLATO.Dashboard.Library;
+using DORLATO.Dashboard.Library.Helpers;
+using DORLATO.DashBoard.Core.EventArguments;
+using Microsoft.Win32;
+using Xunit;
+using Factory = DORLATO.DashBoard.Core.Factory;
+using LibrarySettings = DORLATO.Dashboard.Settings.UserScope.LibrarySettings;
+
+namespace Dashboard.Tests
+{
+    /// <summary>
+    /// The VPN plug-ins from out/app/Plugins/ run through VpnManager against the stand-in client
+    /// programs (stubs/vpnclients), installed under a %ProgramFiles% of the test's own.
+    /// </summary>
+    public class VpnPluginsTests : IDisposable
+    {
+        private const string CiscoKey = @"SOFTWARE\Cisco Systems\VPN Client";
+
+        private static readonly string PluginsDirectory = Path.GetFullPath(Path.Combine(
+            Path.GetDirectoryName(typeof(VpnPluginsTests).Assembly.Location), "..", "..", "..", "..", "out", "app", "Plugins"));
+
+        private readonly string _directory;
+        private readonly string _programFiles;
+        private readonly string _oldProgramFiles;
+        private readonly VpnManager _vpn;
+        private readonly List<ActionStatus> _connectionFailures = new List<ActionStatus>();
+
+        public VpnPluginsTests()
+        {
+            _directory = Path.Combine(Path.GetTempPath(), "dashboard-vpn-" + Guid.NewGuid().ToString("N"));
+            _programFiles = Directory.CreateDirectory(Path.Combine(_directory, "ProgramFiles")).FullName;
+            _oldProgramFiles = Environment.GetEnvironmentVariable("ProgramFiles");
+            Environment.SetEnvironmentVariable("ProgramFiles", _programFiles);
+            Environment.SetEnvironmentVariable("VPNSTUB_EXIT", null);
+
+            Factory.Instance.LocalUserConfigurationPath = _directory;
+            Factory.Instance.AllUsersConfigurationPath = _directory;
+            Factory.Instance.Lists = new ListsFactory();
+            Factory.Instance.SpecificHelpers = new DORLATO.Dashboard.Helpers.Specific.SpecificHelpersFactory();
+            if (Factory.Instance.CoreUI == null)
+            {
+                Factory.Instance.CoreUI = new CoreUIFactory();
+            }
+            // The helpers the client's HelpersFactory hands out, as the Library writes them.
+            Factory.Instance.Helpers = new Fake<IHelpersFactory>()
+                .On("CreateLockHelper", a => new LockHelper())
+                .On("CreateTaskManager", a => new TaskManager(null))
+                .On("CreatePathsHelper", a => new PathsHelper())
+                .On("CreateRegistryHelper", a => new RegistryHelper((RegistryView)a[0]))
+                .On("CreateDeviceHelper", a => new Fake<IDevicesHelper>().Object)
+                .Object;
+            Factory.Instance.Library = new Fake<ILibraryFactory>()
+                .On("CreatePluginsListener<VpnType>", a => new Fake<IPluginsListener<VpnType>>().Object)
+                .Object;
+
+            // As LibraryFactory.InitializeServicesProps creates it.
+            _vpn = new VpnManager();
+            _vpn.SetRoutingHelper(new Fake<IRoutingHelper>().Object);
+            _vpn.ConnectionCallUnsuccessful += (sender, e) => _connectionFailures.Add(e.Element);
+        }
+
+        public void Dispose()
+        {
+            foreach (string pidFile in Directory.GetFiles(_programFiles, "*.pid", SearchOption.AllDirectories))
+            {
+                Stop(pidFile);
+            }
+            Environment.SetEnvironmentVariable("ProgramFiles", _oldProgramFiles);
+            Registry.LocalMachine.DeleteSubKeyTree(CiscoKey, false);
+            // VpnManager keeps the selected profile's key in the user settings.
+            LibrarySettings.Default.VpnProfile = null;
+            LibrarySettings.Default.Save();
+            Directory.Delete(_directory, true);
+        }
+
+        // --- Jobs -----------------------------------------------------------------------------
+
+        [Fact]
+        public void ProfilesAreAddedEditedExportedAndDeletedInTheClientsFile()
+        {
+            IVpnClient client = AddClient("DORLATO.Dashboard.Plugins.Vpn.Forti.dll", "SslFortiVpnPlugin");
+            client.Initialize();
+
+            // Add, as the tab's new-profile dialog does: a clone of a new profile is edited, then
+            // put in its place.
+            IVpnProfile created = client.CreateNewProfile();
+            dynamic office = created.Clone();
+            office.Name = "Office";
+            office.LaunchInfo.Server = "127.0.0.1:10443";
+            client.UpdateProfile(created, office);
+
+            // Edit: the edited clone replaces the profile.
+            dynamic edited = ((IVpnProfile)office).Clone();
+            edited.LaunchInfo.Server = "127.0.0.2:10443";
+            client.UpdateProfile(office, edited);
+
+            // Export: a renamed copy is added beside the profile.
+            dynamic exported = ((IVpnProfile)edited).Clone();
+            exported.Name = "Office (copy)";
+            client.UpdateProfile(client.CreateNewProfile(), exported);
+
+            IVpnClient reloaded = AddClient("DORLATO.Dashboard.Plugins.Vpn.Forti.dll", "SslFortiVpnPlugin");
+            reloaded.Initialize();
+            Assert.Equal(new[] { "Office:127.0.0.2:10443", "Office (copy):127.0.0.2:10443" }, Describe(reloaded));
+
+            _vpn.DeleteProfile((IVpnProfile)edited);
+            reloaded = AddClient("DORLATO.Dashboard.Plugins.Vpn.Forti.dll", "SslFortiVpnPlugin");
+            reloaded.Initialize();
+            Assert.Equal(new[] { "Office (copy):127.0.0.2:10443" }, Describe(reloaded));
+        }
+
+        [Fact]
+        public void FortiSslProfileConnectsWithItsServerAndCredentialsAndDisconnects()
+        {
+            string client = Install(Path.Combine("Fortinet", "FortiClient", "FortiSSLVPNclient.exe"));
+            IVpnClient forti = AddClient("DORLATO.Dashboard.Plugins.Vpn.Forti.dll", "SslFortiVpnPlugin");
+            dynamic profile = AddProfile(forti, "Office", p =>
+            {
+                p.LaunchInfo.Server = "127.0.0.1:10443";
+                p.LaunchInfo.UserName = "alice";
+                p.LaunchInfo.Password = "secret";
+            });
+            Assert.True(_vpn.TrySelectProfile(forti, (IVpnProfile)profile));
+
+            _vpn.ConnectCurrent();
+            Process tunnel = WaitForTunnel(client);
+            Assert.Equal("connect -h 127.0.0.1:10443 -u alice:secret", File.ReadAllLines(client + ".args")[0]);
+
+            _vpn.DisconnectCurrent();
+            Assert.True(tunnel.WaitForExit(10000));
+            Assert.Equal("disconnect", File.ReadAllLines(client + ".args")[1]);
+            Assert.Empty(_connectionFailures);
+        }
+
+        [Fact]
+        public void CiscoProfileConnectsItsTunnelFromTheRegisteredInstallAndDisconnectionEndsIt()
+        {
+            string client = Install(Path.Combine("Cisco", "vpnclient.exe"));
+            string installPath = Path.GetDirectoryName(client);
+            Directory.CreateDirectory(Path.Combine(installPath, "Profiles"));
+            File.WriteAllText(Path.Combine(installPath, "Profiles", "office.pcf"), "[main]");
+            using (RegistryKey key = Registry.LocalMachine.CreateSubKey(CiscoKey))
+            {
+                key.SetValue("InstallPath", installPath);
+            }
+
+            IVpnClient cisco = AddClient("DORLATO.Dashboard.Plugins.Vpn.Cisco.dll", "CiscoVpnPlugin");
+            cisco.Initialize();
+            Assert.Contains("office", (IEnumerable<string>)((dynamic)cisco).Tunnels);
+            dynamic profile = AddProfile(cisco, "Office", p => p.ProfileName = "office");
+            Assert.True(_vpn.TrySelectProfile(cisco, (IVpnProfile)profile));
+
+            _vpn.ConnectCurrent();
+            Process tunnel = WaitForTunnel(client);
+            Assert.Equal("connect office", File.ReadAllLines(client + ".args")[0]);
+
+            _vpn.DisconnectCurrent();
+            Assert.True(tunnel.WaitForExit(10000));
+            Assert.Equal("disconnect", File.ReadAllLines(client + ".args")[1]);
+            Assert.Empty(_connectionFailures);
+        }
+
+        // --- Mistakes the code checks for -----------------------------------------------------
+
+        [Fact]
+        public void ProfileWithoutServerIsAConfigurationErrorAndLaunchesNothing()
+        {
+            string client = Install(Path.Combine("Fortinet", "FortiClient", "FortiSSLVPNclient.exe"));
+            IVpnClient forti = AddClient("DORLATO.Dashboard.Plugins.Vpn.Forti.dll", "SslFortiVpnPlugin");
+            dynamic profile = AddProfile(forti, "Nowhere", p => p.LaunchInfo.UserName = "alice");
+            Assert.True(_vpn.TrySelectProfile(forti, (IVpnProfile)profile));
+
+            _vpn.ConnectCurrent();
+
+            Assert.Equal(ActionStatus.ConfigurationError, Assert.Single(_connectionFailures));
+            Assert.False(File.Exists(client + ".args"));
+        }
+
+        [Fact]
+        public void CiscoClientThatIsNotInstalledCannotBeInitialized()
+        {
+            IVpnClient cisco = AddClient("DORLATO.Dashboard.Plugins.Vpn.Cisco.dll", "CiscoVpnPlugin");
+
+            var error = Assert.Throws<VpnClientException>(() => cisco.Initialize());
+            Assert.Equal("The Cisco VPN client is not installed.", error.Message);
+        }
+
+        // --- Helpers --------------------------------------------------------------------------
+
+        /// <summary>
+        /// Loads the plug-in from out/app/Plugins/ and hands its client type to VpnManager, as the
+        /// plug-ins listener of the group Vpn does.
+        /// </summary>
+        private IVpnClient AddClient(string assembly, string pluginName)
+        {
+            Assembly plugins = Assembly.LoadFrom(Path.Combine(PluginsDirectory, assembly));
+            // By name: Mono has no WPF, so the template plug-ins' types of the assembly do not load.
+            string space = Path.GetFileNameWithoutExtension(assembly);
+            var plugin = (IPlugin)Activator.CreateInstance(plugins.GetType(space + ".Plugins." + pluginName, true));
+            plugin.Initialize();
+            var vpnType = (VpnType)plugin.Extension;
+            _vpn.AddType(vpnType);
+            return _vpn.VpnClients.Last(c => c.TypeInfo == vpnType);
+        }
+
+        private static dynamic AddProfile(IVpnClient client, string name, Action<dynamic> fill)
+        {
+            client.Initialize();
+            IVpnProfile created = client.CreateNewProfile();
+            dynamic profile = created.Clone();
+            profile.Name = name;
+            fill(profile);
+            client.UpdateProfile(created, profile);
+            return profile;
+        }
+
+        private static IEnumerable<string> Describe(IVpnClient client)
+        {
+            foreach (dynamic profile in (System.Collections.IEnumerable)((dynamic)client).Profiles)
+            {
+                yield return profile.Name + ":" + profile.LaunchInfo.Server;
+            }
+        }
+
+        /// <summary>
+        /// Copies the stand-in, built beside the tests, under the given name in %ProgramFiles%.
+        /// </summary>
+        private string Install(string relativePath)
+        {
+            string path = Path.Combine(_programFiles, relativePath);
+            Directory.CreateDirectory(Path.GetDirectoryName(path));
+            File.Copy(Path.Combine(Path.GetDirectoryName(typeof(VpnPluginsTests).Assembly.Location), "vpnclient"), path);
+            Process.Start("chmod", "+x \"" + path + "\"").WaitForExit();
+            return path;
+        }
+
+        private static Process WaitForTunnel(string client)
+        {
+            for (int i = 0; i < 100 && !File.Exists(client + ".pid"); i++)
+            {
+                Thread.Sleep(100);
+            }
+            return Process.GetProcessById(int.Parse(File.ReadAllText(client + ".pid").Trim()));
+        }
+
+        private static void Stop(string pidFile)
+        {
+            try
+            {
+                Process.GetProcessById(int.Parse(File.ReadAllText(pidFile).Trim())).Kill();
+            }
+            catch (Exception)
+            {
+            }
+        }
+
+        /// <summary>
+        /// Stand-in for an interface: a call runs the handler given for its method name (a generic
+        /// method with its type argument: "Create&lt;Int32&gt;"), or gives the default value.
+        /// </summary>
+        private sealed class Fake<T> : RealProxy
+        {
+            private readonly Dictionary<string, Func<object[], object>> _calls = new Dictionary<string, Func<object[], object>>();
+
+            public Fake() : base(typeof(T)) { }
+
+            public T Object { get { return (T)GetTransparentProxy(); } }
+
+            public Fake<T> On(string method, Func<object[], object> handler) { _calls[method] = handler; return this; }
+
+            public override IMessage Invoke(IMessage message)
+            {
+                var call = (IMethodCallMessage)message;
+                var method = (MethodInfo)call.MethodBase;
+                object result = null;
+                Func<object[], object> handler;
+                if ((method.IsGenericMethod && _calls.TryGetValue(method.Name + "<" + method.GetGenericArguments()[0].Name + ">", out handler))
+                    || _calls.TryGetValue(method.Name, out handler))
+                {
+                    result = handler(call.Args);
+                }
+                else if (method.ReturnType.IsValueType && method.ReturnType != typeof(void))
+                {
+                    result = Activator.CreateInstance(method.ReturnType);
+                }
+                return new ReturnMessage(result, null, 0, call.LogicalCallContext, call);
+            }
+        }
+    }
+}
