@@ -10,7 +10,7 @@ namespace DORLATO.Dashboard.Plugins.Vpn.Junos.Plugins {
     /// JunosVpnClientEditorControl.
     /// </summary>
     public class JunosVpnEditorTemplatePlugin :
-            VpnClientTemplatePlugin<JunosVpnClient, JunosVpnClientEditorControl> {
+            VpnClientTemplatePlugin<JunosVpnClient, JunosVpnProfileEditorControl> {
         public JunosVpnEditorTemplatePlugin() {
             // The group decides where this template is offered; the reader plugin uses the reader
             // group instead.
@@ -28,7 +28,7 @@ namespace DORLATO.Dashboard.Plugins.Vpn.Junos.Plugins {
         /// </summary>
         public override DependencyProperty DataContextDependencyProperty {
             get {
-                return JunosVpnClientEditorControl.VpnClientProperty;
+                return JunosVpnProfileEditorControl.VpnClientProperty;
             }
         }
     }

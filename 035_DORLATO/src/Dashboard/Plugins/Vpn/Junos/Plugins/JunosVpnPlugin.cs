@@ -1,4 +1,4 @@
-using DORLATO.Dashboard.Core.Factory;
+using Factory = DORLATO.DashBoard.Core.Factory;
 using DORLATO.Dashboard.Plugins.Vpn.Junos.Clients;
 using DORLATO.Dashboard.Plugins.VpnClient.Plugins;
 
