@@ -17,5 +17,68 @@ namespace DORLATO {
         [global::System.Diagnostics.CodeAnalysis.SuppressMessageAttribute("Microsoft.Performance", "CA1811:AvoidUncalledPrivateCode")]
         internal ConfigStrings() {
         }
+
+        internal static global::System.Resources.ResourceManager ResourceManager {
+            get {
+                if (object.ReferenceEquals(resourceMan, null)) {
+                    resourceMan = new global::System.Resources.ResourceManager("DORLATO.ConfigStrings", typeof(ConfigStrings).Assembly);
+                }
+                return resourceMan;
+            }
+        }
+
+        internal static string DisconnectionArguments {
+            get {
+                return ResourceManager.GetString("DisconnectionArguments", resourceCulture);
+            }
+        }
+
+        internal static string ExcludedDevices {
+            get {
+                return ResourceManager.GetString("ExcludedDevices", resourceCulture);
+            }
+        }
+
+        internal static string FormatJuniperArg {
+            get {
+                return ResourceManager.GetString("FormatJuniperArg", resourceCulture);
+            }
+        }
+
+        internal static string JuniperClientExe {
+            get {
+                return ResourceManager.GetString("JuniperClientExe", resourceCulture);
+            }
+        }
+
+        internal static string JuniperVirtualExe {
+            get {
+                return ResourceManager.GetString("JuniperVirtualExe", resourceCulture);
+            }
+        }
+
+        internal static string Path {
+            get {
+                return ResourceManager.GetString("Path", resourceCulture);
+            }
+        }
+
+        internal static string RegistryInstallKey {
+            get {
+                return ResourceManager.GetString("RegistryInstallKey", resourceCulture);
+            }
+        }
+
+        internal static string RegistryJuniperInstallPath {
+            get {
+                return ResourceManager.GetString("RegistryJuniperInstallPath", resourceCulture);
+            }
+        }
+
+        internal static string ResourceFileName {
+            get {
+                return ResourceManager.GetString("ResourceFileName", resourceCulture);
+            }
+        }
     }
 }

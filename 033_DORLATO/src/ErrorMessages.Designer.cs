@@ -12,5 +12,32 @@ namespace DORLATO {
         
         internal ErrorMessages() {
         }
+
+        internal static global::System.Resources.ResourceManager ResourceManager {
+            get {
+                if (object.ReferenceEquals(resourceMan, null)) {
+                    resourceMan = new global::System.Resources.ResourceManager("DORLATO.ErrorMessages", typeof(ErrorMessages).Assembly);
+                }
+                return resourceMan;
+            }
+        }
+
+        internal static string InvalidUrl {
+            get {
+                return ResourceManager.GetString("InvalidUrl", resourceCulture);
+            }
+        }
+
+        internal static string NoValidInstall {
+            get {
+                return ResourceManager.GetString("NoValidInstall", resourceCulture);
+            }
+        }
+
+        internal static string NoValidUrl {
+            get {
+                return ResourceManager.GetString("NoValidUrl", resourceCulture);
+            }
+        }
     }
 }

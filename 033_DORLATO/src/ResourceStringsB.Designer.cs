@@ -12,5 +12,20 @@ namespace DORLATO {
         
         internal ResourceStringsB() {
         }
+
+        internal static global::System.Resources.ResourceManager ResourceManager {
+            get {
+                if (object.ReferenceEquals(resourceMan, null)) {
+                    resourceMan = new global::System.Resources.ResourceManager("DORLATO.ResourceStringsB", typeof(ResourceStringsB).Assembly);
+                }
+                return resourceMan;
+            }
+        }
+
+        internal static string PluginFriendlyName {
+            get {
+                return ResourceManager.GetString("PluginFriendlyName", resourceCulture);
+            }
+        }
     }
 }

@@ -4,6 +4,8 @@ using DORLATO.Dashboard.Core.Exceptions;
 using DORLATO.Dashboard.Core.Helpers;
 using DORLATO.Dashboard.Core.Interfaces;
 using DORLATO.Dashboard.Plugins.VpnClient.Clients;
+using DORLATO.Dashboard.Plugins.VpnClient.BusinessEntities;
+using Factory = DORLATO.DashBoard.Core.Factory;
 using System;
 using System.Collections.Generic;
 using System.Globalization;
@@ -16,7 +18,7 @@ namespace DORLATO.Dashboard.Plugins.Vpn.Juniper.Clients
     /// Juniper client wrapper: finds install folders in HKLM, prompts for a password and builds the
     /// command line before each connect.
     /// </summary>
-    public class JuniperVpnClient : StandardVpnClient<JuniperVpnProfile>, IVpnClient
+    public class JuniperVpnClient : StandardVpnClient<JuniperVpnProfile, GenericVpnInfo>, IVpnClient
     {
         #region Fields
 
@@ -75,7 +77,7 @@ namespace DORLATO.Dashboard.Plugins.Vpn.Juniper.Clients
         {
             base.Initialize();
 
-            RegistryHelper = Factory.Instance.Helpers.CreateRegistryHelper();
+            RegistryHelper = Factory.Instance.Helpers.CreateRegistryHelper(Microsoft.Win32.RegistryView.Default);
             InstallPaths = DetectInstallPath();
 
             if (InstallPaths.Count == 0)
@@ -96,7 +98,7 @@ namespace DORLATO.Dashboard.Plugins.Vpn.Juniper.Clients
             {
                 foreach (string subKeyName in subKeyNames)
                 {
-                    string subKeyFullPath = Core.Helpers.Utils.CombinePaths(ConfigStrings.RegistryInstallKey, subKeyName);
+                    string subKeyFullPath = DORLATO.DashBoard.Core.Utils.CombinePaths(ConfigStrings.RegistryInstallKey, subKeyName);
 
                     object installPath;
                     if (RegistryHelper.TryGetValue(Microsoft.Win32.Registry.LocalMachine, subKeyFullPath, ConfigStrings.RegistryJuniperInstallPath, out installPath))
@@ -120,7 +122,7 @@ namespace DORLATO.Dashboard.Plugins.Vpn.Juniper.Clients
         /// The password prompt is modal and must run on the UI thread; a cancelled or empty prompt
         /// aborts the connect without starting the process.
         /// </summary>
-        public override void Connect()
+        protected override VpnLaunchInfo GetConnectionLaunchInfo()
         {
             string password = TaskManager.InvokeInUI<string>(GetPassword);
             if (!string.IsNullOrEmpty(password))
@@ -128,8 +130,16 @@ namespace DORLATO.Dashboard.Plugins.Vpn.Juniper.Clients
                 // Arguments are rebuilt on every connect, so the password is never stored in the
                 // profile between connections.
                 Profile.Info.Connection.Arguments = CreateArguments(Profile.Url, Profile.Certificate, Profile.UserName, password, Profile.Realm);
-                base.Connect();
+                Profile.Info.Connection.TraceArguments = CreateArguments(Profile.Url, Profile.Certificate, Profile.UserName, "****", Profile.Realm);
+                return new VpnLaunchInfo { File = Profile.Info.Connection };
             }
+            // Without a password nothing is launched: Connect reports a configuration error.
+            return null;
+        }
+
+        protected override VpnLaunchInfo GetDisconnectionLaunchInfo()
+        {
+            return new VpnLaunchInfo { File = Profile.Info.Disconnection };
         }
 
         private string GetPassword()

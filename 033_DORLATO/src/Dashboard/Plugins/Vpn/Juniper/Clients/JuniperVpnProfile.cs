@@ -1,6 +1,7 @@
 using DORLATO.Dashboard.Core.Helpers;
+using Utils = DORLATO.DashBoard.Core.Utils;
 using DORLATO.Dashboard.Core.Interfaces;
-using DORLATO.Dashboard.Plugins.VpnClient.Clients;
+using DORLATO.Dashboard.Plugins.VpnClient.BusinessEntities;
 using System.Windows;
 
 namespace DORLATO.Dashboard.Plugins.Vpn.Juniper.Clients
@@ -91,7 +92,7 @@ namespace DORLATO.Dashboard.Plugins.Vpn.Juniper.Clients
 
         JuniperVpnProfile ICloneable<JuniperVpnProfile>.Clone()
         {
-            return (JuniperVpnProfile)Clone();
+            return (JuniperVpnProfile)((ICloneable<IVpnProfile>)this).Clone();
         }
 
         #endregion

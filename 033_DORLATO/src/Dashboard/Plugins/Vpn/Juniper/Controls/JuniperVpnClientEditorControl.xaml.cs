@@ -1,4 +1,5 @@
 using DORLATO.Dashboard.Core;
+using Factory = DORLATO.DashBoard.Core.Factory;
 using DORLATO.Dashboard.Core.BusinessEntities;
 using DORLATO.Dashboard.Core.Common;
 using DORLATO.Dashboard.Core.Exceptions;
@@ -68,10 +69,10 @@ namespace DORLATO.Dashboard.Plugins.Vpn.Juniper.Controls
         /// Runs when the bound client changes; the control is set up only once a Juniper client is
         /// assigned, after that client has been initialized.
         /// </summary>
-        protected override void OnVpnClientChanged(DependencyObject d, DependencyPropertyChangedEventArgs e)
+        protected override void OnVpnClientChanged(DependencyPropertyChangedEventArgs e)
         {
             JuniperVpnClient newClient = e.NewValue as JuniperVpnClient;
-            JuniperVpnClientEditorControl control = d as JuniperVpnClientEditorControl;
+            JuniperVpnClientEditorControl control = this;
             if (newClient != null && control != null)
             {
                 TraceWriter.WriteLine(TraceSwitches.Switch, "----- Starting profile edition -----");
@@ -91,7 +92,7 @@ namespace DORLATO.Dashboard.Plugins.Vpn.Juniper.Controls
         {
             if (VpnClient.VpnService != null)
             {
-                Devices = VpnClient.VpnService.GetDevices(ConfigStrings.ExcludedDevices);
+                Devices = VpnClient.VpnService.GetDevices(ConfigStrings.ExcludedDevices, true);
             }
 
             if (VpnClient.Profile == null)
@@ -102,7 +103,7 @@ namespace DORLATO.Dashboard.Plugins.Vpn.Juniper.Controls
 
             if (VpnClient.Profile.Info.Device != null)
             {
-                TraceWriter.WriteFormattedLine(TraceSwitches.Switch, "Device set with name {0}", VpnClient.Profile.Info.Device.FriendlyName);
+                TraceWriter.WriteFormattedLine(TraceWriterLevel.Information, TraceSwitches.Switch, "Device set with name {0}", VpnClient.Profile.Info.Device.FriendlyName);
             }
             else
             {

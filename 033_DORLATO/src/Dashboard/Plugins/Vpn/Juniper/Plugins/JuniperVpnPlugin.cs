@@ -1,4 +1,5 @@
 using DORLATO.Dashboard.Core;
+using Factory = DORLATO.DashBoard.Core.Factory;
 using DORLATO.Dashboard.Plugins.Vpn.Juniper.Clients;
 using DORLATO.Dashboard.Plugins.VpnClient.Plugins;
 
@@ -33,7 +34,7 @@ namespace DORLATO.Dashboard.Plugins.Vpn.Juniper.Plugins
             base.Initialize();
             // Registers the resource file under the plugin name so UI culture changes reach these
             // strings.
-            Factory.Instance.CoreUI.UICultureHelper.Register(ResourceStringsB.VpnClientPluginName, ConfigStrings.ResourceFileName);
+            Factory.Instance.CoreUI.UICultureHelper.Register(ResourceStringsB.ResourceManager, ConfigStrings.ResourceFileName);
         }
 
         #endregion
