@@ -64,7 +64,7 @@ namespace Dashboard.Operators.GARRITRO.Default {
 			get { return RasConfig.Default; }
 		}
 
-		public IWifiConfiguration WifiConfiguration
+		public DORLATO.Dashboard.Core.Interfaces.OperatorConfiguration.IWifiConfiguration WifiConfiguration
 		{
 			get { return WifiConfig.Default; }
 		}

@@ -3,7 +3,7 @@ namespace DashBoard.Operators.DORLATO.DefaultOperator {
     
     [global::System.Runtime.CompilerServices.CompilerGeneratedAttribute()]
     [global::System.CodeDom.Compiler.GeneratedCodeAttribute("Microsoft.VisualStudio.Editors.SettingsDesigner.SettingsSingleFileGenerator", "10.0.0.0")]
-    internal sealed class OperatorAccountInfo : global::System.Configuration.ApplicationSettingsBase, global::DORLATO.DashBoard.Core.Interfaces.IOperatorAccountInfo {
+    internal sealed class OperatorAccountInfo : global::System.Configuration.ApplicationSettingsBase, global::DORLATO.DashBoard.Core.Interfaces.IOperatorAccountInfo, global::DORLATO.Dashboard.Core.Interfaces.IOperatorAccountInfo {
         public OperatorAccountInfo() {
         }
 

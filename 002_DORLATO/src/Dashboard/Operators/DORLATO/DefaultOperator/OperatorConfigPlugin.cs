@@ -49,7 +49,7 @@ namespace Dashboard.Operators.DORLATO.DefaultOperator
 
         public IRasConfiguration RasConfiguration { get { return RasConfig.Default; } }
 
-        public IWifiConfiguration WifiConfiguration { get { return WifiConfig.Default; } }
+        public global::DORLATO.Dashboard.Core.Interfaces.OperatorConfiguration.IWifiConfiguration WifiConfiguration { get { return WifiConfig.Default; } }
 
         /// <summary>
         /// This resolves to the MsisdnRetrievalConfig in this plugin's own namespace, not the
