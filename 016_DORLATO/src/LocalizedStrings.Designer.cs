@@ -10,5 +10,31 @@ namespace DORLATO {
         [global::System.Diagnostics.CodeAnalysis.SuppressMessageAttribute("Microsoft.Performance", "CA1811:AvoidUncalledPrivateCode")]
         internal LocalizedStrings() {
         }
+
+        internal static global::System.Resources.ResourceManager ResourceManager {
+            get {
+                if (object.ReferenceEquals(resourceMan, null)) {
+                    resourceMan = new global::System.Resources.ResourceManager("DORLATO.LocalizedStrings", typeof(LocalizedStrings).Assembly);
+                }
+                return resourceMan;
+            }
+        }
+
+        internal static global::System.Globalization.CultureInfo Culture {
+            get { return resourceCulture; }
+            set { resourceCulture = value; }
+        }
+
+        internal static string PluginFriendlyName {
+            get { return ResourceManager.GetString("PluginFriendlyName", resourceCulture); }
+        }
+
+        internal static string DashboardRootKey {
+            get { return ResourceManager.GetString("DashboardRootKey", resourceCulture); }
+        }
+
+        internal static string BearerValueName {
+            get { return ResourceManager.GetString("BearerValueName", resourceCulture); }
+        }
     }
 }

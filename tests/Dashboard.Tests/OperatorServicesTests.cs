@@ -15,6 +15,7 @@ using DORLATO.Dashboard.Library.Helpers;
 using DORLATO.Dashboard.Library.Properties;
 using Xunit;
 using Factory = DORLATO.DashBoard.Core.Factory;
+using MainConnectionType = DORLATO.DashBoard.Core.BusinessEntities.MainConnectionType;
 
 namespace Dashboard.Tests
 {
@@ -39,6 +40,7 @@ namespace Dashboard.Tests
                 .On("CreateLockHelper", a => new LockHelper())
                 .On("CreateWebHelper", a => new WebHelper())
                 .On("CreateWebClient", a => new DORLATO.Dashboard.Library.Helpers.WebClient())
+                .On("CreateActionsLoop", a => new DORLATO.Dashboard.Interop.ActionsLoop())
                 .On("CreateRegistryHelper", a => new RegistryHelper((Microsoft.Win32.RegistryView)a[0]))
                 .Object;
             Factory.Instance.Library = new Fake<ILibraryFactory>()
@@ -47,6 +49,7 @@ namespace Dashboard.Tests
                 .Object;
             ExternalAssembliesSettings.Default["OperatorsPath"] = Path.Combine(AppFolder, "Operators");
             ExternalAssembliesSettings.Default["PluginsPath"] = Path.Combine(AppFolder, "Plugins");
+            ExternalAssembliesSettings.Default["PluginsAvoidQuickRefresh"] = false;
         }
 
         public void Dispose()
@@ -90,7 +93,69 @@ namespace Dashboard.Tests
             Assert.Equal("GARRITRO", host.Select(new OperatorSelectionKey { Imsi = "234150000000000" }).Code);
         }
 
+        // --- Bearer publisher (D35) -----------------------------------------------------------
+
+        [Fact]
+        public void BearerIsPublishedWhenTheMainConnectionChanges()
+        {
+            var type = MainConnectionType.None;
+            var main = new Fake<IMainConnectionService>().On("get_MainConnectionType", a => type);
+            var dongle = new CompositeDevice();
+            var services = new DashboardServices
+                               {
+                                   MainConnectionService = main.Object,
+                                   DongleService = new Fake<IDongleService>().On("get_CurrentDongle", a => dongle).Object
+                               };
+            PluginService plugins = StartPlugins(services, "GARRITRO");
+            Assert.Equal(0, ReadBearer());
+
+            type = MainConnectionType.Wifi;
+            main.Raise("MainConnectionChanged", this, EventArgs.Empty);
+            Assert.Equal(1, ReadBearer());
+
+            type = MainConnectionType.Mobile;
+            dongle.NetworkInformation.IsRoaming = true;
+            main.Raise("MainConnectionChanged", this, EventArgs.Empty);
+            Assert.Equal(4, ReadBearer());
+
+            // Stopped: the value is taken away.
+            plugins.Stop();
+            Assert.Null(ReadBearer());
+        }
+
+        private static object ReadBearer()
+        {
+            using (var key = Microsoft.Win32.Registry.CurrentUser.OpenSubKey(@"Software\DORLATO\Dashboard"))
+            {
+                return key == null ? null : key.GetValue("Bearer");
+            }
+        }
+
         // --- Building blocks ------------------------------------------------------------------
+
+        /// <summary>
+        /// The plug-ins of out/app/Plugins/ loaded and started for an operator, as LibraryFactory
+        /// wires the plug-in service.
+        /// </summary>
+        private static PluginService StartPlugins(DashboardServices services, string operatorCode)
+        {
+            var host = new MinimalServiceHost();
+            host.Start();
+            host.Select(new OperatorSelectionKey { Code = operatorCode });
+            services.TaskManager = services.TaskManager ?? new TaskManager(null);
+            var helper = new PluginHelper();
+            helper.SetServices(services);
+            var plugins = new PluginService { TaskManager = services.TaskManager, PluginHelper = helper, DongleService = services.DongleService };
+            plugins.SetOperatorConfigurationService(host);
+            plugins.Initialize();
+            plugins.Start();
+            return plugins;
+        }
+
+        private static T Plugin<T>(PluginService plugins, string typeName)
+        {
+            return plugins.GetLoadedPlugins().OfType<T>().Single(p => p.GetType().Name == typeName);
+        }
 
         /// <summary>
         /// out/app/ of the build: the operators and plug-ins are loaded from there.

@@ -4,10 +4,11 @@ namespace DORLATO.Dashboard.Plugins.BearerPublisher
     using Microsoft.Win32;
     using DORLATO.Dashboard.Core;
     using DORLATO.Dashboard.Core.BusinessEntities;
-    using DORLATO.Dashboard.Core.Factory;
+    using Factory = DORLATO.DashBoard.Core.Factory;
     using DORLATO.Dashboard.Core.Interfaces;
     using DORLATO.Dashboard.Core.Library;
     using DORLATO.Dashboard.Plugins.BearerPublisher.Properties;
+    using MainConnectionType = DORLATO.DashBoard.Core.BusinessEntities.MainConnectionType;
 
     /// <summary>
     /// Publishes the type of the current network bearer to the registry.
@@ -28,7 +29,7 @@ namespace DORLATO.Dashboard.Plugins.BearerPublisher
         /// </summary>
         public BearerPublisherPlugin()
         {
-            this.RegistryHelper = Core.Factory.Instance.Helpers.CreateRegistryHelper();
+            this.RegistryHelper = Factory.Instance.Helpers.CreateRegistryHelper(RegistryView.Default);
         }
 
         #endregion
