@@ -1,3 +1,4 @@
+using Factory = DORLATO.DashBoard.Core.Factory;
 using DORLATO.Dashboard.Core;
 using DORLATO.Dashboard.Core.BusinessEntities;
 using DORLATO.Dashboard.Core.Interfaces;

@@ -13,6 +13,7 @@ using DORLATO.Dashboard.Core.Interfaces.OperatorConfiguration;
 using DORLATO.Dashboard.Library;
 using DORLATO.Dashboard.Library.Helpers;
 using DORLATO.Dashboard.Library.Properties;
+using Dashboard.Stubs.OperatorWeb;
 using Xunit;
 using Factory = DORLATO.DashBoard.Core.Factory;
 using MainConnectionType = DORLATO.DashBoard.Core.BusinessEntities.MainConnectionType;
@@ -38,6 +39,7 @@ namespace Dashboard.Tests
             Factory.Instance.SpecificHelpers = new DORLATO.Dashboard.Helpers.Specific.SpecificHelpersFactory();
             Factory.Instance.Helpers = new Fake<IHelpersFactory>()
                 .On("CreateLockHelper", a => new LockHelper())
+                .On("CreateTaskManager", a => new TaskManager(null))
                 .On("CreateWebHelper", a => new WebHelper())
                 .On("CreateWebClient", a => new DORLATO.Dashboard.Library.Helpers.WebClient())
                 .On("CreateActionsLoop", a => new DORLATO.Dashboard.Interop.ActionsLoop())
@@ -47,6 +49,12 @@ namespace Dashboard.Tests
                 .On("get_ApplicationId", a => "test-installation")
                 .On("get_EntryAssemblyVersionInfo", a => new VersionInfo { CurrentVersion = new Version(3, 0, 0, 0) })
                 .Object;
+            if (SmsNumber.PhoneNumberHelper == null)
+            {
+                // Set once for the process, from the helpers of the first test that reads a number.
+                typeof(SmsNumber).GetProperty("PhoneNumberHelper").SetValue(null, new DORLATO.Dashboard.Interop.PhoneNumberFormatter { InternationalCode = "33" }, null);
+            }
+
             ExternalAssembliesSettings.Default["OperatorsPath"] = Path.Combine(AppFolder, "Operators");
             ExternalAssembliesSettings.Default["PluginsPath"] = Path.Combine(AppFolder, "Plugins");
             ExternalAssembliesSettings.Default["PluginsAvoidQuickRefresh"] = false;
@@ -98,29 +106,20 @@ namespace Dashboard.Tests
         [Fact]
         public void BearerIsPublishedWhenTheMainConnectionChanges()
         {
-            var type = MainConnectionType.None;
-            var main = new Fake<IMainConnectionService>().On("get_MainConnectionType", a => type);
-            var dongle = new CompositeDevice();
-            var services = new DashboardServices
-                               {
-                                   MainConnectionService = main.Object,
-                                   DongleService = new Fake<IDongleService>().On("get_CurrentDongle", a => dongle).Object
-                               };
-            PluginService plugins = StartPlugins(services, "GARRITRO");
-            Assert.Equal(0, ReadBearer());
-
-            type = MainConnectionType.Wifi;
-            main.Raise("MainConnectionChanged", this, EventArgs.Empty);
+            Application app = Application.Get();
+            app.MainType = MainConnectionType.Wifi;
+            app.Main.Raise("MainConnectionChanged", this, EventArgs.Empty);
             Assert.Equal(1, ReadBearer());
 
-            type = MainConnectionType.Mobile;
-            dongle.NetworkInformation.IsRoaming = true;
-            main.Raise("MainConnectionChanged", this, EventArgs.Empty);
+            app.MainType = MainConnectionType.Mobile;
+            app.Dongle.NetworkInformation.IsRoaming = true;
+            app.Main.Raise("MainConnectionChanged", this, EventArgs.Empty);
             Assert.Equal(4, ReadBearer());
 
-            // Stopped: the value is taken away.
-            plugins.Stop();
-            Assert.Null(ReadBearer());
+            app.MainType = MainConnectionType.None;
+            app.Dongle.NetworkInformation.IsRoaming = false;
+            app.Main.Raise("MainConnectionChanged", this, EventArgs.Empty);
+            Assert.Equal(0, ReadBearer());
         }
 
         private static object ReadBearer()
@@ -131,25 +130,117 @@ namespace Dashboard.Tests
             }
         }
 
+        // --- MSISDN retrieval (D28) ----------------------------------------------------------
+
+        [Fact]
+        public void PhoneNumberIsAskedToTheOperatorAndStored()
+        {
+            Application app = Application.Get();
+            using (var server = new OperatorWebServer())
+            {
+                server.ServiceIds.Add("dashboard");
+                server.Lines["127.0.0.1"] = "0612345678";
+                var received = new System.Threading.ManualResetEvent(false);
+                EventHandler onReceived = (s, e) => received.Set();
+                app.Msisdn.PhoneNumberReceived += onReceived;
+                var configuration = (ApplicationSettingsBase)app.Host.Current.MsisdnRetrievalConfiguration;
+                ApplicationSettingsBase settings = app.Settings("MobileMsisdnRetrievalPlugin", "ClientSettings");
+                try
+                {
+                    app.Repository = new SimRepository();
+                    configuration["MobileWebServiceUrl"] = server.BaseAddress + "xmlrpc";
+                    settings["FirstRetrieveMsisdnWait"] = TimeSpan.Zero;
+
+                    app.Connect();
+                    Assert.True(received.WaitOne(10000));
+                    Assert.Equal("0612345678", app.Msisdn.CurrentNumber);
+                    Assert.Equal(500, app.Msisdn.CurrentRetrievalPriority);
+                }
+                finally
+                {
+                    app.Disconnect();
+                    app.Msisdn.PhoneNumberReceived -= onReceived;
+                    configuration.Reload();
+                    settings.Reload();
+                }
+            }
+        }
+
         // --- Building blocks ------------------------------------------------------------------
 
         /// <summary>
-        /// The plug-ins of out/app/Plugins/ loaded and started for an operator, as LibraryFactory
-        /// wires the plug-in service.
+        /// The plug-ins of out/app/Plugins/ loaded once for the process (the loader takes each
+        /// assembly once), with the GARRITRO operator selected and the services LibraryFactory
+        /// hands them; the state the tests change stands in the fields.
         /// </summary>
-        private static PluginService StartPlugins(DashboardServices services, string operatorCode)
+        private sealed class Application
         {
-            var host = new MinimalServiceHost();
-            host.Start();
-            host.Select(new OperatorSelectionKey { Code = operatorCode });
-            services.TaskManager = services.TaskManager ?? new TaskManager(null);
-            var helper = new PluginHelper();
-            helper.SetServices(services);
-            var plugins = new PluginService { TaskManager = services.TaskManager, PluginHelper = helper, DongleService = services.DongleService };
-            plugins.SetOperatorConfigurationService(host);
-            plugins.Initialize();
-            plugins.Start();
-            return plugins;
+            private static Application instance;
+
+            public MainConnectionType MainType = MainConnectionType.None;
+            public ConnectionState Connection = ConnectionState.Unconnected;
+            public readonly CompositeDevice Dongle = new CompositeDevice();
+            public SimRepository Repository;
+            public readonly Fake<IMainConnectionService> Main = new Fake<IMainConnectionService>();
+            public readonly Fake<IDongleService> DongleService = new Fake<IDongleService>();
+            public readonly MsisdnService Msisdn = new MsisdnService();
+            public readonly MinimalServiceHost Host = new MinimalServiceHost();
+            public readonly PluginService Plugins;
+
+            private Application()
+            {
+                Host.Start();
+                Host.Select(new OperatorSelectionKey { Code = "GARRITRO" });
+                Main.On("get_MainConnectionType", a => MainType);
+                Msisdn.SetSimRepositoriesService(new Fake<ISimRepositoriesService>().On("get_Current", a => Repository).Object);
+                Msisdn.SetOperatorConfigurationService(Host);
+                var sim = new Fake<ISimService>().On("get_MsisdnService", a => Msisdn).Object;
+                DongleService.On("GetConnectionState", a => Connection).On("get_CurrentDongle", a => Dongle).On("get_SimService", a => sim);
+                var services = new DashboardServices
+                                   {
+                                       TaskManager = new TaskManager(null),
+                                       OperatorConfigurationService = Host,
+                                       MainConnectionService = Main.Object,
+                                       DongleService = DongleService.Object
+                                   };
+                var helper = new PluginHelper();
+                helper.SetServices(services);
+                Plugins = new PluginService { TaskManager = services.TaskManager, PluginHelper = helper, DongleService = services.DongleService };
+                Plugins.SetOperatorConfigurationService(Host);
+                Plugins.Initialize();
+                Plugins.Start();
+            }
+
+            public static Application Get()
+            {
+                return instance ?? (instance = new Application());
+            }
+
+            public void Connect()
+            {
+                Connection = ConnectionState.Connected;
+                DongleService.Raise("ConnectionStateChanged", this, new DORLATO.DashBoard.Core.EventArguments.ElementEventArgs<ConnectionState>(Connection));
+            }
+
+            public void Disconnect()
+            {
+                Connection = ConnectionState.Unconnected;
+                DongleService.Raise("ConnectionStateChanged", this, new DORLATO.DashBoard.Core.EventArguments.ElementEventArgs<ConnectionState>(Connection));
+            }
+
+            public T Plugin<T>(string typeName)
+            {
+                return OperatorServicesTests.Plugin<T>(Plugins, typeName);
+            }
+
+            /// <summary>
+            /// The settings class (&lt;name&gt;.Default) of a loaded plug-in's assembly.
+            /// </summary>
+            public ApplicationSettingsBase Settings(string plugin, string name)
+            {
+                Type type = Plugin<IPlugin>(plugin).GetType().Assembly.GetTypes().Single(t => t.Name == name && typeof(ApplicationSettingsBase).IsAssignableFrom(t));
+                return (ApplicationSettingsBase)type.GetProperty("Default").GetValue(null, null);
+            }
         }
 
         private static T Plugin<T>(PluginService plugins, string typeName)
@@ -231,6 +322,7 @@ namespace Dashboard.Tests
 
     internal static class OperatorTestExtensions
     {
+
         public static IEnumerable<string> ImsiMetricsOf(this IOperatorConfiguration configuration)
         {
             return ((DORLATO.Dashboard.Core.Library.OperatorPlugin)configuration).ImsiMetrics.Select(m => m.Pattern);
