@@ -4,10 +4,12 @@ using System.Configuration;
 using System.IO;
 using System.Linq;
 using System.Reflection;
+using System.Text;
 using System.Runtime.Remoting.Messaging;
 using System.Runtime.Remoting.Proxies;
 using DORLATO.Dashboard.Core;
 using DORLATO.Dashboard.Core.BusinessEntities;
+using DORLATO.Dashboard.Core.BusinessEntities.Updates;
 using DORLATO.Dashboard.Core.Interfaces;
 using DORLATO.Dashboard.Core.Interfaces.OperatorConfiguration;
 using DORLATO.Dashboard.Library;
@@ -99,6 +101,97 @@ namespace Dashboard.Tests
             host.ForceOperator("GARRITRO");
             Assert.Equal("GARRITRO", host.Current.Code);
             Assert.Equal("GARRITRO", host.Select(new OperatorSelectionKey { Imsi = "234150000000000" }).Code);
+        }
+
+        // --- Application update (D31) ----------------------------------------------------------
+
+        [Fact]
+        public void NewerReleaseIsFoundAndItsFileDownloaded()
+        {
+            using (var server = new OperatorWebServer())
+            {
+                byte[] setup = Encoding.UTF8.GetBytes("setup of 3.1");
+                server.Files["setup.exe"] = setup;
+                server.ReleaseFile = "setup.exe";
+                server.ReleaseVersion = new Version(3, 1, 0, 0);
+                UpdaterSettings.Default["ApplicationUpdateUrl"] = server.BaseAddress + "update";
+
+                ApplicationUpdaterService updater = CreateUpdater<ApplicationUpdaterService, ApplicationUpdateInfo>(new ApplicationUpdaterService());
+                var states = new List<UpdateState>();
+                updater.UpdateEnded += (s, e) => states.Add(e.State);
+                updater.Start();
+                updater.RefreshImmediatly(true);
+                Assert.Equal(UpdateState.Updated, Assert.Single(states));
+                Assert.Equal(setup, File.ReadAllBytes(Path.Combine(updater.DestinationPath, "setup.exe")));
+
+                // The client has the release already: nothing is offered.
+                server.ReleaseVersion = new Version(3, 0, 0, 0);
+                updater = CreateUpdater<ApplicationUpdaterService, ApplicationUpdateInfo>(new ApplicationUpdaterService());
+                states.Clear();
+                updater.UpdateEnded += (s, e) => states.Add(e.State);
+                updater.Start();
+                updater.RefreshImmediatly(true);
+                Assert.Equal(UpdateState.InfoNotAvailable, Assert.Single(states));
+            }
+        }
+
+        // --- Reports (D34) ---------------------------------------------------------------------
+
+        [Fact]
+        public void ReportIsSentToTheOperatorOnceItHoldsEnoughSessions()
+        {
+            using (var server = new OperatorWebServer())
+            {
+                var host = new MinimalServiceHost();
+                host.Start();
+                host.Select(new OperatorSelectionKey { Code = "GARRITRO" });
+                var urls = (ApplicationSettingsBase)host.Current.Urls;
+                var type = MainConnectionType.Wifi;
+                var main = new Fake<IMainConnectionService>().On("get_MainConnectionType", a => type);
+                try
+                {
+                    urls["QualityReports"] = server.BaseAddress + "ReportService";
+                    var reports = new ReportsService();
+                    reports.SetOperatorConfigurationService(host);
+                    reports.SetMainConnectionService(main.Object);
+                    reports.SetConfiguration(new DORLATO.Dashboard.Core.BusinessEntities.RemoteConfiguration.ReportConfiguration { MinSessions = 2 });
+                    reports.Initialize();
+
+                    main.Raise("MainConnectionChanged", this, EventArgs.Empty);
+                    reports.CloseSession();
+                    Assert.Empty(server.Reports);
+
+                    reports.CloseSession();
+                    string report = Assert.Single(server.Reports);
+                    Assert.Equal(2, System.Xml.Linq.XDocument.Parse(report).Descendants("ReportSession").Count());
+                    Assert.Contains("test-installation", report);
+                    Assert.Contains("Wifi", report);
+                    Assert.Empty(reports.Report.Sessions);
+                }
+                finally
+                {
+                    urls.Reload();
+                }
+            }
+        }
+
+        /// <summary>
+        /// An updater wired as LibraryFactory wires it, over stand-in services: no device, no
+        /// connection, no phone number.
+        /// </summary>
+        private static TU CreateUpdater<TU, TI>(TU updater) where TU : UpdaterBase<TI> where TI : UpdateInfo
+        {
+            var simHelper = new Fake<ISimHelper>().On("get_CurrentInfo", a => new SimGeneralInfo()).Object;
+            var sim = new Fake<ISimService>().On("get_MsisdnService", a => new Fake<IMsisdnService>().Object).On("get_SimHelper", a => simHelper).Object;
+            updater.Services = new DashboardServices
+                                   {
+                                       DongleService = new Fake<IDongleService>().On("get_SimService", a => sim).Object,
+                                       MainConnectionService = new Fake<IMainConnectionService>().Object,
+                                       ReportsService = new Fake<IReportsService>().Object
+                                   };
+            updater.TaskManager = new TaskManager(null);
+            updater.SetSimHelper(simHelper);
+            return updater;
         }
 
         // --- Bearer publisher (D35) -----------------------------------------------------------

@@ -1,11 +1,14 @@
 using System;
 using System.Collections.Generic;
+using DORLATO.Dashboard.Core;
 using DORLATO.Dashboard.Core.BusinessEntities;
 using DORLATO.Dashboard.Core.BusinessEntities.RemoteConfiguration;
 using DORLATO.Dashboard.Core.BusinessEntities.Report;
 using DORLATO.Dashboard.Core.EventArguments;
 using DORLATO.Dashboard.Core.Exceptions;
 using DORLATO.Dashboard.Core.Helpers;
+using DORLATO.Dashboard.Core.Helpers.Xml;
+using DORLATO.Dashboard.Core.Interfaces.OperatorConfiguration;
 using DORLATO.Dashboard.Core.Interfaces;
 using DORLATO.Dashboard.Core.Library;
 using DORLATO.DashBoard.Core.EventArguments;
@@ -268,6 +271,34 @@ namespace DORLATO.Dashboard.Library
 
             AddSession(_report.Element, session, _configuration.MaxSessions);
             _report.Save();
+            SendReport();
+        }
+
+        /// <summary>
+        /// Sends the stored report to the current operator's report service once it holds the
+        /// sessions the configuration asks for (MinSessions, at least one); the sessions sent
+        /// leave the store. A failure keeps them for the next time.
+        /// </summary>
+        internal void SendReport()
+        {
+            IOperatorConfiguration current = _operatorConfigurationService == null ? null : _operatorConfigurationService.Current;
+            string url = current == null || current.Urls == null ? null : current.Urls.QualityReports;
+            Report report = _report.Element;
+            if (string.IsNullOrEmpty(url) || report.Sessions.Count < Math.Max(1, _configuration.MinSessions))
+            {
+                return;
+            }
+
+            try
+            {
+                Factory.Instance.Helpers.CreateWebHelper().PostData(url, XmlSerializerHelper.Serialize(report), new WebRequestOptions());
+                report.Sessions.Clear();
+                _report.Save();
+            }
+            catch (System.Net.WebException exception)
+            {
+                TraceWriter.WriteException(TraceWriterLevel.Warning, DiagnosticSwitches.DiagnosticSwitch10, exception);
+            }
         }
 
         /// <summary>
