@@ -11,9 +11,9 @@ using Factory = DORLATO.DashBoard.Core.Factory;
 namespace Dashboard.Tests
 {
     /// <summary>
-    /// The plug-ins of out/app/Plugins/, loaded once in the test host as the Library's factory wires
-    /// them (an assembly already loaded is not loaded again, so every test that needs plug-ins shares
-    /// these services). The caller sets the factory's helpers first.
+    /// The plug-ins of out/app/Plugins/, loaded once in the test host (an assembly already loaded is
+    /// not loaded again, so every test that needs plug-ins shares one plug-in service), and a
+    /// Library factory whose services hold them.
     /// </summary>
     internal static class PluginsHost
     {
@@ -24,26 +24,43 @@ namespace Dashboard.Tests
         [DllImport("__Internal")]
         private static extern void mono_dllmap_insert(IntPtr assembly, string dll, string func, string tdll, string tfunc);
 
-        private static LibraryFactory Load()
+        /// <summary>
+        /// What the plug-ins of the folder need before they load: the loader loads them from their
+        /// bytes, so Mono reads no dll.config beside them (the mappings of RalroNex's dll.config are
+        /// registered for the process), and the VPN plug-ins register their resources with the UI
+        /// culture helper when their types are first used.
+        /// </summary>
+        public static void Prepare()
         {
-            // The loader loads plug-ins from their bytes, so Mono reads no dll.config beside them:
-            // the mapping of RalroNex's dll.config is registered for the process.
             foreach (var map in XDocument.Load(Path.Combine(Plugins, "DORLATO.Dashboard.Plugins.RalroNex.dll.config")).Descendants("dllmap"))
                 mono_dllmap_insert(IntPtr.Zero, (string)map.Attribute("dll"), null, Path.Combine(Plugins, (string)map.Attribute("target")), null);
+            if (Factory.Instance.CoreUI == null)
+                Factory.Instance.CoreUI = new DORLATO.Dashboard.CoreUI.CoreUIFactory();
+        }
 
-            ExternalAssembliesSettings.Default["OperatorsPath"] = Path.Combine(Factory.Instance.LocalUserConfigurationPath, "Operators");
-            ExternalAssembliesSettings.Default["PluginsPath"] = Plugins;
-            ExternalAssembliesSettings.Default["DiscoverElementsUsingCustomAttributes"] = false;
-            ExternalAssembliesSettings.Default["PluginsAvoidQuickRefresh"] = false;
+        /// <summary>
+        /// The plug-in service of the operator tests' application, which wires what every plug-in
+        /// of the folder needs, under a Library factory of its own; the caller's factory settings
+        /// are kept.
+        /// </summary>
+        private static LibraryFactory Load()
+        {
+            var factory = Factory.Instance;
+            var saved = Tuple.Create(factory.Helpers, factory.Lists, factory.SpecificHelpers, factory.LocalUserConfigurationPath, factory.AllUsersConfigurationPath);
+            IPluginsService plugins;
+            using (new OperatorServicesTests())
+                plugins = OperatorServicesTests.Application.Get().Plugins;
+            factory.Helpers = saved.Item1;
+            factory.Lists = saved.Item2;
+            factory.SpecificHelpers = saved.Item3;
+            factory.LocalUserConfigurationPath = saved.Item4;
+            factory.AllUsersConfigurationPath = saved.Item5;
+
             var library = new LibraryFactory();
-            Factory.Instance.Library = library;
+            factory.Library = library;
             IServices services = library.CreateServices();
+            services.PluginsHandler = plugins;
             services.WebHelper = new WebHelper();
-            var pluginHelper = new PluginHelper();
-            pluginHelper.SetServices(services);
-            services.PluginsHandler.PluginHelper = pluginHelper;
-            services.PluginsHandler.Initialize();
-            services.PluginsHandler.Start();
             return library;
         }
     }
