@@ -5,7 +5,7 @@ using System.Resources;
 
 namespace DORLATO.Dashboard.Resources.Client
 {
-    public class UITextRes { public static ResourceManager ResourceManager { get; } = new ResourceManager("DORLATO.Dashboard.Resources.Client.UITextRes", typeof(UITextRes).Assembly); }
+    public partial class UITextRes { public static ResourceManager ResourceManager { get; } = new ResourceManager("DORLATO.Dashboard.Resources.Client.UITextRes", typeof(UITextRes).Assembly); }
     public class ConnectionStateRes { public static ResourceManager ResourceManager { get; } = new ResourceManager("DORLATO.Dashboard.Resources.Client.ConnectionStateRes", typeof(ConnectionStateRes).Assembly); }
     public class ConnectionStatePrepositionRes { public static ResourceManager ResourceManager { get; } = new ResourceManager("DORLATO.Dashboard.Resources.Client.ConnectionStatePrepositionRes", typeof(ConnectionStatePrepositionRes).Assembly); }
     public class ConnectionStatePrepositionBisRes { public static ResourceManager ResourceManager { get; } = new ResourceManager("DORLATO.Dashboard.Resources.Client.ConnectionStatePrepositionBisRes", typeof(ConnectionStatePrepositionBisRes).Assembly); }
@@ -36,22 +36,22 @@ namespace DORLATO.Dashboard.Resources.Client
     public class EnterNewPasswordLabelRes { public static ResourceManager ResourceManager { get; } = new ResourceManager("DORLATO.Dashboard.Resources.Client.EnterNewPasswordLabelRes", typeof(EnterNewPasswordLabelRes).Assembly); }
     public class EnterNewPasswordConfirmationLabelRes { public static ResourceManager ResourceManager { get; } = new ResourceManager("DORLATO.Dashboard.Resources.Client.EnterNewPasswordConfirmationLabelRes", typeof(EnterNewPasswordConfirmationLabelRes).Assembly); }
     public class RememberInformationRes { public static ResourceManager ResourceManager { get; } = new ResourceManager("DORLATO.Dashboard.Resources.Client.RememberInformationRes", typeof(RememberInformationRes).Assembly); }
-    public class PasswordTypeRes { public static ResourceManager ResourceManager { get; } = new ResourceManager("DORLATO.Dashboard.Resources.Client.PasswordTypeRes", typeof(PasswordTypeRes).Assembly); }
+    public partial class PasswordTypeRes { public static ResourceManager ResourceManager { get; } = new ResourceManager("DORLATO.Dashboard.Resources.Client.PasswordTypeRes", typeof(PasswordTypeRes).Assembly); }
     public class AdapterStateRes { public static ResourceManager ResourceManager { get; } = new ResourceManager("DORLATO.Dashboard.Resources.Client.AdapterStateRes", typeof(AdapterStateRes).Assembly); }
     public class NetworkInterfaceTypeRes { public static ResourceManager ResourceManager { get; } = new ResourceManager("DORLATO.Dashboard.Resources.Client.NetworkInterfaceTypeRes", typeof(NetworkInterfaceTypeRes).Assembly); }
     public class OperationalStatusRes { public static ResourceManager ResourceManager { get; } = new ResourceManager("DORLATO.Dashboard.Resources.Client.OperationalStatusRes", typeof(OperationalStatusRes).Assembly); }
-    public class VpnRes { public static ResourceManager ResourceManager { get; } = new ResourceManager("DORLATO.Dashboard.Resources.Client.VpnRes", typeof(VpnRes).Assembly); }
+    public partial class VpnRes { public static ResourceManager ResourceManager { get; } = new ResourceManager("DORLATO.Dashboard.Resources.Client.VpnRes", typeof(VpnRes).Assembly); }
     public class VpnActionsRes { public static ResourceManager ResourceManager { get; } = new ResourceManager("DORLATO.Dashboard.Resources.Client.VpnActionsRes", typeof(VpnActionsRes).Assembly); }
     public class SystemLinksRes { public static ResourceManager ResourceManager { get; } = new ResourceManager("DORLATO.Dashboard.Resources.Client.SystemLinksRes", typeof(SystemLinksRes).Assembly); }
     public class AdapterStatsRes { public static ResourceManager ResourceManager { get; } = new ResourceManager("DORLATO.Dashboard.Resources.Client.AdapterStatsRes", typeof(AdapterStatsRes).Assembly); }
-    public class FileDialogFiltersRes { public static ResourceManager ResourceManager { get; } = new ResourceManager("DORLATO.Dashboard.Resources.Client.FileDialogFiltersRes", typeof(FileDialogFiltersRes).Assembly); }
-    public class OperationsRes { public static ResourceManager ResourceManager { get; } = new ResourceManager("DORLATO.Dashboard.Resources.Client.OperationsRes", typeof(OperationsRes).Assembly); }
+    public partial class FileDialogFiltersRes { public static ResourceManager ResourceManager { get; } = new ResourceManager("DORLATO.Dashboard.Resources.Client.FileDialogFiltersRes", typeof(FileDialogFiltersRes).Assembly); }
+    public partial class OperationsRes { public static ResourceManager ResourceManager { get; } = new ResourceManager("DORLATO.Dashboard.Resources.Client.OperationsRes", typeof(OperationsRes).Assembly); }
     public class MainConnectionTypeRes { public static ResourceManager ResourceManager { get; } = new ResourceManager("DORLATO.Dashboard.Resources.Client.MainConnectionTypeRes", typeof(MainConnectionTypeRes).Assembly); }
     public class MainConnectionTypeLongRes { public static ResourceManager ResourceManager { get; } = new ResourceManager("DORLATO.Dashboard.Resources.Client.MainConnectionTypeLongRes", typeof(MainConnectionTypeLongRes).Assembly); }
     public class UnitTypeRes { public static ResourceManager ResourceManager { get; } = new ResourceManager("DORLATO.Dashboard.Resources.Client.UnitTypeRes", typeof(UnitTypeRes).Assembly); }
     public class ShowCommandTypeRes { public static ResourceManager ResourceManager { get; } = new ResourceManager("DORLATO.Dashboard.Resources.Client.ShowCommandTypeRes", typeof(ShowCommandTypeRes).Assembly); }
     public class SmsNotificationsRes { public static ResourceManager ResourceManager { get; } = new ResourceManager("DORLATO.Dashboard.Resources.Client.SmsNotificationsRes", typeof(SmsNotificationsRes).Assembly); }
-    public class ConnectionActionRes { public static ResourceManager ResourceManager { get; } = new ResourceManager("DORLATO.Dashboard.Resources.Client.ConnectionActionRes", typeof(ConnectionActionRes).Assembly); }
+    public partial class ConnectionActionRes { public static ResourceManager ResourceManager { get; } = new ResourceManager("DORLATO.Dashboard.Resources.Client.ConnectionActionRes", typeof(ConnectionActionRes).Assembly); }
     public class ConnectionActionToRes { public static ResourceManager ResourceManager { get; } = new ResourceManager("DORLATO.Dashboard.Resources.Client.ConnectionActionToRes", typeof(ConnectionActionToRes).Assembly); }
     public class ConnectorTypesRes { public static ResourceManager ResourceManager { get; } = new ResourceManager("DORLATO.Dashboard.Resources.Client.ConnectorTypesRes", typeof(ConnectorTypesRes).Assembly); }
     public class InfoHeadersRes { public static ResourceManager ResourceManager { get; } = new ResourceManager("DORLATO.Dashboard.Resources.Client.InfoHeadersRes", typeof(InfoHeadersRes).Assembly); }

@@ -18,9 +18,9 @@ namespace DORLATO.Dashboard.UI.Controls
     /// </summary>
     public class TSUserControl : UserControl
     {
-        private ITaskManager _taskManager;
+        private static ITaskManager _taskManager;
 
-        protected ITaskManager TaskManager
+        protected static ITaskManager TaskManager
         {
             get
             {
@@ -160,5 +160,13 @@ namespace DORLATO.Dashboard.UI.Controls
         }
 
         #endregion
+
+        /// <summary>
+        /// The window that holds the control: the owner of the dialogs it opens.
+        /// </summary>
+        protected IWindow GetPreferredOwnerWindow()
+        {
+            return Window.GetWindow(this) as IWindow;
+        }
     }
 }

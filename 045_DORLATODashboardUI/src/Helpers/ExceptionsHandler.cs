@@ -103,7 +103,7 @@ namespace DORLATO.Dashboard.UI.Helpers
         /// ShowDepends is resolved from the unwrapped exception, so the choice depends on the inner
         /// fault rather than the wrapper.
         /// </summary>
-        public void Handle(IWindow owner, string group, Exception exception, ShowType showType)
+        public void Handle(IWindow owner, string group, Exception exception, ShowType showType = ShowType.ShowDepends)
         {
             try
             {

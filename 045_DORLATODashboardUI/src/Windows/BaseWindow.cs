@@ -16,7 +16,7 @@ namespace DORLATO.Dashboard.UI.Windows
     /// </summary>
     public class BaseWindow : Window, IWindow
     {
-        private ITaskManager _taskManager;
+        private static ITaskManager _taskManager;
         private DispatcherTimer _autoCloseTimer;
 
         public BaseWindow()
@@ -86,7 +86,7 @@ namespace DORLATO.Dashboard.UI.Windows
             get { return Factory.Instance.Library == null ? null : Factory.Instance.Library.Services; }
         }
 
-        protected ITaskManager TaskManager
+        protected static ITaskManager TaskManager
         {
             get
             {

@@ -18,6 +18,7 @@ using DORLATO.Dashboard.CoreUI.Helpers;
 using DORLATO.Dashboard.Interop;
 using DORLATO.Dashboard.Resources.Client;
 using DORLATO.Dashboard.Settings.UserScope;
+using Factory = DORLATO.DashBoard.Core.Factory;
 
 namespace DORLATO.Dashboard.Client
 {

@@ -1,4 +1,4 @@
-namespace DORLATO.DashBoard.Client
+namespace DORLATO.Dashboard.Client
 {
     /// <summary>
     /// Steps of the application's lifetime.

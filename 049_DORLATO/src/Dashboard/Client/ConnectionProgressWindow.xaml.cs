@@ -1,3 +1,4 @@
+using DORLATO.Dashboard.UI.Windows;
 using System.Windows;
 using DORLATO.DashBoard.Core.BusinessEntities;
 using DORLATO.DashBoard.Core.Interfaces;

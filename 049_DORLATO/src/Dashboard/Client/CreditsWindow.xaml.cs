@@ -1,4 +1,6 @@
-namespace DORLATO.DashBoard.Client {
+using DORLATO.Dashboard.UI.Windows;
+
+namespace DORLATO.Dashboard.Client {
     public partial class CreditsWindow : BaseWindow {
 
         /// <summary>

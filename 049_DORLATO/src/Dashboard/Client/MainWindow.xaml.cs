@@ -1,70 +1,160 @@
-using DORLATO.DashBoard.Client.Properties;
-using DORLATO.DashBoard.Core;
-using DORLATO.DashBoard.Core.BusinessEntities;
-using DORLATO.DashBoard.Core.Interfaces;
-using DORLATO.DashBoard.Core.Messages;
-using DORLATO.DashBoard.Interop;
+using DORLATO.Dashboard.Client.Common;
+using DORLATO.Dashboard.Client.Helpers;
+using DORLATO.Dashboard.Client.Interfaces;
+using DORLATO.Dashboard.Client.ViewModel;
+using DORLATO.Dashboard.Client.Windows;
+using DORLATO.Dashboard.Core;
+using DORLATO.Dashboard.Core.BusinessEntities;
+using DORLATO.Dashboard.Core.BusinessEntities.ServicesBar;
+using DORLATO.Dashboard.Core.BusinessEntities.Updates;
+using DORLATO.Dashboard.Core.Common;
+using DORLATO.Dashboard.Core.EventArguments;
+using DORLATO.Dashboard.Core.Exceptions;
+using DORLATO.Dashboard.Core.Interfaces;
+using DORLATO.Dashboard.Resources.Client;
+using DORLATO.Dashboard.Settings.UserScope;
+using DORLATO.Dashboard.UI.Windows;
+using PinInfo = DORLATO.DashBoard.Core.BusinessEntities.PinInfo;
+using SimLockState = DORLATO.DashBoard.Core.BusinessEntities.SimLockState;
+using WifiInfo = DORLATO.DashBoard.Core.BusinessEntities.WifiInfo;
+using PinAction = DORLATO.DashBoard.Core.BusinessEntities.PinAction;
+using RegistrationState = DORLATO.DashBoard.Core.BusinessEntities.RegistrationState;
+using DORLATO.DashBoard.Core.EventArguments;
+using ApplicationUpdateInfo = DORLATO.Dashboard.Core.BusinessEntities.Updates.ApplicationUpdateInfo;
+using SwitchType = DORLATO.Dashboard.Core.BusinessEntities.SwitchType;
+using UpdateEventArgs = DORLATO.Dashboard.Core.EventArguments.UpdateEventArgs<DORLATO.Dashboard.Core.BusinessEntities.Updates.ApplicationUpdateInfo>;
+using VersionEventArgs = DORLATO.Dashboard.Core.EventArguments.VersionEventArgs<DORLATO.Dashboard.Core.BusinessEntities.Updates.ApplicationUpdateInfo>;
 using Microsoft.Win32;
 using System;
 using System.Collections.Generic;
-using System.Collections.ObjectModel;
 using System.ComponentModel;
-using System.Drawing;
-using System.IO;
-using System.Net;
-using System.Threading;
 using System.Windows;
 using System.Windows.Input;
+using Factory = DORLATO.DashBoard.Core.Factory;
+using Sms = DORLATO.Dashboard.Core.BusinessEntities.Sms;
+using ViewMode = DORLATO.Dashboard.Core.BusinessEntities.ViewMode;
 
-namespace DORLATO.DashBoard.Client
+namespace DORLATO.Dashboard.Client
 {
     /// <summary>
-    /// Logique d'interaction pour MainWindow.xaml
+    /// Logique d'interaction pour MainWindow.xaml. MainWindowHelper creates it with the settings
+    /// and the main view (Full or Light); it holds the view models of the connections, binds the
+    /// commands that the views and the tray menu raise, and answers the services' requests (PIN,
+    /// switching, SMS notifications, updates, single instance).
     /// </summary>
-    public partial class MainWindow
+    public partial class MainWindow : BaseWindow
     {
         event EventHandler closingAccepted;
-        ConnectionProgressWindow connectionProgressWindow;
+        private IMainView _mainView;
 
         public bool CloseSilently { get; set; }
 
-        public System.Windows.Forms.NotifyIcon NotifyIcon { get; private set; }
-        
-        public IList<IPlugin> Plugins { get; private set; }
+        internal NotifyIconHelper NotifyIconHelper { get; set; }
+
+        public ISettingsHelper SettingsHelper { get; set; }
+
+        public IServices Services
+        {
+            get { return Factory.Instance.Library.Services; }
+        }
+
+        internal MobileViewModel MobileViewModel { get; private set; }
+
+        internal WifiViewModel WifiViewModel { get; private set; }
+
+        internal VpnViewModel VpnViewModel { get; private set; }
+
+        /// <summary>
+        /// The Full or Light view the window shows.
+        /// </summary>
+        public IMainView MainView
+        {
+            get { return _mainView; }
+            set
+            {
+                _mainView = value;
+                mainViewHost.Content = value;
+            }
+        }
 
         public MainWindow()
         {
-            // Becoming the main window before InitializeComponent lets dialogs opened during
-            // construction find their owner.
-            Application.Current.MainWindow = this;
             // Exceptions are decorated before display, so users see readable text instead of raw
             // exception messages.
             Root.NotificationHandler.ExceptionShowing += NotificationHandler_ExceptionShowing;
 
             this.InitializeComponent();
-            this.NotifyIcon = (System.Windows.Forms.NotifyIcon)this.Resources["notifyIcon"];
-            this.UpdateNotifyIcon();
+            this.CreateViewModels();
+            this.InitializeServicesEvents();
         }
 
-        private void MainService_PinNeeded(object sender, Core.EventArguments.PasswordNeededEventArgs e)
+        private void CreateViewModels()
+        {
+            IServices services = Services;
+            MobileViewModel = new MobileViewModel
+                                  {
+                                      NotificationHandler = Root.NotificationHandler,
+                                      DongleService = services.DongleService,
+                                      ConnectionSwitcher = services.ConnectionSwitcher,
+                                      ConnectionManager = services.ConnectionManager,
+                                      AdaptersHelper = services.AdaptersHelper,
+                                      TaskManager = services.TaskManager
+                                  };
+            WifiViewModel = new WifiViewModel
+                                {
+                                    WifiService = services.WifiService,
+                                    WifiAuthService = services.WifiAuthenticatorService,
+                                    MobileViewModel = MobileViewModel,
+                                    TaskManager = services.TaskManager
+                                };
+            MobileViewModel.WifiViewModel = WifiViewModel;
+            VpnViewModel = new VpnViewModel
+                               {
+                                   TaskManager = services.TaskManager,
+                                   VpnService = services.VpnService,
+                                   ConnectionManager = services.ConnectionManager,
+                                   NotificationHandler = Root.NotificationHandler,
+                                   MobileViewModel = MobileViewModel,
+                                   WifiViewModel = WifiViewModel
+                               };
+            MobileViewModel.ListenEvents();
+            WifiViewModel.ListenEvents();
+            VpnViewModel.ListenEvents();
+        }
+
+        private void MainService_PinNeeded(object sender, PasswordNeededEventArgs e)
         {
             // Invoke returns false when the prompt could not run on the UI thread. The request is
             // then cancelled so the SIM service does not wait for a password that will never come.
-            if (!Invoke(new Action<Core.EventArguments.PasswordNeededEventArgs>(this.OnPasswordNeeded), e))
+            if (!Invoke(new Action<PasswordNeededEventArgs>(this.OnPasswordNeeded), e))
             {
                 e.Cancel = true;
             }
         }
 
-        private void SimService_PasswordFailed(object sender, Core.EventArguments.PasswordNeededEventArgs e)
+        private bool Invoke<T>(Action<T> action, T argument)
+        {
+            try
+            {
+                TaskManager.InvokeInUI(() => action(argument));
+                return true;
+            }
+            catch (Exception ex)
+            {
+                TraceWriter.WriteException(TraceWriterLevel.Error, DiagnosticSwitches.Gui, ex);
+                return false;
+            }
+        }
+
+        private void SimService_PasswordFailed(object sender, PasswordNeededEventArgs e)
         {
             switch (e.Info.State)
             {
-                case SimLockState.PinRequired:
-                    Root.NotificationHandler.Warn(Properties.Resources.BadPinCode);
+                case SimLockState.Pin:
+                    Root.NotificationHandler.Warn(this, WindowIdentifiers.Pin, GlobalResources.BadPinCode);
                     break;
-                case SimLockState.PukRequired:
-                    Root.NotificationHandler.Warn(Properties.Resources.BadPukCode);
+                case SimLockState.Puk:
+                    Root.NotificationHandler.Warn(this, WindowIdentifiers.Pin, GlobalResources.BadPukCode);
                     break;
             }
 
@@ -73,13 +163,13 @@ namespace DORLATO.DashBoard.Client
             e.Cancel = false;
         }
 
-        private void SimService_PinEdited(object sender, Core.EventArguments.ElementEventArgs<PinAction> e)
+        private void SimService_PinEdited(object sender, ElementEventArgs<PinAction> e)
         {
-            var currentInfo = Services.Connection3GService.SimService.SimRepositoriesService.Current;
+            var currentInfo = Services.DongleService.SimService.SimRepositoriesService.Current;
 
             // Warnings are used only when the current SIM's offer asks for them. Otherwise an
             // informational message is shown.
-            bool warn = currentInfo?.OfferInfo != null && currentInfo.OfferInfo.WarnOnPinChange;
+            bool warn = currentInfo?.DashboardOptions != null && currentInfo.DashboardOptions.WarnOnPinChange;
             string msg;
             if (warn)
             {
@@ -100,11 +190,11 @@ namespace DORLATO.DashBoard.Client
             object displayedMessage = Root.NotificationHandler.FormatText(msg);
             if (warn)
             {
-                Root.NotificationHandler.Warn(displayedMessage);
+                Root.NotificationHandler.Warn(null, WindowIdentifiers.Pin, displayedMessage);
             }
             else
             {
-                Root.NotificationHandler.Inform(displayedMessage);
+                Root.NotificationHandler.Inform(null, WindowIdentifiers.Pin, displayedMessage);
             }
         }
 
@@ -117,13 +207,13 @@ namespace DORLATO.DashBoard.Client
             }
             switch (action)
             {
-                case PinAction.CancelDelay:
+                case PinAction.Unlock:
                     return opConf.Messages.PinUnlockWarning;
-                case PinAction.EditCode:
+                case PinAction.Modify:
                     return opConf.Messages.PinModificationWarning;
-                case PinAction.Enable:
+                case PinAction.Activate:
                     return opConf.Messages.PinActivateWarning;
-                case PinAction.Disable:
+                case PinAction.Deactivate:
                     return opConf.Messages.PinDeactivateWarning;
                 default:
                     return null;
@@ -139,13 +229,13 @@ namespace DORLATO.DashBoard.Client
             }
             switch (action)
             {
-                case PinAction.CancelDelay:
+                case PinAction.Unlock:
                     return opConf.Messages.PinUnlockMessage;
-                case PinAction.EditCode:
+                case PinAction.Modify:
                     return opConf.Messages.PinModificationMessage;
-                case PinAction.Enable:
+                case PinAction.Activate:
                     return opConf.Messages.PinActivateMessage;
-                case PinAction.Disable:
+                case PinAction.Deactivate:
                     return opConf.Messages.PinDeactivateMessage;
                 default:
                     return null;
@@ -160,13 +250,8 @@ namespace DORLATO.DashBoard.Client
 
         private void Window_Closing(object sender, System.ComponentModel.CancelEventArgs e)
         {
-            // While Services is null nothing can be connected, so the window closes without
-            // asking. CloseSilently is set on resume and before a self-update, and it skips the
-            // dialog there too.
             if (this.Services == null || this.CloseSilently || this.ConfirmClose())
             {
-                // Subscribers are told only once the close is accepted. A cancelled close never
-                // raises ClosingAccepted.
                 if (this.closingAccepted != null)
                 {
                     this.closingAccepted(this, EventArgs.Empty);
@@ -174,108 +259,104 @@ namespace DORLATO.DashBoard.Client
             }
             else
             {
-                // Cancelling here keeps the window and the services alive after the user declines.
                 e.Cancel = true;
             }
         }
 
-        /// <summary>
-        /// Confirms the close.
-        /// </summary>
         private bool ConfirmClose()
         {
             string hostToCheck;
 
-            var device = Services.Connection3GService.DefaultDevice;
-            if (device != null && device.ConnectionState != ConnectionState.Disconnected)
+            var device = Services.DongleService.CurrentDongle;
+            if (device != null && Services.DongleService.GetConnectionState() != ConnectionState.Disconnected)
             {
-                hostToCheck = Properties.Resources.CloseConfirmationWhenConnected;
+                hostToCheck = GlobalResources.CloseConfirmationWhenConnected;
             }
             else
             {
-                hostToCheck = Properties.Resources.CloseConfirmation;
+                hostToCheck = GlobalResources.CloseConfirmation;
             }
-            return Root.NotificationHandler.Ask(hostToCheck, false);
+            return Root.NotificationHandler.Ask(this, WindowIdentifiers.DefaultAsk, hostToCheck, false);
         }
 
         private void Window_Closed(object sender, EventArgs e)
         {
-            // The single-instance handlers are detached so a second launch no longer targets this
-            // closed window.
             Services.SingleInstanceService.AskClose -= SingleInstanceService_AskClose;
             Services.SingleInstanceService.AskShow -= SingleInstanceService_AskShow;
+            SystemEvents.PowerModeChanged -= SystemEvents_PowerModeChanged;
+            MobileViewModel.RemoveEvents();
+            WifiViewModel.RemoveEvents();
+            VpnViewModel.RemoveEvents();
 
-            this.NotifyIcon.Visible = false;
+            // A window replaced by the other view mode hands the tray icon on to the new one.
+            if (!this.CloseSilently && this.NotifyIconHelper != null)
+            {
+                this.NotifyIconHelper.NotifyIcon.Visible = false;
+            }
         }
 
-        private void Services_Switching(object sender, Core.EventArguments.SwitchEventArgs e)
+        private void Services_Switching(object sender, CancelElementEventArgs<SwitchType> e)
         {
             string msg;
-            switch (e.SwitchType)
+            switch (e.Element)
             {
                 case SwitchType.ToWifi:
-                    msg = Properties.Resources.SwitchToWifi;
+                    msg = GlobalResources.SwitchToWifi;
                     break;
                 case SwitchType.To3G:
-                    msg = Properties.Resources.SwitchTo3G;
+                    msg = GlobalResources.SwitchTo3G;
                     break;
                 default:
                     return;
             }
 
-            // The user's answer is written into e.Cancel inside the UI-thread delegate. The
-            // switcher reads the flag from the same args object, so a "no" vetoes the switch.
-            Invoke(new Procedure(() => e.Cancel = !Root.NotificationHandler.Ask(msg, true, true)));
+            TaskManager.InvokeInUI(() => e.Cancel = !Root.NotificationHandler.Ask(this, WindowIdentifiers.DefaultAsk, msg, true));
         }
 
-        private void Services_SwitchAccepted(object sender, Core.EventArguments.SwitchEventArgs e)
+        private void Services_SwitchAccepted(object sender, CancelElementEventArgs<SwitchType> e)
         {
-            // Only To3G connects. Every other accepted switch type drops the 3G link.
-            if (e.SwitchType == SwitchType.To3G)
+            if (e.Element == SwitchType.To3G)
             {
-                Connect3GOnce();
+                MobileViewModel.BackgroundConnectOnce();
                 return;
             }
-            this.Disconnect3GOnce();            
+            MobileViewModel.BackgroundDisconnectOnce();
         }
 
-        private void NotificationHandler_ExceptionShowing(object sender, Core.EventArguments.ElementEventArgs<object> e)
+        private void NotificationHandler_ExceptionShowing(object sender, ElementEventArgs<object> e)
         {
             e.Element = ExceptionsDecorator.GetDecorated(e.Element as Exception);
             e.Handled = true;
         }
 
-        private void OnPasswordNeeded(Core.EventArguments.PasswordNeededEventArgs e)
+        private void OnPasswordNeeded(PasswordNeededEventArgs e)
         {
             try
             {
                 switch (e.Info.State)
                 {
-                    case SimLockState.PinRequired:
+                    case SimLockState.Pin:
                         this.EnterPin(e);
                         break;
-                    case SimLockState.PukRequired:
+                    case SimLockState.Puk:
                         this.UnlockPin(e);
                         break;
                 }
             }
             catch (Exception ex)
             {
-                TraceWriter.WriteLine(DiagnosticSwitches.PasswordActions, "Password needed error : " + ex.Message);
-                // The error is rethrown after tracing, so the caller still sees the failure.
+                TraceWriter.WriteFormattedLine(TraceWriterLevel.Error, DiagnosticSwitches.Gui, "Password needed error : {0}", ex.Message);
                 throw;
             }
         }
 
-        private void EnterPin(Core.EventArguments.PasswordNeededEventArgs e)
+        private void EnterPin(PasswordNeededEventArgs e)
         {
             PasswordWindow window = new PasswordWindow
             {
-                Connection3GService = this.Services.Connection3GService,
-                PinInfo = e.Info,
+                DongleService = this.Services.DongleService,
+                PasswordInfo = new PasswordInfo { Remaining = e.Info.Remaining, Total = e.Info.Total }
             };
-            // Dismissing the dialog cancels the request, and the password is set only on
-            // confirmation.
             e.Cancel = !window.ShowModal();
             if (!e.Cancel)
             {
@@ -283,15 +364,13 @@ namespace DORLATO.DashBoard.Client
             }
         }
 
-        private void UnlockPin(Core.EventArguments.PasswordNeededEventArgs e)
+        private void UnlockPin(PasswordNeededEventArgs e)
         {
             PasswordModificationWindow window = new PasswordModificationWindow
             {
-                Connection3GService = this.Services.Connection3GService,
-                PinInfo = e.Info,
-                RequiresPuk = true
+                DongleService = this.Services.DongleService,
+                PasswordInfo = new PasswordInfo { Remaining = e.Info.Remaining, Total = e.Info.Total }
             };
-            // The PUK dialog returns the PUK as the old password and the new PIN as the password.
             if (window.ShowModal())
             {
                 e.OldPassword = window.OldPassword;
@@ -305,122 +384,103 @@ namespace DORLATO.DashBoard.Client
 
         public void InitializeServicesEvents()
         {
-            TraceWriter.WriteLine(DiagnosticSwitches.BaseService, "Attaching to Services Events");
+            TraceWriter.WriteLine(TraceWriterLevel.Medium, DiagnosticSwitches.Gui, "Attaching to Services Events");
 
+            ISimService simService = Services.DongleService.SimService;
             SystemEvents.PowerModeChanged += SystemEvents_PowerModeChanged;
-            Services.Connection3GService.SimService.PasswordNeeded += this.MainService_PinNeeded;
-            Services.Connection3GService.SimService.PasswordFailed += this.SimService_PasswordFailed;
-            Services.Connection3GService.SimService.PinEdited += this.SimService_PinEdited;
+            simService.PasswordNeeded += this.MainService_PinNeeded;
+            simService.PasswordFailed += this.SimService_PasswordFailed;
+            simService.PinEdited += this.SimService_PinEdited;
             Services.ConnectionSwitcher.Switching += this.Services_Switching;
             Services.ConnectionSwitcher.SwitchAccepted += this.Services_SwitchAccepted;
-            Services.Connection3GService.ConnectionStateChanged += this.RasService_ConnectionStateChanged;
 
             Services.SimRegistrationStatesWatcher.TimeoutOccured += RegistrationStatesWatcher_TimeoutOccured;
-            Services.Connection3GService.SimService.SmsStoreService.SmsNotification += this.SmsStoreService_SmsNotification;
-            Services.Connection3GService.SimService.SmsStoreService.WarnSms += SmsStoreService_WarnSms;
-            Services.Connection3GService.SimService.SmsStoreService.UnsentSms += this.SmsStoreService_UnsentSms;
+            simService.SmsStoreService.SmsNotification += this.SmsStoreService_SmsNotification;
+            simService.SmsStoreService.WarnSms += SmsStoreService_WarnSms;
+            simService.SmsStoreService.UnsentSms += this.SmsStoreService_UnsentSms;
 
-            Services.Connection3GService.SimService.RasNetworkInfoService.RegistrationStateChanged += this.RasNetworkInfoService_RegistrationStateChanged;
+            simService.MobileNetworkInfoService.RegistrationStateChanged += this.MobileNetworkInfoService_RegistrationStateChanged;
 
-            Services.Connection3GService.DeviceReloadOverflow += Connection3GService_DeviceReloadOverflow;
+            Services.DongleService.DeviceReloadOverflow += DongleService_DeviceReloadOverflow;
 
             Services.ApplicationUpdaterService.NewVersionFound += this.UpdaterService_NewVersionFound;
-            Services.ApplicationUpdaterService.DownloadingFile += this.ApplicationUpdaterService_DownloadingFile;
             Services.ApplicationUpdaterService.UpdateEnded += this.ApplicationUpdaterService_UpdateEnded;
-
-            Services.ApplicationUpdaterService.InstallApplication += this.UpdaterService_InstallApplication;
 
             Services.SingleInstanceService.AskClose += SingleInstanceService_AskClose;
             Services.SingleInstanceService.AskShow += SingleInstanceService_AskShow;
 
             Services.DevicesService.DevicesListUpdated += DevicesService_DevicesListUpdated;
 
-            Services.Connection3GService.SimService.SimHelper.IsImsiReady += SimHelper_IsImsiReady;
+            simService.SimHelper.IsImsiReady += SimHelper_IsImsiReady;
 
-            Services.Connection3GService.RasService.ErrorOccured += RasService_ErrorOccured;
+            Services.DongleService.ConnectionErrorOccured += DongleService_ConnectionErrorOccured;
 
-            TraceWriter.WriteLine(DiagnosticSwitches.BaseService, "Attached to Services Events");
+            TraceWriter.WriteLine(TraceWriterLevel.Medium, DiagnosticSwitches.Gui, "Attached to Services Events");
         }
 
-        private void RasService_ErrorOccured(object sender, Core.EventArguments.ElementEventArgs<Core.Exceptions.RasException> e)
+        private void DongleService_ConnectionErrorOccured(object sender, ElementEventArgs<MobileConnectionException> e)
         {
-            // RAS error 734 gets its own warning only while the default device is roaming. In
-            // every other case it stays unhandled, and other handlers or the default reporting
-            // apply.
+            var device = Services.DongleService.CurrentDongle;
             if (e.Element.ErrorCode == 734 &&
-                Services.Connection3GService.DefaultDevice != null &&
-                Services.Connection3GService.DefaultDevice.NetworkInformation.IsRoaming)
+                device != null &&
+                device.NetworkInformation.IsRoaming)
             {
-                Root.NotificationHandler.Warn(Properties.Resources.Ras734);
+                Root.NotificationHandler.Warn(null, WindowIdentifiers.DefaultWarn, GlobalResources.Ras734);
                 e.Handled = true;
             }
         }
 
         private void SimHelper_IsImsiReady(object sender, EventArgs e)
         {
-            var op = Services.Connection3GService.SimService.SimHelper.CurrentInfo.OwnerOperator;
-            // The operator configuration is reselected and saved only when the SIM's owner
-            // operator differs from the one stored last. Reinserting the same SIM therefore costs
-            // no reload.
-            if (Settings.Default.LatestOperator != op)
+            var op = Services.DongleService.SimService.SimHelper.CurrentInfo.OwnerOperator;
+            if (ClientSettings.Default.LatestOperator != op)
             {
-                Services.OperatorConfigurationService.Select(op);
-                Settings.Default.LatestOperator = op;
-                Settings.Default.Save();
+                Services.OperatorConfigurationService.Select(new OperatorSelectionKey { Code = op });
+                ClientSettings.Default.LatestOperator = op;
+                ClientSettings.Default.Save();
             }
         }
 
-        private void Connection3GService_DeviceReloadOverflow(object sender, EventArgs e)
+        private void DongleService_DeviceReloadOverflow(object sender, EventArgs e)
         {
-            Root.NotificationHandler.Popup(Properties.Resources.ErrorsOverflow);
+            Root.NotificationHandler.PopupMessage(WindowIdentifiers.DefaultPopup, GlobalResources.ErrorsOverflow);
         }
 
-        public void RegistrationStatesWatcher_TimeoutOccured(object sender, Core.EventArguments.ElementEventArgs<RegistrationState> e)
+        public void RegistrationStatesWatcher_TimeoutOccured(object sender, ElementEventArgs<RegistrationState> e)
         {
-            Root.NotificationHandler.Popup(e.Element);
+            Root.NotificationHandler.PopupMessage(WindowIdentifiers.DefaultPopup, e.Element);
         }
 
-        private void RasNetworkInfoService_RegistrationStateChanged(object sender, Core.EventArguments.ElementEventArgs<RasNetworkInformation> e)
+        private void MobileNetworkInfoService_RegistrationStateChanged(object sender, ElementEventArgs<MobileNetworkInformation> e)
         {
             if (e.Element.IsRegistred)
             {
-                var smsStoreService = Services.Connection3GService.SimService.SmsStoreService;
-                // The resend runs in the background under a once-token. Repeated registration
-                // events while a resend is pending should not stack up prompts.
+                var smsStoreService = Services.DongleService.SimService.SmsStoreService;
                 TaskManager.ExecuteBackground(OnceToken.ResendSms, () => ResendOutboxSms(smsStoreService));
             }
         }
 
-        /// <summary>
-        /// Resends the outbox SMS.
-        /// </summary>
-        /// <param name="smsStoreService">The SMS store service.</param>
         private void ResendOutboxSms(ISmsStoreService smsStoreService)
         {
-            // With no current SIM repository there is no outbox to read, so nothing is offered.
             if (smsStoreService.SimRepositoriesService.Current == null)
             {
                 return;
             }
-            Collection<Sms> sendigSmsCollection = smsStoreService.SimRepositoriesService.Current.SmsStore.Outbox.SmsCollection;
+            IList<Sms> sendigSmsCollection = smsStoreService.SimRepositoriesService.Current.SmsStore.Outbox.SmsCollection;
             if (sendigSmsCollection.Count > 0)
             {
                 string prompt;
-                // A single SMS gets its own wording. For more than one, the count is put into the
-                // text, for example "3" for three pending messages.
                 if (sendigSmsCollection.Count == 1)
                 {
-                    prompt = Properties.Resources.ResendOneSms;
+                    prompt = GlobalResources.ResendOneSms;
                 }
                 else
                 {
-                    prompt = String.Format(Properties.Resources.ResendManySms, sendigSmsCollection.Count);
+                    prompt = String.Format(GlobalResources.ResendManySms, sendigSmsCollection.Count);
                 }
 
-                if (Root.NotificationHandler.PopupAsk(prompt, Properties.Resources.ResendLinkText))
+                if (Root.NotificationHandler.PopupAsk(WindowIdentifiers.DefaultPopup, prompt, GlobalResources.ResendLinkText))
                 {
-                    // Walking from the last index down keeps the remaining indices valid if
-                    // sending removes an item from the outbox.
                     for (int i = sendigSmsCollection.Count - 1; i >= 0; i--)
                     {
                         smsStoreService.SendSms(sendigSmsCollection[i]);
@@ -429,35 +489,26 @@ namespace DORLATO.DashBoard.Client
             }
         }
 
-        private void DevicesService_DevicesListUpdated(object sender, Core.EventArguments.ElementsChangedEventArgs<CompositeDevice> e)
+        private void DevicesService_DevicesListUpdated(object sender, ElementsChangedEventArgs<CompositeDevice> e)
         {
-            // For any device not scanned and invalide, try to install it.
             foreach (var device in e.NewElements)
             {
-                // The device is checked again against the live list because it may have been
-                // unplugged before this handler ran. Devices already valid are not reinstalled.
                 if (Services.DevicesService.Devices.Contains(device) && !device.IsValid)
                 {
-                    // Auto-install shares one once-token, so several invalid devices arriving
-                    // together do not start parallel installs.
-                    TaskManager.ExecuteBackground(OnceToken.AutoInstall, () => DriverInstallationWindow.AutoInstallDevice(device));
+                    TaskManager.ExecuteBackground(OnceToken.DriversAutoInstallation, () => DriverInstallationWindow.AutoInstallDevice(device));
                 }
             }
         }
-                        
+
         private void SingleInstanceService_AskClose(object sender, CancelEventArgs e)
         {
             TaskManager.InvokeInUI(Close);
-            // Cancel reports whether the close actually happened. If the user declined in
-            // Window_Closing, the window is still open and the other instance is told so.
             e.Cancel = !IsClosed;
         }
 
         private void SingleInstanceService_AskShow(object sender, CancelEventArgs e)
         {
             TaskManager.InvokeInUI(this.ShowMainWindow);
-            // A window that is already closed cannot be shown, so the request is reported as
-            // refused.
             e.Cancel = IsClosed;
         }
 
@@ -466,99 +517,36 @@ namespace DORLATO.DashBoard.Client
             switch (e.Mode)
             {
                 case PowerModes.Suspend:
-                    // On suspend the tray icon and sounds are turned off and the services stopped.
-                    // Service_Started is unhooked here because RestartServices hooks it again,
-                    // which keeps a single subscription across cycles.
-                    this.NotifyIcon.Visible = false;
                     Root.NotificationHandler.PlaySound = false;
                     Services.Stop();
                     Services.Started -= this.Service_Started;
                     break;
 
                 case PowerModes.Resume:
-                    this.NotifyIcon.Visible = false;
-                    // After resume the window closes without the confirmation prompt.
-                    this.CloseSilently = true;
-                    // The restart is delayed by the StartServicesAfterResume setting, giving the
-                    // modem time to come back before the services start.
-                    TaskManager.ExecuteBackground(Settings.Default.StartServicesAfterResume, null, this.RestartServices);
+                    TaskManager.ExecuteBackground(new MethodExecutionContext { Action = this.RestartServices, StartDelay = Properties.GlobalSettings.Default.StartServicesAfterResume });
                     break;
             }
         }
 
         private void RestartServices()
         {
-            // The icon and sound are restored before Start, so notifications raised during startup
-            // are visible and audible.
-            this.NotifyIcon.Visible = true;
             Root.NotificationHandler.PlaySound = true;
-            // Service_Started is hooked before Start so the first Started event is not missed.
             Services.Started += this.Service_Started;
             Services.Start();
         }
 
-        private void UpdaterService_NewVersionFound(object sender, Core.EventArguments.VersionEventArgs<ApplicationUpdateInfo> e)
+        private void UpdaterService_NewVersionFound(object sender, VersionEventArgs e)
         {
-            // An automatic check with auto-update enabled proceeds without asking. Manual checks
-            // always ask the user.
-            if (e.IsAutomatic && Settings.Default.AutoUpdate)
+            if (!e.IsUserInitiated && ClientSettings.Default.AutoUpdate)
             {
-                e.Cancel = false;
+                e.IsAccepted = true;
                 return;
             }
-            e.Cancel = !Root.NotificationHandler.Ask(e.Info);
+            e.IsAccepted = TaskManager.InvokeInUI(() => Root.NotificationHandler.Ask(this, WindowIdentifiers.DefaultAsk, e.Info));
         }
 
-        private void ApplicationUpdaterService_DownloadingFile(object sender, Core.EventArguments.UpdateDownloadEventArgs e)
+        private void ApplicationUpdaterService_UpdateEnded(object sender, UpdateEventArgs e)
         {
-            // Silent automatic updates show no download window.
-            if (e.IsAutomatic && Settings.Default.AutoUpdate)
-            {
-                return;
-            }
-
-            Invoke(new Procedure(() => ShowDownloadProgress(e.Client)));
-        }
-
-        private static void ShowDownloadProgress(WebClient client)
-        {
-            DownloadWindow window = new DownloadWindow();
-            window.SetClient(client);
-            window.Show();
-        }
-
-        private void UpdaterService_InstallApplication(object sender, LaunchArgs e)
-        {
-            // The install is deferred for automatic updates. Its launch arguments are persisted in
-            // UpdaterInfo and the user gets only a popup.
-            if (e.IsAutomatic && Settings.Default.AutoUpdate)
-            {
-                Settings.Default.UpdaterInfo = e;
-                Settings.Default.Save();
-
-                Root.NotificationHandler.Popup(Properties.Resources.AutoUpdateMsg);
-                return;
-            }
-
-            this.CloseSilently = true;
-
-            // The thread is made foreground so the process is not torn down while the services
-            // stop and the settings are saved.
-            Thread.CurrentThread.IsBackground = false;
-
-            Services.Stop();
-            // The stored deferred update is cleared before restarting, so the same install is not
-            // replayed on the next launch.
-            Settings.Default.UpdaterInfo = null;
-            Settings.Default.Save();
-
-            // The restart has to run on the UI thread because it shuts the application down.
-            Invoke(new Procedure(() => App.QuickRestart(e)));
-        }
-
-        private void ApplicationUpdaterService_UpdateEnded(object sender, Core.EventArguments.UpdateEventArgs<ApplicationUpdateInfo> e)
-        {
-            // A null args object carries no state, so nothing is reported.
             if (e == null)
             {
                 return;
@@ -567,113 +555,134 @@ namespace DORLATO.DashBoard.Client
             switch (e.State)
             {
                 case UpdateState.Failed:
-                    Root.NotificationHandler.Popup(Properties.Resources.NoUpdate);
+                    Root.NotificationHandler.PopupMessage(WindowIdentifiers.DefaultPopup, GlobalResources.NoUpdate);
                     break;
                 case UpdateState.Verified:
-                    Root.NotificationHandler.Popup(Properties.Resources.UpdateVerificationFailed);
+                    Root.NotificationHandler.PopupMessage(WindowIdentifiers.DefaultPopup, GlobalResources.UpdateVerificationFailed);
                     break;
                 case UpdateState.Cancelled:
-                    Root.NotificationHandler.Popup(Properties.Resources.UpdateCancelled);
+                    Root.NotificationHandler.PopupMessage(WindowIdentifiers.DefaultPopup, GlobalResources.UpdateCancelled);
                     break;
             }
         }
 
-        private void SmsStoreService_SmsNotification(object sender, Core.EventArguments.SmsNotificationEventArgs e)
+        private void SmsStoreService_SmsNotification(object sender, SmsNotificationEventArgs e)
         {
-            Root.NotificationHandler.Popup(e);
+            Root.NotificationHandler.PopupWindow(WindowIdentifiers.DefaultPopup, e, null, false);
         }
 
-        private void SmsStoreService_WarnSms(object sender, Core.EventArguments.ElementEventArgs<Sms> e)
+        private void SmsStoreService_WarnSms(object sender, ElementEventArgs<Sms> e)
         {
             var opConfService = Services.OperatorConfigurationService.Current;
             string title;
             if (opConfService != null)
             {
-                // The operator name goes into the title when a configuration is loaded. Without
-                // one, the raw resource text is used.
-                title = String.Format(Properties.Resources.SmsWarningTitle, opConfService.Name);
+                title = String.Format(GlobalResources.SmsWarningTitle, opConfService.Name);
             }
             else
             {
-                title = Properties.Resources.SmsWarningTitle;
+                title = GlobalResources.SmsWarningTitle;
             }
-            var window = new SmsWindow
-            {
-                Title = title,
-                Connection3GService = Services.Connection3GService,
-                Sms = e.Element
-            };
-
-            window.ShowModal();
-        }
-
-        private void SmsStoreService_UnsentSms(object sender, Core.EventArguments.ElementEventArgs<Sms> e)
-        {
-            Root.NotificationHandler.Popup(Properties.Resources.UnsentSms);
-        }
-
-        private void RasService_ConnectionStateChanged(object sender, Core.EventArguments.ConnectionStateEventArgs e)
-        {
-            Invoke(new Action<ConnectionState>(UpdateConnectionProgress), e.State);
-        }
-
-        private void UpdateConnectionProgress(ConnectionState state)
-        {
-            // A fresh progress window is made on first use and after the previous one was closed,
-            // because a closed WPF window cannot be shown again.
-            if (connectionProgressWindow == null || connectionProgressWindow.IsClosed)
-            {
-                connectionProgressWindow = new ConnectionProgressWindow
+            TaskManager.InvokeInUI(() =>
                 {
-                    Connection3GService = this.Services.Connection3GService
-                };
-            }
-            // Progress is suppressed once the main window is closed, so no window pops up during
-            // shutdown.
-            connectionProgressWindow.CanShow = !IsClosed;
-            connectionProgressWindow.State = state;
+                    var window = new SmsWindow
+                                     {
+                                         Title = title,
+                                         DongleService = Services.DongleService,
+                                         Sms = e.Element
+                                     };
+                    window.ShowModal();
+                });
+        }
+
+        private void SmsStoreService_UnsentSms(object sender, ElementEventArgs<Sms> e)
+        {
+            Root.NotificationHandler.PopupMessage(WindowIdentifiers.DefaultPopup, GlobalResources.UnsentSms);
+        }
+
+        private static void Executed(ExecutedRoutedEventArgs e, Procedure action)
+        {
+            action();
+            e.Handled = true;
+        }
+
+        private void CanAlwaysExecute(object sender, CanExecuteRoutedEventArgs e)
+        {
+            e.CanExecute = true;
+            e.Handled = true;
         }
 
         private void Connect3G_CanExecute(object sender, CanExecuteRoutedEventArgs e)
         {
-            e.CanExecute = true;
-            e.Handled = true;
+            CanAlwaysExecute(sender, e);
         }
 
         private void Disconnect3G_CanExecute(object sender, CanExecuteRoutedEventArgs e)
         {
-            e.CanExecute = true;
-            e.Handled = true;
+            CanAlwaysExecute(sender, e);
         }
 
         private void AskPin_CanExecute(object sender, CanExecuteRoutedEventArgs e)
         {
-            e.CanExecute = true;
-            e.Handled = true;
+            CanAlwaysExecute(sender, e);
         }
 
         private void SelectDevice_CanExecute(object sender, CanExecuteRoutedEventArgs e)
         {
-            e.CanExecute = true;
-            e.Handled = true;
+            CanAlwaysExecute(sender, e);
         }
 
         private void InstallDevice_CanExecute(object sender, CanExecuteRoutedEventArgs e)
         {
-            e.CanExecute = true;
-            e.Handled = true;
+            CanAlwaysExecute(sender, e);
         }
 
         private void Connect3G_Executed(object sender, ExecutedRoutedEventArgs e)
         {
-            Connect3GOnce();
-            e.Handled = true;
+            Executed(e, MobileViewModel.BackgroundConnectOnce);
         }
 
         private void Disconnect3G_Executed(object sender, ExecutedRoutedEventArgs e)
         {
-            Disconnect3GManuallyOnce();
-            e.Handled = true;
+            Executed(e, MobileViewModel.BackgroundDisconnectManuallyOnce);
+        }
+
+        private void Disconnect3GIfConnected_Executed(object sender, ExecutedRoutedEventArgs e)
+        {
+            Executed(e, MobileViewModel.BackgroundDisconnectManuallyIfConnectedOnce);
+        }
+
+        private void SwitchAutoConnectMode_Executed(object sender, ExecutedRoutedEventArgs e)
+        {
+            Executed(e, MobileViewModel.BackgroundSwitchAutoConnectModeOnce);
+        }
+
+        private void SwitchWifiAccessMode_Executed(object sender, ExecutedRoutedEventArgs e)
+        {
+            Executed(e, MobileViewModel.BackgroundSwitchWifiAccessModeOnce);
+        }
+
+        private void WifiConnect_Executed(object sender, ExecutedRoutedEventArgs e)
+        {
+            var profile = e.Parameter as WifiProfile;
+            if (profile != null)
+            {
+                Executed(e, () => WifiViewModel.BackgroundConnectOnce(profile));
+            }
+        }
+
+        private void WifiSwitch_Executed(object sender, ExecutedRoutedEventArgs e)
+        {
+            var network = e.Parameter as WifiInfo;
+            if (network != null)
+            {
+                Executed(e, () => WifiViewModel.BackgroundSwitchConnectionOnce(network));
+            }
+        }
+
+        private void VpnDisconnect_Executed(object sender, ExecutedRoutedEventArgs e)
+        {
+            Executed(e, VpnViewModel.BackgroundManualDisconnectCurrent);
         }
 
         private void AskPin_Executed(object sender, ExecutedRoutedEventArgs e)
@@ -689,83 +698,44 @@ namespace DORLATO.DashBoard.Client
             {
                 this.ChangeDevice(device);
             }
-            else
-            {
-                this.SelectDevice();
-            }
             e.Handled = true;
         }
 
         private void InstallDevice_Executed(object sender, ExecutedRoutedEventArgs e)
         {
-            // The parameter has to be a CompositeDevice. Any other value makes this cast throw.
-            var device = (CompositeDevice)e.Parameter;
-            DriverInstallationWindow.InstallDevice(device, false);
-        }
-
-        public void Disconnect3GManuallyOnce()
-        {
-            // The manual disconnect shares the RAS once-token with the other connection actions,
-            // so it never overlaps another run of the same action.
-            TaskManager.ExecuteBackground(OnceToken.RasConnection, this.Disconnect3GManually);
-        }
-
-        public void Disconnect3GManually()
-        {
-            Services.Connection3GService.Disconnect();
-            // The switcher is stopped as well, so a manual disconnect is not undone by an
-            // automatic switch back to 3G.
-            Services.ConnectionSwitcher.Stop();
+            var device = e.Parameter as CompositeDevice ?? Services.DongleService.CurrentDongle;
+            if (device != null)
+            {
+                TaskManager.ExecuteBackground(() => DriverInstallationWindow.FullInstallDevice(device));
+            }
+            e.Handled = true;
         }
 
         private void AskPin()
         {
-            string pin;
-            PinInfo pinState;
-            // The out values are discarded. Only the side effect of prompting for the PIN matters
-            // here.
-            TaskManager.ExecuteBackground(() => Services.Connection3GService.SimService.SimHelper.EnterPinIfNeeded(out pin, out pinState));
-        }
-
-        private void SelectDevice()
-        {
-            DevicesSelector window = new DevicesSelector
-            {
-                DevicesService = Services.DevicesService,
-                SelectedDevice = Services.Connection3GService.DefaultDevice
-            };
-            if (window.ShowModal())
-            {
-                this.ChangeDevice(window.SelectedDevice);
-            }
+            TaskManager.ExecuteBackground(() => Services.DongleService.SimService.SimHelper.EnterPinIfNeeded());
         }
 
         private void ChangeDevice(CompositeDevice device)
         {
-            var connection3GService = Services.Connection3GService;
-            // Picking the current device does nothing, which avoids a needless disconnect.
-            if (connection3GService.DefaultDevice != device)
+            var dongleService = Services.DongleService;
+            if (dongleService.CurrentDongle != device)
             {
-                TaskManager.ExecuteBackground(() => ChangeDevice(device, connection3GService));
+                TaskManager.ExecuteBackground(() => ChangeDevice(device, dongleService));
             }
         }
 
-        private static void ChangeDevice(CompositeDevice selectedDevice, IConnection3GService connection3GService)
+        private static void ChangeDevice(CompositeDevice selectedDevice, IDongleService dongleService)
         {
-            var connectionState = connection3GService.GetConnectionState();
-
-            // An active connection is dropped before the device changes, and only when the SIM is
-            // ready. Without a ready SIM there is no session to end.
-            if (connection3GService.IsSimReady && connectionState != ConnectionState.Disconnected)
+            if (dongleService.IsSimReady && dongleService.GetConnectionState() != ConnectionState.Disconnected)
             {
-                connection3GService.Disconnect();
+                dongleService.DisconnectSync();
             }
-            connection3GService.SetDefaultDevice(selectedDevice, false);
+            dongleService.SetDongle(selectedDevice, true);
         }
 
         private void SwitchStyle_CanExecute(object sender, CanExecuteRoutedEventArgs e)
         {
-            // Style switching and minimizing are offered only while this window is active.
             e.CanExecute = IsActive;
             e.Handled = true;
         }
@@ -776,54 +746,65 @@ namespace DORLATO.DashBoard.Client
             e.Handled = true;
         }
 
+        /// <summary>
+        /// Switches the view mode; MainWindowHelper builds the window of the other mode.
+        /// </summary>
         private void SwitchStyle_Executed(object sender, ExecutedRoutedEventArgs e)
         {
-            WindowStyleInfo.Instance.Mode = WindowStyleInfo.Instance.Mode == WindowMode.Mini ? WindowMode.Full : WindowMode.Mini;
-            // The CanExecute states are requeried, since the visible control depends on the mode.
+            UserSettings settings = SettingsHelper.Settings;
+            settings.WindowMode = settings.WindowMode == ViewMode.Light ? ViewMode.Full : ViewMode.Light;
             CommandManager.InvalidateRequerySuggested();
             e.Handled = true;
         }
 
         private void MinimizeToNotifyBar_Executed(object sender, ExecutedRoutedEventArgs e)
         {
-            // The window is hidden, not minimized, so only the tray icon remains. Open_Click
-            // brings the window back.
             this.Hide();
-            this.NotifyIcon.Visible = true;
+            if (this.NotifyIconHelper != null)
+            {
+                this.NotifyIconHelper.NotifyIcon.Visible = true;
+            }
             e.Handled = true;
         }
 
-        private void UpdateNotifyIcon()
+        private void Update_Executed(object sender, ExecutedRoutedEventArgs e)
         {
-            // The tray icon is built from the window's own icon resource, so the two always match.
-            var uri = new Uri(this.Icon.ToString());
-            this.NotifyIcon.Icon = new Icon(Application.GetResourceStream(uri).Stream);
-        }
-
-        private void Update_Click(object sender, EventArgs e)
-        {
-            // Updates cannot run before the services exist, so tray clicks made that early are
-            // ignored.
-            if (this.Services == null)
+            if (this.Services != null)
             {
-                return;
+                this.Services.ApplicationUpdaterService.RefreshImmediatly(true);
             }
-            this.Services.ApplicationUpdaterService.RefreshImmediatly();
+            e.Handled = true;
         }
 
-        private void Open_Click(object sender, EventArgs e)
+        private void Show_Executed(object sender, ExecutedRoutedEventArgs e)
         {
+            var type = e.Parameter as ShowCommandType?;
             ShowMainWindow();
+            if (type.HasValue && MainView != null)
+            {
+                MainView.Show(type.Value);
+            }
+            e.Handled = true;
         }
 
-        private void Close_Click(object sender, EventArgs e)
+        private void ExitApplication_Executed(object sender, ExecutedRoutedEventArgs e)
         {
             this.Close();
+            e.Handled = true;
+        }
+
+        private void NavigateLink_Executed(object sender, ExecutedRoutedEventArgs e)
+        {
+            var link = e.Parameter as string;
+            if (!string.IsNullOrEmpty(link))
+            {
+                TaskManager.ExecuteBackground(() => Services.FileLauncher.Launch(link));
+            }
+            e.Handled = true;
         }
 
         private void ShowMainWindow()
         {
-            // Showing a closed WPF window throws, so the tray request is dropped instead.
             if (this.IsClosed)
             {
                 return;
@@ -831,8 +812,6 @@ namespace DORLATO.DashBoard.Client
             try
             {
                 this.Show();
-                // Show alone does not restore a minimized window, so the state is reset
-                // explicitly.
                 if (this.WindowState == WindowState.Minimized)
                 {
                     this.WindowState = WindowState.Normal;
@@ -841,58 +820,32 @@ namespace DORLATO.DashBoard.Client
             }
             catch (Exception ex)
             {
-                // A failure to show the window is only traced. Clicking the tray icon never
-                // crashes the application.
-                TraceWriter.WriteException(DiagnosticSwitches.Gui, ex);
+                TraceWriter.WriteException(TraceWriterLevel.Error, DiagnosticSwitches.Gui, ex);
             }
-        }
-
-        private void LaunchOrNavigate_CanExecute(object sender, CanExecuteRoutedEventArgs e)
-        {
-            e.CanExecute = true;
-            e.Handled = true;
-        }
-
-        private void LaunchOrNavigate_Executed(object sender, ExecutedRoutedEventArgs e)
-        {
-            TaskManager.ExecuteBackground(OnceToken.LaunchLink, new Procedure<LaunchOrNavigate>(LaunchAppOrNavigate), e.Parameter);
-            e.Handled = true;
         }
 
         private void PubService_CanExecute(object sender, CanExecuteRoutedEventArgs e)
         {
-            e.CanExecute = true;
-            e.Handled = true;
+            CanAlwaysExecute(sender, e);
         }
 
         private void PubService_Executed(object sender, ExecutedRoutedEventArgs e)
         {
-            // Each execution toggles the pub updater between enabled and disabled.
-            Services.PubUpdaterService.Enabled = !Services.PubUpdaterService.Enabled;
-            e.Handled = true;
-        }
-
-        private void ShowSmsPane_CanExecute(object sender, CanExecuteRoutedEventArgs e)
-        {
-            // The SMS pane needs a current SIM repository. Before the services start it is never
-            // available.
-            e.CanExecute = Services != null && Services.Connection3GService.SimService.SimRepositoriesService.Current != null;
-            e.Handled = true;
-        }
-
-        private void ShowSmsPane_Executed(object sender, ExecutedRoutedEventArgs e)
-        {
-            // The inbox lives only in the full control, so the full mode is forced first.
-            WindowStyleInfo.Instance.Mode = WindowMode.Full;
-            this.fullControl.ShowInbox();
-            this.Show();
+            var ads = Services.AdsUpdaterService;
+            if (ads.IsActive)
+            {
+                ads.Stop();
+            }
+            else
+            {
+                ads.Start();
+            }
             e.Handled = true;
         }
 
         private void MsgBox_CanExecute(object sender, CanExecuteRoutedEventArgs e)
         {
-            e.CanExecute = true;
-            e.Handled = true;
+            CanAlwaysExecute(sender, e);
         }
 
         private void MsgBox_Executed(object sender, ExecutedRoutedEventArgs e)
@@ -900,12 +853,11 @@ namespace DORLATO.DashBoard.Client
             var ex = e.Parameter as Exception;
             if (ex != null)
             {
-                Root.NotificationHandler.Handle(ex, ShowType.Inform);
-
+                Root.NotificationHandler.Handle(this, WindowIdentifiers.Default, ex, ShowType.Show);
             }
             else
             {
-                Root.NotificationHandler.Inform(e.Parameter);
+                Root.NotificationHandler.Inform(this, WindowIdentifiers.Default, e.Parameter);
             }
             e.Handled = true;
         }
@@ -914,7 +866,6 @@ namespace DORLATO.DashBoard.Client
         {
             if (this.IsVisible)
             {
-                // Every time the window becomes visible, devices are auto-selected again.
                 this.Services.AutoSelectDevice = true;
             }
         }
@@ -926,22 +877,19 @@ namespace DORLATO.DashBoard.Client
 
         private void Help_CanExecute(object sender, CanExecuteRoutedEventArgs e)
         {
-            e.CanExecute = true;
-            e.Handled = true;
+            CanAlwaysExecute(sender, e);
         }
 
         private void Help_Executed(object sender, ExecutedRoutedEventArgs e)
         {
-            // A relative help file path resolves against the process's current directory.
-            string file = Path.GetFullPath(Settings.Default.HelpFile);
+            string file = System.IO.Path.GetFullPath(Properties.GlobalSettings.Default.HelpFile);
             this.RaiseEvent(new System.Windows.Navigation.RequestNavigateEventArgs(new Uri(file), String.Empty));
             e.Handled = true;
         }
 
         private void ShowCredits_CanExecute(object sender, CanExecuteRoutedEventArgs e)
         {
-            e.CanExecute = true;
-            e.Handled = true;
+            CanAlwaysExecute(sender, e);
         }
 
         private void ShowCredits_Executed(object sender, ExecutedRoutedEventArgs e)
@@ -952,15 +900,14 @@ namespace DORLATO.DashBoard.Client
 
         private void SearchOperator_CanExecute(object sender, CanExecuteRoutedEventArgs e)
         {
-            e.CanExecute = true;
-            e.Handled = true;
+            CanAlwaysExecute(sender, e);
         }
 
         private void SearchOperator_Executed(object sender, ExecutedRoutedEventArgs e)
         {
             SearchOperatorWindow window = new SearchOperatorWindow
             {
-                Connection3GService = this.Services.Connection3GService
+                DongleService = this.Services.DongleService
             };
             window.ShowModal();
             e.Handled = true;
@@ -968,13 +915,12 @@ namespace DORLATO.DashBoard.Client
 
         private void RegisterOperator_CanExecute(object sender, CanExecuteRoutedEventArgs e)
         {
-            e.CanExecute = true;
-            e.Handled = true;
+            CanAlwaysExecute(sender, e);
         }
 
         private void RegisterOperator_Executed(object sender, ExecutedRoutedEventArgs e)
         {
-            TaskManager.ExecuteBackground(() => Services.Connection3GService.SimService.SimHelper.Register());
+            TaskManager.ExecuteBackground(() => Services.DongleService.SimService.SimHelper.Register());
             e.Handled = true;
         }
     }

@@ -1,4 +1,4 @@
-namespace DORLATO.DashBoard.Client
+namespace DORLATO.Dashboard.Client
 {
     /// <summary>
     /// Choice for operator handling: set, search or none.

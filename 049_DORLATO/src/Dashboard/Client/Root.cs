@@ -1,7 +1,7 @@
+using DORLATO.Dashboard.Client.Interfaces;
 using DORLATO.Dashboard.Client.Helpers;
 using DORLATO.Dashboard.Core.Common;
 using DORLATO.Dashboard.Core.Interfaces;
-using DORLATO.Dashboard.Client.Interfaces;
 
 namespace DORLATO.Dashboard.Client
 {

@@ -1,13 +1,15 @@
 using System;
 using System.ComponentModel;
 using System.Windows;
-using DORLATO.DashBoard.Core;
-using DORLATO.DashBoard.Core.EventArguments;
-using DORLATO.DashBoard.Core.Services;
+using DORLATO.Dashboard.Core;
+using DORLATO.Dashboard.Core.EventArguments;
+using DORLATO.Dashboard.Core.Interfaces;
+using DORLATO.Dashboard.UI.Windows;
+using Factory = DORLATO.DashBoard.Core.Factory;
 
-namespace DORLATO.DashBoard.Client
+namespace DORLATO.Dashboard.Client
 {
-	public partial class SplashScreenStop
+	public partial class SplashScreenStop : BaseWindow
 	{
 		#region Constructors and Destructors
 
@@ -97,6 +99,11 @@ namespace DORLATO.DashBoard.Client
 		#endregion
 
 		#region Properties
+
+		private static IServices Services
+		{
+			get { return Factory.Instance.Library == null ? null : Factory.Instance.Library.Services; }
+		}
 
 		public int Progress
 		{

@@ -34,7 +34,11 @@ namespace DORLATO.Dashboard.Core.BusinessEntities
         Disconnected,
         DisconnectionRequested,
         PartiallyDisconnected,
-        InstalledButDisabled
+        InstalledButDisabled,
+
+        // The name the client's IsConnectedConverter uses.
+        CONNECTED = Connected,
+        Disconnecting = DisconnectionRequested
     }
 
     /// <summary>

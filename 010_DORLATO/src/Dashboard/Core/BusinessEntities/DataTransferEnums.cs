@@ -21,6 +21,15 @@ namespace DORLATO.Dashboard.Core.BusinessEntities
         WpaPersonal = WPA_PSK,
         Wpa2Enterprise = WPA2,
         Wpa2Personal = WPA2_PSK,
+        // The names that the client's Wi-Fi key rule uses.
+        None = Open,
+        WpaPreSharedKey = WPA_PSK,
+        Wpa2PreSharedKey = WPA2_PSK,
+        // The names that the client's profile editor uses.
+        Wpa = WPA,
+        WpaPsk = WPA_PSK,
+        Wpa2Psk = WPA2_PSK,
+        Wpa2Eap = WPA2,
     }
 
     /// <summary>
@@ -36,5 +45,9 @@ namespace DORLATO.Dashboard.Core.BusinessEntities
         // WEP with a 40-bit or a 104-bit key, as the Wi-Fi profile mapper of Interop names them.
         WEP40 = 0x00000008,
         WEP104 = 0x00000010,
+        Wep40Enabled = WEP40,
+        Wep = WEP,
+        Tkip = TKIP,
+        Aes = AES,
     };
 }

@@ -362,6 +362,11 @@ namespace DORLATO.DashBoard.Core.BusinessEntities
         Installing,
         // A device in error in the device manager: its installation failed.
         Error = FailedInstall,
+        // The states of the driver installation window: nothing installed yet, and a finished
+        // installation that waits for the device to come back.
+        NotInstalled,
+        InstallationPending,
+        InstallationRunning = Installing,
     }
 
     public enum UpdateState

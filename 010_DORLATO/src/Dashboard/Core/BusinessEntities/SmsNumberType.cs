@@ -17,5 +17,8 @@ namespace DORLATO.Dashboard.Core.BusinessEntities
         Reserverd = 0x00000070,
 
         Range = 0x00000070,
+
+        // A sender shown as a name, not as a number (the SMS pane offers no contact for it).
+        TelephoneNumber = AlphaNumeric,
     }
 }

@@ -22,6 +22,7 @@ namespace DORLATO.Dashboard.Core.BusinessEntities
         Informational = Expert,
         INFORM = Expert,
         Verbose = Debug,
-        Development = Debug
+        Development = Debug,
+        Fatal = User
     }
 }

@@ -488,7 +488,9 @@ namespace DORLATO.Dashboard.Core.Interfaces
 		// The names the exceptions handler uses, on the same numbers.
 		Shut = DontShow,
 		Dialog = Show,
-		ShowDepends = Auto
+		ShowDepends = Auto,
+		// The name the ads viewer uses for its failures.
+		Overlay = Popup
 	}
 }
 

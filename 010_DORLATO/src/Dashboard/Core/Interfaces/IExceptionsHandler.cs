@@ -26,7 +26,7 @@ namespace DORLATO.Dashboard.Core.Interfaces
         /// <param name="group">A string representing the group of the exception (message box or popup).</param>
         /// <param name="exception">The exception to handle.</param>
         /// <param name="showType">The type of element that will display the exception.</param>
-        void Handle(IWindow owner, string group, Exception exception, ShowType showType);
+        void Handle(IWindow owner, string group, Exception exception, ShowType showType = ShowType.ShowDepends);
 
         /// <summary>
         /// Decides whether an exception is shown as a message box or as a popup.

@@ -6,7 +6,6 @@ using DORLATO.Dashboard.Client.Common;
 using DORLATO.Dashboard.Client.Controls;
 using DORLATO.Dashboard.Client.Helpers;
 using DORLATO.Dashboard.Core.BusinessEntities;
-using DORLATO.Dashboard.Core.External.Log;
 using DORLATO.Dashboard.Core.Interfaces;
 using DORLATO.Dashboard.Core.Interfaces.OperatorConfiguration;
 using DORLATO.Dashboard.UI.Controls;

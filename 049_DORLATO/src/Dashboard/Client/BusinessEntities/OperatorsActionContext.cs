@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Windows;
-using DORLATO.Dashboard.Client.Coordinator;
 using DORLATO.Dashboard.Client.Properties;
 using DORLATO.Dashboard.Core.BusinessEntities;
 using DORLATO.Dashboard.Core.BusinessEntities.Cache;

@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Windows;
 using DORLATO.Dashboard.Core.BusinessEntities;
-using DORLATO.Dashboard.Core.Extensions;
 using DORLATO.Dashboard.Core.EventArguments;
 
 namespace DORLATO.Dashboard.Client.BusinessEntities

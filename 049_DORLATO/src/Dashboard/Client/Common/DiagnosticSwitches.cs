@@ -55,5 +55,10 @@ namespace DORLATO.Dashboard.Client.Common
         /// Auto fill for DSM (inputs, profile, operator)
         /// </summary>
         public static readonly BooleanSwitch Auto = new BooleanSwitch("Auto", "");
+
+        /// <summary>
+        /// VPN connections
+        /// </summary>
+        public static readonly BooleanSwitch Vpn = new BooleanSwitch("Vpn", "");
     }
 }

@@ -9,6 +9,7 @@ using DORLATO.Dashboard.CoreUI.Helpers;
 using DORLATO.Dashboard.Client.Helpers;
 using DORLATO.Dashboard.Core.Interfaces;
 using DORLATO.Dashboard.Client.Properties;
+using Factory = DORLATO.DashBoard.Core.Factory;
 
 namespace DORLATO.Dashboard.Client.Controls
 {

@@ -4,6 +4,7 @@ using System.Windows.Data;
 
 using DORLATO.Dashboard.Core;
 using DORLATO.Dashboard.Core.Interfaces;
+using Factory = DORLATO.DashBoard.Core.Factory;
 
 namespace DORLATO.Dashboard.Client.Converters
 {

@@ -1,3 +1,4 @@
+using Gui = DORLATO.Dashboard.CoreUI.Commands.Gui;
 using System;
 using System.Globalization;
 using System.Windows.Data;

@@ -1,5 +1,6 @@
 using DORLATO.Dashboard.Core.BusinessEntities;
 using DORLATO.Dashboard.Core.BusinessEntities.Collections;
+using DORLATO.Dashboard.Client.BusinessEntities;
 using DORLATO.Dashboard.UI;
 
 namespace DORLATO.Dashboard.Client.Factories

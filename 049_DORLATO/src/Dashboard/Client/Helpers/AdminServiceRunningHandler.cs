@@ -1,3 +1,4 @@
+using Utils = DORLATO.DashBoard.Core.Utils;
 using System;
 using System.ComponentModel;
 using DORLATO.Dashboard.Core;
@@ -9,7 +10,7 @@ using DORLATO.Dashboard.Core.Helpers;
 using DORLATO.Dashboard.Core.Interfaces;
 using DORLATO.Dashboard.Resources.Client;
 using DORLATO.Dashboard.Service.Helper;
-using DORLATO.Dashboard.Core.Parameters;
+using Factory = DORLATO.DashBoard.Core.Factory;
 
 namespace DORLATO.Dashboard.Client.Helpers
 {

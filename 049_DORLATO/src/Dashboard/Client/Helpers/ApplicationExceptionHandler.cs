@@ -16,6 +16,7 @@ using DORLATO.Dashboard.Core.Interfaces;
 using DORLATO.Dashboard.Resources.UI;
 using DORLATO.Dashboard.Resources.Client;
 using System.Windows.Threading;
+using Factory = DORLATO.DashBoard.Core.Factory;
 
 namespace DORLATO.Dashboard.Client.Helpers
 {

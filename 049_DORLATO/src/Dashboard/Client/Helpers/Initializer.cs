@@ -1,3 +1,7 @@
+using Utils = DORLATO.DashBoard.Core.Utils;
+using DiagnosticSwitches = DORLATO.Dashboard.Client.Common.DiagnosticSwitches;
+using CompositeDeviceIdentifier = DORLATO.DashBoard.Core.BusinessEntities.CompositeDeviceIdentifier;
+using ListsFactory = DORLATO.Dashboard.Client.Factories.ListsFactory;
 using System;
 using System.IO;
 using System.Linq;
@@ -27,6 +31,7 @@ using DORLATO.Dashboard.UI.BusinessEntities;
 using DORLATO.Dashboard.UI.Helpers;
 using DORLATO.Dashboard.UI.Windows;
 using DORLATO.SimEap.AuthLibrary;
+using Factory = DORLATO.DashBoard.Core.Factory;
 
 namespace DORLATO.Dashboard.Client.Helpers
 {
@@ -418,9 +423,15 @@ namespace DORLATO.Dashboard.Client.Helpers
             services.DevicesService.DriversPath = GetDriversPath();
         }
 
+        /// <summary>
+        /// The drivers stand beside the exe: the entry assembly's folder, which App also keeps as
+        /// MainAssemblyDirectory (read here without App, the WPF application class, so that this
+        /// part of the start runs without WPF).
+        /// </summary>
         private static string GetDriversPath()
         {
-            return Utils.CombinePaths(App.MainAssemblyDirectory, Client.Properties.GlobalSettings.Default.DriversPath);
+            string mainAssemblyDirectory = Path.GetDirectoryName(Assembly.GetEntryAssembly().Location);
+            return Utils.CombinePaths(mainAssemblyDirectory, Client.Properties.GlobalSettings.Default.DriversPath);
         }
 
         public static void RegisterSerializers()

@@ -1,6 +1,7 @@
+using DORLATO.Dashboard.Client.Common;
+using DORLATO.Dashboard.Client.Interfaces;
 using System;
 using DORLATO.Dashboard.Client.Controls;
-using DORLATO.Dashboard.Client.Interfaces;
 using DORLATO.Dashboard.Client.Views.FullView;
 using DORLATO.Dashboard.Client.Views.LightView;
 using DORLATO.Dashboard.Client.Windows;
@@ -142,10 +143,10 @@ namespace DORLATO.Dashboard.Client.Helpers
         {
             switch (viewMode)
             {
-                case ViewMode.LightWindow:
+                case ViewMode.Light:
                     return new Views.LightView.View();
 
-                case ViewMode.MainWindow:
+                case ViewMode.Full:
                 // Unknown modes fall back to the full view.
                 default:
                     return new Views.FullView.View();

@@ -2,9 +2,7 @@ using System.ServiceModel;
 using System.ServiceModel.Description;
 using System.Windows;
 using DORLATO.Dashboard.Core.Interfaces;
-using DORLATO.Dashboard.Core.Services;
 using DORLATO.Dashboard.Interop;
-using DORLATO.Dashboard.Interop.Helpers;
 using DORLATO.Dashboard.Service.Helper;
 
 namespace DORLATO.Dashboard.Client.Helpers

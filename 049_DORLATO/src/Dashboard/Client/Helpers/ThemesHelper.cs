@@ -64,7 +64,7 @@ namespace DORLATO.Dashboard.Client.Helpers
             }
             catch (Exception ex)
             {                
-                TraceWriter.WriteException(TraceWriterLevel.Errors, DiagnosticSwitches.Gui, ex);
+                TraceWriter.WriteException(TraceWriterLevel.Error, DiagnosticSwitches.Gui, ex);
             }            
         }
 

@@ -5,9 +5,9 @@ using DORLATO.Dashboard.Client.Properties;
 using DORLATO.Dashboard.Core.BusinessEntities;
 using DORLATO.Dashboard.Core.BusinessEntities.Installation;
 using DORLATO.Dashboard.Core.Common;
-using DORLATO.Dashboard.Core.Factory;
 using DORLATO.Dashboard.Core.Interfaces;
 using DORLATO.Dashboard.Resources.Client;
+using Factory = DORLATO.DashBoard.Core.Factory;
 
 namespace DORLATO.Dashboard.Client.PrerequistesVerifier
 {

@@ -1,3 +1,7 @@
+using WifiConnection = DORLATO.DashBoard.Core.BusinessEntities.WifiConnection;
+using Adapter = DORLATO.DashBoard.Core.BusinessEntities.Adapter;
+using ConnectionState = DORLATO.DashBoard.Core.BusinessEntities.ConnectionState;
+using DORLATO.DashBoard.Core.EventArguments;
 using System;
 using System.Linq;
 using System.Net.NetworkInformation;
@@ -7,16 +11,14 @@ using DORLATO.Dashboard.Core;
 using DORLATO.Dashboard.Core.BusinessEntities;
 using DORLATO.Dashboard.Core.BusinessEntities.Collections;
 using DORLATO.Dashboard.Core.EventArguments;
-using Code = DORLATO.Dashboard.Core.StatusCode;
 using DORLATO.Dashboard.Core.Interfaces;
 using DORLATO.Dashboard.Core.Common;
 using DORLATO.Dashboard.ClientCommands;
 using Properties = DORLATO.Dashboard.Client.Properties;
 using DORLATO.Dashboard.Resources.Client;
 using DORLATO.Dashboard.Resources.UI;
-using DORLATO.Dashboard.UI.Design;
 using DORLATO.Dashboard.Client.Common;
-using DORLATO.Dashboard.Helpers.Specific.Adapters;
+using Factory = DORLATO.DashBoard.Core.Factory;
 
 namespace DORLATO.Dashboard.Client.ViewModel
 {
@@ -688,7 +690,7 @@ namespace DORLATO.Dashboard.Client.ViewModel
         {
             // A wifi dongle counts as disconnected when the active wifi connection is not a
             // dongle, because its adapter stays present either way.
-            return CompositeDeviceHelper.IsWifiDongle(dongle) &&
+            return IsWifiDongle(dongle) &&
                    !WifiViewModel.IsWifiConnectionADongle();
         }
 
@@ -733,7 +735,7 @@ namespace DORLATO.Dashboard.Client.ViewModel
             // Wifi dongles keep their adapter when disconnected
             // Cellular dongles are reported as wifi dongles if detected as ready-boost
             // Hence we check whether the dongle has been disconnected or not
-            return dongle.NetworkInformation.ConnectionState == ConnectionState.Connecting || CompositeDeviceHelper.IsWifiDongle(dongle);
+            return dongle.NetworkInformation.ConnectionState == ConnectionState.Connecting || IsWifiDongle(dongle);
         }
 
         #endregion

@@ -1,6 +1,6 @@
+using DORLATO.Dashboard.Client.Interfaces;
 using DORLATO.Dashboard.Core.BusinessEntities;
 using DORLATO.Dashboard.Client.BusinessEntities;
-using DORLATO.Dashboard.Client.Interfaces;
 using DORLATO.Dashboard.Client.Properties;
 
 namespace DORLATO.Dashboard.Client.ViewModel

@@ -1,3 +1,6 @@
+using ConnectionState = DORLATO.Dashboard.Core.BusinessEntities.ConnectionState;
+using DORLATO.DashBoard.Core.BusinessEntities;
+using DORLATO.DashBoard.Core.EventArguments;
 using System;
 using System.Windows.Input;
 
@@ -159,7 +162,7 @@ namespace DORLATO.Dashboard.Client.ViewModel
 			if (IsConnected())
 			{
 				MainConnectionType? vpnTraffic = GetTrafficConnectionType();
-				TraceWriter.WriteFormattedLine(TraceWriterLevel.Verbose, DORLATO.Dashboard.Core.Common.DiagnosticSwitches.Vpn, "VPN traffic is over {0}", vpnTraffic);
+				TraceWriter.WriteFormattedLine(TraceWriterLevel.Verbose, DiagnosticSwitches.Vpn, "VPN traffic is over {0}", vpnTraffic);
 				// Without a known traffic type, the VPN is disconnected anyway rather than left
 				// running over a link that may be going away.
 				if (!vpnTraffic.HasValue || IsSameTraffic(e.Element, vpnTraffic.Value))
@@ -175,7 +178,7 @@ namespace DORLATO.Dashboard.Client.ViewModel
 			// knows nothing was handled.
 			if (WifiViewModel.IsWifiConnectionADongle())
 			{
-				TraceWriter.WriteLine(TraceWriterLevel.Error, DORLATO.Dashboard.Core.Common.DiagnosticSwitches.Vpn, "Current WiFi connection is considered as a Web Trotter, so captive portal event is ignored");
+				TraceWriter.WriteLine(TraceWriterLevel.Error, DiagnosticSwitches.Vpn, "Current WiFi connection is considered as a Web Trotter, so captive portal event is ignored");
 				e.Cancel = true;
 			}
 			else

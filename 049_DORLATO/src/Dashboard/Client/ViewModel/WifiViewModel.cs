@@ -1,5 +1,10 @@
 namespace DORLATO.Dashboard.Client.ViewModel
 {
+    using ConnectionState = DORLATO.DashBoard.Core.BusinessEntities.ConnectionState;
+    using WifiInfo = DORLATO.DashBoard.Core.BusinessEntities.WifiInfo;
+    using ProfileType = DORLATO.DashBoard.Core.BusinessEntities.ProfileType;
+    using WifiConnection = DORLATO.DashBoard.Core.BusinessEntities.WifiConnection;
+    using DORLATO.DashBoard.Core.EventArguments;
     using DORLATO.Dashboard.Client;
     using DORLATO.Dashboard.Client.Common;
     using DORLATO.Dashboard.Client.Properties;
@@ -180,7 +185,7 @@ namespace DORLATO.Dashboard.Client.ViewModel
         {
             // Order matters: a connection that is up but still authenticating is authenticated,
             // not disconnected.
-            if (wifiInfo.NetworkConnectionState == ConnectionState.Disconnected)
+            if (wifiInfo.ConnectionState == ConnectionState.Disconnected)
             {
                 Connect(wifiInfo);
             }

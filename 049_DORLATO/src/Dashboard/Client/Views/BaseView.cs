@@ -1,15 +1,15 @@
-using DORLATO.Dashboard.Client.Controls.SmsControls;
 using DORLATO.Dashboard.Client.Interfaces;
+using DORLATO.Dashboard.Client.Controls.SmsControls;
 using DORLATO.Dashboard.Core;
 using DORLATO.Dashboard.Core.BusinessEntities;
 using DORLATO.Dashboard.Core.BusinessEntities.Collections;
 using DORLATO.Dashboard.Core.BusinessEntities.ServicesBar;
 using DORLATO.Dashboard.Core.Interfaces;
-using DORLATO.Dashboard.Service.Enums;
 using DORLATO.Dashboard.Settings.ApplicationScope;
 using DORLATO.Dashboard.UI.Controls;
 using System;
 using System.Windows;
+using Factory = DORLATO.DashBoard.Core.Factory;
 
 namespace DORLATO.Dashboard.Client.Views
 {

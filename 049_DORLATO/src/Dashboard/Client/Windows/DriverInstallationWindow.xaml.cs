@@ -1,9 +1,10 @@
+using DiagnosticSwitches = DORLATO.Dashboard.Client.Common.DiagnosticSwitches;
+using DORLATO.DashBoard.Core.BusinessEntities;
+using DORLATO.DashBoard.Core.EventArguments;
 using System;
 using System.Collections.Generic;
 using System.Windows;
 using DORLATO.Dashboard.Client.Common;
-using DORLATO.Dashboard.Client.Windows.Commands.MainMenu;
-using DORLATO.Dashboard.Client.Windows.Commands.MessageZone;
 using DORLATO.Dashboard.Core;
 using DORLATO.Dashboard.Core.BusinessEntities;
 using DORLATO.Dashboard.Core.BusinessEntities.Installation;
@@ -13,6 +14,7 @@ using DORLATO.Dashboard.Core.Interfaces;
 using DORLATO.Dashboard.Resources.Client;
 using DORLATO.Dashboard.UI.Windows;
 using DORLATO.Dashboard.Library;
+using Factory = DORLATO.DashBoard.Core.Factory;
 
 namespace DORLATO.Dashboard.Client.Windows
 {

@@ -8,7 +8,6 @@ using DORLATO.Dashboard.Core.Helpers;
 using DORLATO.Dashboard.Core.Interfaces;
 using DORLATO.Dashboard.Resources.Client;
 using DORLATO.Dashboard.Settings;
-using DORLATO.Dashboard.Settings.BusinessEntities;
 using DORLATO.Dashboard.UI.Controls;
 
 namespace DORLATO.Dashboard.Client.Windows

@@ -4,7 +4,6 @@ using System.Windows.Input;
 using DORLATO.Dashboard.Core.BusinessEntities;
 using DORLATO.Dashboard.Core.Interfaces;
 using DORLATO.Dashboard.UI;
-using DORLATO.Dashboard.Library.DashBoard.Protocols.SimCard;
 namespace DORLATO.Dashboard.Client.Windows
 {
     public partial class SmsWindow : SimWindow

@@ -6,8 +6,6 @@ using DORLATO.Dashboard.UI;
 
 using DORLATO.Dashboard.Core;
 using DORLATO.Dashboard.Core.Interfaces;
-using DORLATO.Dashboard.Library.DashBoard.Protocols;
-using DORLATO.Dashboard.Library.DashBoard.Protocols.SimCard;
 
 namespace DORLATO.Dashboard.Client.Windows
 {

@@ -3,6 +3,7 @@ using System.Windows.Input;
 using DORLATO.Dashboard.Core;
 using DORLATO.Dashboard.Core.Common;
 using DORLATO.Dashboard.Core.Interfaces;
+using Factory = DORLATO.DashBoard.Core.Factory;
 
 namespace DORLATO.Dashboard.Client.WpfExtensions
 {

@@ -10,5 +10,8 @@ namespace DORLATO.Dashboard.Core.BusinessEntities.ServicesBar
         ManageVpn,
         Show,
         ShowSmsInbox = Show,
+        // The names the services-bar command converter uses.
+        Link = Navigate,
+        Vpn = ManageVpn,
     }
 }

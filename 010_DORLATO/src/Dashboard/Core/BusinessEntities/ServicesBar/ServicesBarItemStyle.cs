@@ -33,6 +33,8 @@ namespace DORLATO.Dashboard.Core.BusinessEntities.ServicesBar
         Credit = Balance,
         Find = Hotspots,
         ServicesTV = TV,
-        VpnConnection = Vpn
+        VpnConnection = Vpn,
+        // The style of a link the user adds in the services-bar editor.
+        Normal = Navigation
     }
 }

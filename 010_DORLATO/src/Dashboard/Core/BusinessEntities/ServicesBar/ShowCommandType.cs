@@ -9,6 +9,16 @@ namespace DORLATO.Dashboard.Core.BusinessEntities.ServicesBar
         WriteSms,
         Balance,
         Settings,
-        Vpn
+        Vpn,
+        // Pages that the Light view opens in their own window.
+        BandSelection,
+        DataUsage,
+
+        // The names that the Full and Light views use.
+        Inbox = SmsInbox,
+        SmsWrite = WriteSms,
+        Solde = Balance,
+        Configuration = Settings,
+        VpnConnect = Vpn
     }
 }

@@ -6,6 +6,7 @@ using DORLATO.Dashboard.Core.Common;
 using DORLATO.Dashboard.Core.BusinessEntities.Collections;
 using System.Collections.Specialized;
 using System.ComponentModel;
+using Factory = DORLATO.DashBoard.Core.Factory;
 
 namespace DORLATO.Dashboard.Client.BusinessEntities.SmsControlView
 {
@@ -53,7 +54,7 @@ namespace DORLATO.Dashboard.Client.BusinessEntities.SmsControlView
 
         private void Add(ISmsGroup smsGroup)
         {
-            smsGroup.SmsCollection.CollectionChanged += new NotifyCollectionChangedEventHandler(SmsChatView_CollectionChanged);
+            ((INotifyCollectionChanged)smsGroup.SmsCollection).CollectionChanged += new NotifyCollectionChangedEventHandler(SmsChatView_CollectionChanged);
             smsGroup.SmsCollection.ForEach(Add);
         }
 

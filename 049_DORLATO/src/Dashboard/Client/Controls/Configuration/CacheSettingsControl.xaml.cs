@@ -1,7 +1,6 @@
 using DORLATO.Dashboard.Client.Common;
 using DORLATO.Dashboard.Core.Interfaces;
 using DORLATO.Dashboard.Resources.Client;
-using DORLATO.Dashboard.UI.Common.Helpers;
 using DORLATO.Dashboard.UI.Controls;
 using System.Windows;
 using System.Windows.Controls;

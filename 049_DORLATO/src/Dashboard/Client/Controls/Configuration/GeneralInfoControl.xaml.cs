@@ -1,17 +1,8 @@
-using DORLATO.Dashboard.Client.ApplicationServices.Common;
-using DORLATO.Dashboard.Client.ApplicationServices.Helpers;
 using DORLATO.Dashboard.Client.Common;
-using DORLATO.Dashboard.Client.Controls.Account;
 using DORLATO.Dashboard.Core.BusinessEntities;
 using DORLATO.Dashboard.Core.Interfaces;
-using DORLATO.Dashboard.CoreUI.ViewModel;
-using DORLATO.Dashboard.Mixed.Library.ApplicationServices.Common;
-using DORLATO.Dashboard.Resources.Application;
 using DORLATO.Dashboard.Resources.Client;
-using DORLATO.Dashboard.Settings.Client;
 using DORLATO.Dashboard.UI.Common;
-using DORLATO.Dashboard.UI.Common.Converters;
-using DORLATO.Dashboard.UI.Common.Helpers;
 using DORLATO.Dashboard.UI.Controls;
 using System.Windows;
 using System.Windows.Controls;

@@ -1,10 +1,9 @@
-using DORLATO.Dashboard.Client.Common;
 using DORLATO.Dashboard.Client.Interfaces;
+using DORLATO.Dashboard.Client.Common;
 using DORLATO.Dashboard.Client.ViewModel;
 using DORLATO.Dashboard.Core;
 using DORLATO.Dashboard.Core.BusinessEntities;
 using DORLATO.Dashboard.Core.Common;
-using DORLATO.Dashboard.Core.Factory;
 using DORLATO.Dashboard.Core.Interfaces;
 using DORLATO.Dashboard.UI.Controls;
 using System.Windows;
@@ -13,10 +12,10 @@ using System.Windows.Controls.Primitives;
 using System.Windows.Data;
 using System.Windows.Input;
 using DORLATO.Dashboard.CoreUI;
-using DORLATO.Dashboard.Resources.Common;
 using DORLATO.Dashboard.Resources.Interop;
 using DORLATO.Dashboard.Resources.Client;
 using DORLATO.Dashboard.Client.Properties;
+using Factory = DORLATO.DashBoard.Core.Factory;
 
 namespace DORLATO.Dashboard.Client.Controls.Configuration
 {

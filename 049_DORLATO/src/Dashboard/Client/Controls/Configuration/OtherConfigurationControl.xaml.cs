@@ -2,8 +2,6 @@ namespace DORLATO.Dashboard.Client.Controls.Configuration
 {
     using DORLATO.Dashboard.Core.BusinessEntities;
     using DORLATO.Dashboard.Core.Interfaces;
-    using DORLATO.Dashboard.Extensions;
-    using DORLATO.Dashboard.Library.PluginManagement;
     using DORLATO.Dashboard.UI.Controls;
     using System.Windows;
 

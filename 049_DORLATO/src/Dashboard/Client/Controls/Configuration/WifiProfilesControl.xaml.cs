@@ -1,3 +1,4 @@
+using ProfileType = DORLATO.DashBoard.Core.BusinessEntities.ProfileType;
 using System;
 using System.Windows.Input;
 using DORLATO.Dashboard.Core.BusinessEntities;

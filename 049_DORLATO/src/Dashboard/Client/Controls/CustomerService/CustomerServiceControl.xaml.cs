@@ -4,7 +4,6 @@ namespace DORLATO.Dashboard.Client.Controls.CustomerService
     using System.Windows.Controls;
     using DORLATO.Dashboard.Client.Interfaces;
     using DORLATO.Dashboard.Core.Interfaces;
-    using DORLATO.Dashboard.Extensions;
     using DORLATO.Dashboard.Resources;
     using DORLATO.Dashboard.UI.Controls;
 

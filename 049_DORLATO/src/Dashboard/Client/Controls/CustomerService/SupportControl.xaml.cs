@@ -5,12 +5,11 @@ using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Input;
 using DORLATO.Dashboard.Client.Common;
-using DORLATO.Dashboard.Client.Controls.CustomerService.Common;
-using DORLATO.Dashboard.Client.Controls.Profiles.Common;
 using DORLATO.Dashboard.Core;
 using DORLATO.Dashboard.Core.BusinessEntities;
 using DORLATO.Dashboard.Core.Interfaces;
 using DORLATO.Dashboard.Resources.Client;
+using Factory = DORLATO.DashBoard.Core.Factory;
 
 namespace DORLATO.Dashboard.Client.Controls.CustomerService
 {

@@ -1,13 +1,10 @@
 using System.Windows;
 using System.Windows.Controls;
-using DORLATO.Dashboard.Client.Commands;
 using DORLATO.Dashboard.Client.Windows;
 using DORLATO.Dashboard.Core.Interfaces;
 using DORLATO.Dashboard.Core;
 using DORLATO.Dashboard.Core.Common;
-using DORLATO.Dashboard.Core.Common.Logging;
 using DORLATO.Dashboard.Core.BusinessEntities;
-using DORLATO.Dashboard.Client.Commands.SmsCommands;
 using DORLATO.Dashboard.Settings;
 using DORLATO.Dashboard.Client.Common;
 

@@ -3,15 +3,10 @@ using System.Collections.Generic;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Input;
-using DORLATO.Dashboard.Client.BusinessEntities.Sms;
 using DORLATO.Dashboard.Client.BusinessEntities.SmsControlView;
-using DORLATO.Dashboard.Client.Controls.SmsControls.Editor;
-using DORLATO.Dashboard.Client.Helpers.Specific;
 using DORLATO.Dashboard.ClientCommands;
 using DORLATO.Dashboard.Core.BusinessEntities;
 using DORLATO.Dashboard.Core.Interfaces;
-using DORLATO.Dashboard.Core.Enums.SmsEnums;
-using DORLATO.Dashboard.Core.Enums;
 
 namespace DORLATO.Dashboard.Client.Controls.SmsControls
 {

@@ -1,3 +1,4 @@
+using DORLATO.Dashboard.Client.Common;
 using System;
 using System.Text.RegularExpressions;
 using System.Threading;

@@ -1,3 +1,6 @@
+using RasException = DORLATO.Dashboard.Core.Exceptions.RasException;
+using DORLATO.DashBoard.Core.EventArguments;
+using DORLATO.DashBoard.Core.Exceptions;
 using DORLATO.Dashboard.Client.Common;
 using DORLATO.Dashboard.Client.Properties;
 using DORLATO.Dashboard.Core.BusinessEntities;

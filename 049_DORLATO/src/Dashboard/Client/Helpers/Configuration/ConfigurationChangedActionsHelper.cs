@@ -1,5 +1,4 @@
 using DORLATO.Dashboard.Client.Common;
-using DORLATO.Dashboard.Client.Notification.Popups;
 using DORLATO.Dashboard.Client.Properties;
 using DORLATO.Dashboard.Core;
 using DORLATO.Dashboard.Core.BusinessEntities;

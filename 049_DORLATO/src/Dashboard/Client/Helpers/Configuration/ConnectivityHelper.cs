@@ -1,8 +1,9 @@
+using SimContext = DORLATO.Dashboard.Core.BusinessEntities.SimContext;
+using DORLATO.DashBoard.Core.BusinessEntities;
 using DORLATO.Dashboard.Client.Common;
 using DORLATO.Dashboard.Core.BusinessEntities;
 using DORLATO.Dashboard.Core.Common;
 using DORLATO.Dashboard.Core.Interfaces;
-using DORLATO.Dashboard.Interop.SimHelpers;
 using DORLATO.Dashboard.Resources.Client;
 using System.Collections.Generic;
 

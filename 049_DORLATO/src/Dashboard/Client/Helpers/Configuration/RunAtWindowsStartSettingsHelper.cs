@@ -1,6 +1,7 @@
 using System;
 using DORLATO.Dashboard.Client.Properties;
 using DORLATO.Dashboard.Core;
+using Factory = DORLATO.DashBoard.Core.Factory;
 
 namespace DORLATO.Dashboard.Client.Helpers.Configuration
 {

@@ -1,8 +1,8 @@
+using DORLATO.Dashboard.Client.Interfaces;
 using System;
 using System.Globalization;
 using DORLATO.Dashboard.Client.BusinessEntities;
 using DORLATO.Dashboard.Client.Common;
-using DORLATO.Dashboard.Client.Interfaces;
 using DORLATO.Dashboard.Client.Properties;
 using DORLATO.Dashboard.Core;
 using DORLATO.Dashboard.Core.BusinessEntities;
@@ -11,6 +11,7 @@ using DORLATO.Dashboard.Resources.Client;
 using DORLATO.Dashboard.Settings.ApplicationScope;
 using DORLATO.Dashboard.Settings.Helpers;
 using DORLATO.Dashboard.Settings.UserScope;
+using Factory = DORLATO.DashBoard.Core.Factory;
 
 namespace DORLATO.Dashboard.Client.Helpers.Configuration
 {

@@ -1,3 +1,4 @@
+using DeviceType = DORLATO.DashBoard.Core.BusinessEntities.DeviceType;
 using System;
 using DORLATO.Dashboard.Client.Common;
 using DORLATO.Dashboard.Core;

@@ -1,6 +1,6 @@
+using DORLATO.Dashboard.Client.Interfaces;
 using System.Windows;
 using System.Windows.Input;
-using DORLATO.Dashboard.Client.Interfaces;
 using DORLATO.Dashboard.Core;
 using DORLATO.Dashboard.Core.BusinessEntities;
 using DORLATO.Dashboard.Core.BusinessEntities.ServicesBar;

@@ -1,3 +1,4 @@
+using DORLATO.DashBoard.Core.BusinessEntities;
 using System.Xml.Serialization;
 using System.Collections.Generic;
 using DORLATO.Dashboard.Core.BusinessEntities;

@@ -1,3 +1,4 @@
+using DORLATO.DashBoard.Core.BusinessEntities;
 using DORLATO.Dashboard.Core.BusinessEntities;
 using DORLATO.Dashboard.Settings.ApplicationScope;
 

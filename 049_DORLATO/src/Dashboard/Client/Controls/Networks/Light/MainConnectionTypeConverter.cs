@@ -1,8 +1,10 @@
+using DORLATO.DashBoard.Core.BusinessEntities;
 using System.Windows.Controls;
 
 using DORLATO.Dashboard.Core.BusinessEntities;
 using DORLATO.Dashboard.Settings.ApplicationScope;
 using DORLATO.Dashboard.UI.Controls;
+using DORLATO.Dashboard.Client.Controls.Networks;
 
 using Control = System.Windows.Controls.Control;
 

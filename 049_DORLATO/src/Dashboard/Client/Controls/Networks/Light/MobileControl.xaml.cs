@@ -3,6 +3,7 @@ using System.Windows;
 using DORLATO.Dashboard.Core;
 using DORLATO.Dashboard.Core.Interfaces;
 using DORLATO.Dashboard.UI.Controls;
+using Factory = DORLATO.DashBoard.Core.Factory;
 
 namespace DORLATO.Dashboard.Client.Controls.Networks.Light
 {

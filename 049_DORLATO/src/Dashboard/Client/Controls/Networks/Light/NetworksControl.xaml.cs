@@ -1,3 +1,4 @@
+using DORLATO.DashBoard.Core.BusinessEntities;
 using System;
 using System.Collections;
 using System.Collections.Generic;

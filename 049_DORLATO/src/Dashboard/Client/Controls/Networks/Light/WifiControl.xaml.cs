@@ -5,6 +5,7 @@ using DORLATO.Dashboard.Core;
 using DORLATO.Dashboard.Core.Common;
 using DORLATO.Dashboard.Core.Interfaces;
 using DORLATO.Dashboard.UI.Controls;
+using Factory = DORLATO.DashBoard.Core.Factory;
 
 namespace DORLATO.Dashboard.Client.Controls.Networks.Light
 {

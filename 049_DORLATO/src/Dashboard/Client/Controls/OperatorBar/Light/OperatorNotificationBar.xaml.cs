@@ -1,8 +1,6 @@
 using System.Windows;
 using System.Windows.Controls;
-using DORLATO.Dashboard.Client.Controls.OperatorBar.Light.ViewModels;
 using DORLATO.Dashboard.Client.Helpers;
-using DORLATO.Dashboard.Core.BusinessEntities.OperatorBar;
 using DORLATO.Dashboard.Core.Interfaces;
 using DORLATO.Dashboard.UI.Controls;
 

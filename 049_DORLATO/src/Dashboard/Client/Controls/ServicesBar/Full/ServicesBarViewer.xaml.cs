@@ -3,16 +3,10 @@
 using System.Collections.Generic;
 using System.Windows;
 using System.Windows.Controls;
-using DORLATO.Dashboard.Core.Api.Remoting.Session.EventArguments;
 using DORLATO.Dashboard.Core.BusinessEntities.ServicesBar;
 using DORLATO.Dashboard.Core.Interfaces;
 using DORLATO.Dashboard.CoreUI.Helpers;
-using DORLATO.Dashboard.CoreUI.UIMessages;
-using DORLATO.Dashboard.CoreUI.UIMessages.Commands;
-using DORLATO.Dashboard.CoreUI.UIMessages.Commands.Args;
-using DORLATO.Dashboard.FxExtensions.Lang;
 using DORLATO.Dashboard.Resources;
-using DORLATO.Dashboard.UI.UXControls;
 
 #endregion using
 

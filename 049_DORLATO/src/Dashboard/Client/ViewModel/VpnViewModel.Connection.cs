@@ -1,0 +1,13 @@
+namespace DORLATO.Dashboard.Client.ViewModel
+{
+    internal partial class VpnViewModel
+    {
+        /// <summary>
+        /// Connects the current VPN profile in the background.
+        /// </summary>
+        private void ConnectCurrentAsync()
+        {
+            TaskManager.ExecuteBackground(VpnService.ConnectCurrent);
+        }
+    }
+}
