@@ -123,25 +123,33 @@ namespace DORLATO.Dashboard.Plugins.Mobile.Generic.CommandsHelpers
         }
 
         /// <summary>
-        /// Null for a device without a port for AT commands or of another vendor or path; else one
-        /// point for each of the vendor and the path that the helper names, so that the helper of
-        /// a particular modem comes before the generic one.
+        /// Null for a device that the helper does not support; else one point for each of the
+        /// vendor and the path that the helper names, so that the helper of a particular modem
+        /// comes before the generic one.
         /// </summary>
         public virtual int? GetSupportMetric(CompositeDevice device)
         {
-            if (device == null || device.SelectedPort == null)
-            {
-                return null;
-            }
-            if (!string.IsNullOrEmpty(VendorId) && !string.Equals(VendorId, device.VendorId, StringComparison.OrdinalIgnoreCase))
-            {
-                return null;
-            }
-            if (!string.IsNullOrEmpty(DevicePath) && (device.DevicePath == null || device.DevicePath.IndexOf(DevicePath, StringComparison.OrdinalIgnoreCase) < 0))
+            if (!IsValidDevice(device))
             {
                 return null;
             }
             return (string.IsNullOrEmpty(VendorId) ? 0 : 1) + (string.IsNullOrEmpty(DevicePath) ? 0 : 1);
+        }
+
+        /// <summary>
+        /// A device with a port for AT commands, of the vendor and path that the helper names.
+        /// </summary>
+        protected virtual bool IsValidDevice(CompositeDevice device)
+        {
+            if (device == null || device.SelectedPort == null)
+            {
+                return false;
+            }
+            if (!string.IsNullOrEmpty(VendorId) && !string.Equals(VendorId, device.VendorId, StringComparison.OrdinalIgnoreCase))
+            {
+                return false;
+            }
+            return string.IsNullOrEmpty(DevicePath) || (device.DevicePath != null && device.DevicePath.IndexOf(DevicePath, StringComparison.OrdinalIgnoreCase) >= 0);
         }
 
         public ActionStatus AcquirePort(string portName)
