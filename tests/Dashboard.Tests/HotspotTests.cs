@@ -46,6 +46,7 @@ namespace Dashboard.Tests
             Factory.Instance.AllUsersConfigurationPath = directory;
             Factory.Instance.Lists = new DORLATO.Dashboard.Core.ListsFactory();
             Factory.Instance.SpecificHelpers = new DORLATO.Dashboard.Helpers.Specific.SpecificHelpersFactory();
+            // The helpers the client's HelpersFactory hands out, as the Library and Interop write them.
             Factory.Instance.Helpers = new Fake(typeof(IHelpersFactory))
                 .On("CreateTaskManager", a => new TaskManager(null))
                 .On("CreateWebHelper", a => new WebHelper())

@@ -39,6 +39,11 @@ namespace Dashboard.Tests
             Factory.Instance.AllUsersConfigurationPath = _directory;
             Factory.Instance.Lists = new ListsFactory();
             Factory.Instance.SpecificHelpers = new DORLATO.Dashboard.Helpers.Specific.SpecificHelpersFactory();
+            if (Factory.Instance.CoreUI == null)
+            {
+                // The VPN plug-ins of the folder register their texts with it when first loaded.
+                Factory.Instance.CoreUI = new DORLATO.Dashboard.CoreUI.CoreUIFactory();
+            }
             Factory.Instance.Helpers = new Fake<IHelpersFactory>()
                 .On("CreateLockHelper", a => new LockHelper())
                 .On("CreateTaskManager", a => new TaskManager(null))

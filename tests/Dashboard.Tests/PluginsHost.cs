@@ -25,17 +25,13 @@ namespace Dashboard.Tests
         private static extern void mono_dllmap_insert(IntPtr assembly, string dll, string func, string tdll, string tfunc);
 
         /// <summary>
-        /// What the plug-ins of the folder need before they load: the loader loads them from their
-        /// bytes, so Mono reads no dll.config beside them (the mappings of RalroNex's dll.config are
-        /// registered for the process), and the VPN plug-ins register their resources with the UI
-        /// culture helper when their types are first used.
+        /// The loader loads plug-ins from their bytes, so Mono reads no dll.config beside them: the
+        /// mappings of RalroNex's dll.config are registered for the process, before it loads.
         /// </summary>
         public static void Prepare()
         {
             foreach (var map in XDocument.Load(Path.Combine(Plugins, "DORLATO.Dashboard.Plugins.RalroNex.dll.config")).Descendants("dllmap"))
                 mono_dllmap_insert(IntPtr.Zero, (string)map.Attribute("dll"), null, Path.Combine(Plugins, (string)map.Attribute("target")), null);
-            if (Factory.Instance.CoreUI == null)
-                Factory.Instance.CoreUI = new DORLATO.Dashboard.CoreUI.CoreUIFactory();
         }
 
         /// <summary>
