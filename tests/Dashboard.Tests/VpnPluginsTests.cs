@@ -29,6 +29,7 @@ namespace Dashboard.Tests
     public class VpnPluginsTests : IDisposable
     {
         private const string CiscoKey = @"SOFTWARE\Cisco Systems\VPN Client";
+        private const string JuniperKey = @"SOFTWARE\Juniper Networks";
 
         private static readonly string PluginsDirectory = Path.GetFullPath(Path.Combine(
             Path.GetDirectoryName(typeof(VpnPluginsTests).Assembly.Location), "..", "..", "..", "..", "out", "app", "Plugins"));
@@ -38,6 +39,7 @@ namespace Dashboard.Tests
         private readonly string _oldProgramFiles;
         private readonly VpnManager _vpn;
         private readonly List<ActionStatus> _connectionFailures = new List<ActionStatus>();
+        private string _typedPassword = "secret";
 
         public VpnPluginsTests()
         {
@@ -63,6 +65,12 @@ namespace Dashboard.Tests
                 .On("CreateRegistryHelper", a => new RegistryHelper((RegistryView)a[0]))
                 .On("CreateDeviceHelper", a => new Fake<IDevicesHelper>().Object)
                 .Object;
+            // The password window the Juniper client asks: the test's answer, or cancelled when null.
+            Factory.Instance.WindowsFactory = new Fake<IWindowsFactory>()
+                .On("CreatePasswordWindow", a => new Fake<IPasswordWindow>()
+                    .On("ShowModal", b => _typedPassword != null)
+                    .On("get_Password", b => _typedPassword).Object)
+                .Object;
             Factory.Instance.Library = new Fake<ILibraryFactory>()
                 .On("CreatePluginsListener<VpnType>", a => new Fake<IPluginsListener<VpnType>>().Object)
                 .Object;
@@ -81,6 +89,7 @@ namespace Dashboard.Tests
             }
             Environment.SetEnvironmentVariable("ProgramFiles", _oldProgramFiles);
             Registry.LocalMachine.DeleteSubKeyTree(CiscoKey, false);
+            Registry.LocalMachine.DeleteSubKeyTree(JuniperKey, false);
             // VpnManager keeps the selected profile's key in the user settings.
             LibrarySettings.Default.VpnProfile = null;
             LibrarySettings.Default.Save();
@@ -174,7 +183,77 @@ namespace Dashboard.Tests
             Assert.Empty(_connectionFailures);
         }
 
+        [Fact]
+        public void JuniperProfileConnectsTheSelectedInstallWithThePasswordAskedAndDisconnects()
+        {
+            string client = InstallJuniper();
+            IVpnClient juniper = AddClient("DORLATO.Dashboard.Plugins.Vpn.Juniper.dll", "JuniperVpnPlugin");
+            juniper.Initialize();
+            string installPath = ((IList<string>)((dynamic)juniper).InstallPaths).Single();
+            Assert.Equal(Path.GetDirectoryName(client), installPath);
+            dynamic profile = AddProfile(juniper, "Office", p =>
+            {
+                p.Url = "https://127.0.0.1:8443/";
+                p.UserName = "alice";
+                p.Realm = "Users";
+                p.SelectedClient = installPath;
+            });
+            Assert.True(_vpn.TrySelectProfile(juniper, (IVpnProfile)profile));
+
+            _vpn.ConnectCurrent();
+            Assert.Equal(new[] { "-url https://127.0.0.1:8443/ -c -u alice -p secret -r Users" }, WaitForArguments(client, 1));
+            _vpn.DisconnectCurrent();
+            Assert.Equal("-stop", WaitForArguments(client, 2)[1]);
+            Assert.Empty(_connectionFailures);
+        }
+
+        [Fact]
+        public void JunosProfileConnectsWithItsAddressCredentialsAndRealmAndDisconnects()
+        {
+            string client = Install(Path.Combine("Juniper Networks", "Junos Pulse", "PulseLauncher.exe"));
+            IVpnClient junos = AddClient("DORLATO.Dashboard.Plugins.Vpn.Junos.dll", "JunosVpnPlugin");
+            dynamic profile = AddProfile(junos, "Office", p =>
+            {
+                p.LaunchInfo.Url = "https://127.0.0.1:8443/";
+                p.LaunchInfo.UserName = "alice";
+                p.LaunchInfo.Password = "secret";
+                p.LaunchInfo.Realm = "Users";
+            });
+            Assert.True(_vpn.TrySelectProfile(junos, (IVpnProfile)profile));
+
+            _vpn.ConnectCurrent();
+            Process tunnel = WaitForTunnel(client);
+            Assert.Equal("connect -url https://127.0.0.1:8443/ -u alice -p secret -r Users", File.ReadAllLines(client + ".args")[0]);
+
+            _vpn.DisconnectCurrent();
+            Assert.True(tunnel.WaitForExit(10000));
+            Assert.Equal("disconnect -url https://127.0.0.1:8443/", File.ReadAllLines(client + ".args")[1]);
+        }
+
         // --- Mistakes the code checks for -----------------------------------------------------
+
+        [Fact]
+        public void CancelledJuniperPasswordLaunchesNothing()
+        {
+            string client = InstallJuniper();
+            IVpnClient juniper = AddClient("DORLATO.Dashboard.Plugins.Vpn.Juniper.dll", "JuniperVpnPlugin");
+            juniper.Initialize();
+            string installPath = ((IList<string>)((dynamic)juniper).InstallPaths).Single();
+            dynamic profile = AddProfile(juniper, "Office", p =>
+            {
+                p.Url = "https://127.0.0.1:8443/";
+                p.UserName = "alice";
+                p.Realm = "Users";
+                p.SelectedClient = installPath;
+            });
+            Assert.True(_vpn.TrySelectProfile(juniper, (IVpnProfile)profile));
+            _typedPassword = null;
+
+            _vpn.ConnectCurrent();
+
+            Assert.Equal(ActionStatus.ConfigurationError, Assert.Single(_connectionFailures));
+            Assert.False(File.Exists(client + ".args"));
+        }
 
         [Fact]
         public void ProfileWithoutServerIsAConfigurationErrorAndLaunchesNothing()
@@ -246,6 +325,28 @@ namespace Dashboard.Tests
             File.Copy(Path.Combine(Path.GetDirectoryName(typeof(VpnPluginsTests).Assembly.Location), "vpnclient"), path);
             Process.Start("chmod", "+x \"" + path + "\"").WaitForExit();
             return path;
+        }
+
+        /// <summary>
+        /// The Juniper client, registered under HKLM as the plug-in looks for it.
+        /// </summary>
+        private string InstallJuniper()
+        {
+            string client = Install(Path.Combine("Juniper", "Network Connect", "nclauncher.exe"));
+            using (RegistryKey key = Registry.LocalMachine.CreateSubKey(JuniperKey + @"\Network Connect"))
+            {
+                key.SetValue("InstallPath", Path.GetDirectoryName(client));
+            }
+            return client;
+        }
+
+        private static string[] WaitForArguments(string client, int count)
+        {
+            for (int i = 0; i < 100 && (!File.Exists(client + ".args") || File.ReadAllLines(client + ".args").Length < count); i++)
+            {
+                Thread.Sleep(100);
+            }
+            return File.ReadAllLines(client + ".args");
         }
 
         private static Process WaitForTunnel(string client)
