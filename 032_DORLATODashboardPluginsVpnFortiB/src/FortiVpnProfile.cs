@@ -14,7 +14,7 @@ namespace DORLATO.Dashboard.Plugins.Vpn.Forti.BusinessEntities
     {
         private string _name;
         private Tunnel _currentTunnel;
-        private ConnectionState _state;
+        private ConnectionState _state = ConnectionState.Disconnected;
 
         public event EventHandler StateChanged;
 

@@ -270,6 +270,21 @@ namespace Dashboard.Tests
         }
 
         [Fact]
+        public void UnselectingAProfileThatIsNotConnectedLaunchesNoDisconnection()
+        {
+            string client = Install(Path.Combine("Fortinet", "FortiClient", "FortiSSLVPNclient.exe"));
+            IVpnClient forti = AddClient("DORLATO.Dashboard.Plugins.Vpn.Forti.dll", "SslFortiVpnPlugin");
+            dynamic profile = AddProfile(forti, "Office", p => p.LaunchInfo.Server = "127.0.0.1:10443");
+            Assert.True(_vpn.TrySelectProfile(forti, (IVpnProfile)profile));
+            Assert.Equal(ConnectionState.Disconnected, forti.State);
+
+            Assert.True(_vpn.TrySelectProfile(null, null));
+
+            Assert.Null(_vpn.Current);
+            Assert.False(File.Exists(client + ".args"));
+        }
+
+        [Fact]
         public void CiscoClientThatIsNotInstalledCannotBeInitialized()
         {
             IVpnClient cisco = AddClient("DORLATO.Dashboard.Plugins.Vpn.Cisco.dll", "CiscoVpnPlugin");

@@ -279,15 +279,13 @@ namespace DORLATO.Dashboard.Plugins.VpnClient.Clients
 			{
 				newProfile.StateChanged += this.Profile_StateChanged;
 			}
-			this.OnStateChanged();
+			this.OnPropertyChanged("State");
 		}
 
+		/// <summary>
+		/// The selected profile's state changes are the client's.
+		/// </summary>
 		private void Profile_StateChanged(object sender, EventArgs e)
-		{
-			this.OnStateChanged();
-		}
-
-		private void OnStateChanged()
 		{
 			this.OnPropertyChanged("State");
 			EventHandler handler = this.StateChanged;

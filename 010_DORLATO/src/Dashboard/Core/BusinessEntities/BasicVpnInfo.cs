@@ -14,7 +14,7 @@ namespace DORLATO.Dashboard.Core.BusinessEntities
     {
         private string _name;
         private DeviceInfo _device;
-        private ConnectionState _state;
+        private ConnectionState _state = ConnectionState.Disconnected;
 
         /// <summary>
         /// Id of the network interface found for Device by the last UpdateAdapter; null when none.
