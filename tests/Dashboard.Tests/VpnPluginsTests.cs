@@ -285,6 +285,39 @@ namespace Dashboard.Tests
         }
 
         [Fact]
+        public void ConsoleClientExitCodesAreComparedWithTheSuccessCodes()
+        {
+            string client = Install(Path.Combine("Fortinet", "FortiClient", "FortiSSLVPNclient.exe"));
+            IVpnClient forti = AddClient("DORLATO.Dashboard.Plugins.Vpn.Forti.dll", "SslFortiVpnPlugin");
+            dynamic profile = AddProfile(forti, "Office", p => p.LaunchInfo.SettingsName = "office");
+            Assert.True(_vpn.TrySelectProfile(forti, (IVpnProfile)profile));
+            // As an administrator sets it in the exe config: wait for the console client's code.
+            var settings = (System.Configuration.ApplicationSettingsBase)forti.GetType().Assembly
+                .GetType("DORLATO.Dashboard.Plugins.Vpn.Forti.Properties.LaunchSettings")
+                .GetProperty("Default").GetValue(null);
+            dynamic exitInfo = Activator.CreateInstance(settings.Properties["ConsoleConnectionExitInfo"].PropertyType);
+            exitInfo.WaitForExit = true;
+            exitInfo.SuccessCode = 0;
+            exitInfo.AlreadySuccessCode = 3;
+            settings["ConsoleConnectionExitInfo"] = exitInfo;
+            try
+            {
+                Environment.SetEnvironmentVariable("VPNSTUB_EXIT", "3");
+                Assert.Equal(ActionStatus.ActionFailure, forti.Connect());
+
+                Environment.SetEnvironmentVariable("VPNSTUB_EXIT", "7");
+                var error = Assert.Throws<VpnClientException>(() => _vpn.ConnectCurrent());
+                Assert.Equal("Error 7: The VPN connection failed.", error.Message);
+                Assert.Equal(ActionStatus.Failed, Assert.Single(_connectionFailures));
+                Assert.Equal(new[] { "connect -s office", "connect -s office" }, File.ReadAllLines(client + ".args"));
+            }
+            finally
+            {
+                settings.Reload();
+            }
+        }
+
+        [Fact]
         public void CiscoClientThatIsNotInstalledCannotBeInitialized()
         {
             IVpnClient cisco = AddClient("DORLATO.Dashboard.Plugins.Vpn.Cisco.dll", "CiscoVpnPlugin");
