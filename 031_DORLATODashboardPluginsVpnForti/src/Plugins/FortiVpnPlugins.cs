@@ -1,4 +1,5 @@
 using System.Windows;
+using DORLATO.Dashboard.Core.BusinessEntities;
 using DORLATO.Dashboard.Plugins.Vpn.Forti.Clients;
 using DORLATO.Dashboard.Plugins.Vpn.Forti.Controls;
 using DORLATO.Dashboard.Plugins.Vpn.Forti.Properties;
@@ -13,14 +14,22 @@ namespace DORLATO.Dashboard.Plugins.Vpn.Forti.Plugins
     /// </summary>
     public class FortiVpnPlugin : VpnClientPlugin<FortiVpnClient>
     {
+        public const string ResourceFile = "FortiVpnRes";
+
         public override string FriendlyName
         {
-            get { return "FortiClient"; }
+            get { return FortiVpnRes.FriendlyName; }
         }
 
         public override string ResourceFileName
         {
-            get { return VpnClient.Properties.ResourceFiles.VpnClient; }
+            get { return ResourceFile; }
+        }
+
+        public override void Initialize()
+        {
+            base.Initialize();
+            DORLATO.DashBoard.Core.Factory.Instance.CoreUI.UICultureHelper.TryRegister(FortiVpnRes.ResourceManager, ResourceFile);
         }
 
         protected override bool IsEnabled
@@ -36,12 +45,22 @@ namespace DORLATO.Dashboard.Plugins.Vpn.Forti.Plugins
     {
         public override string FriendlyName
         {
-            get { return "FortiClient SSL"; }
+            get { return FortiVpnRes.SslFriendlyName; }
         }
 
         public override string ResourceFileName
         {
-            get { return VpnClient.Properties.ResourceFiles.VpnClient; }
+            get { return FortiVpnPlugin.ResourceFile; }
+        }
+
+        /// <summary>
+        /// The client type is named by its own key of the Forti resources.
+        /// </summary>
+        public override void Initialize()
+        {
+            base.Initialize();
+            ((VpnType)Extension).FriendlyName.ResourceKey = "SslFriendlyName";
+            DORLATO.DashBoard.Core.Factory.Instance.CoreUI.UICultureHelper.TryRegister(FortiVpnRes.ResourceManager, FortiVpnPlugin.ResourceFile);
         }
 
         protected override bool IsEnabled
