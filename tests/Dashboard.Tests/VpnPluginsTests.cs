@@ -7,6 +7,7 @@ using System.Reflection;
 using System.Runtime.Remoting.Messaging;
 using System.Runtime.Remoting.Proxies;
 using System.Threading;
+using DORLATO.Dashboard.Client.Helpers;
 using DORLATO.Dashboard.Core;
 using DORLATO.Dashboard.Core.BusinessEntities;
 using DORLATO.Dashboard.Core.Exceptions;
@@ -49,31 +50,26 @@ namespace Dashboard.Tests
             Environment.SetEnvironmentVariable("ProgramFiles", _programFiles);
             Environment.SetEnvironmentVariable("VPNSTUB_EXIT", null);
 
+            // The client's factories (Initializer.InitializeFactories) without what needs the
+            // client's exe as entry assembly or WPF: the configuration folders are the test's, and
+            // the client's HelpersFactory has no UI thread to call.
             Factory.Instance.LocalUserConfigurationPath = _directory;
             Factory.Instance.AllUsersConfigurationPath = _directory;
             Factory.Instance.Lists = new ListsFactory();
             Factory.Instance.SpecificHelpers = new DORLATO.Dashboard.Helpers.Specific.SpecificHelpersFactory();
-            if (Factory.Instance.CoreUI == null)
-            {
-                Factory.Instance.CoreUI = new CoreUIFactory();
-            }
-            // The helpers the client's HelpersFactory hands out, as the Library writes them.
-            Factory.Instance.Helpers = new Fake<IHelpersFactory>()
-                .On("CreateLockHelper", a => new LockHelper())
-                .On("CreateTaskManager", a => new TaskManager(null))
-                .On("CreatePathsHelper", a => new PathsHelper())
-                .On("CreateRegistryHelper", a => new RegistryHelper((RegistryView)a[0]))
-                .On("CreateDeviceHelper", a => new Fake<IDevicesHelper>().Object)
-                .Object;
-            // The password window the Juniper client asks: the test's answer, or cancelled when null.
+            Factory.Instance.Library = new LibraryFactory();
+            Factory.Instance.CoreUI = Factory.Instance.CoreUI ?? new CoreUIFactory();
+            var helpers = new HelpersFactory();
+            helpers.ThreadsHelper = helpers.CreateThreadsHelper();
+            Factory.Instance.Helpers = helpers;
+            // Mono has no WPF: the password window the Juniper client asks is the test's answer,
+            // or cancelled when null.
             Factory.Instance.WindowsFactory = new Fake<IWindowsFactory>()
                 .On("CreatePasswordWindow", a => new Fake<IPasswordWindow>()
                     .On("ShowModal", b => _typedPassword != null)
                     .On("get_Password", b => _typedPassword).Object)
                 .Object;
-            Factory.Instance.Library = new Fake<ILibraryFactory>()
-                .On("CreatePluginsListener<VpnType>", a => new Fake<IPluginsListener<VpnType>>().Object)
-                .Object;
+            Factory.Instance.Library.CreateServices();
 
             // As LibraryFactory.InitializeServicesProps creates it.
             _vpn = new VpnManager();
