@@ -14,7 +14,6 @@ using DORLATO.Dashboard.Core.Exceptions;
 using DORLATO.Dashboard.Core.Interfaces;
 using DORLATO.Dashboard.CoreUI;
 using DORLATO.Dashboard.Library;
-using DORLATO.Dashboard.Library.Helpers;
 using DORLATO.DashBoard.Core.EventArguments;
 using Microsoft.Win32;
 using Xunit;
