@@ -87,7 +87,6 @@ namespace Dashboard.Tests
             Registry.LocalMachine.DeleteSubKeyTree(JuniperKey, false);
             // VpnManager keeps the selected profile's key in the user settings.
             LibrarySettings.Default.VpnProfile = null;
-            LibrarySettings.Default.Save();
             Directory.Delete(_directory, true);
         }
 
