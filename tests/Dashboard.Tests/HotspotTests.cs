@@ -59,7 +59,11 @@ namespace Dashboard.Tests
             Services = PluginsHost.Library.Value.Services;
 
             portal = StandIn("wispr/portal.py", "user", "secret");
-            probe = "http://127.0.0.1:" + portal.StandardOutput.ReadLine() + "/probe";
+            string address = "http://127.0.0.1:" + portal.StandardOutput.ReadLine();
+            probe = address + "/probe";
+            // The log-off address the portal gives, known in advance: the client then has nothing
+            // to save in the user.config that the test processes of this machine share.
+            Set(PluginSettings("IxdeLin"), "WisprLogOff", address + "/logoff");
             foreach (string plugin in new[] { "IxdeLin", "RalroNex" })
             {
                 var settings = PluginSettings(plugin);
