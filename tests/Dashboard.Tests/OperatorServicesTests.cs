@@ -39,6 +39,11 @@ namespace Dashboard.Tests
             Factory.Instance.AllUsersConfigurationPath = _directory;
             Factory.Instance.Lists = new ListsFactory();
             Factory.Instance.SpecificHelpers = new DORLATO.Dashboard.Helpers.Specific.SpecificHelpersFactory();
+            if (Factory.Instance.CoreUI == null)
+            {
+                // The VPN plug-ins of the folder register their texts with it when first loaded.
+                Factory.Instance.CoreUI = new DORLATO.Dashboard.CoreUI.CoreUIFactory();
+            }
             Factory.Instance.Helpers = new Fake<IHelpersFactory>()
                 .On("CreateLockHelper", a => new LockHelper())
                 .On("CreateTaskManager", a => new TaskManager(null))
@@ -266,7 +271,7 @@ namespace Dashboard.Tests
         /// assembly once), with the GARRITRO operator selected and the services LibraryFactory
         /// hands them; the state the tests change stands in the fields.
         /// </summary>
-        private sealed class Application
+        internal sealed class Application
         {
             private static Application instance;
 
