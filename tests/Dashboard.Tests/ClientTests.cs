@@ -1,8 +1,6 @@
 using System;
 using System.CodeDom.Compiler;
 using System.IO;
-using System.Reflection;
-using System.ServiceModel;
 using DORLATO.Dashboard.Service.Helper;
 using Microsoft.CSharp;
 using DORLATO.Dashboard.Client.Helpers;
@@ -53,7 +51,8 @@ namespace Dashboard.Tests
             }
             finally
             {
-                AppDomain.Unload(domain);
+                // The domain stays loaded: its started services keep threads and timers, and
+                // Mono's unloading of such a domain crashes the test host a little later.
                 File.Delete(entry);
             }
         }
@@ -90,10 +89,7 @@ namespace Dashboard.Tests
         /// </summary>
         private static void UseHttpAdminEndpoint()
         {
-            const BindingFlags Static = BindingFlags.Static | BindingFlags.NonPublic;
-            var endpoints = typeof(AdminServiceWcfClient).Assembly.GetType("DORLATO.ServiceEndpoints", true);
-            endpoints.GetProperty("Binding", Static).SetValue(null, new BasicHttpBinding());
-            endpoints.GetProperty("EndpointAddress", Static).SetValue(null, new EndpointAddress("http://127.0.0.1:1/AdminServiceWcf"));
+            DORLATO.Dashboard.Service.Helper.Properties.Settings.Default["AdminServiceLimitedAddress"] = "http://127.0.0.1:1/AdminServiceWcfLimited";
         }
     }
 }

@@ -7,6 +7,7 @@ using System.Linq;
 using System.Net;
 using System.Net.NetworkInformation;
 using System.Threading;
+using DORLATO.Dashboard.Client.Helpers;
 using DORLATO.Dashboard.Core;
 using DORLATO.Dashboard.Core.BusinessEntities;
 using DORLATO.Dashboard.Core.BusinessEntities.Installation;
@@ -33,7 +34,6 @@ namespace Dashboard.Tests
     {
         private readonly string _directory;
         private Process _adminService;
-        private readonly LibraryServicesTests.Fake<IHelpersFactory> _helpers = new LibraryServicesTests.Fake<IHelpersFactory>();
 
         public WindowsFacilitiesTests()
         {
@@ -43,12 +43,14 @@ namespace Dashboard.Tests
             Factory.Instance.Lists = new ListsFactory();
             Factory.Instance.SpecificHelpers = new DORLATO.Dashboard.Helpers.Specific.SpecificHelpersFactory();
             Factory.Instance.Library = new LibraryFactory();
-            // The helpers as the client's HelpersFactory creates them.
-            _helpers.On("CreateLockHelper", a => new DORLATO.Dashboard.Library.Helpers.LockHelper())
-                    .On("CreateRasHelper", a => new RasConnectionService())
-                    .On("CreateWifiHelper", a => new WifiHelper())
-                    .On("get_ThreadsHelper", a => new LibraryServicesTests.Fake<IThreadsHelper>().Object);
-            Factory.Instance.Helpers = _helpers.Object;
+            // The helpers and the admin helpers as the client's start creates them.
+            var helpers = new HelpersFactory();
+            helpers.ThreadsHelper = helpers.CreateThreadsHelper();
+            Factory.Instance.Helpers = helpers;
+            Factory.Instance.AdminHelpers = new ProxyAdminHelpersFactory();
+            // Mono has no named pipes: the admin client is pointed at HTTP on this machine, where
+            // the admin-service tests start the stand-in.
+            DORLATO.Dashboard.Service.Helper.Properties.Settings.Default["AdminServiceLimitedAddress"] = "http://127.0.0.1:1/AdminServiceWcfLimited";
         }
 
         public void Dispose()
@@ -155,7 +157,7 @@ namespace Dashboard.Tests
             // machine's routes.
             Environment.SetEnvironmentVariable("IPHLPAPI_ROUTE_TABLE", Path.Combine(Directory.CreateDirectory(_directory).FullName, "routes"));
             int loopback = NetworkInterface.LoopbackInterfaceIndex;
-            var routes = new NetworkRouteService();
+            IAdminRoutingHelper2 routes = Factory.Instance.AdminHelpers.CreateAdminRoutingHelper2();
             var route = new RouteInfo { Destination = IPAddress.Parse("10.123.45.0"), Mask = IPAddress.Parse("255.255.255.0"), PrefixLength = 24, NextHop = IPAddress.Parse("127.0.0.1"), InterfaceIndex = loopback, Metric = 1 };
 
             Assert.True(routes.CreateRoute(route));
@@ -164,7 +166,7 @@ namespace Dashboard.Tests
             Assert.Equal(IPAddress.Parse("127.0.0.1"), found.NextHop);
             // Raised to the interface's metric, as Windows would.
             Assert.True(found.Metric > 1);
-            var client = new RoutingService();
+            var client = (RoutingService)Factory.Instance.Helpers.CreateRoutingHelper();
             Assert.True(client.IsRouteViaAdapter(IPAddress.Parse("10.123.45.67"), new Adapter { Index = loopback }));
 
             // The interface's counters are the machine's: a datagram sent to itself is counted.
@@ -211,9 +213,8 @@ namespace Dashboard.Tests
         public void AdminServiceWritesTheRoutesTheClientAsksForUntilItIsStopped()
         {
             StartAdminService();
-            var admin = new AdminServiceWcfClient();
-            var client = new RoutingService();
-            client.SetAdminRoutingHelper(admin);
+            var admin = (AdminServiceWcfClient)Factory.Instance.AdminHelpers.CreateAdminProcessHelper();
+            var client = (RoutingService)Factory.Instance.Helpers.CreateRoutingHelper();
             var loopback = new Adapter { Index = NetworkInterface.LoopbackInterfaceIndex, Gateway = (int)IPAddress.Loopback.Address };
             IPAddress host = IPAddress.Parse("10.98.76.54");
 
@@ -260,11 +261,11 @@ namespace Dashboard.Tests
         public void WindowsServiceStartGoesThroughTheAdminService()
         {
             StartAdminService();
-            var helper = new WindowsServicesHelper();
+            IWindowsServicesHelper helper = Factory.Instance.Helpers.CreateWindowsServicesHelper();
             Assert.False(helper.IsReady("Wlansvc"));
             Assert.Equal(new[] { ServiceRunStepStatus.Unknown }, helper.RunService("Wlansvc").Select(step => step.Status).ToArray());
 
-            var admin = new AdminServiceWcfClient();
+            IAdminProcessHelper admin = Factory.Instance.AdminHelpers.CreateAdminProcessHelper();
             Assert.True(admin.MakeServiceStartAutomatic("Wlansvc"));
             Assert.True(admin.RunService("Wlansvc"));
             var state = System.Xml.Linq.XElement.Load(StateFile);
@@ -280,8 +281,7 @@ namespace Dashboard.Tests
         {
             Environment.SetEnvironmentVariable("WLANAPI_NETWORKS", "DORLATO-WIFI,WPA2PSK,AES,secret-key,80;Hotspot,open,none,,55");
             var wifi = new WifiService { AutoRefresh = false };
-            ((DORLATO.Dashboard.Core.Library.RefreshService)wifi).TaskManager = new LibraryServicesTests.Fake<ITaskManager>()
-                .On("ExecuteLatest", a => ((Delegate)a[2]).DynamicInvoke() == null).Object;
+            ((DORLATO.Dashboard.Core.Library.RefreshService)wifi).TaskManager = Factory.Instance.Helpers.CreateTaskManager();
             wifi.AvailableNetworks.SortComparer = new WifiPrioritySorter();
             wifi.Start();
 
@@ -293,6 +293,7 @@ namespace Dashboard.Tests
 
             var profile = new WifiProfile { Ssid = "DORLATO-WIFI", InterfaceGuid = network.InterfaceGuid, AuthAlgorithm = WifiAuthenticationAlgorithm.Wpa2Personal, CipherAlgorithm = WifiCipherAlgorithm.AES };
             Assert.True(wifi.CreateProfile(profile, "secret-key"));
+            Assert.True(WaitFor(() => wifi.Profiles.Count == 1));
             WifiProfile saved = wifi.Profiles.Items.Single();
             Assert.Equal("DORLATO-WIFI", saved.ProfileName);
             Assert.Equal(WifiCipherAlgorithm.AES, saved.CipherAlgorithm);
@@ -303,7 +304,7 @@ namespace Dashboard.Tests
             Assert.True(WaitFor(() => wifi.ConnectedNetworks.Count == 0));
 
             Assert.True(wifi.DeleteProfile(saved));
-            Assert.Empty(wifi.Profiles.Items);
+            Assert.True(WaitFor(() => wifi.Profiles.Count == 0));
             // A profile that is not there is not deleted.
             Assert.False(wifi.DeleteProfile(new WifiProfile { Ssid = "Nowhere", InterfaceGuid = network.InterfaceGuid }));
         }

@@ -130,9 +130,14 @@ namespace DORLATO.Dashboard.Client.Helpers
             return new AdapterMonitor();
         }
 
+        /// <summary>
+        /// The routes are read in this process and written through the admin service.
+        /// </summary>
         public IRoutingHelper CreateRoutingHelper()
         {
-            return new RoutingService();
+            var routingService = new RoutingService();
+            routingService.SetAdminRoutingHelper(DORLATO.DashBoard.Core.Factory.Instance.AdminHelpers.CreateAdminRoutingHelper());
+            return routingService;
         }
 
         public IProcessHelper CreateProcessHelper()
