@@ -6,8 +6,10 @@
 // read from the disk. What is Windows' own (services, USB autorun, driver updates, Plug and Play,
 // kill protection) is recorded in the state file, as are the pending-install marks and the
 // install date, so that they persist from one start to the next.
-//   ServiceHandler.exe --serve <base address> [state file]   hosts <base>AdminServiceWcfLimited
-//                                                             and <base>AdminServiceWcf until killed
+//   ServiceHandler.exe --serve <base address> [state file [--attached]]
+//                                                             hosts <base>AdminServiceWcfLimited and
+//                                                             <base>AdminServiceWcf until killed, or
+//                                                             (attached) until its standard input ends
 //   ServiceHandler.exe <service name>                         what the client's watchdog runs: starts
 //                                                             the host at appSettings' AdminServiceAddress
 //                                                             and returns once it answers
@@ -308,6 +310,12 @@ namespace DORLATO.Stubs.AdminService
                 host.AddServiceEndpoint(typeof(IAdminWcfService), new BasicHttpBinding(), new Uri(baseAddress + "AdminServiceWcf"));
                 host.Open();
                 Console.WriteLine("listening");
+                if (args.Length > 3 && args[3] == "--attached")
+                {
+                    // Started by a program that holds its standard input: it ends with it.
+                    Console.In.ReadToEnd();
+                    return 0;
+                }
                 Thread.Sleep(Timeout.Infinite);
                 return 0;
             }

@@ -200,10 +200,12 @@ namespace Dashboard.Tests
             int port = ((IPEndPoint)probe.LocalEndpoint).Port;
             probe.Stop();
             string program = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "ServiceHandler.exe");
-            _adminService = Process.Start(new ProcessStartInfo("mono", string.Format("\"{0}\" --serve http://127.0.0.1:{1}/ \"{2}\"", program, port, StateFile))
+            _adminService = Process.Start(new ProcessStartInfo("mono", string.Format("\"{0}\" --serve http://127.0.0.1:{1}/ \"{2}\" --attached", program, port, StateFile))
             {
                 UseShellExecute = false,
-                RedirectStandardOutput = true
+                RedirectStandardOutput = true,
+                // The stand-in ends with this test host, even when the host does not end cleanly.
+                RedirectStandardInput = true
             });
             Assert.Equal("listening", _adminService.StandardOutput.ReadLine());
             DORLATO.Dashboard.Service.Helper.Properties.Settings.Default["AdminServiceLimitedAddress"] = string.Format("http://127.0.0.1:{0}/AdminServiceWcfLimited", port);
