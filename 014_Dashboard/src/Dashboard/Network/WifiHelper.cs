@@ -1,8 +1,10 @@
 using System;
 using System.Collections.Generic;
 using System.Runtime.InteropServices;
+using System.Text;
 using DORLATO.Dashboard.Core;
 using DORLATO.Dashboard.Core.BusinessEntities;
+using DORLATO.Dashboard.Core.Common;
 using DORLATO.Dashboard.Core.Helpers.Xml;
 using DORLATO.Dashboard.Core.Interfaces;
 using IWifiConfiguration = DORLATO.Dashboard.Core.Interfaces.OperatorConfiguration.IWifiConfiguration;
@@ -16,32 +18,32 @@ using WifiInfo = DORLATO.DashBoard.Core.BusinessEntities.WifiInfo;
 namespace DORLATO.Dashboard.Interop
 {
     /// <summary>
-    /// The Wi-Fi of this machine through the WLAN API (wlanapi.dll, the WLAN AutoConfig service):
-    /// the interfaces, their profiles (as WLAN profile XML, WifiProfileMapper), the networks in
-    /// range and the current connections; scan, connect, disconnect, profiles written and
-    /// deleted; the service's notifications raised as events. Created by the client's
-    /// HelpersFactory for the Wi-Fi service.
+    /// The Wi-Fi helper over the WLAN API (wlanapi.dll): the saved profiles, the networks in
+    /// range and the current connections of every wireless interface; scan, connect, disconnect,
+    /// and profiles written from the dashboard's profiles by WifiProfileMapper. The WLAN
+    /// notifications are raised as the helper's events, on the thread the WLAN service calls
+    /// them on. The client handle is opened at the first call; it fails while the WLAN service
+    /// (Wlansvc) is not running.
     /// </summary>
-    internal sealed class WifiHelper : IWifiHelper, IDisposable
+    internal sealed class WifiHelper : IWifiHelper
     {
         private const uint ClientVersion = 2;
-        private const string WlanServiceName = "Wlansvc";
-
-        // WLAN_NOTIFICATION_ACM codes.
-        private const uint AcmAutoconfEnabled = 1;
-        private const uint AcmAutoconfDisabled = 2;
+        private const uint AcmScanComplete = 7;
+        private const uint AcmScanFail = 8;
         private const uint AcmConnectionComplete = 10;
+        private const uint AcmConnectionAttemptFail = 11;
+        private const uint AcmDisconnected = 21;
         private const uint AcmInterfaceArrival = 13;
         private const uint AcmInterfaceRemoval = 14;
-        private const uint AcmDisconnected = 21;
 
-        private readonly object _sync = new object();
-        private readonly NativeWlanApi.WlanNotificationCallback _callback;
-        private IntPtr _handle;
+        private readonly object syncRoot = new object();
+        // Kept in a field: the WLAN service calls it for as long as the handle is open.
+        private readonly NativeWlanApi.WlanNotificationCallback notificationCallback;
+        private IntPtr clientHandle;
 
         public WifiHelper()
         {
-            _callback = OnNotification;
+            this.notificationCallback = new NativeWlanApi.WlanNotificationCallback(this.OnNotification);
         }
 
         public event EventHandler Notification;
@@ -54,363 +56,106 @@ namespace DORLATO.Dashboard.Interop
 
         public string ServiceName
         {
-            get { return WlanServiceName; }
+            get { return "Wlansvc"; }
         }
 
         public IWifiConfiguration WifiConfiguration { get; set; }
 
-        /// <summary>
-        /// The service answers: a handle could be opened.
-        /// </summary>
         public bool IsServiceReady
         {
-            get { return GetHandle() != IntPtr.Zero; }
+            get { return this.GetHandle() != IntPtr.Zero; }
         }
 
-        /// <summary>
-        /// The BSS list of a network is read from Windows Vista on.
-        /// </summary>
         public bool IsBssInfoSupported
         {
-            get { return Environment.OSVersion.Platform == PlatformID.Win32NT && Environment.OSVersion.Version.Major >= 6; }
+            get { return false; }
         }
 
         /// <summary>
-        /// The WLAN API is on this machine, whether its service runs or not.
+        /// False when the WLAN API is not on this system.
         /// </summary>
         public bool IsInstalled()
         {
             try
             {
-                GetHandle();
+                this.GetHandle();
                 return true;
             }
             catch (DllNotFoundException)
             {
                 return false;
             }
-            catch (EntryPointNotFoundException)
-            {
-                return false;
-            }
-        }
-
-        public bool IsAutoConnect(ProfileType profileType)
-        {
-            IWifiConfiguration configuration = WifiConfiguration;
-            if (configuration == null)
-            {
-                return false;
-            }
-
-            switch (profileType)
-            {
-                case ProfileType.Corporate:
-                    return configuration.IsCorporateAutoConnect;
-                case ProfileType.Partner:
-                    return configuration.IsPartnerAutoConnect;
-                case ProfileType.WebTrotter:
-                    return configuration.IsDongleAutoConnect;
-                default:
-                    return configuration.IsDefaultAutoConnect;
-            }
-        }
-
-        public void ScanNetworks()
-        {
-            IntPtr handle = GetHandle();
-            foreach (WlanInterfaceInfo info in GetInterfaces(handle))
-            {
-                NativeWlanApi.WlanScan(handle, info.InterfaceGuid, null, IntPtr.Zero, IntPtr.Zero);
-            }
-        }
-
-        public WifiLists GetNewValues()
-        {
-            var lists = new WifiLists();
-            IntPtr handle = GetHandle();
-            if (handle == IntPtr.Zero)
-            {
-                return lists;
-            }
-
-            foreach (WlanInterfaceInfo info in GetInterfaces(handle))
-            {
-                lists.Profiles.AddRange(GetProfiles(handle, info));
-                lists.Networks.AddRange(GetNetworks(handle, info));
-                WifiConnection connection = GetConnection(handle, info);
-                if (connection != null)
-                {
-                    lists.Connections.Add(connection);
-                }
-            }
-            return lists;
-        }
-
-        public IEnumerable<WifiBssInfo> GetNetworkBssInfo()
-        {
-            var result = new List<WifiBssInfo>();
-            IntPtr handle = GetHandle();
-            foreach (WlanInterfaceInfo info in GetInterfaces(handle))
-            {
-                IntPtr buffer;
-                if (NativeWlanApi.WlanGetNetworkBssList(handle, info.InterfaceGuid, IntPtr.Zero, WlanSsidFilter.Any, false, IntPtr.Zero, out buffer) == 0)
-                {
-                    int count = NativeListHelper.InvokeAndFree(buffer, pointer => Marshal.ReadInt32(pointer, 4));
-                    for (int index = 0; index < count; index++)
-                    {
-                        result.Add(new WifiBssInfo());
-                    }
-                }
-            }
-            return result;
-        }
-
-        public bool Connect(WifiProfile wifiProfile)
-        {
-            var parameters = new WlanConnectionParameters
-                                 {
-                                     ConnectionMode = WlanConnectionMode.Profile,
-                                     Profile = wifiProfile.ProfileName,
-                                     Dot11BssType = wifiProfile.NetworkType == NetworkType.AdHoc ? WlanSsidFilter.Independent : WlanSsidFilter.Infrastructure
-                                 };
-            return NativeWlanApi.WlanConnect(GetHandle(), wifiProfile.InterfaceGuid, ref parameters, IntPtr.Zero) == 0;
-        }
-
-        public bool Disconnect(Guid interfaceGuid)
-        {
-            return NativeWlanApi.WlanDisconnect(GetHandle(), interfaceGuid, IntPtr.Zero) == 0;
         }
 
         /// <summary>
-        /// Writes the profile (all users) with its key; a position moves it in the interface's
-        /// preference order.
-        /// </summary>
-        public bool CreateProfile(WifiProfile wifiProfile, string profileKey, int? position)
-        {
-            bool isAutoConnect = wifiProfile.IsAutoConnect ?? IsAutoConnect(wifiProfile.ProfileType);
-            string profileName;
-            string xml = WifiProfileMapper.ToWlanProfileXml(wifiProfile, profileKey, isAutoConnect, out profileName);
-            IntPtr handle = GetHandle();
-            uint reasonCode;
-            if (NativeWlanApi.WlanSetProfile(handle, wifiProfile.InterfaceGuid, WlanSetProfileFlags.AllUser, xml, null, true, IntPtr.Zero, out reasonCode) != 0)
-            {
-                TraceWriter.WriteFormattedLine(TraceWriterLevel.Error, TraceSwitches.NativeApi, "Profile {0} refused, reason {1}", profileName, reasonCode);
-                return false;
-            }
-            return !position.HasValue
-                   || NativeWlanApi.WlanSetProfilePosition(handle, wifiProfile.InterfaceGuid, profileName, position.Value, IntPtr.Zero) == 0;
-        }
-
-        public bool DeleteProfile(WifiProfile wifiProfile)
-        {
-            return NativeWlanApi.WlanDeleteProfile(GetHandle(), wifiProfile.InterfaceGuid, wifiProfile.ProfileName, IntPtr.Zero) == 0;
-        }
-
-        public void Dispose()
-        {
-            lock (_sync)
-            {
-                if (_handle != IntPtr.Zero)
-                {
-                    NativeWlanApi.WlanCloseHandle(_handle, IntPtr.Zero);
-                    _handle = IntPtr.Zero;
-                }
-            }
-        }
-
-        /// <summary>
-        /// Opens the client handle once and registers for the service's notifications; zero when
-        /// the service does not answer (it is tried again next time).
+        /// Opens the client handle once and registers for the WLAN notifications; zero while the
+        /// service refuses it.
         /// </summary>
         private IntPtr GetHandle()
         {
-            lock (_sync)
+            lock (this.syncRoot)
             {
-                if (_handle == IntPtr.Zero)
+                if (this.clientHandle == IntPtr.Zero)
                 {
                     uint negotiatedVersion;
                     IntPtr handle = IntPtr.Zero;
-                    if (NativeWlanApi.WlanOpenHandle(ClientVersion, IntPtr.Zero, out negotiatedVersion, ref handle) == 0)
+                    int result = NativeWlanApi.WlanOpenHandle(ClientVersion, IntPtr.Zero, out negotiatedVersion, ref handle);
+                    if (result != 0)
                     {
-                        WlanNotificationSource previous;
-                        NativeWlanApi.WlanRegisterNotification(handle, WlanNotificationSource.ACM, true, _callback, IntPtr.Zero, IntPtr.Zero, out previous);
-                        _handle = handle;
+                        TraceWriter.WriteFormattedLine(TraceWriterLevel.Warning, TraceSwitches.NativeApi, "WlanOpenHandle failed with code {0}.", new object[] { result });
+                        return IntPtr.Zero;
                     }
+                    WlanNotificationSource previous;
+                    NativeWlanApi.WlanRegisterNotification(handle, WlanNotificationSource.All, true, this.notificationCallback, IntPtr.Zero, IntPtr.Zero, out previous);
+                    this.clientHandle = handle;
                 }
-                return _handle;
-            }
-        }
-
-        private static IList<WlanInterfaceInfo> GetInterfaces(IntPtr handle)
-        {
-            if (handle == IntPtr.Zero)
-            {
-                return new WlanInterfaceInfo[0];
-            }
-
-            var source = new NativeTableSource<IntPtr, WlanInterfaceInfo, WlanInterfaceInfo>(
-                "WLAN interfaces", new[] { handle },
-                (IntPtr client, out IntPtr buffer) => NativeWlanApi.WlanEnumInterfaces(client, IntPtr.Zero, out buffer),
-                null, WlanListLayout.Instance);
-            return NativeListHelper.CollectList(source);
-        }
-
-        private static IEnumerable<WifiProfile> GetProfiles(IntPtr handle, WlanInterfaceInfo info)
-        {
-            var source = new NativeTableSource<WlanInterfaceInfo, WlanProfileInfo, string>(
-                "WLAN profiles", new[] { info },
-                (WlanInterfaceInfo item, out IntPtr buffer) => NativeWlanApi.WlanGetProfileList(handle, item.InterfaceGuid, IntPtr.Zero, out buffer),
-                (item, profile) => profile.ProfileName, WlanListLayout.Instance);
-
-            var profiles = new List<WifiProfile>();
-            foreach (string name in NativeListHelper.CollectList(source))
-            {
-                IntPtr xml;
-                WlanProfileAccessFlags access;
-                if (NativeWlanApi.WlanGetProfile(handle, info.InterfaceGuid, name, IntPtr.Zero, out xml, 0, out access) == 0)
-                {
-                    string content = NativeListHelper.InvokeAndFree(xml, Marshal.PtrToStringUni);
-                    profiles.Add(WifiProfileMapper.ToWifiProfile(info, XmlSerializerHelper.Deserialize<WLANProfile>(content)));
-                }
-            }
-            return profiles;
-        }
-
-        private static IEnumerable<WifiInfo> GetNetworks(IntPtr handle, WlanInterfaceInfo info)
-        {
-            var source = new NativeTableSource<WlanInterfaceInfo, WlanAvailableNetwork, WifiInfo>(
-                "WLAN networks", new[] { info },
-                (WlanInterfaceInfo item, out IntPtr buffer) => NativeWlanApi.WlanGetAvailableNetworkList(handle, item.InterfaceGuid, WlanAvailableNetworkListOptions.IncludeAllAdhocProfiles, IntPtr.Zero, out buffer),
-                ToWifiInfo, WlanListLayout.Instance);
-            return NativeListHelper.CollectList(source);
-        }
-
-        private static WifiInfo ToWifiInfo(WlanInterfaceInfo info, WlanAvailableNetwork network)
-        {
-            var wifiInfo = new WifiInfo
-                               {
-                                   ProfileName = network.ProfileName,
-                                   Ssid = network.Ssid.ToText(),
-                                   InterfaceGuid = info.InterfaceGuid,
-                                   NetworkType = network.BssType == 2 ? NetworkType.AdHoc : NetworkType.Infrastructure,
-                                   IsSecurityEnabled = network.SecurityEnabled,
-                                   AuthAlgorithm = ToAuthAlgorithm(network.DefaultAuthAlgorithm),
-                                   CipherAlgorithm = ToCipherAlgorithm(network.DefaultCipherAlgorithm)
-                               };
-            wifiInfo.SignalQuality.Current = network.SignalQuality;
-            return wifiInfo;
-        }
-
-        private static WifiConnection GetConnection(IntPtr handle, WlanInterfaceInfo info)
-        {
-            if (info.State != WlanInterfaceState.Connected)
-            {
-                return null;
-            }
-
-            uint size;
-            IntPtr buffer;
-            if (NativeWlanApi.WlanQueryInterface(handle, info.InterfaceGuid, WlanInterfaceOpcode.CurrentConnection, IntPtr.Zero, out size, out buffer, IntPtr.Zero) != 0)
-            {
-                return null;
-            }
-
-            return NativeListHelper.InvokeAndFree(buffer, pointer =>
-                {
-                    var attributes = (WlanConnectionAttributes)Marshal.PtrToStructure(pointer, typeof(WlanConnectionAttributes));
-                    var connection = new WifiConnection
-                                         {
-                                             ProfileName = attributes.ProfileName,
-                                             Ssid = attributes.Association.Ssid.ToText(),
-                                             InterfaceGuid = info.InterfaceGuid,
-                                             InterfaceName = info.InterfaceDescription,
-                                             NetworkType = attributes.Association.BssType == 2 ? NetworkType.AdHoc : NetworkType.Infrastructure,
-                                             Bssid = attributes.Association.Bssid,
-                                             ReceptionRate = (int)attributes.Association.RxRate,
-                                             TransmissionRate = (int)attributes.Association.TxRate,
-                                             IsSecurityEnabled = attributes.Security.SecurityEnabled,
-                                             AuthAlgorithm = ToAuthAlgorithm(attributes.Security.AuthAlgorithm),
-                                             CipherAlgorithm = ToCipherAlgorithm(attributes.Security.CipherAlgorithm),
-                                             ConnectionState = ConnectionState.Connected
-                                         };
-                    connection.SignalQuality.Current = attributes.Association.SignalQuality;
-                    return connection;
-                });
-        }
-
-        /// <summary>
-        /// DOT11_AUTH_ALGORITHM: open, shared key, WPA, WPA-PSK, WPA-none, RSNA (WPA2), RSNA-PSK.
-        /// </summary>
-        private static WifiAuthenticationAlgorithm ToAuthAlgorithm(int algorithm)
-        {
-            switch (algorithm)
-            {
-                case 2: return WifiAuthenticationAlgorithm.Shared;
-                case 3: return WifiAuthenticationAlgorithm.WPA;
-                case 4: return WifiAuthenticationAlgorithm.WPA_PSK;
-                case 6: return WifiAuthenticationAlgorithm.WPA2;
-                case 7: return WifiAuthenticationAlgorithm.WPA2_PSK;
-                default: return WifiAuthenticationAlgorithm.Open;
-            }
-        }
-
-        /// <summary>
-        /// DOT11_CIPHER_ALGORITHM: none, WEP-40, TKIP, CCMP (AES), WEP-104, WEP.
-        /// </summary>
-        private static WifiCipherAlgorithm ToCipherAlgorithm(int algorithm)
-        {
-            switch (algorithm)
-            {
-                case 0x01: return WifiCipherAlgorithm.WEP40;
-                case 0x02: return WifiCipherAlgorithm.TKIP;
-                case 0x04: return WifiCipherAlgorithm.AES;
-                case 0x05: return WifiCipherAlgorithm.WEP104;
-                case 0x100: return WifiCipherAlgorithm.WEP;
-                default: return WifiCipherAlgorithm.None;
+                return this.clientHandle;
             }
         }
 
         private void OnNotification(ref WlanNotificationData data, IntPtr context)
         {
-            Raise(Notification);
+            EventHandler handler;
             if (data.NotificationSource != WlanNotificationSource.ACM)
+            {
+                handler = this.Notification;
+            }
+            else if (data.NotificationCode == AcmConnectionComplete)
+            {
+                handler = this.ConnectionNotification;
+            }
+            else if (data.NotificationCode == AcmDisconnected || data.NotificationCode == AcmConnectionAttemptFail)
+            {
+                handler = this.DisconnectionNotification;
+            }
+            else if (data.NotificationCode == AcmInterfaceArrival || data.NotificationCode == AcmInterfaceRemoval)
+            {
+                handler = this.WifiStateChanged;
+            }
+            else
+            {
+                handler = data.NotificationCode == AcmScanComplete || data.NotificationCode == AcmScanFail ? this.Notification : null;
+            }
+            if (handler == null)
             {
                 return;
             }
-
-            switch (data.NotificationCode)
-            {
-                case AcmConnectionComplete:
-                    Raise(ConnectionNotification);
-                    break;
-                case AcmDisconnected:
-                    Raise(DisconnectionNotification);
-                    break;
-                case AcmAutoconfEnabled:
-                case AcmAutoconfDisabled:
-                case AcmInterfaceArrival:
-                case AcmInterfaceRemoval:
-                    Raise(WifiStateChanged);
-                    break;
-            }
-        }
-
-        private void Raise(EventHandler handler)
-        {
-            if (handler != null)
+            // An exception must not reach the WLAN service's thread.
+            try
             {
                 handler(this, EventArgs.Empty);
             }
+            catch (Exception exception)
+            {
+                TraceWriter.WriteException(TraceWriterLevel.Error, TraceSwitches.NativeApi, exception);
+            }
         }
 
-        /// <summary>
-        /// The WLAN lists: the item count, then the current index, then the items.
-        /// </summary>
-        private sealed class WlanListLayout : IStructLayout
+        private sealed class ListLayout : IStructLayout
         {
-            public static readonly WlanListLayout Instance = new WlanListLayout();
+            public static readonly ListLayout Instance = new ListLayout();
 
+            // The WLAN lists start with dwNumberOfItems and dwIndex; the items follow.
             public int GetCountOffset()
             {
                 return 0;
@@ -422,89 +167,277 @@ namespace DORLATO.Dashboard.Interop
             }
         }
 
-        [StructLayout(LayoutKind.Sequential, CharSet = CharSet.Unicode)]
-        private struct WlanProfileInfo
+        private IList<WlanInterfaceInfo> GetInterfaces()
         {
-            [MarshalAs(UnmanagedType.ByValTStr, SizeConst = 256)]
-            public string ProfileName;
-
-            public uint Flags;
+            IntPtr handle = this.GetHandle();
+            if (handle == IntPtr.Zero)
+            {
+                return new List<WlanInterfaceInfo>();
+            }
+            NativeTableQuery<IntPtr> query = delegate(IntPtr source, out IntPtr buffer) { return NativeWlanApi.WlanEnumInterfaces(source, IntPtr.Zero, out buffer); };
+            var table = new NativeTableSource<IntPtr, WlanInterfaceInfo, WlanInterfaceInfo>("interfaces", new[] { handle }, query, null, ListLayout.Instance);
+            return NativeListHelper.CollectList(table);
         }
 
-        [StructLayout(LayoutKind.Sequential)]
-        private struct Dot11Ssid
+        public void ScanNetworks()
         {
-            public uint Length;
-
-            [MarshalAs(UnmanagedType.ByValArray, SizeConst = 32)]
-            public byte[] Bytes;
-
-            public string ToText()
+            foreach (WlanInterfaceInfo wlanInterface in this.GetInterfaces())
             {
-                return Bytes == null ? string.Empty : System.Text.Encoding.UTF8.GetString(Bytes, 0, (int)Math.Min(Length, (uint)Bytes.Length));
+                NativeWlanApi.WlanScan(this.clientHandle, wlanInterface.InterfaceGuid, null, IntPtr.Zero, IntPtr.Zero);
             }
         }
 
-        [StructLayout(LayoutKind.Sequential, CharSet = CharSet.Unicode)]
-        private struct WlanAvailableNetwork
+        public WifiLists GetNewValues()
         {
-            [MarshalAs(UnmanagedType.ByValTStr, SizeConst = 256)]
-            public string ProfileName;
+            WifiLists lists = new WifiLists();
+            IList<WlanInterfaceInfo> interfaces = this.GetInterfaces();
+            if (interfaces.Count == 0)
+            {
+                return lists;
+            }
+            IntPtr handle = this.clientHandle;
 
-            public Dot11Ssid Ssid;
-            public int BssType;
-            public uint NumberOfBssids;
-            [MarshalAs(UnmanagedType.Bool)]
-            public bool NetworkConnectable;
-            public uint NotConnectableReason;
-            public uint NumberOfPhyTypes;
-            [MarshalAs(UnmanagedType.ByValArray, SizeConst = 8)]
-            public int[] PhyTypes;
-            [MarshalAs(UnmanagedType.Bool)]
-            public bool MorePhyTypes;
-            public uint SignalQuality;
-            [MarshalAs(UnmanagedType.Bool)]
-            public bool SecurityEnabled;
-            public int DefaultAuthAlgorithm;
-            public int DefaultCipherAlgorithm;
-            public uint Flags;
-            public uint Reserved;
+            NativeTableQuery<WlanInterfaceInfo> profilesQuery = delegate(WlanInterfaceInfo source, out IntPtr buffer) { return NativeWlanApi.WlanGetProfileList(handle, source.InterfaceGuid, IntPtr.Zero, out buffer); };
+            var profiles = new NativeTableSource<WlanInterfaceInfo, WlanProfileInfo, WifiProfile>("profiles", interfaces, profilesQuery, this.ReadProfile, ListLayout.Instance);
+            foreach (WifiProfile profile in NativeListHelper.CollectList(profiles))
+            {
+                if (profile != null)
+                {
+                    lists.Profiles.Add(profile);
+                }
+            }
+
+            NativeTableQuery<WlanInterfaceInfo> networksQuery = delegate(WlanInterfaceInfo source, out IntPtr buffer) { return NativeWlanApi.WlanGetAvailableNetworkList(handle, source.InterfaceGuid, WlanAvailableNetworkListOptions.None, IntPtr.Zero, out buffer); };
+            var networks = new NativeTableSource<WlanInterfaceInfo, WlanAvailableNetwork, WifiInfo>("networks", interfaces, networksQuery, WifiHelper.ToWifiInfo, ListLayout.Instance);
+            lists.Networks.AddRange(NativeListHelper.CollectList(networks));
+
+            NativeTableQuery<WlanInterfaceInfo> connectionQuery = delegate(WlanInterfaceInfo source, out IntPtr buffer)
+            {
+                uint size;
+                return NativeWlanApi.WlanQueryInterface(handle, source.InterfaceGuid, WlanInterfaceOpcode.CurrentConnection, IntPtr.Zero, out size, out buffer, IntPtr.Zero);
+            };
+            var connections = new NativeTableSource<WlanInterfaceInfo, WlanConnectionAttributes, WifiConnection>("connections", interfaces, connectionQuery, WifiHelper.ToWifiConnection, null);
+            connections.SetSourceFilter(wlanInterface => wlanInterface.State == WlanInterfaceState.Connected);
+            lists.Connections.AddRange(NativeListHelper.CollectItemsSingle(connections));
+            return lists;
         }
 
-        [StructLayout(LayoutKind.Sequential)]
-        private struct WlanAssociationAttributes
+        /// <summary>
+        /// A profile whose XML cannot be read is traced and left out (null).
+        /// </summary>
+        private WifiProfile ReadProfile(WlanInterfaceInfo wlanInterface, WlanProfileInfo info)
         {
-            public Dot11Ssid Ssid;
-            public int BssType;
-            [MarshalAs(UnmanagedType.ByValArray, SizeConst = 6)]
-            public byte[] Bssid;
-            public int PhyType;
-            public uint PhyIndex;
-            public uint SignalQuality;
-            public uint RxRate;
-            public uint TxRate;
+            string xml = this.GetProfileXml(wlanInterface.InterfaceGuid, info.ProfileName);
+            try
+            {
+                return xml == null ? null : WifiProfileMapper.ToWifiProfile(wlanInterface, XmlSerializerHelper.Deserialize<WLANProfile>(xml));
+            }
+            catch (Exception exception)
+            {
+                TraceWriter.WriteException(TraceWriterLevel.Warning, TraceSwitches.NativeApi, exception);
+                return null;
+            }
         }
 
-        [StructLayout(LayoutKind.Sequential)]
-        private struct WlanSecurityAttributes
+        private string GetProfileXml(Guid interfaceGuid, string profileName)
         {
-            [MarshalAs(UnmanagedType.Bool)]
-            public bool SecurityEnabled;
-            [MarshalAs(UnmanagedType.Bool)]
-            public bool OneXEnabled;
-            public int AuthAlgorithm;
-            public int CipherAlgorithm;
+            IntPtr xml;
+            WlanProfileAccessFlags access;
+            if (NativeWlanApi.WlanGetProfile(this.clientHandle, interfaceGuid, profileName, IntPtr.Zero, out xml, 0, out access) != 0)
+            {
+                return null;
+            }
+            return NativeListHelper.InvokeAndFree<string>(xml, new Function<IntPtr, string>(Marshal.PtrToStringUni));
         }
 
-        [StructLayout(LayoutKind.Sequential, CharSet = CharSet.Unicode)]
-        private struct WlanConnectionAttributes
+        private static string ToSsid(Dot11Ssid ssid)
         {
-            public WlanInterfaceState State;
-            public WlanConnectionMode ConnectionMode;
-            [MarshalAs(UnmanagedType.ByValTStr, SizeConst = 256)]
-            public string ProfileName;
-            public WlanAssociationAttributes Association;
-            public WlanSecurityAttributes Security;
+            return Encoding.UTF8.GetString(ssid.Ssid, 0, (int)Math.Min(ssid.Length, 32));
+        }
+
+        /// <summary>
+        /// DOT11_AUTH_ALGORITHM: open 1, shared key 2, WPA 3, WPA-PSK 4, RSNA (WPA2) 6, RSNA-PSK 7.
+        /// </summary>
+        private static WifiAuthenticationAlgorithm ToAuthAlgorithm(int algorithm)
+        {
+            switch (algorithm)
+            {
+                case 2: return WifiAuthenticationAlgorithm.SharedKey;
+                case 3: return WifiAuthenticationAlgorithm.WpaEnterprise;
+                case 4: return WifiAuthenticationAlgorithm.WpaPersonal;
+                case 6: return WifiAuthenticationAlgorithm.Wpa2Enterprise;
+                case 7: return WifiAuthenticationAlgorithm.Wpa2Personal;
+                default: return WifiAuthenticationAlgorithm.Open;
+            }
+        }
+
+        /// <summary>
+        /// DOT11_CIPHER_ALGORITHM: none 0, WEP40 1, TKIP 2, CCMP (AES) 4, WEP104 5, WEP 0x101.
+        /// </summary>
+        private static WifiCipherAlgorithm ToCipherAlgorithm(int algorithm)
+        {
+            switch (algorithm)
+            {
+                case 1: return WifiCipherAlgorithm.WEP40;
+                case 2: return WifiCipherAlgorithm.TKIP;
+                case 4: return WifiCipherAlgorithm.AES;
+                case 5: return WifiCipherAlgorithm.WEP104;
+                case 0x101: return WifiCipherAlgorithm.WEP;
+                default: return WifiCipherAlgorithm.None;
+            }
+        }
+
+        private static WifiInfo ToWifiInfo(WlanInterfaceInfo wlanInterface, WlanAvailableNetwork network)
+        {
+            WifiInfo info = new WifiInfo
+            {
+                Ssid = WifiHelper.ToSsid(network.Ssid),
+                ProfileName = network.ProfileName,
+                InterfaceGuid = wlanInterface.InterfaceGuid,
+                NetworkType = network.BssType == WlanSsidFilter.Independent ? NetworkType.AdHoc : NetworkType.Infrastructure,
+                IsSecurityEnabled = network.SecurityEnabled,
+                AuthAlgorithm = WifiHelper.ToAuthAlgorithm(network.AuthAlgorithm),
+                CipherAlgorithm = WifiHelper.ToCipherAlgorithm(network.CipherAlgorithm)
+            };
+            info.SignalQuality.Current = network.SignalQuality;
+            return info;
+        }
+
+        private static WifiConnection ToWifiConnection(WlanInterfaceInfo wlanInterface, WlanConnectionAttributes attributes)
+        {
+            WifiConnection connection = new WifiConnection
+            {
+                Ssid = WifiHelper.ToSsid(attributes.Ssid),
+                ProfileName = attributes.ProfileName,
+                InterfaceGuid = wlanInterface.InterfaceGuid,
+                InterfaceName = wlanInterface.InterfaceDescription,
+                NetworkType = attributes.BssType == WlanSsidFilter.Independent ? NetworkType.AdHoc : NetworkType.Infrastructure,
+                IsSecurityEnabled = attributes.SecurityEnabled,
+                AuthAlgorithm = WifiHelper.ToAuthAlgorithm(attributes.AuthAlgorithm),
+                CipherAlgorithm = WifiHelper.ToCipherAlgorithm(attributes.CipherAlgorithm),
+                Bssid = attributes.Bssid,
+                ReceptionRate = (int)attributes.RxRate,
+                TransmissionRate = (int)attributes.TxRate,
+                ConnectionState = ConnectionState.Connected
+            };
+            connection.SignalQuality.Current = attributes.SignalQuality;
+            return connection;
+        }
+
+        public IEnumerable<WifiBssInfo> GetNetworkBssInfo()
+        {
+            return new WifiBssInfo[0];
+        }
+
+        /// <summary>
+        /// Connects the profile's interface with the saved profile of that name (the SSID when
+        /// the profile has none).
+        /// </summary>
+        public bool Connect(WifiProfile wifiProfile)
+        {
+            if (this.GetHandle() == IntPtr.Zero)
+            {
+                return false;
+            }
+            WlanConnectionParameters parameters = new WlanConnectionParameters
+            {
+                ConnectionMode = WlanConnectionMode.Profile,
+                Profile = string.IsNullOrEmpty(wifiProfile.ProfileName) ? wifiProfile.Ssid : wifiProfile.ProfileName,
+                Dot11BssType = wifiProfile.NetworkType == NetworkType.AdHoc ? WlanSsidFilter.Independent : WlanSsidFilter.Infrastructure
+            };
+            return WifiHelper.Succeeded("WlanConnect", NativeWlanApi.WlanConnect(this.clientHandle, this.GetInterfaceGuid(wifiProfile), ref parameters, IntPtr.Zero));
+        }
+
+        public bool Disconnect(Guid interfaceGuid)
+        {
+            return this.GetHandle() != IntPtr.Zero && WifiHelper.Succeeded("WlanDisconnect", NativeWlanApi.WlanDisconnect(this.clientHandle, interfaceGuid, IntPtr.Zero));
+        }
+
+        /// <summary>
+        /// Whether the operator's Wi-Fi configuration connects this type of profile on its own;
+        /// without a configuration, no profile does.
+        /// </summary>
+        public bool IsAutoConnect(ProfileType profileType)
+        {
+            IWifiConfiguration configuration = this.WifiConfiguration;
+            if (configuration == null)
+            {
+                return false;
+            }
+            switch (profileType)
+            {
+                case ProfileType.Corporate:
+                    return configuration.IsCorporateAutoConnect;
+                case ProfileType.Partner:
+                    return configuration.IsPartnerAutoConnect;
+                case ProfileType.WebTrotter:
+                case ProfileType.NDIS:
+                    return configuration.IsDongleAutoConnect;
+                default:
+                    return configuration.IsDefaultAutoConnect;
+            }
+        }
+
+        /// <summary>
+        /// Writes (or replaces) the profile with its key; position, when given, sets its place in
+        /// the preference order.
+        /// </summary>
+        public bool CreateProfile(WifiProfile wifiProfile, string profileKey, int? position)
+        {
+            if (this.GetHandle() == IntPtr.Zero)
+            {
+                return false;
+            }
+            string profileName;
+            string xml = WifiProfileMapper.ToWlanProfileXml(wifiProfile, profileKey, this.IsAutoConnect(wifiProfile.ProfileType), out profileName);
+            Guid interfaceGuid = this.GetInterfaceGuid(wifiProfile);
+            uint reasonCode;
+            int result = NativeWlanApi.WlanSetProfile(this.clientHandle, interfaceGuid, WlanSetProfileFlags.AllUser, xml, null, true, IntPtr.Zero, out reasonCode);
+            if (result != 0)
+            {
+                StringBuilder reason = new StringBuilder(256);
+                NativeWlanApi.WlanReasonCodeToString(reasonCode, reason.Capacity, reason, IntPtr.Zero);
+                TraceWriter.WriteFormattedLine(TraceWriterLevel.Error, TraceSwitches.NativeApi, "WlanSetProfile failed with code {0}: {1}", new object[] { result, reason });
+                return false;
+            }
+            if (position.HasValue)
+            {
+                return WifiHelper.Succeeded("WlanSetProfilePosition", NativeWlanApi.WlanSetProfilePosition(this.clientHandle, interfaceGuid, profileName, position.Value, IntPtr.Zero));
+            }
+            return true;
+        }
+
+        public bool DeleteProfile(WifiProfile wifiProfile)
+        {
+            if (this.GetHandle() == IntPtr.Zero)
+            {
+                return false;
+            }
+            string profileName = string.IsNullOrEmpty(wifiProfile.ProfileName) ? wifiProfile.Ssid : wifiProfile.ProfileName;
+            return WifiHelper.Succeeded("WlanDeleteProfile", NativeWlanApi.WlanDeleteProfile(this.clientHandle, this.GetInterfaceGuid(wifiProfile), profileName, IntPtr.Zero));
+        }
+
+        /// <summary>
+        /// The profile's interface; the first interface when the profile names none.
+        /// </summary>
+        private Guid GetInterfaceGuid(WifiProfile wifiProfile)
+        {
+            if (wifiProfile.InterfaceGuid != Guid.Empty)
+            {
+                return wifiProfile.InterfaceGuid;
+            }
+            IList<WlanInterfaceInfo> interfaces = this.GetInterfaces();
+            return interfaces.Count > 0 ? interfaces[0].InterfaceGuid : Guid.Empty;
+        }
+
+        private static bool Succeeded(string function, int result)
+        {
+            if (result != 0)
+            {
+                TraceWriter.WriteFormattedLine(TraceWriterLevel.Warning, TraceSwitches.NativeApi, "{0} failed with code {1}.", new object[] { function, result });
+                return false;
+            }
+            return true;
         }
     }
 }
