@@ -1,9 +1,6 @@
 using System;
 using System.CodeDom.Compiler;
 using System.IO;
-using System.Reflection;
-using System.ServiceModel;
-using DORLATO.Dashboard.Service.Helper;
 using Microsoft.CSharp;
 using DORLATO.Dashboard.Client.Helpers;
 using DORLATO.Dashboard.Core.Interfaces;
@@ -53,7 +50,8 @@ namespace Dashboard.Tests
             }
             finally
             {
-                AppDomain.Unload(domain);
+                // The domain is left to the end of the run: the start's worker threads run in it,
+                // and Mono does not unload a domain under running threads safely.
                 File.Delete(entry);
             }
         }
@@ -85,15 +83,12 @@ namespace Dashboard.Tests
         }
 
         /// <summary>
-        /// Mono has no named pipes, which the admin service's client uses: it is pointed at an
-        /// HTTP address on this machine, as the admin-service tests do (nothing is called here).
+        /// Mono has no named pipes, which the admin service's client uses by default: its setting
+        /// points it at an HTTP address on this machine (nothing is called here).
         /// </summary>
         private static void UseHttpAdminEndpoint()
         {
-            const BindingFlags Static = BindingFlags.Static | BindingFlags.NonPublic;
-            var endpoints = typeof(AdminServiceWcfClient).Assembly.GetType("DORLATO.ServiceEndpoints", true);
-            endpoints.GetProperty("Binding", Static).SetValue(null, new BasicHttpBinding());
-            endpoints.GetProperty("EndpointAddress", Static).SetValue(null, new EndpointAddress("http://127.0.0.1:1/AdminServiceWcf"));
+            DORLATO.Dashboard.Service.Helper.Properties.Settings.Default["AdminServiceLimitedAddress"] = "http://127.0.0.1:1/AdminServiceWcfLimited";
         }
     }
 }
