@@ -2,11 +2,17 @@ using System;
 using System.CodeDom.Compiler;
 using System.IO;
 using Microsoft.CSharp;
+using DORLATO.Dashboard.Client.BusinessEntities;
 using DORLATO.Dashboard.Client.Helpers;
+using DORLATO.Dashboard.Client.Interfaces;
+using DORLATO.Dashboard.Client.Properties;
+using DORLATO.Dashboard.Client.ViewModel;
+using DORLATO.Dashboard.Core.BusinessEntities;
 using DORLATO.Dashboard.Core.Interfaces;
 using DORLATO.Dashboard.Interop;
 using DORLATO.Dashboard.Library;
 using DORLATO.Dashboard.Library.Helpers;
+using DORLATO.Dashboard.Settings.Helpers;
 using Xunit;
 using Factory = DORLATO.DashBoard.Core.Factory;
 
@@ -22,6 +28,92 @@ namespace Dashboard.Tests
         public void StartCreatesTheServicesWithTheHelpersOfTheClientFactory()
         {
             RunInClientDomain(StartCreatesTheServices);
+        }
+
+        /// <summary>
+        /// The PIN the user asks to remember is kept per SIM in the generic settings, as the
+        /// client's start registers their serializers; an unknown SIM gets the PIN saved with no
+        /// SIM, nothing is given while remembering is off, and deleting forgets them all.
+        /// </summary>
+        [Fact]
+        public void SavedPinsAreKeptPerSimWithTheOneOfNoSimAsFallback()
+        {
+            RunInClientDomain(SavedPinsAreKeptPerSim);
+        }
+
+        private static void SavedPinsAreKeptPerSim()
+        {
+            UseHttpAdminEndpoint();
+            Initializer.InitializeFactories();
+            string folder = Path.Combine(Path.GetTempPath(), "client-pins-" + Guid.NewGuid().ToString("N"));
+            Factory.Instance.LocalUserConfigurationPath = folder;
+            Initializer.RegisterSerializers();
+            try
+            {
+                var pins = new PinViewModel { SettingsHelper = new GenericSettings() };
+                pins.Save("SIM1", "1234");
+                pins.Save(null, "0000");
+                pins.Save("SIM1", "4321");
+
+                var later = new PinViewModel { SettingsHelper = new GenericSettings() };
+                Assert.Equal("4321", later.GetSavedPin("SIM1"));
+                Assert.Equal("0000", later.GetSavedPin("SIM2"));
+                Assert.Equal("0000", later.GetSavedPin(null));
+
+                PasswordSettings.Default["CanRememberPin"] = false;
+                Assert.Null(later.GetSavedPin("SIM1"));
+                PasswordSettings.Default["CanRememberPin"] = true;
+
+                later.DeleteSavedPinCode();
+                Assert.Null(pins.GetSavedPin("SIM1"));
+            }
+            finally
+            {
+                if (Directory.Exists(folder))
+                {
+                    Directory.Delete(folder, true);
+                }
+            }
+        }
+
+        /// <summary>
+        /// The settings helper of the client as far as the PIN memory uses it: the generic settings
+        /// in their folder.
+        /// </summary>
+        private sealed class GenericSettings : ISettingsHelper
+        {
+            public GenericSettings()
+            {
+                GenericSettingsHelper = Factory.Instance.Library.CreateMultiplePersistentsElementsHelper();
+                GenericSettingsHelper.Folder = GlobalSettings.Default.GenericSettingsFolder;
+            }
+
+            public UserSettings Settings { get; private set; }
+
+            public IMultiplePersistentsElementsHelper GenericSettingsHelper { get; set; }
+
+            public INotificationHandler NotificationHandler { get; set; }
+
+            public void Initialize()
+            {
+            }
+
+            public void LoadSettings(SettingsSection section)
+            {
+            }
+
+            public void Reset(SettingsSection section)
+            {
+            }
+
+            public void SaveSettings()
+            {
+            }
+
+            public ActionStatus CanChangeSettings(SettingsChangesAction action, IWindow ownerWindow)
+            {
+                return ActionStatus.Failed;
+            }
         }
 
         /// <summary>
