@@ -685,6 +685,45 @@ namespace DORLATO.Dashboard.Client
             Executed(e, VpnViewModel.BackgroundManualDisconnectCurrent);
         }
 
+        private void VpnConnect_Executed(object sender, ExecutedRoutedEventArgs e)
+        {
+            Executed(e, VpnViewModel.ConnectCurrentAsync);
+        }
+
+        /// <summary>
+        /// The services bar's VPN item: the VPN page of the current view.
+        /// </summary>
+        private void ManageVpn_Executed(object sender, ExecutedRoutedEventArgs e)
+        {
+            ShowMainWindow();
+            Executed(e, () => MainView.Show(ShowCommandType.Vpn));
+        }
+
+        private void ActivateWifiAccess_Executed(object sender, ExecutedRoutedEventArgs e)
+        {
+            Executed(e, () => TaskManager.ExecuteBackground(OnceToken.MobileWifiAccessMode, () => Services.DongleService.SetWifiAccessActivationMode(true)));
+        }
+
+        private void DeactivateWifiAccess_Executed(object sender, ExecutedRoutedEventArgs e)
+        {
+            Executed(e, () => TaskManager.ExecuteBackground(OnceToken.MobileWifiAccessMode, () => Services.DongleService.SetWifiAccessActivationMode(false)));
+        }
+
+        private void WifiLogOff_Executed(object sender, ExecutedRoutedEventArgs e)
+        {
+            Executed(e, () => TaskManager.ExecuteBackground(OnceToken.WifiLogOff, Services.WifiAuthenticatorService.LogOff));
+        }
+
+        private void Debug_Executed(object sender, ExecutedRoutedEventArgs e)
+        {
+            Executed(e, () => TraceWriter.ActivateVisualDebug(TraceWriterLevel.Error));
+        }
+
+        private void Undebug_Executed(object sender, ExecutedRoutedEventArgs e)
+        {
+            Executed(e, TraceWriter.DeactivateDebug);
+        }
+
         private void AskPin_Executed(object sender, ExecutedRoutedEventArgs e)
         {
             AskPin();

@@ -5,7 +5,7 @@ namespace DORLATO.Dashboard.Client.ViewModel
         /// <summary>
         /// Connects the current VPN profile in the background.
         /// </summary>
-        private void ConnectCurrentAsync()
+        internal void ConnectCurrentAsync()
         {
             TaskManager.ExecuteBackground(VpnService.ConnectCurrent);
         }
