@@ -166,14 +166,14 @@ namespace DORLATO.Dashboard.Client.Helpers
         public static void InitializeThemes()
         {
             Root.RenderingSizeHelper = new ThemesHelper();
-            Root.RenderingSizeHelper.AddTheme("SmallSize", "DORLATO.Dashboard.Templates;component/RenderingSize/Small.xaml", false);
-            Root.RenderingSizeHelper.AddTheme("NormalSize", "DORLATO.Dashboard.Templates;component/RenderingSize/Normal.xaml", true);
-            Root.RenderingSizeHelper.AddTheme("LargeSize", "DORLATO.Dashboard.Templates;component/RenderingSize/Large.xaml", false);
+            Root.RenderingSizeHelper.AddTheme("SmallSize", "/DORLATO.Dashboard.Client;component/src/Dashboard/Client/Themes/RenderingSize/Small.xaml", false);
+            Root.RenderingSizeHelper.AddTheme("NormalSize", "/DORLATO.Dashboard.Client;component/src/Dashboard/Client/Themes/RenderingSize/Normal.xaml", true);
+            Root.RenderingSizeHelper.AddTheme("LargeSize", "/DORLATO.Dashboard.Client;component/src/Dashboard/Client/Themes/RenderingSize/Large.xaml", false);
             Root.RenderingSizeHelper.SelectTheme(ClientSettings.Default.ThemeRenderingSize);
 
             Root.ColorsHelper = new ThemesHelper();
-            Root.ColorsHelper.AddTheme("LightColors", "DORLATO.Dashboard.Templates;component/Colors/Default.xaml", true);
-            Root.ColorsHelper.AddTheme("DarkColors", "DORLATO.Dashboard.Templates;component/Colors/Fanciful.xaml", false);
+            Root.ColorsHelper.AddTheme("LightColors", "/DORLATO.Dashboard.Client;component/src/Dashboard/Client/Themes/Colors/Default.xaml", true);
+            Root.ColorsHelper.AddTheme("DarkColors", "/DORLATO.Dashboard.Client;component/src/Dashboard/Client/Themes/Colors/Fanciful.xaml", false);
             Root.ColorsHelper.SelectTheme(ClientSettings.Default.ThemeColors);
 
             bool isWindows7OrAbove = WindowsVersions.IsEqualOrAbove(WindowsBrand.Seven);
@@ -182,12 +182,12 @@ namespace DORLATO.Dashboard.Client.Helpers
             bool isStandardTheme = !isWindows7OrAbove;
 
             Root.ThemesHelper = new ThemesHelper();
-            Root.ThemesHelper.AddTheme("StandardTheme", "DORLATO.Dashboard.Templates;component/Controls/Default/Global.xaml", isStandardTheme);
-            Root.ThemesHelper.AddTheme("SecondaryTheme", "DORLATO.Dashboard.Templates;component/Controls/Fanciful/Global.xaml", isWindows7OrAbove);
+            Root.ThemesHelper.AddTheme("StandardTheme", "/DORLATO.Dashboard.Client;component/src/Dashboard/Client/Themes/Controls/Default/Global.xaml", isStandardTheme);
+            Root.ThemesHelper.AddTheme("SecondaryTheme", "/DORLATO.Dashboard.Client;component/src/Dashboard/Client/Themes/Controls/Fanciful/Global.xaml", isWindows7OrAbove);
             Root.ThemesHelper.SelectTheme(ClientSettings.Default.ThemeTemplates);
 
             Root.IconsHelper = new ThemesHelper();
-            Root.IconsHelper.AddTheme("StandardIcons", "DORLATO.Dashboard.Templates;component/Icons/Default/Global.xaml", true);
+            Root.IconsHelper.AddTheme("StandardIcons", "/DORLATO.Dashboard.Client;component/src/Dashboard/Client/Themes/Icons/Default/Global.xaml", true);
             Root.IconsHelper.SelectTheme(ClientSettings.Default.ThemeIcons);
         }
 
