@@ -75,6 +75,7 @@ namespace DORLATO.Dashboard.Client.Helpers
                 _mainWindowHelper.ClosingAccepted += MainWindowHelper_ClosingAccepted;
                 _mainWindowHelper.Initialize();
                 _mainWindowHelper.Start();
+                services.TaskManager.InvokeInUI(ShowMainWindow);
                 State = ApplicationState.Loaded;
             }
             catch (Exception exception)
@@ -84,6 +85,22 @@ namespace DORLATO.Dashboard.Client.Helpers
             finally
             {
                 UIInvoker.InvokeInApp(((SplashScreenStart)splash).Close);
+            }
+        }
+
+        /// <summary>
+        /// Started by Windows at logon ("AutoRun") with the silent start chosen, the client waits
+        /// in the notification area; otherwise its main window shows.
+        /// </summary>
+        private void ShowMainWindow()
+        {
+            if (Initializer.IsAutoRun && Root.SettingsHelper.Settings.SilentRunAtWindowsStart)
+            {
+                _mainWindowHelper.NotifyIcon.NotifyIconHelper.NotifyIcon.Visible = true;
+            }
+            else
+            {
+                WindowVisibilityHelper.Show(_mainWindowHelper.Current);
             }
         }
 
