@@ -26,7 +26,7 @@ namespace DORLATO.Dashboard.Resources.Client
     public class SmsFoldersRes { public static ResourceManager ResourceManager { get; } = new ResourceManager("DORLATO.Dashboard.Resources.Client.SmsFoldersRes", typeof(SmsFoldersRes).Assembly); }
     public class SmsPrepositionRes { public static ResourceManager ResourceManager { get; } = new ResourceManager("DORLATO.Dashboard.Resources.Client.SmsPrepositionRes", typeof(SmsPrepositionRes).Assembly); }
     public class SmsDateRes { public static ResourceManager ResourceManager { get; } = new ResourceManager("DORLATO.Dashboard.Resources.Client.SmsDateRes", typeof(SmsDateRes).Assembly); }
-    public class VendorIdRes { public static ResourceManager ResourceManager { get; } = new ResourceManager("DORLATO.Dashboard.Resources.Client.VendorIdRes", typeof(VendorIdRes).Assembly); }
+    public class VendorIdRes { public static ResourceManager ResourceManager { get; } = new ResourceManager("DORLATO.Dashboard.Resources.Client.VendorIdRes", typeof(VendorIdRes).Assembly); public static string VendorId_12D1 { get { return ResourceManager.GetString("VendorId_12D1", CultureInfo.CurrentUICulture); } } }
     public class WiFiToolTipRes { public static ResourceManager ResourceManager { get; } = new ResourceManager("DORLATO.Dashboard.Resources.Client.WiFiToolTipRes", typeof(WiFiToolTipRes).Assembly); }
     public class WiFiWizardsRes { public static ResourceManager ResourceManager { get; } = new ResourceManager("DORLATO.Dashboard.Resources.Client.WiFiWizardsRes", typeof(WiFiWizardsRes).Assembly); }
     public class ChangePasswordTitleRes { public static ResourceManager ResourceManager { get; } = new ResourceManager("DORLATO.Dashboard.Resources.Client.ChangePasswordTitleRes", typeof(ChangePasswordTitleRes).Assembly); }

@@ -8,6 +8,9 @@ using DORLATO.Dashboard.Plugins.Mobile.Galvorio.WT.BusinessEntities;
 using DORLATO.Dashboard.Resources;
 using DORLATO.Dashboard.Resources.Generic;
 using DORLATO.Dashboard.Resources.Interop;
+using ConnectionStats = DORLATO.DashBoard.Core.BusinessEntities.ConnectionStats;
+using RegistrationState = DORLATO.DashBoard.Core.BusinessEntities.RegistrationState;
+using ConnectionState = DORLATO.DashBoard.Core.BusinessEntities.ConnectionState;
 
 namespace Core
 {
@@ -157,13 +160,13 @@ namespace Core
                 throw new SimFailureException();
 
             if (hwStatus == StringLookup.DecodeString(1767621562))
-                return SimLockState.Unlocked;
+                return SimLockState.Ready;
 
             if (hwStatus == StringLookup.DecodeString(1767621708))
-                return SimLockState.LockedPin1;
+                return SimLockState.Pin;
 
             if (hwStatus == StringLookup.DecodeString(1767621702))
-                return SimLockState.LockedPuk1;
+                return SimLockState.Puk;
 
             var msg = string.Format(SimErrorMessages.PinState, hwStatus);
             throw new SimGeneralException(msg);
@@ -202,10 +205,10 @@ namespace Core
 
             return new ConnectionStats
             {
-                ConsumptionType = UnitType.SizeUnit, 
+                ConsumptionType = UnitType.Volume, 
                 TotalBytesReceived = trafficStats.CurrentDownload, 
                 TotalBytesSent = trafficStats.CurrentUpload, 
-                Duration = new SerializableTimeSpan() { TimeSpan = TimeSpan.FromSeconds(trafficStats.CurrentConnectTime)}, 
+                Duration = new DORLATO.DashBoard.Core.BusinessEntities.SerializableTimeSpan() { TimeSpan = TimeSpan.FromSeconds(trafficStats.CurrentConnectTime)}, 
             };
         }
 

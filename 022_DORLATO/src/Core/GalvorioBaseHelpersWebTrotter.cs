@@ -7,6 +7,10 @@ using DORLATO.Dashboard.Core.Interfaces.MobileApiHelpers;
 using DORLATO.Dashboard.Plugins.Mobile.Generic.CommandsHelpers;
 using DORLATO.Dashboard.Plugins.Mobile.Galvorio.CommandsHelpers.WebTrotter.Exceptions;
 using DORLATO.Dashboard.Plugins.Mobile.Galvorio.WT.BusinessEntities;
+using Adapter = DORLATO.DashBoard.Core.BusinessEntities.Adapter;
+using ConnectionStats = DORLATO.DashBoard.Core.BusinessEntities.ConnectionStats;
+using ConnectionState = DORLATO.DashBoard.Core.BusinessEntities.ConnectionState;
+using DORLATO.DashBoard.Core.EventArguments;
 
 namespace Core
 {
@@ -204,7 +208,7 @@ namespace Core
       var latestValue = GetSharedHelper().GetMonitoringStatus(CacheMode.MaxTwoSeconds);
       return new BatteryInfo()
       {
-        IsCharging = DashboardConverters.IsBatteryCharging(latestValue.BatteryStatus),
+        IsCharging = DashboardConverters.IsFlagSet(latestValue.BatteryStatus),
         Level = latestValue.BatteryPercent ?? DashboardConverters.CalculateScore(latestValue.BatteryLevel, latestValue.BatteryStatus)
       };
     }
@@ -256,7 +260,7 @@ namespace Core
     {
       try
       {
-        GetSharedHelper().GetMonitoringStatus(CacheMode.None);
+        GetSharedHelper().GetMonitoringStatus(CacheMode.NoCache);
       }
       catch (Exception ex)
       {
@@ -318,7 +322,7 @@ namespace Core
   {
     #region Events
 
-    public event EventHandler<DORLATO.Dashboard.Core.EventArguments.ElementEventArgs<ConnectionStatus>> ConnectionStateChanged;
+    public event EventHandler<DORLATO.DashBoard.Core.EventArguments.ElementEventArgs<ConnectionStatus>> ConnectionStateChanged;
 
     #endregion Events
 

@@ -5,6 +5,8 @@ using DORLATO.Dashboard.Core.BusinessEntities.Cache;
 using DORLATO.Dashboard.Core.BusinessEntities.Collections;
 using DORLATO.Dashboard.Core.Interfaces;
 using DORLATO.Dashboard.Core.Interfaces.MobileApiHelpers;
+using Adapter = DORLATO.DashBoard.Core.BusinessEntities.Adapter;
+using DeviceType = DORLATO.DashBoard.Core.BusinessEntities.DeviceType;
 
 namespace Core
 {
@@ -117,7 +119,7 @@ namespace Core
         // again explicitly.
         MobileApiBase.GetSharedHelper().SetCurrentAdapter(adapter);
         // Uncached request: any exception means the adapter does not host the web interface.
-        MobileApiBase.GetSharedHelper().GetMonitoringStatus(CacheMode.None);
+        MobileApiBase.GetSharedHelper().GetMonitoringStatus(CacheMode.NoCache);
 
         return true;
       }
@@ -282,7 +284,7 @@ namespace Core
           return false;
         }
         MobileApiBase.GetSharedHelper().SetCurrentAdapter(adapter);
-        MobileApiBase.GetSharedHelper().GetMonitoringStatus(CacheMode.None);
+        MobileApiBase.GetSharedHelper().GetMonitoringStatus(CacheMode.NoCache);
 
         return true;
       }

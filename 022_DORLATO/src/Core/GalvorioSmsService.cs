@@ -7,8 +7,8 @@ namespace Core
     using DORLATO.Dashboard.Core.Interfaces;
     using DORLATO.Dashboard.Core.Interfaces.MobileApiHelpers;
     using DORLATO.Dashboard.Core.EventArguments;
-    using DORLATO.Dashboard.Core.Log;
     using DORLATO.Dashboard.Plugins.Mobile.Galvorio.WT.BusinessEntities;
+    using DORLATO.DashBoard.Core.EventArguments;
 
     internal sealed class GalvorioSmsService : MobileApiBase, IService, IATHelper, IATSmsHelper
     {
@@ -130,7 +130,7 @@ namespace Core
 			// A one-element array holds only the helper's current storage. As an IList it has a
 			// fixed size, so Add or Remove throws.
 			String[] storages = new String[1];
-            storages[0] = MobileApiBase.GetSharedHelper().GetCurrentStorage();
+            storages[0] = MobileApiBase.GetSharedHelper().GetSmsStorageName();
 			return storages;
         }
 
@@ -159,7 +159,7 @@ namespace Core
         {
             // Only the helper's current storage can be selected. Any other name, including null,
             // returns null rather than throwing.
-            if (name != MobileApiBase.GetSharedHelper().GetCurrentStorage())
+            if (name != MobileApiBase.GetSharedHelper().GetSmsStorageName())
                 return null;
             return this.GetCurrentSmsStorage();
         }
@@ -170,8 +170,8 @@ namespace Core
         /// <returns></returns>
         private SmsStorage GetCurrentSmsStorage()
         {
-            String storageName = MobileApiBase.GetSharedHelper().GetCurrentStorage();
-            SmsStorageCount storageCount = MobileApiBase.GetSharedHelper().GetSmsCount();
+            String storageName = MobileApiBase.GetSharedHelper().GetSmsStorageName();
+            SmsStorageCount storageCount = MobileApiBase.GetSharedHelper().GetSmsStorageCount();
             SmsStorage smsStorage = new SmsStorage();
 			smsStorage.Name = storageName;
             // The count and maximum come from the local inbox figures only.
@@ -186,7 +186,7 @@ namespace Core
         /// <returns>The list of SMS entries.</returns>
         public System.Collections.Generic.IList<SmsContainer> ReadAllSms()
         {
-            SmsStorageCount storageCount = MobileApiBase.GetSharedHelper().GetSmsCount();
+            SmsStorageCount storageCount = MobileApiBase.GetSharedHelper().GetSmsStorageCount();
             // The count requested is the local inbox count read just before. With LocalInbox at 0,
             // zero messages are requested.
             System.Collections.Generic.IList<SmsMessage> smsMessages = MobileApiBase.GetSharedHelper().GetSmsMessages(storageCount.LocalInbox);
@@ -212,7 +212,7 @@ namespace Core
         {
 			try
 			{
-                MobileApiBase.GetSharedHelper().SendPduSms(message, index);
+                MobileApiBase.GetSharedHelper().SendPdu(message, index);
 			}
 			catch (NotSupportedException)
 			{
@@ -231,7 +231,7 @@ namespace Core
             // determine whether using Gsm7Bit encoding can handle the message
             System.Boolean convertable = this.ConvertableInGsm7Bit(sms);
             // A true flag selects GSM 7-bit and false selects UCS2, as the summary states.
-            MobileApiBase.GetSharedHelper().SendPlainTextSms(sms, convertable);
+            MobileApiBase.GetSharedHelper().SendSms(sms, convertable);
         }
 
         /// <summary>
@@ -261,7 +261,7 @@ namespace Core
         /// <returns></returns>
         public System.Boolean DeleteSms(System.Int32 index)
         {
-            ActionStatus ret = MobileApiBase.GetSharedHelper().DeleteSmsMessage(index);
+            ActionStatus ret = MobileApiBase.GetSharedHelper().DeleteSms(index);
             // Any status other than OK is reported as a failed delete.
             return (ret == ActionStatus.OK) ;
         }

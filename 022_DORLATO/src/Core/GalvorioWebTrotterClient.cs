@@ -8,10 +8,10 @@ using DORLATO.Dashboard.Core;
 using DORLATO.Dashboard.Core.BusinessEntities;
 using DORLATO.Dashboard.Core.Common;
 using DORLATO.Dashboard.Core.BusinessEntities.Cache;
-using DORLATO.Dashboard.Core.BusinessEntities.SmsNumber;
 using DORLATO.Dashboard.Core.Exceptions;
 using DORLATO.Dashboard.Core.Helpers;
 using DORLATO.Dashboard.Core.Interfaces;
+using Factory = DORLATO.DashBoard.Core.Factory;
 using DORLATO.Dashboard.Plugins.Mobile.Galvorio.CommandsHelpers.WebTrotter.Exceptions;
 using DORLATO.Dashboard.Plugins.Mobile.Galvorio.CommandsHelpers.WebTrotter.Resources;
 using DORLATO.Dashboard.Plugins.Mobile.Galvorio.WT.BusinessEntities;
@@ -21,6 +21,7 @@ using DORLATO.Dashboard.Plugins.Mobile.Galvorio.Properties;
 using ConnectionProfile = DORLATO.Dashboard.Plugins.Mobile.Galvorio.WT.BusinessEntities.ConnectionProfile;
 using WebUris = DORLATO.Dashboard.Plugins.Mobile.Galvorio.CommandsHelpers.WebTrotter.Resources.WebUris;
 using CacheSettings = DORLATO.Dashboard.Plugins.Mobile.Galvorio.CommandsHelpers.WebTrotter.Resources.CacheSettings;
+using Adapter = DORLATO.DashBoard.Core.BusinessEntities.Adapter;
 
 namespace Core
 {
@@ -130,9 +131,9 @@ namespace Core
                     // the server through GetServerAddress, which returns _gateway as soon as it is
                     // non-null.
                     _gateway = address;
-                    // CacheMode.None forces a live request, so a cached reply from an earlier
+                    // CacheMode.NoCache forces a live request, so a cached reply from an earlier
                     // address cannot make this candidate look reachable.
-                    GetMonitoringStatus(CacheMode.None);
+                    GetMonitoringStatus(CacheMode.NoCache);
                     TraceWriter.WriteFormattedLine(TraceWriterLevel.Development, DiagnosticSwitches.SmsTraceSwitch,
                         "TryLogFromGateway: successful({0})", address);
                     return true;
@@ -199,6 +200,15 @@ namespace Core
             return ExecuteRequest<WebServerSession>(Uris.WebServerSession, connectionSettings);
         }
         /// <summary>
+        /// Points the client at the adapter; true when the router answers on the adapter's gateway.
+        /// </summary>
+        public bool SetupDefaultRoute(Adapter adapter)
+        {
+            SetCurrentAdapter(adapter);
+            return CanReachGateway(adapter);
+        }
+
+        /// <summary>
         /// Tests whether or not the adapter is connected to the router.
         /// </summary>
         /// <param name="adapter">The <see cref="Adapter"/> to test.</param>
@@ -249,7 +259,7 @@ namespace Core
 
             switch (mode)
             {
-                case CacheMode.None:
+                case CacheMode.NoCache:
                     enabled = false;
                     lifetime = CacheSettings.MonitoringStatusShortDuration;
                     break;

@@ -1,5 +1,6 @@
 using DORLATO.Dashboard.Core.BusinessEntities;
 using DORLATO.Dashboard.Core.BusinessEntities.Cache;
+using DORLATO.Dashboard.Plugins.Mobile.Generic.CommandsHelpers;
 using DORLATO.Dashboard.Plugins.Mobile.Galvorio.WT.BusinessEntities;
 
 namespace Core
@@ -10,7 +11,7 @@ namespace Core
   /// Dongle information helper used with InteractivePortPlugin; battery and Wi-Fi go through the
   /// shared client, other values come from the base class.
   /// </summary>
-  internal sealed class GenericDongleInfoHelper : DongleInfoHelperBase
+  internal sealed class GenericDongleInfoHelper : GenericATDongleInfoHelper
   {
     #region Properties
 
@@ -32,7 +33,7 @@ namespace Core
       var latestValue = MobileApiBase.GetSharedHelper().GetMonitoringStatus(CacheMode.MaxTwoSeconds);
       return new BatteryInfo()
       {
-        IsCharging = DashboardConverters.IsBatteryCharging(latestValue.BatteryStatus),
+        IsCharging = DashboardConverters.IsFlagSet(latestValue.BatteryStatus),
         Level = latestValue.BatteryPercent ?? DashboardConverters.CalculateScore(latestValue.BatteryLevel, latestValue.BatteryStatus)
       };
     }

@@ -12,6 +12,8 @@ using DORLATO.Dashboard.Core.Interfaces.MobileApiHelpers;
 using DORLATO.Dashboard.Plugins.Mobile.Galvorio.Properties;
 using DORLATO.Dashboard.Plugins.Mobile.Galvorio.WT.BusinessEntities;
 using DORLATO.Dashboard.Resources;
+using RegistrationState = DORLATO.DashBoard.Core.BusinessEntities.RegistrationState;
+using DORLATO.DashBoard.Core.EventArguments;
 
 
 
@@ -94,7 +96,7 @@ namespace Core
         /// </summary>
         public uint GetSignalQuality()
         {
-            var status = GetSharedHelper().GetMonitoringStatusEx(CacheMode.ForceRefresh);
+            var status = GetSharedHelper().GetMonitoringStatus(CacheMode.ForceRefresh);
             int signalStrength;
             if ( int.TryParse(status.SignalStrength, out signalStrength) && signalStrength != 0)
                 return DashboardConverters.MapSignalStrength(signalStrength);
@@ -119,7 +121,7 @@ namespace Core
         /// </summary>
         public BrutNetworkInfo GetNetworkInfo()
         {
-            var status = GetSharedHelper().GetMonitoringStatusEx(CacheMode.ForceRefresh);
+            var status = GetSharedHelper().GetMonitoringStatus(CacheMode.ForceRefresh);
 
             MobileAccessTechnology rat = DashboardConverters.ParseTechnologyName(status.CurrentNetworkTypeEx);
             if (rat == MobileAccessTechnology.Unknown)
@@ -144,7 +146,7 @@ namespace Core
         public void SetManualOperator(NetworkOperator op)
         {
             var rat = DashboardConverters.GetTechnologyCode( op.CurrentTechnology );
-            GetSharedHelper().UpdatePLMN(op.Code, rat);
+            GetSharedHelper().RegisterNetwork(op.Code, rat);
         }
 
         /// <summary>
@@ -153,7 +155,7 @@ namespace Core
         /// </summary>
         public bool HasSameAccessTechnologyPreferences(bool isGsmPreferenceActivated)
         {
-            var techSelctedOnDongle = GetSharedHelper().GetNetworkType();
+            var techSelctedOnDongle = GetSharedHelper().GetNetworkTechnologyPreference();
             var techToSet = DashboardConverters.GetTechnologyChoiceIndex(Context.AccessTechnologyToUse);
             return (techSelctedOnDongle.NetworkMode == techToSet);
         }
@@ -169,14 +171,14 @@ namespace Core
             // The mode argument is passed empty because this device takes only the network type
             // index.
             var modeParamNotUsedOnDORLATODevices = string.Empty;
-            var result = GetSharedHelper().SetNetworkType(dongleTech, modeParamNotUsedOnDORLATODevices);
+            var result = GetSharedHelper().SetNetworkTechnologyPreference(dongleTech, modeParamNotUsedOnDORLATODevices);
             
             return (result == ActionStatus.Success);
         }
 
         public bool Register()
         {
-            return (GetSharedHelper().AutoSelectNetwork() == ActionStatus.Success);
+            return (GetSharedHelper().RegisterNetworkAutomatic() == ActionStatus.Success);
         }
 
         public bool NotifyRegistrationChanges()
@@ -195,10 +197,10 @@ namespace Core
             var state = GetSharedHelper().GetNetworkRegistrationState();
             RegistrationState regState = DashboardConverters.CastRegistrationState(state.csstate);
 
-            if (regState == RegistrationState.NotRegistered || regState == RegistrationState.NotRegisteredButTrying)
+            if (regState == RegistrationState.NotRegistred || regState == RegistrationState.Searching)
             {
                 RegistrationState altRegState = DashboardConverters.CastRegistrationState(state.psstate);
-                if (altRegState != RegistrationState.NotRegisteredButTrying)
+                if (altRegState != RegistrationState.Searching)
                     regState = altRegState;
             }
 

@@ -50,6 +50,11 @@ namespace Core
             throw new NotSupportedException();
         }
 
+        public string GetPrincipalMemoryName()
+        {
+            throw new NotSupportedException();
+        }
+
         #endregion
 
         #region encoding

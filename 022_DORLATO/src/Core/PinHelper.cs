@@ -50,8 +50,8 @@ namespace Core
             int retry;
             switch (info.State)
             {
-                case SimLockState.SimPinLocked:
-                case SimLockState.SimPinUnlocked:
+                case SimLockState.Pin:
+                case SimLockState.Ready:
                     {
                         if (!int.TryParse(status.SimPinTimes, out retry))
                             retry = 3;
@@ -59,7 +59,7 @@ namespace Core
                         info.Total = 3;
                         break;
                     }
-                case SimLockState.SimPukLocked:
+                case SimLockState.Puk:
                     {
                         if (!int.TryParse(status.SimPukTimes, out retry))
                             retry = 3;
@@ -73,7 +73,7 @@ namespace Core
 
         public bool EnterPin(string pin)
         {
-            var result = GetSharedHelper().EnterPin(pin);
+            var result = GetSharedHelper().VerifyPin(pin);
             var isSuccess = (result == ActionStatus.Success);
             // Cached status was read while the SIM was locked and would otherwise keep reporting
             // the old state.
@@ -110,7 +110,7 @@ namespace Core
 
         public bool SetPinActivation(bool isEnabled, string pin)
         {
-            var result = GetSharedHelper().SetSimLock(isEnabled, pin);
+            var result = GetSharedHelper().SetPinActivation(isEnabled, pin);
             return (result == ActionStatus.Success);
         }
 

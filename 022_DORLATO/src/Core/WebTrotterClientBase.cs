@@ -12,6 +12,7 @@ using DORLATO.Dashboard.Core.BusinessEntities.Cache;
 using DORLATO.Dashboard.Core.Common;
 using DORLATO.Dashboard.Core.Exceptions;
 using DORLATO.Dashboard.Core.Interfaces;
+using Factory = DORLATO.DashBoard.Core.Factory;
 using DORLATO.Dashboard.Plugins.Mobile.Galvorio.CommandsHelpers.WebTrotter.Exceptions;
 using DORLATO.Dashboard.Plugins.Mobile.Galvorio.CommandsHelpers.WebTrotter.Resources;
 using DORLATO.Dashboard.Plugins.Mobile.Galvorio.Properties;
@@ -852,7 +853,7 @@ namespace Core
 
                     if (softReference != null && softReference.TryGetElement(timeout, out value))
                     {
-                        TraceWriter.WriteFormattedLine(TraceWriterLevel.Debug, DiagnosticSwitches.SmsTraceSwitch, WTSettings.Default.CacheInfoMessageFormat1, cacheKey);
+                        TraceWriter.WriteFormattedLine(TraceWriterLevel.Debug, DiagnosticSwitches.SmsTraceSwitch, ApiSettings.Default.CacheInfoMessageFormat1, cacheKey);
                         return true;
                     }
                 }
@@ -868,7 +869,7 @@ namespace Core
             {
                 // Overwrites any earlier entry for the key, whatever its type.
                 this.cachedSoftReferences[cacheKey] = new SoftReference<T>(value, timeout);
-                TraceWriter.WriteFormattedLine(TraceWriterLevel.Debug, DiagnosticSwitches.SmsTraceSwitch, WTSettings.Default.CacheInfoMessageFormat2, cacheKey, timeout);
+                TraceWriter.WriteFormattedLine(TraceWriterLevel.Debug, DiagnosticSwitches.SmsTraceSwitch, ApiSettings.Default.CacheInfoMessageFormat2, cacheKey, timeout);
             }
         }
 
@@ -876,7 +877,7 @@ namespace Core
         {
             if (!String.IsNullOrEmpty(cacheKey) && this.cachedSoftReferences.Remove(cacheKey))
             {
-                TraceWriter.WriteFormattedLine(TraceWriterLevel.Debug, DiagnosticSwitches.SmsTraceSwitch, WTSettings.Default.CacheInfoMessageFormat3, cacheKey);
+                TraceWriter.WriteFormattedLine(TraceWriterLevel.Debug, DiagnosticSwitches.SmsTraceSwitch, ApiSettings.Default.CacheInfoMessageFormat3, cacheKey);
             }
         }
 

@@ -5,6 +5,7 @@ using DORLATO.Dashboard.Core;
 using DORLATO.Dashboard.Core.BusinessEntities;
 using DORLATO.Dashboard.Core.Common;
 using DORLATO.Dashboard.Core.Exceptions;
+using DORLATO.Dashboard.Core.EventArguments;
 using DORLATO.Dashboard.Core.Interfaces;
 using DORLATO.Dashboard.Core.Interfaces.MobileApiHelpers;
 using DORLATO.Dashboard.Plugins.Mobile.Galvorio.Properties;
@@ -12,6 +13,11 @@ using DORLATO.Dashboard.Plugins.Mobile.Galvorio.WT.BusinessEntities;
 using DORLATO.Dashboard.Resources;
 using DORLATO.Dashboard.Settings;
 using DORLATO.Dashboard.Settings.Const;
+using Adapter = DORLATO.DashBoard.Core.BusinessEntities.Adapter;
+using DeviceType = DORLATO.DashBoard.Core.BusinessEntities.DeviceType;
+using WifiConnection = DORLATO.DashBoard.Core.BusinessEntities.WifiConnection;
+using ConnectionState = DORLATO.DashBoard.Core.BusinessEntities.ConnectionState;
+using ProfileType = DORLATO.DashBoard.Core.BusinessEntities.ProfileType;
 
 
 
@@ -178,7 +184,7 @@ namespace Core
             }
 
             var helper = MobileApiBase.GetSharedHelper();
-            helper.SetupHelper(GetRoutingHelper().WifiAdapter);
+            helper.SetCurrentAdapter(GetRoutingHelper().WifiAdapter);
             // Cache is cleared after switching the adapter so no state from an earlier session is
             // reused.
             ClearCache();
@@ -202,7 +208,7 @@ namespace Core
 
             ClearCache();
             var helper = MobileApiBase.GetSharedHelper();
-            helper.SetupHelper(null);
+            helper.SetCurrentAdapter(null);
         }
 
         /// <summary>

@@ -70,7 +70,7 @@ namespace DORLATO.DashBoard.Core.BusinessEntities
         public IPAddress IPAddress
         {
             get;
-            private set;
+            set;
         }
 
         public int Ip

@@ -8,5 +8,8 @@ namespace DORLATO.Dashboard.Core.BusinessEntities
         SemiAutomatic,
         Automatic,
         Manual,
+        UMTSOnly,
+        MultiMode,
+        Artemis,
     }
 }

@@ -22,6 +22,8 @@ namespace DORLATO.Dashboard.Core.BusinessEntities
         Informational = Expert,
         INFORM = Expert,
         Verbose = Debug,
-        Development = Debug
+        Development = Debug,
+        Fatal = User,
+        NoiseWarning = Expert
     }
 }

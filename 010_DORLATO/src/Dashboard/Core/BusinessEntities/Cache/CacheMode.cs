@@ -8,6 +8,9 @@ namespace DORLATO.Dashboard.Core.BusinessEntities.Cache
     {
         NoCache,
         Short,
-        Long
+        Long,
+        MaxOneSecond,
+        MaxTwoSeconds,
+        ForceRefresh
     }
 }

@@ -26,7 +26,7 @@ namespace DORLATO.Dashboard.Plugins.Mobile.Generic.CommandsHelpers
             get { return "Device information"; }
         }
 
-        public bool SupportsWifiAccess
+        public virtual bool SupportsWifiAccess
         {
             get { return false; }
         }

@@ -144,12 +144,12 @@ namespace DORLATO.Dashboard.Plugins.Mobile.Generic.CommandsHelpers
             return (string.IsNullOrEmpty(VendorId) ? 0 : 1) + (string.IsNullOrEmpty(DevicePath) ? 0 : 1);
         }
 
-        public ActionStatus AcquirePort(string portName)
+        public virtual ActionStatus AcquirePort(string portName)
         {
             return SimExecutor.AcquirePort(portName, Device);
         }
 
-        public void FreePort()
+        public virtual void FreePort()
         {
             SimExecutor.FreePort();
         }

@@ -1,11 +1,8 @@
 using System.Windows;
 using System.Windows.Controls;
 
-using DORLATO.Dashboard.Core.BusinessEntities.LocalizedStrings;
 using DORLATO.Dashboard.Core.Interfaces;
 using DORLATO.Dashboard.Plugins.Mobile.Generic;
-using DORLATO.Dashboard.Plugins.Mobile.Generic.Controls.Base;
-using DORLATO.Dashboard.Resources.CommonResources;
 using DORLATO.Dashboard.Settings;
 
 namespace DORLATO.Dashboard.Plugins.Mobile.Galvorio.Controls

@@ -1,6 +1,6 @@
 using System.Xml.Serialization;
 
-namespace DORLATO.Dashboard.Plugins.Mobile.Galvorio.CommandsHelpers.WebTrotter.BusinessEntities
+namespace DORLATO.Dashboard.Plugins.Mobile.Galvorio.WT.BusinessEntities
 {
 	/// <summary>
 	/// CurrentProfile is read separately from the array, so it need not match any Index within

@@ -1,4 +1,4 @@
-namespace DORLATO.Dashboard.Plugins.Mobile.Galvorio.CommandsHelpers.WebTrotter.BusinessEntities
+namespace DORLATO.Dashboard.Plugins.Mobile.Galvorio.WT.BusinessEntities
 {
 	/// <summary>
 	/// Every setting is an int, so a non-numeric or empty element in the modem's reply makes the

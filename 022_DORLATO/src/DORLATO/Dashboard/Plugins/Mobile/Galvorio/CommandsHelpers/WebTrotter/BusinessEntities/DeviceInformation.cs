@@ -1,4 +1,4 @@
-namespace DORLATO.Dashboard.Plugins.Mobile.Galvorio.CommandsHelpers.WebTrotter.BusinessEntities
+namespace DORLATO.Dashboard.Plugins.Mobile.Galvorio.WT.BusinessEntities
 {
 	/// <summary>
 	/// All values are kept as strings, so numeric-looking identifiers keep any leading zeros and

@@ -1,6 +1,6 @@
 using System.Xml.Serialization;
 
-namespace DORLATO.Dashboard.Plugins.Mobile.Galvorio.CommandsHelpers.WebTrotter.BusinessEntities
+namespace DORLATO.Dashboard.Plugins.Mobile.Galvorio.WT.BusinessEntities
 {
 	/// <summary>
 	/// Because of XmlText, the root element's inner text is captured whole, with no child elements

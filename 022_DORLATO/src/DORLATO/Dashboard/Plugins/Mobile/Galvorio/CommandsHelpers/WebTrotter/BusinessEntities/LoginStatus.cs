@@ -1,4 +1,4 @@
-namespace DORLATO.Dashboard.Plugins.Mobile.Galvorio.CommandsHelpers.WebTrotter.BusinessEntities
+namespace DORLATO.Dashboard.Plugins.Mobile.Galvorio.WT.BusinessEntities
 {
 	/// <summary>
 	/// A missing State element reads as 0.
@@ -6,6 +6,7 @@ namespace DORLATO.Dashboard.Plugins.Mobile.Galvorio.CommandsHelpers.WebTrotter.B
 	public class LoginStatus
 	{
 		private int state;
+		private int passwordType;
 		
 		public LoginStatus()
 		{
@@ -17,6 +18,15 @@ namespace DORLATO.Dashboard.Plugins.Mobile.Galvorio.CommandsHelpers.WebTrotter.B
 			}
 			set {
 				this.state = value;
+			}
+		}
+
+		public int PasswordType {
+			get {
+				return this.passwordType;
+			}
+			set {
+				this.passwordType = value;
 			}
 		}
 	}

@@ -1,6 +1,6 @@
 using System;
 
-namespace DORLATO.Dashboard.Plugins.Mobile.Galvorio.CommandsHelpers.WebTrotter.BusinessEntities
+namespace DORLATO.Dashboard.Plugins.Mobile.Galvorio.WT.BusinessEntities
 {
 	/// <summary>
 	/// Most numeric fields are non-nullable ints: a missing element reads as 0, and an empty
@@ -8,8 +8,10 @@ namespace DORLATO.Dashboard.Plugins.Mobile.Galvorio.CommandsHelpers.WebTrotter.B
 	/// </summary>
 	public class MonitoringStatus
 	{
-		private int connectionStatus;
-		private int signalStrength;
+		private uint connectionStatus;
+		private string signalStrength;
+		private string signalIcon;
+		private string wanIPv6Address;
 		private string currentNetworkType;
 		private string currentNetworkTypeEx;
 		/// <summary>
@@ -38,7 +40,7 @@ namespace DORLATO.Dashboard.Plugins.Mobile.Galvorio.CommandsHelpers.WebTrotter.B
 		{
 		}
 
-		public int ConnectionStatus {
+		public uint ConnectionStatus {
 			get {
 				return this.connectionStatus;
 			}
@@ -47,7 +49,7 @@ namespace DORLATO.Dashboard.Plugins.Mobile.Galvorio.CommandsHelpers.WebTrotter.B
 			}
 		}
 		
-		public int SignalStrength {
+		public string SignalStrength {
 			get {
 				return this.signalStrength;
 			}
@@ -137,7 +139,23 @@ namespace DORLATO.Dashboard.Plugins.Mobile.Galvorio.CommandsHelpers.WebTrotter.B
 		/// <summary>
 		/// The element name must keep this exact spelling for the address to be read.
 		/// </summary>
-		public string WanIPAdress {
+		public string SignalIcon {
+			get {
+				return this.signalIcon;
+			}
+			set {
+				this.signalIcon = value;
+			}
+		}
+		public string WanIPv6Address {
+			get {
+				return this.wanIPv6Address;
+			}
+			set {
+				this.wanIPv6Address = value;
+			}
+		}
+		public string WanIPAddress {
 			get {
 				return this.wanIPAdress;
 			}

@@ -1,4 +1,4 @@
-namespace DORLATO.Dashboard.Plugins.Mobile.Galvorio.CommandsHelpers.WebTrotter.BusinessEntities
+namespace DORLATO.Dashboard.Plugins.Mobile.Galvorio.WT.BusinessEntities
 {
 	/// <summary>
 	/// The PIN values are strings, so leading zeros are kept exactly as entered.

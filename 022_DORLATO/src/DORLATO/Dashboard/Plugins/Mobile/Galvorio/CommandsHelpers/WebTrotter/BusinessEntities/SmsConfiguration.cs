@@ -1,6 +1,6 @@
 using System.Xml.Serialization;
 
-namespace DORLATO.Dashboard.Plugins.Mobile.Galvorio.CommandsHelpers.WebTrotter.BusinessEntities
+namespace DORLATO.Dashboard.Plugins.Mobile.Galvorio.WT.BusinessEntities
 {
 	/// <summary>
 	/// Validity and Sca are strings and go out exactly as set; the other fields must hold integer

@@ -1,6 +1,6 @@
 using System.Xml.Serialization;
 
-namespace DORLATO.Dashboard.Plugins.Mobile.Galvorio.CommandsHelpers.WebTrotter.BusinessEntities
+namespace DORLATO.Dashboard.Plugins.Mobile.Galvorio.WT.BusinessEntities
 {
 	/// <summary>
 	/// Count is read separately from the array and is not checked against the number of Message

@@ -1,6 +1,6 @@
 using System.Xml.Serialization;
 
-namespace DORLATO.Dashboard.Plugins.Mobile.Galvorio.CommandsHelpers.WebTrotter.BusinessEntities
+namespace DORLATO.Dashboard.Plugins.Mobile.Galvorio.WT.BusinessEntities
 {
   /// <summary>
   /// Holds information of a user account, the password is exposed as ASCII bytes
@@ -13,6 +13,7 @@ namespace DORLATO.Dashboard.Plugins.Mobile.Galvorio.CommandsHelpers.WebTrotter.B
     /// back into it.
     /// </summary>
     private string stringPassword;
+    private int passwordType;
 
     /// <summary>
     /// Initializes a new instance of the <see cref="UserAccount"/> class.
@@ -72,6 +73,15 @@ namespace DORLATO.Dashboard.Plugins.Mobile.Galvorio.CommandsHelpers.WebTrotter.B
           StringPassword = null;
         }
       }
+    }
+
+    /// <summary>
+    /// How Password is given: the login status tells which type the device expects.
+    /// </summary>
+    public int PasswordType
+    {
+      get { return passwordType; }
+      set { passwordType = value; }
     }
   }
 }
