@@ -56,7 +56,7 @@ namespace Dashboard.Tests
         /// the default value (a generic method may be named with its type argument: "Create<Int32>");
         /// handlers added to events are kept so that the test can raise them.
         /// </summary>
-        private sealed class Fake<T> : RealProxy
+        internal sealed class Fake<T> : RealProxy
         {
             private readonly Dictionary<string, Func<object[], object>> _calls = new Dictionary<string, Func<object[], object>>();
             private readonly Dictionary<string, Delegate> _events = new Dictionary<string, Delegate>();

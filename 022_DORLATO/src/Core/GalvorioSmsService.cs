@@ -65,7 +65,11 @@ namespace Core
         #region CONSTRUCTORS
 
         public GalvorioSmsService()
-        { }
+        {
+            // The strict GSM coder throws on a character it cannot map; UCS2 takes the others.
+            this.Gsm7BitEncoding = DORLATO.Dashboard.Interop.MessageSplitter.GetStrictEncoding();
+            this.Ucs2Encoding = System.Text.Encoding.BigEndianUnicode;
+        }
 
         #endregion
 
@@ -236,8 +240,7 @@ namespace Core
 
         /// <summary>
         /// Relies on the encoding throwing EncoderFallbackException for characters it cannot map.
-        /// With a replacement fallback this always returns true. A null Gsm7BitEncoding throws
-        /// NullReferenceException, which is not caught here.
+        /// With a replacement fallback this always returns true.
         /// </summary>
         private System.Boolean ConvertableInGsm7Bit(Sms sms)
         {

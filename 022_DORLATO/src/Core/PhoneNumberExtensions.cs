@@ -1,4 +1,4 @@
-using DORLATO.Dashboard.Core.BusinessEntities;
+using Factory = DORLATO.DashBoard.Core.Factory;
 
 namespace Core
 {
@@ -12,7 +12,7 @@ namespace Core
         /// </summary>
         public static string FormatInternational(this string number)
         {
-            return SmsNumber.PhoneNumberHelper.FormatInternational(number);
+            return Factory.Instance.Helpers.CreatePhoneNumberHelper().FormatInternational(number);
         }
     }
 }

@@ -1,0 +1,287 @@
+using System;
+using System.Diagnostics;
+using System.IO;
+using System.Linq;
+using System.Net;
+using System.Reflection;
+using DORLATO.Dashboard.Core;
+using DORLATO.Dashboard.Core.BusinessEntities;
+using DORLATO.Dashboard.Core.Exceptions;
+using DORLATO.Dashboard.Core.Interfaces;
+using DORLATO.Dashboard.Core.Interfaces.MobileApiHelpers;
+using DORLATO.Dashboard.Interop;
+using DORLATO.Dashboard.Library;
+using DORLATO.Dashboard.Library.Helpers;
+using DORLATO.Dashboard.Settings.ApplicationScope;
+using Xunit;
+using Adapter = DORLATO.DashBoard.Core.BusinessEntities.Adapter;
+using ConnectionState = DORLATO.DashBoard.Core.BusinessEntities.ConnectionState;
+using DeviceType = DORLATO.DashBoard.Core.BusinessEntities.DeviceType;
+using Factory = DORLATO.DashBoard.Core.Factory;
+using RegistrationState = DORLATO.DashBoard.Core.BusinessEntities.RegistrationState;
+
+namespace Dashboard.Tests
+{
+    /// <summary>
+    /// The router plug-in (022), loaded from out/app/Plugins/ by the plug-in service, reached by
+    /// the SIM helper of the Library for a router plugged in as a network card, against the
+    /// stand-in router (stubs/webtrotter) that each test starts on 127.0.0.2:80.
+    /// </summary>
+    public sealed class GalvorioTests : IDisposable
+    {
+        private const string Pin = "1234";
+        private const string OwnNumber = "+33600000001";
+        private static readonly string RepositoryRoot = FindRepositoryRoot();
+        private string _directory;
+        private readonly Process _router;
+        private readonly SimHelper _sim;
+        private readonly CompositeDevice _device;
+
+        public GalvorioTests()
+        {
+            _router = StartRouter();
+            try
+            {
+                _sim = Start(out _device);
+            }
+            catch
+            {
+                _router.Kill();
+                throw;
+            }
+        }
+
+        private SimHelper Start(out CompositeDevice device)
+        {
+            _directory = Path.Combine(Path.GetTempPath(), "dashboard-galvorio-" + Guid.NewGuid().ToString("N"));
+            Factory.Instance.LocalUserConfigurationPath = _directory;
+            Factory.Instance.AllUsersConfigurationPath = _directory;
+            Factory.Instance.Lists = new ListsFactory();
+            Factory.Instance.SpecificHelpers = new DORLATO.Dashboard.Helpers.Specific.SpecificHelpersFactory();
+            Factory.Instance.Helpers = new LibraryServicesTests.Fake<IHelpersFactory>()
+                .On("CreateLockHelper", a => new LockHelper())
+                .On("CreateTaskManager", a => new TaskManager(null))
+                .On("CreateWebClient", a => new DORLATO.Dashboard.Library.Helpers.WebClient())
+                .On("CreatePhoneNumberHelper", a => new PhoneNumberFormatter()).Object;
+            // The admin service keeps the router's gateway; no route leads to it here.
+            Factory.Instance.AdminHelpers = new LibraryServicesTests.Fake<IAdminHelpersFactory>()
+                .On("CreateAdminAdaptersHelper", a => new StoredGateway())
+                .On("CreateAdminMainRoutesHelper", a => new LibraryServicesTests.Fake<IMainRoutesHelper>().Object).Object;
+
+            var library = new LibraryFactory();
+            Factory.Instance.Library = library;
+            IServices services = library.CreateServices();
+            services.GenericSettingsHelper = library.CreateMultiplePersistentsElementsHelper();
+            services.GenericSettingsHelper.Folder = _directory;
+            device = new CompositeDevice { VendorId = "12D1", ProductId = "1F01", DevicePath = "USB\\VID_12D1&PID_1F01\\" + Guid.NewGuid().ToString("N") };
+            device.Devices.Add(new DeviceInfo { Type = DeviceType.NetworkCard, Description = "WebTrotter" });
+            device.NetworkAdapters.Add(new Adapter());
+            var sim = new SimHelper { Selector = LoadPlugins() };
+            sim.CompositeDevice = device;
+            Assert.Equal(ActionStatus.Success, sim.AcquirePort(null));
+            return sim;
+        }
+
+        public void Dispose()
+        {
+            _sim.FreePort();
+            _router.Kill();
+            _router.WaitForExit();
+            _router.Dispose();
+            if (Directory.Exists(_directory))
+            {
+                Directory.Delete(_directory, true);
+            }
+        }
+
+        // --- Jobs -----------------------------------------------------------------------------
+
+        [Fact]
+        public void WrongPinIsRefusedThenTheRightOneUnlocksTheSim()
+        {
+            Assert.Equal(SimLockState.Pin, _sim.GetPinState().State);
+            string code = "0000";
+            _sim.PasswordNeeded += (s, e) => e.Password = code;
+
+            Assert.Throws<SimPasswordException>(() => _sim.EnterPinIfNeeded());
+            PinInfo info = _sim.GetPinState();
+            Assert.Equal(SimLockState.Pin, info.State);
+            Assert.Equal(2, info.Remaining);
+
+            code = Pin;
+            Assert.True(_sim.EnterPinIfNeeded().IsEntred);
+            Assert.True(_sim.IsReady);
+            Assert.Equal(SimLockState.Ready, _sim.GetPinState().State);
+        }
+
+        [Fact]
+        public void NetworksAreListedAndOneIsChosen()
+        {
+            EnterPin();
+            var operators = _sim.GetFlatOperators();
+            Assert.Equal(new[] { 20801, 20810, 20820 }, operators.Select(o => o.Code));
+
+            _sim.SetManualOperator(operators.Single(o => o.Code == 20810));
+            Assert.Equal(RegistrationState.Registred, _sim.GetRegistrationState());
+            Assert.Equal("Partner Network", _sim.ATCommandsHelper.NetworksHelper.GetNetworkName());
+            Assert.Equal(31u, _sim.ATCommandsHelper.NetworksHelper.GetSignalQuality());
+        }
+
+        [Fact]
+        public void ConnectThenDisconnect()
+        {
+            EnterPin();
+            INdisApiHelper connection = CreateConnection();
+            uint error;
+
+            Assert.Equal(ActionStatus.Success, connection.ConnectAsync(out error));
+            Assert.Equal(ConnectionState.Connected, connection.GetConnectionState(out error));
+            Assert.Equal(IPAddress.Parse("10.64.64.64"), connection.VirtualAdapter.IPAddress);
+            // The profile that the connection needs was written to the router.
+            Assert.Equal("internet.test", _sim.ATCommandsHelper.ConnectionHelper.GetAccessPointName());
+            Assert.True(connection.GetStats().TotalBytesReceived > 0);
+
+            Assert.Equal(ActionStatus.Success, connection.DisconnectAsync(out error));
+            Assert.Equal(ConnectionState.Disconnected, connection.GetConnectionState(out error));
+            Assert.Null(connection.VirtualAdapter.IPAddress);
+        }
+
+        [Fact]
+        public void MobileDataIsSwitchedOffAndOn()
+        {
+            EnterPin();
+            INdisApiHelper connection = CreateConnection();
+            uint error;
+            connection.ConnectAsync(out error);
+
+            Assert.Equal(ActionStatus.Success, connection.ChangeMobileDataSwitch(false));
+            Assert.False(connection.IsMobileDataSwitchActivated());
+            // Without mobile data the router hangs up and refuses to dial.
+            Assert.Equal(ConnectionState.Disconnected, connection.GetConnectionState(out error));
+            Assert.ThrowsAny<Exception>(() => connection.ConnectAsync(out error));
+
+            Assert.Equal(ActionStatus.Success, connection.ChangeMobileDataSwitch(true));
+            Assert.True(connection.IsMobileDataSwitchActivated());
+            Assert.Equal(ActionStatus.Success, connection.ChangeAutoConnect(true));
+            Assert.True(connection.IsAutoConnect());
+        }
+
+        [Fact]
+        public void TwoSmsSentAreListedAndOneIsDeleted()
+        {
+            EnterPin();
+            SmsNumber center = _sim.GetCenterNumber();
+            _sim.SendPlainTextSms(new Sms { User = new SmsNumber { Number = OwnNumber }, Center = center, Message = "first", DateTimeOffSet = new DateTimeWithTimeZone { DateTime = DateTime.Now } });
+            // SMS-SUBMIT to +33600000001 of "hello" in 7-bit.
+            _sim.SendPduSms("0011000B913306000000F10000AA05E8329BFD06", 18);
+
+            var messages = _sim.ReadAllSms();
+            Assert.Equal(new[] { "first", "hello" }, messages.Select(m => m.Sms.Message));
+            Assert.Equal(2, _sim.GetSmsStoragesInfo().Read.SmsCount);
+
+            Assert.True(_sim.DeleteSms(messages[0].Index));
+            Assert.Equal(new[] { "hello" }, _sim.ReadAllSms().Select(m => m.Sms.Message));
+            // The router holds no message at that index any more.
+            Assert.ThrowsAny<Exception>(() => _sim.DeleteSms(messages[0].Index));
+        }
+
+        [Fact]
+        public void DeviceInformationComesFromTheRouter()
+        {
+            _sim.ReadDeviceInfo();
+            Assert.Equal("89330000000000000001", _sim.CurrentInfo.Iccid);
+            Assert.Equal("20801", _sim.CurrentInfo.OwnerOperator);
+            Assert.Equal("WebTrotter", _sim.CurrentInfo.Model);
+            Assert.Equal(80, _sim.GetBatteryInfo().Value.Level);
+            Assert.False(_sim.SupportsPhonebook);
+            // The router's own pages, which the captive-portal handling opens.
+            Uri page = CreateConnection().GetConfigurationUri();
+            Assert.Equal("http://127.0.0.2/html/home.html", page.ToString());
+            Assert.Contains("WebTrotter", new System.Net.WebClient().DownloadString(page));
+        }
+
+        // --- Rules ----------------------------------------------------------------------------
+
+        [Fact]
+        public void ExpiredTokenIsRenewed()
+        {
+            EnterPin();
+            INdisApiHelper connection = CreateConnection();
+            new System.Net.WebClient().DownloadString("http://127.0.0.2/stub/expire-token");
+
+            Assert.Equal(ActionStatus.Success, connection.ChangeMobileDataSwitch(false));
+            Assert.False(connection.IsMobileDataSwitchActivated());
+        }
+
+        // --- Helpers --------------------------------------------------------------------------
+
+        private void EnterPin()
+        {
+            _sim.PasswordNeeded += (s, e) => e.Password = Pin;
+            Assert.True(_sim.EnterPinIfNeeded().IsEntred);
+        }
+
+        private INdisApiHelper CreateConnection()
+        {
+            INdisApiHelper connection = _sim.ATCommandsHelper.NdisApiHelperFactory.CreateNdisApiHelper(_device.FirstNetworkCard, _device.FirstNetworkAdapter);
+            connection.ConnectionProperties = new RasProperties { AccessPointName = "internet.test", IsPap = true, IsChap = true };
+            return connection;
+        }
+
+        /// <summary>
+        /// The SIM helpers that the plug-in's plug-ins offer. Mono cannot list the plug-in's types
+        /// (its settings control needs WPF), so they are taken by name, as the plug-in service
+        /// would find them, from the assembly in out/app/Plugins/.
+        /// </summary>
+        private static ISelector<CompositeDevice, IATSimHelper> LoadPlugins()
+        {
+            Assembly assembly = Assembly.LoadFrom(Path.Combine(RepositoryRoot, "out", "app", "Plugins", "DORLATO.Dashboard.Plugins.Mobile.Galvorio.dll"));
+            var selector = new PluginsSelector<CompositeDevice, IATSimHelper>();
+            foreach (string name in new[] { "Wifi", "NetworkPort", "InteractivePort" })
+            {
+                var plugin = (IPlugin)Activator.CreateInstance(assembly.GetType("DORLATO.Dashboard.Plugins.Mobile.Galvorio.Plugins.WebTrotter" + name + "ATSimHelperPlugin"));
+                plugin.Initialize();
+                selector.Add((IATSimHelper)plugin.Extension);
+            }
+            return selector;
+        }
+
+        private static Process StartRouter()
+        {
+            var start = new ProcessStartInfo("python3", "\"" + Path.Combine(RepositoryRoot, "stubs", "webtrotter", "webtrotter.py") + "\"")
+            {
+                UseShellExecute = false,
+                RedirectStandardOutput = true,
+            };
+            Process router = Process.Start(start);
+            Assert.Equal("ready", router.StandardOutput.ReadLine());
+            return router;
+        }
+
+        private static string FindRepositoryRoot()
+        {
+            var directory = new DirectoryInfo(AppDomain.CurrentDomain.BaseDirectory);
+            while (!File.Exists(Path.Combine(directory.FullName, "Dashboard.sln")))
+            {
+                directory = directory.Parent;
+            }
+            return directory.FullName;
+        }
+
+        /// <summary>
+        /// The admin service's record of the router's address.
+        /// </summary>
+        private sealed class StoredGateway : IAdminAdaptersHelper
+        {
+            public ActionStatus BlacklistAdapter(Guid id) { return ActionStatus.Success; }
+
+            public ActionStatus UnblacklistAdapter(Guid id) { return ActionStatus.Success; }
+
+            public bool TryGetGateway(Guid id, out IPAddress ip)
+            {
+                ip = IPAddress.Parse("127.0.0.2");
+                return true;
+            }
+        }
+    }
+}
