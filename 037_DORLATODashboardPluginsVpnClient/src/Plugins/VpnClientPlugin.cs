@@ -1,3 +1,5 @@
+using Factory = DORLATO.DashBoard.Core.Factory;
+using DiagnosticSwitches = DORLATO.DashBoard.Core.DiagnosticSwitches;
 using System;
 using DORLATO.Dashboard.Core;
 using DORLATO.Dashboard.Core.BusinessEntities;
@@ -76,6 +78,14 @@ namespace DORLATO.Dashboard.Plugins.VpnClient.Plugins
         /// <summary>
         /// These lifecycle hooks intentionally do nothing for VPN plugins.
         /// </summary>
+        /// <summary>
+        /// Enabled unless a plug-in's own setting says otherwise.
+        /// </summary>
+        protected override bool IsEnabled
+        {
+            get { return true; }
+        }
+
         protected override void OnPluginStarted()
         {
         }
