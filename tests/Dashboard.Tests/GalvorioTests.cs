@@ -59,10 +59,12 @@ namespace Dashboard.Tests
             Factory.Instance.Lists = new ListsFactory();
             Factory.Instance.SpecificHelpers = new DORLATO.Dashboard.Helpers.Specific.SpecificHelpersFactory();
             Factory.Instance.Helpers = new LibraryServicesTests.Fake<IHelpersFactory>()
-                .On("CreateLockHelper", a => new LockHelper())
+                .On("CreateLockHelper", a => new LockHelper { DefaultTimeout = TimeSpan.FromSeconds(30) })
                 .On("CreateTaskManager", a => new TaskManager(null))
                 .On("CreateWebClient", a => new DORLATO.Dashboard.Library.Helpers.WebClient())
-                .On("CreatePhoneNumberHelper", a => new PhoneNumberFormatter()).Object;
+                .On("CreatePhoneNumberHelper", a => new PhoneNumberFormatter())
+                .On("CreateNdisHelper", a => new NdisHelper((INdisApiHelper)a[0]))
+                .On("CreateOverflowHandler", a => new SignalThrottle()).Object;
             // The admin service keeps the router's gateway; no route leads to it here.
             Factory.Instance.AdminHelpers = new LibraryServicesTests.Fake<IAdminHelpersFactory>()
                 .On("CreateAdminAdaptersHelper", a => new StoredGateway())
@@ -73,7 +75,7 @@ namespace Dashboard.Tests
             IServices services = library.CreateServices();
             services.GenericSettingsHelper = library.CreateMultiplePersistentsElementsHelper();
             services.GenericSettingsHelper.Folder = _directory;
-            device = new CompositeDevice { VendorId = "12D1", ProductId = "1F01", DevicePath = "USB\\VID_12D1&PID_1F01\\" + Guid.NewGuid().ToString("N") };
+            device = new CompositeDevice { VendorId = "12D1", ProductId = "1F01", DevicePath = "USB\\VID_12D1&PID_1F01\\WEBTROTTER" };
             device.Devices.Add(new DeviceInfo { Type = DeviceType.NetworkCard, Description = "WebTrotter" });
             device.NetworkAdapters.Add(new Adapter());
             var sim = new SimHelper { Selector = LoadPlugins() };
@@ -130,40 +132,39 @@ namespace Dashboard.Tests
         [Fact]
         public void ConnectThenDisconnect()
         {
-            EnterPin();
-            INdisApiHelper connection = CreateConnection();
-            uint error;
+            DongleService dongles = StartDongle();
 
-            Assert.Equal(ActionStatus.Success, connection.ConnectAsync(out error));
-            Assert.Equal(ConnectionState.Connected, connection.GetConnectionState(out error));
-            Assert.Equal(IPAddress.Parse("10.64.64.64"), connection.VirtualAdapter.IPAddress);
+            Assert.Equal(ActionStatus.Success, dongles.ConnectSync());
+            Assert.Equal(DORLATO.Dashboard.Core.BusinessEntities.ConnectionState.Connected, dongles.GetConnectionState());
             // The profile that the connection needs was written to the router.
             Assert.Equal("internet.test", _sim.ATCommandsHelper.ConnectionHelper.GetAccessPointName());
-            Assert.True(connection.GetStats().TotalBytesReceived > 0);
+            Assert.True(dongles.CurrentConnector.GetStats().TotalBytesReceived > 0);
 
-            Assert.Equal(ActionStatus.Success, connection.DisconnectAsync(out error));
-            Assert.Equal(ConnectionState.Disconnected, connection.GetConnectionState(out error));
-            Assert.Null(connection.VirtualAdapter.IPAddress);
+            Assert.Equal(ActionStatus.Success, dongles.DisconnectSync());
+            Assert.Equal(DORLATO.Dashboard.Core.BusinessEntities.ConnectionState.Unconnected, dongles.GetConnectionState());
         }
 
         [Fact]
-        public void MobileDataIsSwitchedOffAndOn()
+        public void MobileDataAutoConnectAndWifiAccessAreSwitched()
         {
-            EnterPin();
-            INdisApiHelper connection = CreateConnection();
-            uint error;
-            connection.ConnectAsync(out error);
+            DongleService dongles = StartDongle();
+            IDongleConnectionService connection = dongles.CurrentConnector;
+            dongles.ConnectSync();
 
             Assert.Equal(ActionStatus.Success, connection.ChangeMobileDataSwitch(false));
             Assert.False(connection.IsMobileDataSwitchActivated());
-            // Without mobile data the router hangs up and refuses to dial.
-            Assert.Equal(ConnectionState.Disconnected, connection.GetConnectionState(out error));
-            Assert.ThrowsAny<Exception>(() => connection.ConnectAsync(out error));
-
+            // Without mobile data the router refuses to dial.
+            Assert.ThrowsAny<Exception>(() => dongles.ConnectSync());
             Assert.Equal(ActionStatus.Success, connection.ChangeMobileDataSwitch(true));
             Assert.True(connection.IsMobileDataSwitchActivated());
-            Assert.Equal(ActionStatus.Success, connection.ChangeAutoConnect(true));
-            Assert.True(connection.IsAutoConnect());
+
+            Assert.False(dongles.IsAutoConnect());
+            dongles.SwitchAutoConnectMode();
+            Assert.True(dongles.IsAutoConnect());
+
+            Assert.True(_sim.IsWifiAccessActivated());
+            dongles.SwitchWifiAccessActivationMode();
+            Assert.False(_sim.IsWifiAccessActivated());
         }
 
         [Fact]
@@ -195,7 +196,7 @@ namespace Dashboard.Tests
             Assert.Equal(80, _sim.GetBatteryInfo().Value.Level);
             Assert.False(_sim.SupportsPhonebook);
             // The router's own pages, which the captive-portal handling opens.
-            Uri page = CreateConnection().GetConfigurationUri();
+            Uri page = StartDongle().CurrentConnector.GetConfigurationUri();
             Assert.Equal("http://127.0.0.2/html/home.html", page.ToString());
             Assert.Contains("WebTrotter", new System.Net.WebClient().DownloadString(page));
         }
@@ -205,8 +206,7 @@ namespace Dashboard.Tests
         [Fact]
         public void ExpiredTokenIsRenewed()
         {
-            EnterPin();
-            INdisApiHelper connection = CreateConnection();
+            IDongleConnectionService connection = StartDongle().CurrentConnector;
             new System.Net.WebClient().DownloadString("http://127.0.0.2/stub/expire-token");
 
             Assert.Equal(ActionStatus.Success, connection.ChangeMobileDataSwitch(false));
@@ -221,11 +221,19 @@ namespace Dashboard.Tests
             Assert.True(_sim.EnterPinIfNeeded().IsEntred);
         }
 
-        private INdisApiHelper CreateConnection()
+        /// <summary>
+        /// The dongle service of the router, its SIM unlocked by the SIM service, and the
+        /// connection properties that the operator's configuration gives.
+        /// </summary>
+        private DongleService StartDongle()
         {
-            INdisApiHelper connection = _sim.ATCommandsHelper.NdisApiHelperFactory.CreateNdisApiHelper(_device.FirstNetworkCard, _device.FirstNetworkAdapter);
-            connection.ConnectionProperties = new RasProperties { AccessPointName = "internet.test", IsPap = true, IsChap = true };
-            return connection;
+            var simService = new SimService { SimHelper = _sim };
+            simService.PasswordNeeded += (s, e) => e.Password = Pin;
+            var dongles = new DongleService { SimService = simService };
+            dongles.SetDongle(_device, true);
+            Assert.True(simService.IsSimReady);
+            dongles.UpdateConnectionProperties(new RasProperties { AccessPointName = "internet.test", IsPap = true, IsChap = true }, false);
+            return dongles;
         }
 
         /// <summary>

@@ -233,18 +233,21 @@ namespace DORLATO.Dashboard.Library
         private void InitializeDevice()
         {
             CompositeDevice device = _dongle;
-            if (device == null || device.SelectedPort == null)
+            if (device == null)
             {
                 return;
             }
 
+            // A router plugged in as a network card has no port: its AT helper reaches it through
+            // the card's adapter.
+            string port = device.SelectedPort == null ? null : device.SelectedPort.RegValue;
             Raise(InitializingATDevice);
             try
             {
-                ActionStatus status = _simHelper.AcquirePort(device.SelectedPort.RegValue);
+                ActionStatus status = _simHelper.AcquirePort(port);
                 if (status != ActionStatus.Success)
                 {
-                    TraceWriter.WriteFormattedLine(TraceWriterLevel.Warning, DiagnosticSwitches.DiagnosticSwitch05, "Port {0} of {1} not acquired: {2}", device.SelectedPort.RegValue, device, status);
+                    TraceWriter.WriteFormattedLine(TraceWriterLevel.Warning, DiagnosticSwitches.DiagnosticSwitch05, "Port {0} of {1} not acquired: {2}", port, device, status);
                     return;
                 }
 

@@ -31,11 +31,16 @@ namespace DORLATO.Dashboard.Core.BusinessEntities
         WUAN = 0x08,
 
         /// <summary>
-        /// A smartphone or router reached from the PC through its web interface.
+        /// A smartphone or router reached from the PC through its web interface; its data
+        /// connection goes through the NDIS helper of its plug-in.
         /// </summary>
-        PCSmartphone = 0x10,
+        PCSmartphone = 0x10 | Ndis,
 
-        Wifi = 0x20,
+        /// <summary>
+        /// A router reached over its Wi-Fi network; its data connection goes through the NDIS
+        /// helper of its plug-in.
+        /// </summary>
+        Wifi = 0x20 | Ndis,
 
         All = Ras | Ndis | WWAN | WUAN | PCSmartphone | Wifi,
     }

@@ -9,8 +9,10 @@ namespace DORLATO.Dashboard.Core.BusinessEntities.Cache
         NoCache,
         Short,
         Long,
-        MaxOneSecond,
-        MaxTwoSeconds,
-        ForceRefresh
+
+        // The names the router plug-in's callers use: a value at most that old, or a new one.
+        MaxOneSecond = Short,
+        MaxTwoSeconds = Short,
+        ForceRefresh = NoCache
     }
 }
