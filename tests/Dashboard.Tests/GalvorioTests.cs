@@ -9,6 +9,7 @@ using DORLATO.Dashboard.Core.BusinessEntities;
 using DORLATO.Dashboard.Core.Exceptions;
 using DORLATO.Dashboard.Core.Interfaces;
 using DORLATO.Dashboard.Core.Interfaces.MobileApiHelpers;
+using DORLATO.Dashboard.Core.Interfaces.OperatorConfiguration;
 using DORLATO.Dashboard.Interop;
 using DORLATO.Dashboard.Library;
 using DORLATO.Dashboard.Library.Helpers;
@@ -171,19 +172,33 @@ namespace Dashboard.Tests
         public void TwoSmsSentAreListedAndOneIsDeleted()
         {
             EnterPin();
-            SmsNumber center = _sim.GetCenterNumber();
-            _sim.SendPlainTextSms(new Sms { User = new SmsNumber { Number = OwnNumber }, Center = center, Message = "first", DateTimeOffSet = new DateTimeWithTimeZone { DateTime = DateTime.Now } });
+            _sim.ReadDeviceInfo();
+            var repositories = new SimRepositoriesService { SimHelper = _sim };
+            repositories.Start();
+            var helper = new SmsStoreHelper { SimHelper = _sim, TaskManager = new LibraryServicesTests.Fake<ITaskManager>().Object };
+            var store = new SmsStoreService { SimRepositoriesService = repositories, SimHelper = _sim, SmsStoreHelper = helper, TaskManager = LibraryServicesTests.InlineTasks() };
+            store.SetOperatorConfigurationService(new LibraryServicesTests.Fake<IOperatorConfigurationService>().Object);
+            store.Initialize();
+            helper.Start();
+
+            // Sent to the router's own number, so that they come back.
+            store.SendSms(new Sms { User = new SmsNumber { Number = OwnNumber }, Center = _sim.GetCenterNumber(), Message = "first" });
             // SMS-SUBMIT to +33600000001 of "hello" in 7-bit.
             _sim.SendPduSms("0011000B913306000000F10000AA05E8329BFD06", 18);
-
-            var messages = _sim.ReadAllSms();
-            Assert.Equal(new[] { "first", "hello" }, messages.Select(m => m.Sms.Message));
             Assert.Equal(2, _sim.GetSmsStoragesInfo().Read.SmsCount);
+            helper.RefreshImmediatly(false);
+            var inbox = repositories.Current.SmsStore.Inbox;
+            Assert.Equal(new[] { "first", "hello" }, inbox.SmsCollection.Select(m => m.Message).OrderBy(m => m));
 
-            Assert.True(_sim.DeleteSms(messages[0].Index));
+            // Deleted twice: out of the inbox, then off the router.
+            Sms first = inbox.SmsCollection.Single(m => m.Message == "first");
+            int index = first.Containers.Single().Index;
+            store.DeleteSms(inbox, new[] { first });
+            store.DeleteSms(repositories.Current.SmsStore.Deleted, new[] { first });
             Assert.Equal(new[] { "hello" }, _sim.ReadAllSms().Select(m => m.Sms.Message));
             // The router holds no message at that index any more.
-            Assert.ThrowsAny<Exception>(() => _sim.DeleteSms(messages[0].Index));
+            Assert.ThrowsAny<Exception>(() => _sim.DeleteSms(index));
+            helper.Stop();
         }
 
         [Fact]

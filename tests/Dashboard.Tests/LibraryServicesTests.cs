@@ -110,7 +110,7 @@ namespace Dashboard.Tests
                 .On("RunLockedCommandsSet", RunLast);
         }
 
-        private static ITaskManager InlineTasks()
+        internal static ITaskManager InlineTasks()
         {
             return new Fake<ITaskManager>()
                 .On("ExecuteBackground", a => RunLast(a) == null)
