@@ -13,10 +13,8 @@ using DORLATO.Dashboard.Core.Interfaces.OperatorConfiguration;
 using DORLATO.Dashboard.Interop;
 using DORLATO.Dashboard.Library;
 using DORLATO.Dashboard.Library.Helpers;
-using DORLATO.Dashboard.Settings.ApplicationScope;
 using Xunit;
 using Adapter = DORLATO.DashBoard.Core.BusinessEntities.Adapter;
-using ConnectionState = DORLATO.DashBoard.Core.BusinessEntities.ConnectionState;
 using DeviceType = DORLATO.DashBoard.Core.BusinessEntities.DeviceType;
 using Factory = DORLATO.DashBoard.Core.Factory;
 using RegistrationState = DORLATO.DashBoard.Core.BusinessEntities.RegistrationState;
@@ -24,9 +22,9 @@ using RegistrationState = DORLATO.DashBoard.Core.BusinessEntities.RegistrationSt
 namespace Dashboard.Tests
 {
     /// <summary>
-    /// The router plug-in (022), loaded from out/app/Plugins/ by the plug-in service, reached by
-    /// the SIM helper of the Library for a router plugged in as a network card, against the
-    /// stand-in router (stubs/webtrotter) that each test starts on 127.0.0.2:80.
+    /// The router plug-in (022), taken from out/app/Plugins/ and reached through the Library's
+    /// services for a router plugged in as a network card, against the stand-in router
+    /// (stubs/webtrotter) that each test starts on 127.0.0.2:80.
     /// </summary>
     public sealed class GalvorioTests : IDisposable
     {
@@ -136,13 +134,13 @@ namespace Dashboard.Tests
             DongleService dongles = StartDongle();
 
             Assert.Equal(ActionStatus.Success, dongles.ConnectSync());
-            Assert.Equal(DORLATO.Dashboard.Core.BusinessEntities.ConnectionState.Connected, dongles.GetConnectionState());
+            Assert.Equal(ConnectionState.Connected, dongles.GetConnectionState());
             // The profile that the connection needs was written to the router.
             Assert.Equal("internet.test", _sim.ATCommandsHelper.ConnectionHelper.GetAccessPointName());
             Assert.True(dongles.CurrentConnector.GetStats().TotalBytesReceived > 0);
 
             Assert.Equal(ActionStatus.Success, dongles.DisconnectSync());
-            Assert.Equal(DORLATO.Dashboard.Core.BusinessEntities.ConnectionState.Unconnected, dongles.GetConnectionState());
+            Assert.Equal(ConnectionState.Unconnected, dongles.GetConnectionState());
         }
 
         [Fact]
