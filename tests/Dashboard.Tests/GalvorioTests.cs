@@ -10,9 +10,7 @@ using DORLATO.Dashboard.Core.Exceptions;
 using DORLATO.Dashboard.Core.Interfaces;
 using DORLATO.Dashboard.Core.Interfaces.MobileApiHelpers;
 using DORLATO.Dashboard.Core.Interfaces.OperatorConfiguration;
-using DORLATO.Dashboard.Interop;
 using DORLATO.Dashboard.Library;
-using DORLATO.Dashboard.Library.Helpers;
 using Xunit;
 using Adapter = DORLATO.DashBoard.Core.BusinessEntities.Adapter;
 using DeviceType = DORLATO.DashBoard.Core.BusinessEntities.DeviceType;
@@ -52,18 +50,18 @@ namespace Dashboard.Tests
 
         private SimHelper Start(out CompositeDevice device)
         {
+            // The application's plug-in service loads the plug-ins from out/app/Plugins/.
+            using (new OperatorServicesTests())
+            {
+                OperatorServicesTests.Application.Get();
+            }
             _directory = Path.Combine(Path.GetTempPath(), "dashboard-galvorio-" + Guid.NewGuid().ToString("N"));
             Factory.Instance.LocalUserConfigurationPath = _directory;
             Factory.Instance.AllUsersConfigurationPath = _directory;
             Factory.Instance.Lists = new ListsFactory();
             Factory.Instance.SpecificHelpers = new DORLATO.Dashboard.Helpers.Specific.SpecificHelpersFactory();
-            Factory.Instance.Helpers = new LibraryServicesTests.Fake<IHelpersFactory>()
-                .On("CreateLockHelper", a => new LockHelper { DefaultTimeout = TimeSpan.FromSeconds(30) })
-                .On("CreateTaskManager", a => new TaskManager(null))
-                .On("CreateWebClient", a => new DORLATO.Dashboard.Library.Helpers.WebClient())
-                .On("CreatePhoneNumberHelper", a => new PhoneNumberFormatter())
-                .On("CreateNdisHelper", a => new NdisHelper((INdisApiHelper)a[0]))
-                .On("CreateOverflowHandler", a => new SignalThrottle()).Object;
+            // The helpers that the client's start creates.
+            Factory.Instance.Helpers = new DORLATO.Dashboard.Client.Helpers.HelpersFactory();
             // The admin service keeps the router's gateway; no route leads to it here.
             Factory.Instance.AdminHelpers = new LibraryServicesTests.Fake<IAdminHelpersFactory>()
                 .On("CreateAdminAdaptersHelper", a => new StoredGateway())
@@ -250,13 +248,13 @@ namespace Dashboard.Tests
         }
 
         /// <summary>
-        /// The SIM helpers that the plug-in's plug-ins offer. Mono cannot list the plug-in's types
-        /// (its settings control needs WPF), so they are taken by name, as the plug-in service
-        /// would find them, from the assembly in out/app/Plugins/.
+        /// The SIM helpers that the plug-in's plug-ins offer. The plug-in service of the
+        /// application loads the plug-in's assembly from out/app/Plugins/; Mono cannot list its
+        /// types (its settings control needs WPF), so they are taken from it by name.
         /// </summary>
         private static ISelector<CompositeDevice, IATSimHelper> LoadPlugins()
         {
-            Assembly assembly = Assembly.LoadFrom(Path.Combine(RepositoryRoot, "out", "app", "Plugins", "DORLATO.Dashboard.Plugins.Mobile.Galvorio.dll"));
+            Assembly assembly = AppDomain.CurrentDomain.GetAssemblies().Single(a => a.GetName().Name == "DORLATO.Dashboard.Plugins.Mobile.Galvorio");
             var selector = new PluginsSelector<CompositeDevice, IATSimHelper>();
             foreach (string name in new[] { "Wifi", "NetworkPort", "InteractivePort" })
             {
