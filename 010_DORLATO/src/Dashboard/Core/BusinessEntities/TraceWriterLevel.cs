@@ -23,6 +23,7 @@ namespace DORLATO.Dashboard.Core.BusinessEntities
         INFORM = Expert,
         Verbose = Debug,
         Development = Debug,
-        Fatal = User
+        Fatal = User,
+        NoiseWarning = Expert
     }
 }

@@ -8,6 +8,11 @@ namespace DORLATO.Dashboard.Core.BusinessEntities.Cache
     {
         NoCache,
         Short,
-        Long
+        Long,
+
+        // The names the router plug-in's callers use: a value at most that old, or a new one.
+        MaxOneSecond = Short,
+        MaxTwoSeconds = Short,
+        ForceRefresh = NoCache
     }
 }
