@@ -152,12 +152,12 @@ namespace DORLATO.Dashboard.Plugins.Mobile.Generic.CommandsHelpers
             return string.IsNullOrEmpty(DevicePath) || (device.DevicePath != null && device.DevicePath.IndexOf(DevicePath, StringComparison.OrdinalIgnoreCase) >= 0);
         }
 
-        public ActionStatus AcquirePort(string portName)
+        public virtual ActionStatus AcquirePort(string portName)
         {
             return SimExecutor.AcquirePort(portName, Device);
         }
 
-        public void FreePort()
+        public virtual void FreePort()
         {
             SimExecutor.FreePort();
         }
