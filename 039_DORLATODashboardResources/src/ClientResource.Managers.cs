@@ -46,7 +46,12 @@ namespace DORLATO.Dashboard.Resources.Client
     public class AdapterStatsRes { public static ResourceManager ResourceManager { get; } = new ResourceManager("DORLATO.Dashboard.Resources.Client.AdapterStatsRes", typeof(AdapterStatsRes).Assembly); }
     public class FileDialogFiltersRes { public static ResourceManager ResourceManager { get; } = new ResourceManager("DORLATO.Dashboard.Resources.Client.FileDialogFiltersRes", typeof(FileDialogFiltersRes).Assembly); }
     public class OperationsRes { public static ResourceManager ResourceManager { get; } = new ResourceManager("DORLATO.Dashboard.Resources.Client.OperationsRes", typeof(OperationsRes).Assembly); }
-    public class MainConnectionTypeRes { public static ResourceManager ResourceManager { get; } = new ResourceManager("DORLATO.Dashboard.Resources.Client.MainConnectionTypeRes", typeof(MainConnectionTypeRes).Assembly); }
+    public class MainConnectionTypeRes
+    {
+        public static ResourceManager ResourceManager { get; } = new ResourceManager("DORLATO.Dashboard.Resources.Client.MainConnectionTypeRes", typeof(MainConnectionTypeRes).Assembly);
+        public static string Mobile { get { return ResourceManager.GetString("Mobile"); } }
+        public static string Wifi { get { return ResourceManager.GetString("Wifi"); } }
+    }
     public class MainConnectionTypeLongRes { public static ResourceManager ResourceManager { get; } = new ResourceManager("DORLATO.Dashboard.Resources.Client.MainConnectionTypeLongRes", typeof(MainConnectionTypeLongRes).Assembly); }
     public class UnitTypeRes { public static ResourceManager ResourceManager { get; } = new ResourceManager("DORLATO.Dashboard.Resources.Client.UnitTypeRes", typeof(UnitTypeRes).Assembly); }
     public class ShowCommandTypeRes { public static ResourceManager ResourceManager { get; } = new ResourceManager("DORLATO.Dashboard.Resources.Client.ShowCommandTypeRes", typeof(ShowCommandTypeRes).Assembly); }

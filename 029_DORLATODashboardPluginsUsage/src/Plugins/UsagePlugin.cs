@@ -3,7 +3,7 @@
 using System.Windows.Controls;
 
 using DORLATO.Dashboard.Core;
-using DORLATO.Dashboard.Core.Factory;
+using static DORLATO.DashBoard.Core.Factory;
 using DORLATO.Dashboard.Core.Library;
 using DORLATO.Dashboard.Plugins.Usage.Properties;
 using DORLATO.Dashboard.Settings.ApplicationScope;
@@ -27,7 +27,7 @@ namespace DORLATO.Dashboard.Plugins.Usage.Plugins
         static UsagePlugin()
         {
             Instance.CoreUI.UICultureHelper.TryRegister(
-                CurrentAssemblyInfo.AssemblyName, GlobalSettings.Default.ResourceUsageResName);
+                Properties.Resources.ResourceManager, GlobalSettings.Default.ResourceUsageResName);
         }
 
         public UsagePlugin()

@@ -4,6 +4,7 @@ using DORLATO.Dashboard.Core.BusinessEntities.Usage;
 using DORLATO.Dashboard.Core.Helpers;
 using DORLATO.Dashboard.Core.BusinessEntities;
 using DORLATO.Dashboard.Core;
+using ConnectionStats = DORLATO.DashBoard.Core.BusinessEntities.ConnectionStats;
 
 namespace DORLATO.Dashboard.Plugins.Usage.Controls.Common
 {

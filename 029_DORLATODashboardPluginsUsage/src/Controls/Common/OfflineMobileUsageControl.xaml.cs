@@ -6,6 +6,7 @@ using DORLATO.Dashboard.Core.Interfaces;
 using DORLATO.Dashboard.UI.Controls;
 using System.Windows.Input;
 using DORLATO.Dashboard.Core;
+using MinimalConnectionStats = DORLATO.DashBoard.Core.BusinessEntities.MinimalConnectionStats;
 
 namespace DORLATO.Dashboard.Plugins.Usage.Controls.Common
 {

@@ -199,7 +199,7 @@ namespace DORLATO.Dashboard.Plugins.Usage.Controls.DORLATOUsage
 
         private void OnAbroad(
             object sender,
-            Dashboard.Core.EventArguments.ElementEventArgs<MobileNetworkInformation> e)
+            DashBoard.Core.EventArguments.ElementEventArgs<MobileNetworkInformation> e)
         {
             UpdateCanUseOnlineUsage();
         }

@@ -217,7 +217,7 @@ namespace DORLATO.Dashboard.Plugins.Usage.Controls.DORLATOUsage
             catch (System.Exception ex)
             {
                 TraceWriter.WriteException(
-                    TraceWriterLevel.WARN,
+                    TraceWriterLevel.Warning,
                     CoreTranslations.NotificationManager_CannotNotifyOnlineUsageFailed,
                     ex);
             }
