@@ -63,7 +63,7 @@ namespace DORLATO.Dashboard.Plugins.Rtc.Plugins {
         private static DORLATO.Dashboard.Plugins.Rtc.ViewModel.RtcViewModel viewModel;
         protected abstract void InitializeExtension();
         static RtcPlugin() {
-            DORLATO.Dashboard.Core.Factory.Instance.CoreUI.UICultureHelper.TryRegister(DORLATO.Dashboard.Plugins.Rtc.Properties.RtcRes.ResourceManager, DORLATO.Dashboard.Plugins.Rtc.Properties.GlobalSettings.Default.RtcResName);
+            DORLATO.DashBoard.Core.Factory.Instance.CoreUI.UICultureHelper.TryRegister(DORLATO.Dashboard.Plugins.Rtc.Properties.RtcRes.ResourceManager, DORLATO.Dashboard.Plugins.Rtc.Properties.GlobalSettings.Default.RtcResName);
         }
         public RtcPlugin() {
             base.SupportedOperators.Add(StringProtector.aa(1639403376));
