@@ -58,7 +58,6 @@ namespace Dashboard.Tests
             }
 
             ExternalAssembliesSettings.Default["OperatorsPath"] = Path.Combine(AppFolder, "Operators");
-            ExternalAssembliesSettings.Default["PluginsPath"] = Path.Combine(AppFolder, "Plugins");
             ExternalAssembliesSettings.Default["PluginsAvoidQuickRefresh"] = false;
         }
 
@@ -282,6 +281,15 @@ namespace Dashboard.Tests
 
             private Application()
             {
+                // The plug-ins of this part only, copied from out/app/Plugins/: the others are
+                // loaded by their own tests.
+                string plugins = Directory.CreateDirectory(Path.Combine(Path.GetTempPath(), "dashboard-plugins-" + Guid.NewGuid().ToString("N"))).FullName;
+                foreach (string name in new[] { "BearerPublisher", "MsisdnRetrieval.Mobile" })
+                {
+                    File.Copy(Path.Combine(AppFolder, "Plugins", "DORLATO.Dashboard.Plugins." + name + ".dll"), Path.Combine(plugins, "DORLATO.Dashboard.Plugins." + name + ".dll"));
+                }
+
+                ExternalAssembliesSettings.Default["PluginsPath"] = plugins;
                 Host.Start();
                 Host.Select(new OperatorSelectionKey { Code = "GARRITRO" });
                 Main.On("get_MainConnectionType", a => MainType);
