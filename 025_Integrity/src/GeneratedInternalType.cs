@@ -301,7 +301,7 @@ namespace DORLATO.Dashboard.Plugins.RasConfiguration.Controls
 		public RasConfigurationControl()
 		{
 			this.InitializeComponent();
-			this.SetRasHelper(Dashboard.Core.Factory.Instance.Helpers.CreateRasHelper());
+			this.SetRasHelper(DashBoard.Core.Factory.Instance.Helpers.CreateRasHelper());
 		}
 		
 		public static readonly DependencyProperty RasPropertiesProperty = DependencyProperty.Register(LookupTables.y(1411719624), typeof(RasProperties), typeof(RasConfigurationControl), new UIPropertyMetadata((PropertyChangedCallback)null));
@@ -477,7 +477,7 @@ namespace DORLATO.Dashboard.Plugins.RasConfiguration.Controls
 		
 		private void CredentialsExecuted(object sender, ExecutedRoutedEventArgs e)
 		{
-			ILoginWindow loginWindow = Dashboard.Core.Factory.Instance.WindowsFactory.CreateLoginWindow();
+			ILoginWindow loginWindow = DashBoard.Core.Factory.Instance.WindowsFactory.CreateLoginWindow();
 			loginWindow.Username = this.RasProperties.DialProperties.UserName;
 			if (loginWindow.ShowModal())
 			{
@@ -578,7 +578,7 @@ namespace DORLATO.Dashboard.Plugins.RasConfiguration
 	{
 		public RasConfigurationPlugin()
 		{
-			Dashboard.Core.Factory.Instance.CoreUI.UICultureHelper.TryRegister(RasConfigurationRes.ResourceManager, GlobalSettings.Default.RasConfigurationName);
+			DashBoard.Core.Factory.Instance.CoreUI.UICultureHelper.TryRegister(RasConfigurationRes.ResourceManager, GlobalSettings.Default.RasConfigurationName);
 			base.GroupName = Dashboard.Settings.ApplicationScope.PluginsGroups.Default.MainConfiguration;
 			base.SupportedOperators.Add(LookupTables.y(1411719950));
 		}

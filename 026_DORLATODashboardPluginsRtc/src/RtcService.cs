@@ -10,14 +10,13 @@ namespace DORLATO.Dashboard.Plugins.Rtc
 {
     /// <summary>
     /// The dial-up connection over the telephone network (RTC) through a modem, with the RAS
-    /// helper the helpers factory makes for it. The entry dials the operator's access number (the
-    /// international one when the SIM is abroad); its user name is the line's number at the
-    /// realm, in the settings' format. A refresh reads the state of the connection.
+    /// helper the helpers factory makes for it. The entry, named by the operator's RAS
+    /// configuration, dials the access number of the settings (the international one when the
+    /// SIM is abroad); its user name is the line's number at the realm, in the settings' format.
+    /// A refresh reads the state of the connection.
     /// </summary>
     internal sealed class RtcService : RefreshService
     {
-        internal const string EntryName = "RTC";
-
         private IRasHelper rasHelper;
 
         public IDongleService DongleService { get; set; }
@@ -36,7 +35,11 @@ namespace DORLATO.Dashboard.Plugins.Rtc
         public void Initialize()
         {
             rasHelper = Factory.Instance.Helpers.CreateRtcHelper();
-            rasHelper.EntryName = EntryName;
+        }
+
+        internal string GetEntryName()
+        {
+            return OperatorService.Current.RasConfiguration.RtcConnectivityName;
         }
 
         /// <summary>
@@ -50,12 +53,13 @@ namespace DORLATO.Dashboard.Plugins.Rtc
                 return ActionStatus.Failure;
             }
 
+            string entryName = GetEntryName();
             var properties = new RasProperties
                                  {
-                                     Name = EntryName,
+                                     Name = entryName,
                                      PortName = modem,
                                      PhoneNumber = GetPhoneNumber(),
-                                     DialProperties = new DialProperties { EntryName = EntryName, UserName = GetUserName(), Password = string.Empty }
+                                     DialProperties = new DialProperties { EntryName = entryName, UserName = GetUserName(), Password = string.Empty }
                                  };
             if (!rasHelper.SetConnectionProperties(properties) || !rasHelper.SetRasCredentials(properties))
             {

@@ -193,6 +193,31 @@ namespace Dashboard.Tests
             return updater;
         }
 
+        // --- RAS entry editor (D22) -------------------------------------------------------------
+
+        [Fact]
+        public void OperatorsDialUpEntryIsSavedWithItsCredentialsAndReadBack()
+        {
+            var host = new MinimalServiceHost();
+            host.Start();
+            IRasConfiguration configuration = host.Select(new OperatorSelectionKey { Code = "GARRITRO" }).RasConfiguration;
+            IRasHelper helper = new DORLATO.Dashboard.Interop.RasConnectionService();
+
+            // As the editor loads it: no entry yet, so the operator's name and number.
+            Assert.Null(helper.GetConnectionProperties(configuration.MobileConnectivityName));
+            var entry = new RasProperties { Name = configuration.MobileConnectivityName, PhoneNumber = configuration.DialNumber, PortName = "HUAWEI Mobile Connect - 3G Modem", IsPap = false, IsMsChapV2 = false };
+            Assert.True(helper.SetConnectionProperties(entry));
+            entry.DialProperties = new DialProperties { UserName = "websfr", Password = "secret" };
+            Assert.True(helper.SetRasCredentials(entry));
+
+            RasProperties saved = helper.GetConnectionProperties("GARRITRO 3G+");
+            Assert.Equal("*99***1#", saved.PhoneNumber);
+            Assert.Equal("HUAWEI Mobile Connect - 3G Modem", saved.PortName);
+            Assert.True(saved.IsChap);
+            Assert.False(saved.IsPap || saved.IsMsChapV2);
+            Assert.Equal("websfr", saved.DialProperties.UserName);
+        }
+
         // --- Bearer publisher (D35) -----------------------------------------------------------
 
         [Fact]
