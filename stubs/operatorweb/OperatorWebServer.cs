@@ -224,7 +224,7 @@ namespace Dashboard.Stubs.OperatorWeb
             }
 
             XNamespace xsi = "http://www.w3.org/2001/XMLSchema-instance";
-            var credit = new XElement("Conso", new XAttribute(xsi + "type", "VolumeConsumption"),
+            var credit = new XElement("Conso", new XAttribute(xsi + "type", "Volume"),
                 new XAttribute("Consumed", Format(values[0])), new XAttribute("Total", Format(values[1])), new XAttribute("Remains", Format(Math.Max(0, values[1] - values[0]))));
             return new XElement("UserConsoInfo", new XAttribute(XNamespace.Xmlns + "xsi", xsi), new XAttribute("Reliable", true), new XElement("Credits", credit)).ToString();
         }

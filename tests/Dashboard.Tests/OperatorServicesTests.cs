@@ -134,6 +134,35 @@ namespace Dashboard.Tests
             }
         }
 
+        // --- Online balance (D29) from the remote configuration (D32) ----------------------------
+
+        [Fact]
+        public void BalanceIsAskedWhereTheRemoteConfigurationSaysAndKeptWithTheSim()
+        {
+            using (var server = new OperatorWebServer())
+            {
+                server.Consumption["test-installation"] = new[] { 300.0, 1000.0 };
+                UpdaterSettings.Default["ConfigurationUpdateUrl"] = server.BaseAddress + "config";
+                var configuration = CreateUpdater<ConfigurationUpdater, DORLATO.Dashboard.Core.BusinessEntities.RemoteConfiguration.ConfigurationUpdateInfo>(new ConfigurationUpdater());
+                var repository = new SimRepository();
+                var consumption = CreateUpdater<ConsumptionService, DORLATO.Dashboard.Core.BusinessEntities.RemoteConfiguration.UserConsumptionInfo>(new ConsumptionService());
+                consumption.SetSimRepositoriesService(new Fake<ISimRepositoriesService>().On("get_Current", a => repository).Object);
+                consumption.SetConfigurationUpdater(configuration);
+                consumption.Start();
+                configuration.Start();
+
+                configuration.RefreshImmediatly(true);
+                for (int i = 0; i < 500 && repository.UserConsumption == null; i++)
+                {
+                    System.Threading.Thread.Sleep(10);
+                }
+
+                var credit = repository.UserConsumption.Credits.Single();
+                Assert.Equal(300, credit.Consumed);
+                Assert.Equal(700, credit.Remains);
+            }
+        }
+
         // --- Reports (D34) ---------------------------------------------------------------------
 
         [Fact]
@@ -176,12 +205,12 @@ namespace Dashboard.Tests
 
         /// <summary>
         /// An updater wired as LibraryFactory wires it, over stand-in services: no device, no
-        /// connection, no phone number.
+        /// connection, a known phone number.
         /// </summary>
         private static TU CreateUpdater<TU, TI>(TU updater) where TU : UpdaterBase<TI> where TI : UpdateInfo
         {
             var simHelper = new Fake<ISimHelper>().On("get_CurrentInfo", a => new SimGeneralInfo()).Object;
-            var sim = new Fake<ISimService>().On("get_MsisdnService", a => new Fake<IMsisdnService>().Object).On("get_SimHelper", a => simHelper).Object;
+            var sim = new Fake<ISimService>().On("get_MsisdnService", a => new Fake<IMsisdnService>().On("get_CurrentNumber", b => "0612345678").Object).On("get_SimHelper", a => simHelper).Object;
             updater.Services = new DashboardServices
                                    {
                                        DongleService = new Fake<IDongleService>().On("get_SimService", a => sim).Object,
