@@ -39,6 +39,11 @@ namespace Dashboard.Tests
             Factory.Instance.AllUsersConfigurationPath = _directory;
             Factory.Instance.Lists = new ListsFactory();
             Factory.Instance.SpecificHelpers = new DORLATO.Dashboard.Helpers.Specific.SpecificHelpersFactory();
+            if (Factory.Instance.CoreUI == null)
+            {
+                // The VPN plug-ins of the folder register their texts with it when first loaded.
+                Factory.Instance.CoreUI = new DORLATO.Dashboard.CoreUI.CoreUIFactory();
+            }
             Factory.Instance.Helpers = new Fake<IHelpersFactory>()
                 .On("CreateLockHelper", a => new LockHelper())
                 .On("CreateTaskManager", a => new TaskManager(null))
@@ -58,6 +63,7 @@ namespace Dashboard.Tests
             }
 
             ExternalAssembliesSettings.Default["OperatorsPath"] = Path.Combine(AppFolder, "Operators");
+            ExternalAssembliesSettings.Default["PluginsPath"] = Path.Combine(AppFolder, "Plugins");
             ExternalAssembliesSettings.Default["PluginsAvoidQuickRefresh"] = false;
         }
 
@@ -319,7 +325,7 @@ namespace Dashboard.Tests
         /// assembly once), with the GARRITRO operator selected and the services LibraryFactory
         /// hands them; the state the tests change stands in the fields.
         /// </summary>
-        private sealed class Application
+        internal sealed class Application
         {
             private static Application instance;
 
@@ -335,15 +341,6 @@ namespace Dashboard.Tests
 
             private Application()
             {
-                // The plug-ins of this part only, copied from out/app/Plugins/: the others are
-                // loaded by their own tests.
-                string plugins = Directory.CreateDirectory(Path.Combine(Path.GetTempPath(), "dashboard-plugins-" + Guid.NewGuid().ToString("N"))).FullName;
-                foreach (string name in new[] { "BearerPublisher", "MsisdnRetrieval.Mobile" })
-                {
-                    File.Copy(Path.Combine(AppFolder, "Plugins", "DORLATO.Dashboard.Plugins." + name + ".dll"), Path.Combine(plugins, "DORLATO.Dashboard.Plugins." + name + ".dll"));
-                }
-
-                ExternalAssembliesSettings.Default["PluginsPath"] = plugins;
                 Host.Start();
                 Host.Select(new OperatorSelectionKey { Code = "GARRITRO" });
                 Main.On("get_MainConnectionType", a => MainType);
