@@ -44,14 +44,8 @@ namespace Dashboard.Tests
                 // The VPN plug-ins of the folder register their texts with it when first loaded.
                 Factory.Instance.CoreUI = new DORLATO.Dashboard.CoreUI.CoreUIFactory();
             }
-            Factory.Instance.Helpers = new Fake<IHelpersFactory>()
-                .On("CreateLockHelper", a => new LockHelper())
-                .On("CreateTaskManager", a => new TaskManager(null))
-                .On("CreateWebHelper", a => new WebHelper())
-                .On("CreateWebClient", a => new DORLATO.Dashboard.Library.Helpers.WebClient())
-                .On("CreateActionsLoop", a => new DORLATO.Dashboard.Interop.ActionsLoop())
-                .On("CreateRegistryHelper", a => new RegistryHelper((Microsoft.Win32.RegistryView)a[0]))
-                .Object;
+            // The helpers as the client creates them.
+            Factory.Instance.Helpers = new DORLATO.Dashboard.Client.Helpers.HelpersFactory();
             Factory.Instance.Library = new Fake<ILibraryFactory>()
                 .On("get_ApplicationId", a => "test-installation")
                 .On("get_EntryAssemblyVersionInfo", a => new VersionInfo { CurrentVersion = new Version(3, 0, 0, 0) })
@@ -236,7 +230,7 @@ namespace Dashboard.Tests
             var host = new MinimalServiceHost();
             host.Start();
             IRasConfiguration configuration = host.Select(new OperatorSelectionKey { Code = "GARRITRO" }).RasConfiguration;
-            IRasHelper helper = new DORLATO.Dashboard.Interop.RasConnectionService();
+            IRasHelper helper = Factory.Instance.Helpers.CreateRasHelper();
 
             // As the editor loads it: no entry yet, so the operator's name and number.
             Assert.Null(helper.GetConnectionProperties(configuration.MobileConnectivityName));
