@@ -163,6 +163,46 @@ namespace Dashboard.Tests
             }
         }
 
+        // --- Services bar links decorated (D25) -----------------------------------------------
+
+        [Fact]
+        public void LinksOfTheOperatorAreDecoratedByItsRulesOthersLaunchedAsTheyAre()
+        {
+            using (var server = new OperatorWebServer())
+            {
+                server.Decorations["http://hotspots.operator.example/"] = "from=dashboard";
+                var host = new MinimalServiceHost();
+                host.Start();
+                host.Select(new OperatorSelectionKey { Code = "GARRITRO" });
+                var urls = (ApplicationSettingsBase)host.Current.Urls;
+                try
+                {
+                    urls["UrlDecorator"] = server.BaseAddress + "UrlDecorator";
+                    var started = new List<string>();
+                    var launcher = new FileLauncher();
+                    launcher.SetLaunchTimeout(TimeSpan.FromMinutes(1));
+                    launcher.SetProcessLauncherHelper(new Fake<IProcessLauncherHelper>().On("Start", a => { started.Add(((LaunchFile)a[0]).FileName); return null; }).Object);
+                    launcher.SetFileManager(new Fake<IDongleService>().On("GetConnectionState", a => ConnectionState.Connected).Object);
+                    var updater = CreateUpdater<UrlDecoratorUpdater, ExtendedUpdateInfo<string>>(new UrlDecoratorUpdater { AutoRefresh = false, SwallowErrors = true });
+                    var decorator = new UrlDecoratorService();
+                    decorator.SetOperatorConfiguration(host);
+                    decorator.SetFileLauncher(launcher);
+                    decorator.SetUrlDecoratorUpdater(updater);
+                    decorator.Initialize();
+                    decorator.Start();
+
+                    // Host, port and path of one of the operator's auto-decorated addresses.
+                    launcher.Launch("http://hotspots.operator.example/?near=me");
+                    launcher.Launch("http://www.operator-pro.example/");
+                    Assert.Equal(new[] { "http://hotspots.operator.example/?near=me&from=dashboard", "http://www.operator-pro.example/" }, started);
+                }
+                finally
+                {
+                    urls.Reload();
+                }
+            }
+        }
+
         // --- Reports (D34) ---------------------------------------------------------------------
 
         [Fact]
@@ -210,7 +250,8 @@ namespace Dashboard.Tests
         private static TU CreateUpdater<TU, TI>(TU updater) where TU : UpdaterBase<TI> where TI : UpdateInfo
         {
             var simHelper = new Fake<ISimHelper>().On("get_CurrentInfo", a => new SimGeneralInfo()).Object;
-            var sim = new Fake<ISimService>().On("get_MsisdnService", a => new Fake<IMsisdnService>().On("get_CurrentNumber", b => "0612345678").Object).On("get_SimHelper", a => simHelper).Object;
+            var sim = new Fake<ISimService>().On("get_MsisdnService", a => new Fake<IMsisdnService>().On("get_CurrentNumber", b => "0612345678").Object).On("get_SimHelper", a => simHelper)
+                .On("get_SimRepositoriesService", a => new Fake<ISimRepositoriesService>().Object).Object;
             updater.Services = new DashboardServices
                                    {
                                        DongleService = new Fake<IDongleService>().On("get_SimService", a => sim).Object,
