@@ -7,13 +7,13 @@ using System.Reflection;
 using System.Runtime.Remoting.Messaging;
 using System.Runtime.Remoting.Proxies;
 using System.Threading;
+using DORLATO.Dashboard.Client.Helpers;
 using DORLATO.Dashboard.Core;
 using DORLATO.Dashboard.Core.BusinessEntities;
 using DORLATO.Dashboard.Core.Exceptions;
 using DORLATO.Dashboard.Core.Interfaces;
 using DORLATO.Dashboard.CoreUI;
 using DORLATO.Dashboard.Library;
-using DORLATO.Dashboard.Library.Helpers;
 using DORLATO.DashBoard.Core.EventArguments;
 using Microsoft.Win32;
 using Xunit;
@@ -29,6 +29,7 @@ namespace Dashboard.Tests
     public class VpnPluginsTests : IDisposable
     {
         private const string CiscoKey = @"SOFTWARE\Cisco Systems\VPN Client";
+        private const string JuniperKey = @"SOFTWARE\Juniper Networks";
 
         private static readonly string PluginsDirectory = Path.GetFullPath(Path.Combine(
             Path.GetDirectoryName(typeof(VpnPluginsTests).Assembly.Location), "..", "..", "..", "..", "out", "app", "Plugins"));
@@ -38,6 +39,7 @@ namespace Dashboard.Tests
         private readonly string _oldProgramFiles;
         private readonly VpnManager _vpn;
         private readonly List<ActionStatus> _connectionFailures = new List<ActionStatus>();
+        private string _typedPassword = "secret";
 
         public VpnPluginsTests()
         {
@@ -47,25 +49,26 @@ namespace Dashboard.Tests
             Environment.SetEnvironmentVariable("ProgramFiles", _programFiles);
             Environment.SetEnvironmentVariable("VPNSTUB_EXIT", null);
 
+            // The client's factories (Initializer.InitializeFactories) without what needs the
+            // client's exe as entry assembly or WPF: the configuration folders are the test's, and
+            // the client's HelpersFactory has no UI thread to call.
             Factory.Instance.LocalUserConfigurationPath = _directory;
             Factory.Instance.AllUsersConfigurationPath = _directory;
             Factory.Instance.Lists = new ListsFactory();
             Factory.Instance.SpecificHelpers = new DORLATO.Dashboard.Helpers.Specific.SpecificHelpersFactory();
-            if (Factory.Instance.CoreUI == null)
-            {
-                Factory.Instance.CoreUI = new CoreUIFactory();
-            }
-            // The helpers the client's HelpersFactory hands out, as the Library writes them.
-            Factory.Instance.Helpers = new Fake<IHelpersFactory>()
-                .On("CreateLockHelper", a => new LockHelper())
-                .On("CreateTaskManager", a => new TaskManager(null))
-                .On("CreatePathsHelper", a => new PathsHelper())
-                .On("CreateRegistryHelper", a => new RegistryHelper((RegistryView)a[0]))
-                .On("CreateDeviceHelper", a => new Fake<IDevicesHelper>().Object)
+            Factory.Instance.Library = new LibraryFactory();
+            Factory.Instance.CoreUI = Factory.Instance.CoreUI ?? new CoreUIFactory();
+            var helpers = new HelpersFactory();
+            helpers.ThreadsHelper = helpers.CreateThreadsHelper();
+            Factory.Instance.Helpers = helpers;
+            // Mono has no WPF: the password window the Juniper client asks is the test's answer,
+            // or cancelled when null.
+            Factory.Instance.WindowsFactory = new Fake<IWindowsFactory>()
+                .On("CreatePasswordWindow", a => new Fake<IPasswordWindow>()
+                    .On("ShowModal", b => _typedPassword != null)
+                    .On("get_Password", b => _typedPassword).Object)
                 .Object;
-            Factory.Instance.Library = new Fake<ILibraryFactory>()
-                .On("CreatePluginsListener<VpnType>", a => new Fake<IPluginsListener<VpnType>>().Object)
-                .Object;
+            Factory.Instance.Library.CreateServices();
 
             // As LibraryFactory.InitializeServicesProps creates it.
             _vpn = new VpnManager();
@@ -81,9 +84,9 @@ namespace Dashboard.Tests
             }
             Environment.SetEnvironmentVariable("ProgramFiles", _oldProgramFiles);
             Registry.LocalMachine.DeleteSubKeyTree(CiscoKey, false);
+            Registry.LocalMachine.DeleteSubKeyTree(JuniperKey, false);
             // VpnManager keeps the selected profile's key in the user settings.
             LibrarySettings.Default.VpnProfile = null;
-            LibrarySettings.Default.Save();
             Directory.Delete(_directory, true);
         }
 
@@ -174,7 +177,77 @@ namespace Dashboard.Tests
             Assert.Empty(_connectionFailures);
         }
 
+        [Fact]
+        public void JuniperProfileConnectsTheSelectedInstallWithThePasswordAskedAndDisconnects()
+        {
+            string client = InstallJuniper();
+            IVpnClient juniper = AddClient("DORLATO.Dashboard.Plugins.Vpn.Juniper.dll", "JuniperVpnPlugin");
+            juniper.Initialize();
+            string installPath = ((IList<string>)((dynamic)juniper).InstallPaths).Single();
+            Assert.Equal(Path.GetDirectoryName(client), installPath);
+            dynamic profile = AddProfile(juniper, "Office", p =>
+            {
+                p.Url = "https://127.0.0.1:8443/";
+                p.UserName = "alice";
+                p.Realm = "Users";
+                p.SelectedClient = installPath;
+            });
+            Assert.True(_vpn.TrySelectProfile(juniper, (IVpnProfile)profile));
+
+            _vpn.ConnectCurrent();
+            Assert.Equal(new[] { "-url https://127.0.0.1:8443/ -c -u alice -p secret -r Users" }, WaitForArguments(client, 1));
+            _vpn.DisconnectCurrent();
+            Assert.Equal("-stop", WaitForArguments(client, 2)[1]);
+            Assert.Empty(_connectionFailures);
+        }
+
+        [Fact]
+        public void JunosProfileConnectsWithItsAddressCredentialsAndRealmAndDisconnects()
+        {
+            string client = Install(Path.Combine("Juniper Networks", "Junos Pulse", "PulseLauncher.exe"));
+            IVpnClient junos = AddClient("DORLATO.Dashboard.Plugins.Vpn.Junos.dll", "JunosVpnPlugin");
+            dynamic profile = AddProfile(junos, "Office", p =>
+            {
+                p.LaunchInfo.Url = "https://127.0.0.1:8443/";
+                p.LaunchInfo.UserName = "alice";
+                p.LaunchInfo.Password = "secret";
+                p.LaunchInfo.Realm = "Users";
+            });
+            Assert.True(_vpn.TrySelectProfile(junos, (IVpnProfile)profile));
+
+            _vpn.ConnectCurrent();
+            Process tunnel = WaitForTunnel(client);
+            Assert.Equal("connect -url https://127.0.0.1:8443/ -u alice -p secret -r Users", File.ReadAllLines(client + ".args")[0]);
+
+            _vpn.DisconnectCurrent();
+            Assert.True(tunnel.WaitForExit(10000));
+            Assert.Equal("disconnect -url https://127.0.0.1:8443/", File.ReadAllLines(client + ".args")[1]);
+        }
+
         // --- Mistakes the code checks for -----------------------------------------------------
+
+        [Fact]
+        public void CancelledJuniperPasswordLaunchesNothing()
+        {
+            string client = InstallJuniper();
+            IVpnClient juniper = AddClient("DORLATO.Dashboard.Plugins.Vpn.Juniper.dll", "JuniperVpnPlugin");
+            juniper.Initialize();
+            string installPath = ((IList<string>)((dynamic)juniper).InstallPaths).Single();
+            dynamic profile = AddProfile(juniper, "Office", p =>
+            {
+                p.Url = "https://127.0.0.1:8443/";
+                p.UserName = "alice";
+                p.Realm = "Users";
+                p.SelectedClient = installPath;
+            });
+            Assert.True(_vpn.TrySelectProfile(juniper, (IVpnProfile)profile));
+            _typedPassword = null;
+
+            _vpn.ConnectCurrent();
+
+            Assert.Equal(ActionStatus.ConfigurationError, Assert.Single(_connectionFailures));
+            Assert.False(File.Exists(client + ".args"));
+        }
 
         [Fact]
         public void ProfileWithoutServerIsAConfigurationErrorAndLaunchesNothing()
@@ -188,6 +261,54 @@ namespace Dashboard.Tests
 
             Assert.Equal(ActionStatus.ConfigurationError, Assert.Single(_connectionFailures));
             Assert.False(File.Exists(client + ".args"));
+        }
+
+        [Fact]
+        public void UnselectingAProfileThatIsNotConnectedLaunchesNoDisconnection()
+        {
+            string client = Install(Path.Combine("Fortinet", "FortiClient", "FortiSSLVPNclient.exe"));
+            IVpnClient forti = AddClient("DORLATO.Dashboard.Plugins.Vpn.Forti.dll", "SslFortiVpnPlugin");
+            dynamic profile = AddProfile(forti, "Office", p => p.LaunchInfo.Server = "127.0.0.1:10443");
+            Assert.True(_vpn.TrySelectProfile(forti, (IVpnProfile)profile));
+            Assert.Equal(ConnectionState.Disconnected, forti.State);
+
+            Assert.True(_vpn.TrySelectProfile(null, null));
+
+            Assert.Null(_vpn.Current);
+            Assert.False(File.Exists(client + ".args"));
+        }
+
+        [Fact]
+        public void ConsoleClientExitCodesAreComparedWithTheSuccessCodes()
+        {
+            string client = Install(Path.Combine("Fortinet", "FortiClient", "FortiSSLVPNclient.exe"));
+            IVpnClient forti = AddClient("DORLATO.Dashboard.Plugins.Vpn.Forti.dll", "SslFortiVpnPlugin");
+            dynamic profile = AddProfile(forti, "Office", p => p.LaunchInfo.SettingsName = "office");
+            Assert.True(_vpn.TrySelectProfile(forti, (IVpnProfile)profile));
+            // As an administrator sets it in the exe config: wait for the console client's code.
+            var settings = (System.Configuration.ApplicationSettingsBase)forti.GetType().Assembly
+                .GetType("DORLATO.Dashboard.Plugins.Vpn.Forti.Properties.LaunchSettings")
+                .GetProperty("Default").GetValue(null);
+            dynamic exitInfo = Activator.CreateInstance(settings.Properties["ConsoleConnectionExitInfo"].PropertyType);
+            exitInfo.WaitForExit = true;
+            exitInfo.SuccessCode = 0;
+            exitInfo.AlreadySuccessCode = 3;
+            settings["ConsoleConnectionExitInfo"] = exitInfo;
+            try
+            {
+                Environment.SetEnvironmentVariable("VPNSTUB_EXIT", "3");
+                Assert.Equal(ActionStatus.ActionFailure, forti.Connect());
+
+                Environment.SetEnvironmentVariable("VPNSTUB_EXIT", "7");
+                var error = Assert.Throws<VpnClientException>(() => _vpn.ConnectCurrent());
+                Assert.Equal("Error 7: The VPN connection failed.", error.Message);
+                Assert.Equal(ActionStatus.Failed, Assert.Single(_connectionFailures));
+                Assert.Equal(new[] { "connect -s office", "connect -s office" }, File.ReadAllLines(client + ".args"));
+            }
+            finally
+            {
+                settings.Reload();
+            }
         }
 
         [Fact]
@@ -246,6 +367,28 @@ namespace Dashboard.Tests
             File.Copy(Path.Combine(Path.GetDirectoryName(typeof(VpnPluginsTests).Assembly.Location), "vpnclient"), path);
             Process.Start("chmod", "+x \"" + path + "\"").WaitForExit();
             return path;
+        }
+
+        /// <summary>
+        /// The Juniper client, registered under HKLM as the plug-in looks for it.
+        /// </summary>
+        private string InstallJuniper()
+        {
+            string client = Install(Path.Combine("Juniper", "Network Connect", "nclauncher.exe"));
+            using (RegistryKey key = Registry.LocalMachine.CreateSubKey(JuniperKey + @"\Network Connect"))
+            {
+                key.SetValue("InstallPath", Path.GetDirectoryName(client));
+            }
+            return client;
+        }
+
+        private static string[] WaitForArguments(string client, int count)
+        {
+            for (int i = 0; i < 100 && (!File.Exists(client + ".args") || File.ReadAllLines(client + ".args").Length < count); i++)
+            {
+                Thread.Sleep(100);
+            }
+            return File.ReadAllLines(client + ".args");
         }
 
         private static Process WaitForTunnel(string client)
