@@ -42,7 +42,9 @@ namespace DORLATO.Dashboard.Library.Helpers
 
         public TResult RunLockedFunction<TResult>(TimeSpan? wait, TimeSpan timeout, Function<TResult> function)
         {
-            return RunLocked(wait, () => RunTimeoutFunction(timeout, function));
+            // A zero timeout, the DefaultTimeout its users set, puts no limit on the work, as a
+            // zero wait puts none on the lock.
+            return RunLocked(wait, () => timeout > TimeSpan.Zero ? RunTimeoutFunction(timeout, function) : function());
         }
 
         public void RunLockedProcedure(TimeSpan? wait, Procedure procedure)
@@ -52,7 +54,7 @@ namespace DORLATO.Dashboard.Library.Helpers
 
         public void RunLockedProcedure(TimeSpan? wait, TimeSpan timeout, Procedure procedure)
         {
-            RunLocked(wait, () => { RunTimeoutProcedure(timeout, procedure); return true; });
+            RunLocked(wait, () => { if (timeout > TimeSpan.Zero) { RunTimeoutProcedure(timeout, procedure); } else { procedure(); } return true; });
         }
 
         private TResult RunLocked<TResult>(TimeSpan? wait, Function<TResult> function)
