@@ -32,7 +32,7 @@ namespace BradaBex
     [ComSourceInterfaces("BradaBex.ICallBack\0\0")]
     [Guid("04C21FD5-8E46-4FED-B28A-98C39071CC93")]
     [TypeLibType(TypeLibTypeFlags.FCanCreate)]
-    public class NDISServerClass : INDISServer, NDISServer, ICallBack_Event
+    public partial class NDISServerClass : INDISServer, NDISServer, ICallBack_Event
     {
         [MethodImpl(MethodImplOptions.InternalCall, MethodCodeType=MethodCodeType.Runtime)]
         public extern virtual void Advise([In()] [MarshalAs(UnmanagedType.Interface)] ICallBack pCallBack, out int pdwCookie);

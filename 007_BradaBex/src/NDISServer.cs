@@ -1,16 +1,74 @@
+using System.Runtime.CompilerServices;
 using System.Runtime.InteropServices;
 
 namespace BradaBex
 {
     /// <summary>
-    /// Coclass interface of NDISServerClass: its default interface INDISServer (same IID) and its
-    /// event source ICallBack.
+    /// Coclass interface of NDISServerClass: its default interface INDISServer (same IID, the same
+    /// slots in the same order) under the names its callers use, and its event source ICallBack.
+    /// Advise, Open_device, PELLALIN_GetConnectState, PELLALIN_Connect, PELLALIN_Disconnect and
+    /// PELLALIN_Abortconnect are RegisterCallback, SetModuleName, GetConState, Connect, Disconnect
+    /// and AbortConnect here (an [out, retval] parameter is the return value).
     /// </summary>
     [ComImport()]
     [Guid("55D20C45-41A8-4E9B-8303-6F06FE1131DB")]
+    [InterfaceType(ComInterfaceType.InterfaceIsIUnknown)]
     [CoClass(typeof(NDISServerClass))]
-    public interface NDISServer : INDISServer, ICallBack_Event
+    public interface NDISServer : ICallBack_Event
     {
+        int RegisterCallback([In, MarshalAs(UnmanagedType.Interface)] ICallBack pCallBack);
+
+        void Unadvise([In] int dwCookie);
+
+        void SetModuleName([In, MarshalAs(UnmanagedType.BStr)] string deviceName);
+
+        void Connect([In] ushort checkedParam, [In] ref _NDIS_Entry_Parma con_param, [In, MarshalAs(UnmanagedType.BStr)] string m_apnname, [In, MarshalAs(UnmanagedType.BStr)] string m_username, [In, MarshalAs(UnmanagedType.BStr)] string m_password);
+
+        void Disconnect();
+
+        void AbortConnect();
+
+        void PELLALIN_CreatNewProfile();
+
+        void PELLALIN_EditProfile([In] int idx, [In] int type);
+
+        void PELLALIN_DelProfile([In] int idx, [In] int type);
+
+        void InitializePELLALINModule();
+
+        void UninitializePELLALINModule();
+
+        int GetConState();
+
+        void test([In] int param1, [In] int param2, out int real);
+
+        [return: MarshalAs(UnmanagedType.BStr)]
+        string GetVersion(out int len);
+
+        void PELLALIN_GetIpAdd([MarshalAs(UnmanagedType.BStr)] out string IpAddress);
+
+        void PELLALIN_GetRxTxCount(out double pTxCount, out double pRxCount);
+    }
+
+    public partial class NDISServerClass
+    {
+        [MethodImpl(MethodImplOptions.InternalCall, MethodCodeType = MethodCodeType.Runtime)]
+        public extern virtual int RegisterCallback([In, MarshalAs(UnmanagedType.Interface)] ICallBack pCallBack);
+
+        [MethodImpl(MethodImplOptions.InternalCall, MethodCodeType = MethodCodeType.Runtime)]
+        public extern virtual void SetModuleName([In, MarshalAs(UnmanagedType.BStr)] string deviceName);
+
+        [MethodImpl(MethodImplOptions.InternalCall, MethodCodeType = MethodCodeType.Runtime)]
+        public extern virtual void Connect([In] ushort checkedParam, [In] ref _NDIS_Entry_Parma con_param, [In, MarshalAs(UnmanagedType.BStr)] string m_apnname, [In, MarshalAs(UnmanagedType.BStr)] string m_username, [In, MarshalAs(UnmanagedType.BStr)] string m_password);
+
+        [MethodImpl(MethodImplOptions.InternalCall, MethodCodeType = MethodCodeType.Runtime)]
+        public extern virtual void Disconnect();
+
+        [MethodImpl(MethodImplOptions.InternalCall, MethodCodeType = MethodCodeType.Runtime)]
+        public extern virtual void AbortConnect();
+
+        [MethodImpl(MethodImplOptions.InternalCall, MethodCodeType = MethodCodeType.Runtime)]
+        public extern virtual int GetConState();
     }
 
     /// <summary>

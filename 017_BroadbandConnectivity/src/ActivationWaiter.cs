@@ -2,6 +2,7 @@ using System;
 using System.Threading;
 using MbnApi;
 using DORLATO.Dashboard.Core;
+using DORLATO.DashBoard.Core.EventArguments;
 using DORLATO.Dashboard.Core.BusinessEntities;
 using DORLATO.Dashboard.Core.Library;
 using DORLATO.Dashboard.Plugins.Mobile.Broadband;
@@ -129,14 +130,14 @@ namespace Broadband.Connectivity
 
         private void OnSMSCompletedEvent(object senderObject, ModemEventArgs eventArgs)
         {
-            this.OnSMSCompletedEvent(eventArgs, null);
+            this.OnSMSCompletedEvent(eventArgs, (object)null);
         }
 
         private void OnSMSCompletedWithOutputEvent(object senderObject, GenericEventArgs<object> eventArgs)
         {
             // The generic result is passed on so GetActivationResult can return the completion's
             // payload.
-            this.OnSMSCompletedEvent(eventArgs, eventArgs.Result);
+            this.OnSMSCompletedEvent(eventArgs, eventArgs.Result());
         }
 
         private void OnSMSCompletedEvent(ModemEventArgs eventArgs, object result)
@@ -144,10 +145,10 @@ namespace Broadband.Connectivity
             this.SetIsActivated(false);
             // Only a completion whose ResultCode equals ActivationState counts; others are left
             // for other waiters.
-            if (this.ActivationState == eventArgs.ResultCode)
+            if (this.ActivationState == eventArgs.ResultCode())
             {
                 this.SetIsActivated(true);
-                this.SetLastErrorCode(eventArgs.StatusCode);
+                this.SetLastErrorCode(eventArgs.StatusCode());
                 this.SetActivationResult(result);
                 // Marks the shared event as consumed by this waiter.
                 eventArgs.Handled = true;

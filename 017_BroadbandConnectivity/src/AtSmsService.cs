@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Text;
 using MbnApi;
 using DORLATO.Dashboard.Core;
+using DORLATO.DashBoard.Core.EventArguments;
 using DORLATO.Dashboard.Core.BusinessEntities;
 using DORLATO.Dashboard.Core.EventArguments;
 using DORLATO.Dashboard.Core.Helpers;
@@ -80,14 +81,14 @@ namespace Broadband.Connectivity
         {
             add
             {
-                // Subscriptions go straight to the shared object from bn(), so this class keeps no
+                // Subscriptions go straight to the shared manager, so this class keeps no
                 // handler list of its own.
-                ModemServiceBase.bn().gh(value);
+                ModemServiceBase.GetSingleton().AddConnectionStatusHandler(value);
             }
 
             remove
             {
-                ModemServiceBase.bn().gi(value);
+                ModemServiceBase.GetSingleton().RemoveConnectionStatusHandler(value);
             }
         }
 
@@ -97,9 +98,9 @@ namespace Broadband.Connectivity
         /// </summary>
         public bool InitializeMessagesStore()
         {
-            MBN_INTERFACE_CAPS caps = ModemServiceBase.bn().mh();
+            MBN_INTERFACE_CAPS caps = ModemServiceBase.GetSingleton().GetInterfaceCapability();
             SetPduSmsSupported(EnumHelper.HasFlag((System.Enum)(MBN_SMS_CAPS)caps.smsCaps, (System.Enum)MBN_SMS_CAPS.MBN_SMS_CAPS_PDU_SEND));
-            return ModemServiceBase.bn().gh(true);
+            return ModemServiceBase.GetSingleton().SetSmsTextMode(true);
         }
 
         public bool NotifySmsArrival()
@@ -110,7 +111,7 @@ namespace Broadband.Connectivity
         public SmsNumber GetCenterNumber()
         {
             SmsNumber number = new SmsNumber();
-            number.Number = ModemServiceBase.bn().gl();
+            number.Number = ModemServiceBase.GetSingleton().GetServiceCenterAddress();
             return number;
         }
 
@@ -120,13 +121,13 @@ namespace Broadband.Connectivity
         public IList<string> GetSmsStorages()
         {
             string[] storages = new string[1];
-            storages[0] = ModemServiceBase.bn().gk();
+            storages[0] = ModemServiceBase.GetSingleton().GetSmsStorageName();
             return storages;
         }
 
         public SmsStorages GetSmsStoragesInfo()
         {
-            SmsStorage storage = ModemServiceBase.bn().mp();
+            SmsStorage storage = ModemServiceBase.GetSingleton().GetSmsStorage();
             SmsStorages storages = new SmsStorages();
             storages.Read = storage;
             storages.Receive = storage;
@@ -140,37 +141,37 @@ namespace Broadband.Connectivity
         /// </summary>
         public SmsStorage SelectSmsStorage(string storageName)
         {
-            if (storageName != ModemServiceBase.bn().gk())
+            if (storageName != ModemServiceBase.GetSingleton().GetSmsStorageName())
             {
                 return null;
             }
 
-            return ModemServiceBase.bn().mp();
+            return ModemServiceBase.GetSingleton().GetSmsStorage();
         }
 
         public IList<SmsContainer> ReadAllSms()
         {
-            return ModemServiceBase.bn().mq();
+            return ModemServiceBase.GetSingleton().ReadAllSms();
         }
 
         public SmsContainer ReadSms(int index)
         {
-            return ModemServiceBase.bn().gh(index);
+            return ModemServiceBase.GetSingleton().ReadSms(index);
         }
 
         public void SendPduSms(string pdu, int length)
         {
-            ModemServiceBase.bn().gh(pdu, length);
+            ModemServiceBase.GetSingleton().SendSms(pdu, length);
         }
 
         public void SendPlainTextSms(Sms sms)
         {
-            ModemServiceBase.bn().gh(sms);
+            ModemServiceBase.GetSingleton().StoreSms(sms);
         }
 
         public bool DeleteSms(int index)
         {
-            return ModemServiceBase.bn().mw(index);
+            return ModemServiceBase.GetSingleton().DeleteSms(index);
         }
     }
 }

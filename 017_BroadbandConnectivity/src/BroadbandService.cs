@@ -1,7 +1,11 @@
 using System;
 using MbnApi;
 using DORLATO.Dashboard.Core;
+using DORLATO.DashBoard.Core.EventArguments;
 using DORLATO.Dashboard.Core.BusinessEntities;
+using Adapter = DORLATO.DashBoard.Core.BusinessEntities.Adapter;
+using ConnectionState = DORLATO.DashBoard.Core.BusinessEntities.ConnectionState;
+using ConnectionStats = DORLATO.DashBoard.Core.BusinessEntities.ConnectionStats;
 using DORLATO.Dashboard.Core.EventArguments;
 using DORLATO.Dashboard.Core.Interfaces;
 using DORLATO.Dashboard.Core.Library;
@@ -17,7 +21,7 @@ namespace Broadband.Connectivity
     {
         #region Fields
 
-        private ConnectionManager connectionManager;
+        private MobileBroadbandManager connectionManager;
 
         #region INdisApiHelper
 
@@ -58,7 +62,7 @@ namespace Broadband.Connectivity
             }
         }
 
-        protected ConnectionManager ConnectionManager
+        protected MobileBroadbandManager ConnectionManager
         {
             get
             {
@@ -236,12 +240,12 @@ namespace Broadband.Connectivity
         /// </summary>
         private void AttachServiceEvents()
         {
-            // State change events carry a status; the other three only signal, and the state is
-            // re-read in NotifyStateChange.
-            this.ConnectionManager.AddConnectionStateChangedDelegate(this.OnConnectionStateChanged);
-            this.ConnectionManager.AddConnectedDelegate(this.OnConnectionChanged);
-            this.ConnectionManager.AddDisconnectedDelegate(this.OnConnectionChanged);
-            this.ConnectionManager.AddChangeFailedDelegate(this.OnConnectionChanged);
+            // State change events carry a status; the other three (packet service state, interface
+            // availability, radio state) only signal, and the state is re-read in NotifyStateChange.
+            this.ConnectionManager.AddConnectionStatusHandler(this.OnConnectionStateChanged);
+            this.ConnectionManager.AddStateChangedHandler(this.OnConnectionChanged);
+            this.ConnectionManager.AddConnectionStatusHandler(new EventHandler(this.OnConnectionChanged));
+            this.ConnectionManager.AddStatusHandler(this.OnConnectionChanged);
         }
 
         /// <summary>
@@ -251,10 +255,10 @@ namespace Broadband.Connectivity
         {
             // Must mirror AttachServiceEvents exactly, or the shared manager keeps this instance
             // alive.
-            this.ConnectionManager.RemoveConnectionStateChangedDelegate(this.OnConnectionStateChanged);
-            this.ConnectionManager.RemoveConnectedDelegate(this.OnConnectionChanged);
-            this.ConnectionManager.RemoveDisconnectedDelegate(this.OnConnectionChanged);
-            this.ConnectionManager.RemoveChangeFailedDelegate(this.OnConnectionChanged);
+            this.ConnectionManager.RemoveConnectionStatusHandler(this.OnConnectionStateChanged);
+            this.ConnectionManager.RemoveStateChangedHandler(this.OnConnectionChanged);
+            this.ConnectionManager.RemoveConnectionStatusHandler(new EventHandler(this.OnConnectionChanged));
+            this.ConnectionManager.RemoveStatusHandler(this.OnConnectionChanged);
         }
 
         /// <summary>
@@ -298,7 +302,7 @@ namespace Broadband.Connectivity
             {
                 interfaceId = this.GetAdapter().InterfaceId;
             }
-            this.ConnectionManager.Load(interfaceId);
+            this.ConnectionManager.SelectInterface(interfaceId);
         }
 
         /// <summary>
@@ -307,7 +311,7 @@ namespace Broadband.Connectivity
         private void UnloadConnectionManager()
         {
             // Loading the empty id is how the interface is released.
-            this.ConnectionManager.Load(string.Empty);
+            this.ConnectionManager.SelectInterface(string.Empty);
         }
 
         /// <summary>
@@ -490,9 +494,8 @@ namespace Broadband.Connectivity
 
                     // Map the ConnectionStatus class to our internal structure
                     ConnectionErrorInfo errorInfo = this.GetErrorInfo(activationError);
-                    ConnectionStatus status = new ConnectionStatus
+                    ConnectionStatus status = new ConnectionStatus(ConnectionStatus.FromLinkState(state))
                     {
-                        State = state,
                         ErrorInfo = errorInfo
                     };
                     this.ConnectionStateChanged(this, new ElementEventArgs<ConnectionStatus>(status));

@@ -12,7 +12,7 @@ namespace Broadband.Connectivity
         /// <summary>
         /// Initializes this instance.
         /// </summary>
-        protected override void Initialize()
+        protected override void Advise()
         {
             // create the coclass and query the interfaces on it.
             T0 interfaceManager = new T0();
@@ -34,10 +34,10 @@ namespace Broadband.Connectivity
             connectionPoint.Advise(this, out cookie);
 
             // Keep the connection point.
-            this.ConnectionPoint = connectionPoint;
+            this.ConnectionPoint(connectionPoint);
 
             // Keep the connection point cookie.
-            this.AdviseCookie = cookie;
+            this.AdviseCookie(cookie);
         }
 
         #endregion

@@ -2,7 +2,9 @@ using System;
 using System.Collections.Generic;
 using MbnApi;
 using DORLATO.Dashboard.Core;
+using DORLATO.DashBoard.Core.EventArguments;
 using DORLATO.Dashboard.Core.BusinessEntities;
+using ConnectionState = DORLATO.DashBoard.Core.BusinessEntities.ConnectionState;
 using DORLATO.Dashboard.Core.EventArguments;
 using DORLATO.Dashboard.Plugins.Mobile.Broadband;
 using DORLATO.Dashboard.Plugins.Mobile.Broadband.Properties;
@@ -92,7 +94,7 @@ namespace Broadband.Connectivity
                     uint activationError;
                     // The activation error returned here is discarded; state changes are always
                     // reported with error code 0.
-                    ConnectionState connectionState = ConnectionManager.GetConnectionState(MbnConnection, out activationError);
+                    ConnectionState connectionState = MobileBroadbandManager.ReadConnectionState(MbnConnection, out activationError);
                     NotifyStateChange(MbnConnection, connectionState, 0);
                 }
             }
@@ -130,7 +132,7 @@ namespace Broadband.Connectivity
         private bool IsOursMobileConnection(IMbnConnection MbnConnection)
         {
             // A null connection is treated as not ours rather than throwing.
-            return (MbnConnection != null) && (MbnConnection.InterfaceID == this.SourceName);
+            return (MbnConnection != null) && (MbnConnection.InterfaceID == this.SourceName());
         }
 
         private void NotifyStateChange(IMbnConnection MbnConnection, ConnectionState state, uint errorCode)
@@ -138,9 +140,8 @@ namespace Broadband.Connectivity
             TraceWriter.WriteFormattedLine(TraceWriterLevel.Info, DiagnosticSwitches.MobileBroadbandConnection, "==> ConnectionManager.NotifyStateChange {0}/{1}", state, errorCode);
             if (this.ConnectionStateChanged != null)
             {
-                ConnectionStatus status = new ConnectionStatus
+                ConnectionStatus status = new ConnectionStatus(ConnectionStatus.FromLinkState(state))
                                               {
-                                                  State = state,
                                                   ErrorInfo = ConnectionHelpers.ToConnectionErrorInfo(errorCode)
                                               };
                 this.ConnectionStateChanged(MbnConnection, new ElementEventArgs<ConnectionStatus>(status));

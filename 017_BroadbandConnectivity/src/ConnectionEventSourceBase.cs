@@ -1,6 +1,7 @@
 using System;
 using MbnApi;
 using DORLATO.Dashboard.Core;
+using DORLATO.DashBoard.Core.EventArguments;
 using DORLATO.Dashboard.Core.BusinessEntities;
 
 namespace Broadband.Connectivity
@@ -187,7 +188,7 @@ namespace Broadband.Connectivity
                 GenericEventArgs<object> created = new GenericEventArgs<object>();
                 created.ResultCode(resultCode);
                 created.StatusCode(statusCode);
-                created.hb(data);
+                created.Result(data);
                 args = created;
                 sharedGenericHandlers(sender, args);
                 handled = args.Handled;

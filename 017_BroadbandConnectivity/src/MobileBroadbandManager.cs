@@ -3,7 +3,10 @@ using System.Collections.Generic;
 using System.Runtime.InteropServices;
 using MbnApi;
 using DORLATO.Dashboard.Core;
+using DORLATO.DashBoard.Core.EventArguments;
 using DORLATO.Dashboard.Core.BusinessEntities;
+using ConnectionState = DORLATO.DashBoard.Core.BusinessEntities.ConnectionState;
+using RegistrationState = DORLATO.DashBoard.Core.BusinessEntities.RegistrationState;
 using DORLATO.Dashboard.Core.EventArguments;
 using DORLATO.Dashboard.Core.Exceptions;
 using DORLATO.Dashboard.Core.Helpers.Xml;
@@ -65,7 +68,7 @@ namespace Broadband.Connectivity
 			// packet service come from the RegistrationEventSink, signal from the SignalEventSink,
 			// and SMS status from the SmsEventSink.
 			this.GetNetworkScanner().AddRegisterStateHandler(this.OnRegistrationChanged);
-			this.GetNetworkScanner().AddPacketServiceHandler(this.OnStateChanged);
+			this.GetNetworkScanner().AddPacketServiceHandler(new EventHandler(this.OnStateChanged));
 			this.GetProviderService().AddSignalState(this.OnSignalStrengthChanged_OnReportingSignalStrengthChanged);
 			this.GetModemMonitor().StatusChanged += this.OnSmsStatusEvent;
 		}

@@ -76,9 +76,9 @@ namespace Broadband.Connectivity {
                     PinEventArgs e = new PinEventArgs();
                     // ResultCode carries the PIN info count and StatusCode the HRESULT from
                     // hrError.
-                    e.ResultCode = nPinInfoCount;
-                    e.StatusCode = hrError;
-                    e.PinInfo = PinInfo;
+                    e.ResultCode(nPinInfoCount);
+                    e.StatusCode(hrError);
+                    e.PinInfo(PinInfo);
                     this.getPinStateComplete(pPinManager, e);
                 }
                 // Forwarded even when nobody subscribed. It is skipped if a subscriber throws,

@@ -61,8 +61,8 @@ namespace Broadband.Connectivity
 				{
 					var eventArgs = new ModemEventArgs();
 					// The request id travels as ResultCode and the status as StatusCode.
-					eventArgs.ResultCode = requestID;
-					eventArgs.StatusCode = status;
+					eventArgs.ResultCode(requestID);
+					eventArgs.StatusCode(status);
 
 					_setProvisionedContextCompleteSinkEvent(pMbnConnectionContext, eventArgs);
 				}

@@ -202,8 +202,8 @@ namespace Broadband.Connectivity
 				if (_scanNetworkCompleteSinkEvent != null)
 				{
 					var eventArgs = new ModemEventArgs();
-					eventArgs.ResultCode = requestId;
-					eventArgs.StatusCode = status;
+					eventArgs.ResultCode(requestId);
+					eventArgs.StatusCode(status);
 
 					_scanNetworkCompleteSinkEvent(interfaceModel, eventArgs);
 				}
@@ -228,8 +228,8 @@ namespace Broadband.Connectivity
 				if (_setPreferredProvidersCompleteSinkEvent != null)
 				{
 					var eventArgs = new ModemEventArgs();
-					eventArgs.ResultCode = requestID;
-					eventArgs.StatusCode = status;
+					eventArgs.ResultCode(requestID);
+					eventArgs.StatusCode(status);
 
 					_setPreferredProvidersCompleteSinkEvent(interfaceModel, eventArgs);
 				}

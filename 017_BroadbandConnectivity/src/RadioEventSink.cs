@@ -85,8 +85,8 @@ namespace Broadband.Connectivity {
                     ModemEventArgs e = new ModemEventArgs();
                     // ResultCode holds SoftwareRadioState and StatusCode the HRESULT. The
                     // dispatcher receives the same two values.
-                    e.ResultCode = SoftwareRadioState;
-                    e.StatusCode = hrError;
+                    e.ResultCode(SoftwareRadioState);
+                    e.StatusCode(hrError);
                     this.setSoftwareRadioStateComplete(pRadio, e);
                 }
                 // Runs with or without subscribers, but a throwing subscriber skips it, since both

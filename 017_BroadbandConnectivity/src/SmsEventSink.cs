@@ -2,6 +2,7 @@ using System;
 using System.Threading;
 using MbnApi;
 using DORLATO.Dashboard.Core;
+using DORLATO.DashBoard.Core.EventArguments;
 using DORLATO.Dashboard.Core.BusinessEntities;
 using DORLATO.Dashboard.Core.EventArguments;
 using DORLATO.Dashboard.Core.Library;
@@ -184,8 +185,8 @@ namespace Broadband.Connectivity
                     ModemEventArgs eventArgs = new ModemEventArgs();
                     // The request id goes into ResultCode so waiters can match this completion to
                     // the operation they started.
-                    eventArgs.ResultCode = uSmsId;
-                    eventArgs.StatusCode = ErrorCode;
+                    eventArgs.ResultCode(uSmsId);
+                    eventArgs.StatusCode(ErrorCode);
                     this.SMSDeleteComplete(MbnSms, eventArgs);
                 }
                 // Shared notification is raised even when no local handler is attached, so waiters
@@ -225,8 +226,8 @@ namespace Broadband.Connectivity
                     SmsSendParameters sms = new SmsSendParameters();
                     // The COM array is cast to object[]; an array of another element type throws,
                     // which the catch below traces.
-                    sms.Parameters = (object[])pArray;
-                    sms.SmsFormat = format;
+                    sms.Parameters((object[])pArray);
+                    sms.SmsFormat(format);
 
                     this.NewClass0Message(MbnSms, new ElementEventArgs<SmsSendParameters>(sms));
                 }
@@ -244,18 +245,18 @@ namespace Broadband.Connectivity
                 // The payload is built before the handler check because the shared generic event
                 // below needs it as well.
                 SmsSendParameters sms = new SmsSendParameters();
-                sms.Parameters = (object[])pArray;
-                sms.SmsFormat = format;
-                sms.DeliveryReport = bIsReadMore;
+                sms.Parameters((object[])pArray);
+                sms.SmsFormat(format);
+                sms.DeliveryReport(bIsReadMore);
 
                 if (this.SMSReadComplete != null)
                 {
                     GenericEventArgs<SmsSendParameters> eventArgs = new GenericEventArgs<SmsSendParameters>();
                     // ResultCode carries the request id and StatusCode the COM error code, as for
                     // the other completions.
-                    eventArgs.ResultCode = uSmsId;
-                    eventArgs.StatusCode = ErrorCode;
-                    eventArgs.Result = sms;
+                    eventArgs.ResultCode(uSmsId);
+                    eventArgs.StatusCode(ErrorCode);
+                    eventArgs.Result(sms);
                     this.SMSReadComplete(MbnSms, eventArgs);
                 }
                 // Raised after the local handler so waiters receive the same message object as the
@@ -275,8 +276,8 @@ namespace Broadband.Connectivity
                 if (this.SMSSendComplete != null)
                 {
                     ModemEventArgs eventArgs = new ModemEventArgs();
-                    eventArgs.ResultCode = uSmsId;
-                    eventArgs.StatusCode = ErrorCode;
+                    eventArgs.ResultCode(uSmsId);
+                    eventArgs.StatusCode(ErrorCode);
                     this.SMSSendComplete(MbnSms, eventArgs);
                 }
                 // Raised unconditionally so a synchronous waiter matching uSmsId is released.
@@ -311,8 +312,8 @@ namespace Broadband.Connectivity
                 if (this.SMSConfigurationSetComplete != null)
                 {
                     ModemEventArgs eventArgs = new ModemEventArgs();
-                    eventArgs.ResultCode = uSmsId;
-                    eventArgs.StatusCode = ErrorCode;
+                    eventArgs.ResultCode(uSmsId);
+                    eventArgs.StatusCode(ErrorCode);
                     this.SMSConfigurationSetComplete(MbnSms, eventArgs);
                 }
                 // Raised unconditionally so a synchronous waiter matching uSmsId is released.

@@ -49,6 +49,18 @@ namespace DORLATO.Dashboard.Resources.Interop {
             }
         }
         
+        public static string DeviceNotFound {
+            get {
+                return ResourceManager.GetString("DeviceNotFound", resourceCulture);
+            }
+        }
+        
+        public static string RadioOffCannotOpen {
+            get {
+                return ResourceManager.GetString("RadioOffCannotOpen", resourceCulture);
+            }
+        }
+        
         public static string ApplicationFileNameNotResolved {
             get {
                 return ResourceManager.GetString("ApplicationFileNameNotResolved", resourceCulture);

@@ -157,6 +157,11 @@ namespace DORLATO.Dashboard.Core.BusinessEntities
         public ConnectionState State { get; private set; }
 
         /// <summary>
+        /// What the device reported with the state, when it reported an error; may be null.
+        /// </summary>
+        public ConnectionErrorInfo ErrorInfo { get; set; }
+
+        /// <summary>
         /// May be null; ToString then reports -1 as the raw value.
         /// </summary>
         public MobileConnectionException Exception { get; set; }

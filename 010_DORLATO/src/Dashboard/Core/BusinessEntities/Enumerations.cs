@@ -23,6 +23,11 @@ namespace DORLATO.DashBoard.Core.BusinessEntities
         Done,
         // A hotspot connection whose login was tried and did not succeed, or was logged off.
         NotAuthenticated,
+        // A device interface not selected or not found yet, one whose radio is off, and a data
+        // session that the device holds but does not carry.
+        NotInitialized,
+        Unavailable,
+        Suspended,
     }
 
     /// <summary>

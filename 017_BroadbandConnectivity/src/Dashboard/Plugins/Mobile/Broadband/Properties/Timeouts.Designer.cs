@@ -1,4 +1,4 @@
-namespace Broadband.Connectivity.Dashboard.Plugins.Mobile.Broadband.Properties {
+namespace DORLATO.Dashboard.Plugins.Mobile.Broadband.Properties {
     
     
     [global::System.CodeDom.Compiler.GeneratedCodeAttribute("Microsoft.VisualStudio.Editors.SettingsDesigner.SettingsSingleFileGenerator", "11.0.0.0")]
