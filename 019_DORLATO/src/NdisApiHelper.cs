@@ -3,6 +3,9 @@ using Microsoft.Win32;
 using DORLATO.Dashboard.Core;
 using DORLATO.Dashboard.Core.BusinessEntities;
 using DORLATO.Dashboard.Core.EventArguments;
+using DORLATO.DashBoard.Core.EventArguments;
+using Adapter = DORLATO.DashBoard.Core.BusinessEntities.Adapter;
+using ConnectionStats = DORLATO.DashBoard.Core.BusinessEntities.ConnectionStats;
 using DORLATO.Dashboard.Core.Interfaces;
 using DORLATO.Dashboard.Core.Library;
 using DORLATO.Dashboard.Plugins.Mobile.Gobi.CommandsHelpers.Interop;
@@ -157,7 +160,7 @@ namespace DORLATO
 			return null; // No specific configuration UI
         }
 
-        public DORLATO.Dashboard.Core.BusinessEntities.ConnectionState GetConnectionState(out uint error)
+        public DORLATO.DashBoard.Core.BusinessEntities.ConnectionState GetConnectionState(out uint error)
         {
             return _Internal.GetConnectionState(out error);
         }

@@ -5,6 +5,7 @@ using Microsoft.Win32;
 using DORLATO.Dashboard.Core;
 using DORLATO.Dashboard.Core.BusinessEntities;
 using DORLATO.Dashboard.Core.EventArguments;
+using DORLATO.DashBoard.Core.EventArguments;
 using DORLATO.Dashboard.Plugins.Mobile.Gobi.CommandsHelpers.Interop;
 
 namespace DORLATO

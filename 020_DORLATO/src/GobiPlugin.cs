@@ -4,6 +4,7 @@ using DORLATO.Dashboard.Plugins.Mobile.Generic.CommandsHelpers;
 using DORLATO.Dashboard.Plugins.Mobile.Gobi.CommandsHelpers;
 using DORLATO.Dashboard.Plugins.Mobile.Gobi.CommandsHelpers.Interop;
 using DORLATO.Dashboard.Plugins.Mobile.Gobi2K.Properties;
+using DeviceType = DORLATO.DashBoard.Core.BusinessEntities.DeviceType;
 
 namespace DORLATO
 {
@@ -12,7 +13,7 @@ namespace DORLATO
     /// <summary>
     /// The Gobi AT commands helpers
     /// </summary>
-    internal sealed class GobiPlugin : GenericATHelpers
+    internal sealed partial class GobiPlugin : GenericATHelpers
     {
         /// <summary>
         /// Static, so every plugin instance, and every factory it creates, shares one NDIS interop

@@ -3,7 +3,6 @@ namespace DORLATO
     using System.Runtime.InteropServices;
     using System.ComponentModel;
     using System.Text;
-    using DORLATO.Dashboard.Plugins.Mobile.Generic.Helpers;
     using DORLATO.Dashboard.Plugins.Mobile.Gobi.CommandsHelpers.Interop;
 
     internal static class QcwwanInterop

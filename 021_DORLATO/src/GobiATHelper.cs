@@ -7,6 +7,7 @@ using DORLATO.Dashboard.Plugins.Mobile.Gobi.CommandsHelpers.Interop;
 using DORLATO.Dashboard.Plugins.Mobile.Gobi.CommandsHelpers;
 using DORLATO.Dashboard.Plugins.Mobile.Gobi2K.CommandsHelpers;
 using DORLATO.Dashboard.Core.Interfaces;
+using DeviceType = DORLATO.DashBoard.Core.BusinessEntities.DeviceType;
 
 namespace DORLATO
 {

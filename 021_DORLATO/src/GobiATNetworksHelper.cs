@@ -4,9 +4,9 @@ using DORLATO.Dashboard.Core.Interfaces.MobileApiHelpers;
 using DORLATO.Dashboard.Core.BusinessEntities;
 using DORLATO.Dashboard.Plugins.Mobile.Gobi.CommandsHelpers.Interop;
 using DORLATO.Dashboard.Plugins.Mobile.Generic.CommandsHelpers;
-using DORLATO.Dashboard.Plugins.Mobile.Generic.BusinessEntities;
 using DORLATO.Dashboard.Core;
 using DORLATO.Dashboard.Core.Extensions;
+using RegistrationState = DORLATO.DashBoard.Core.BusinessEntities.RegistrationState;
 
 namespace DORLATO
 {
@@ -102,7 +102,7 @@ namespace DORLATO
 		{
 			// An emergency init records Auto and any other init records Manual, before the base
 			// call runs.
-			this.SetCofiguredSwitcherMod(aEmergencyFlag?SwitcherMode.Auto:SwitcherMode.Manual);
+			this.SetCofiguredSwitcherMod(aEmergencyFlag?SwitcherMode.Automatic:SwitcherMode.Manual);
 			return base.InitAccessTechnology(aInitMethod, aEmergencyFlag);
 		}
 

@@ -2,8 +2,8 @@ using DORLATO.Dashboard.Core;
 using DORLATO.Dashboard.Core.BusinessEntities;
 using DORLATO.Dashboard.Core.Interfaces;
 using DORLATO.Dashboard.Core.Properties;
-using DORLATO.Dashboard.Plugins.Mobile.Gobi.CommandsCheckers;
 using DORLATO.Dashboard.Plugins.Mobile.Gobi.CommandsHelpers.Interop;
+using Adapter = DORLATO.DashBoard.Core.BusinessEntities.Adapter;
 
 namespace DORLATO.Dashboard.Plugins.Mobile.Gobi.CommandsHelpers
 {
