@@ -1,5 +1,6 @@
 using DORLATO.Dashboard.Core.BusinessEntities;
 using DORLATO.Dashboard.Core.Interfaces;
+using Adapter = DORLATO.DashBoard.Core.BusinessEntities.Adapter;
 
 namespace DORLATO
 {

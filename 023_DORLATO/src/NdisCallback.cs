@@ -2,6 +2,7 @@ using BradaBex;
 using DORLATO.Dashboard.Core;
 using DORLATO.Dashboard.Core.BusinessEntities;
 using DORLATO.Dashboard.Core.EventArguments;
+using DORLATO.DashBoard.Core.EventArguments;
 using DORLATO.Dashboard.Core.Library;
 using DORLATO.Dashboard.Plugins.Mobile.Generic;
 using System;

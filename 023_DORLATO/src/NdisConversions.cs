@@ -1,5 +1,6 @@
 using BradaBex;
 using DORLATO.Dashboard.Core.BusinessEntities;
+using ConnectionState = DORLATO.DashBoard.Core.BusinessEntities.ConnectionState;
 using DORLATO.Dashboard.Plugins.Mobile.Zte.Properties;
 using System;
 using System.Net;

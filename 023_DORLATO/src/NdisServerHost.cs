@@ -2,6 +2,7 @@ using BradaBex;
 using DORLATO.Dashboard.Core;
 using DORLATO.Dashboard.Core.Common;
 using DORLATO.Dashboard.Core.Interfaces;
+using Factory = DORLATO.DashBoard.Core.Factory;
 using DORLATO.Dashboard.Plugins.Mobile.Zte.Properties;
 using System.Threading;
 
