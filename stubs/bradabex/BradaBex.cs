@@ -75,6 +75,8 @@ namespace BradaBex
         private static string moduleName;
         private static int state = Disconnected;
         private static int attempt;
+        private static readonly Queue<byte> pending = new Queue<byte>();
+        private static bool delivering;
 
         /// <summary>The access point of the last connection asked for.</summary>
         public static string LastAccessPointName { get; private set; }
@@ -170,17 +172,43 @@ namespace BradaBex
             }
         }
 
+        /// <summary>
+        /// Queues the state for the callbacks; one delivery at a time, in the order of the changes.
+        /// </summary>
         private static void Fire(byte digit)
         {
-            var targets = new List<ICallBack>(callbacks.Values);
-            ThreadPool.QueueUserWorkItem(delegate
+            pending.Enqueue(digit);
+            if (!delivering)
             {
+                delivering = true;
+                ThreadPool.QueueUserWorkItem(Deliver);
+            }
+        }
+
+        private static void Deliver(object unused)
+        {
+            while (true)
+            {
+                byte data;
+                List<ICallBack> targets;
+                lock (sync)
+                {
+                    if (pending.Count == 0)
+                    {
+                        delivering = false;
+                        return;
+                    }
+
+                    data = pending.Dequeue();
+                    targets = new List<ICallBack>(callbacks.Values);
+                }
+
                 foreach (ICallBack callback in targets)
                 {
-                    byte data = digit;
-                    callback.Fire_Result(ConnectionStateEvent, 1, ref data);
+                    byte copy = data;
+                    callback.Fire_Result(ConnectionStateEvent, 1, ref copy);
                 }
-            });
+            }
         }
     }
 }

@@ -1,0 +1,357 @@
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using System.Runtime.Remoting.Messaging;
+using System.Runtime.Remoting.Proxies;
+using System.Threading;
+using DORLATO.Dashboard.Core;
+using DORLATO.Dashboard.Core.BusinessEntities;
+using DORLATO.Dashboard.Core.Common;
+using DORLATO.Dashboard.Core.Interfaces;
+using DORLATO.Dashboard.Core.Interfaces.MobileApiHelpers;
+using DORLATO.Dashboard.Interop;
+using DORLATO.Dashboard.Library;
+using DORLATO.Dashboard.Library.Helpers;
+using DORLATO.Dashboard.Library.Properties;
+using DORLATO.Dashboard.Settings.ApplicationScope;
+using Xunit;
+using Adapter = DORLATO.DashBoard.Core.BusinessEntities.Adapter;
+using DeviceType = DORLATO.DashBoard.Core.BusinessEntities.DeviceType;
+using Factory = DORLATO.DashBoard.Core.Factory;
+using LinkState = DORLATO.DashBoard.Core.BusinessEntities.ConnectionState;
+using RegistrationState = DORLATO.DashBoard.Core.BusinessEntities.RegistrationState;
+
+namespace Dashboard.Tests
+{
+    /// <summary>
+    /// The Mobile Broadband, Gobi and ZTE plug-ins, loaded from out/app/Plugins/ by the plug-in
+    /// service and chosen for a device as the SIM helper chooses, against their stand-ins.
+    /// </summary>
+    public class DevicePluginsTests
+    {
+        private const string MbnInterfaceId = "{8B2E3F10-5C4D-4E6A-9F01-000000000001}";
+        private const string GobiDeviceName = "Gobi 2000 HS-USB Network Adapter 9225";
+
+        private static readonly object LoadLock = new object();
+        private static PluginsSelector<CompositeDevice, IATSimHelper> _selector;
+
+        public DevicePluginsTests()
+        {
+            string directory = Path.Combine(Path.GetTempPath(), "dashboard-devices");
+            Directory.CreateDirectory(directory);
+            Factory.Instance.LocalUserConfigurationPath = directory;
+            Factory.Instance.AllUsersConfigurationPath = directory;
+            Factory.Instance.Lists = new ListsFactory();
+            Factory.Instance.SpecificHelpers = new DORLATO.Dashboard.Helpers.Specific.SpecificHelpersFactory();
+            // The helpers the client's HelpersFactory hands out, as the Library and Interop write them.
+            Factory.Instance.Helpers = new Fake<IHelpersFactory>()
+                .On("CreateLockHelper", a => new LockHelper())
+                .On("CreateWebClient", a => new WebClient())
+                .On("CreateActionsLoop", a => new Fake<IActionsLoop>().On("SyncForEach", ForEach).Object)
+                .On("CreateSingleThreadAppartementHelper", a => new ApartmentQueueInvoker(new Fake<IThreadsHelper>().On("QueueLongRunning", StartThread).Object))
+                .Object;
+            Factory.Instance.Library = new Fake<ILibraryFactory>()
+                .On("get_ApplicationId", a => "test-installation")
+                .On("get_EntryAssemblyVersionInfo", a => new VersionInfo { CurrentVersion = new Version(3, 0, 0, 0) })
+                .Object;
+        }
+
+        // --- Jobs -----------------------------------------------------------------------------
+
+        [Fact]
+        public void MobileBroadbandDataConnectsOnceAndDisconnects()
+        {
+            CompositeDevice device = MbnDevice();
+            IATSimHelper helper = Select(device);
+            Assert.Equal("Mobile Broadband API", ((IService)helper).FriendlyName);
+
+            INdisApiHelper data = StartData(helper, device);
+            ConnectAndDisconnect(data, () => { });
+        }
+
+        [Fact]
+        public void MobileBroadbandMessagesAreSentListedAndDeleted()
+        {
+            var sim = new SimHelper { Selector = Selector() };
+            CompositeDevice device = MbnDevice();
+            sim.CompositeDevice = device;
+            MbnStandIn("Reset");
+            // The device's data connection is set up first, as when it arrives; it selects the
+            // interface that the messages go through.
+            INdisApiHelper data = StartData(sim.ATCommandsHelper, device);
+            Assert.True(sim.InitializeMessagesStore());
+
+            const string pdu = "0011000B916407281553F80000AA0AE8329BFD4697D9EC37";
+            sim.SendPduSms(pdu, 23);
+            SmsContainer sent = Assert.Single(sim.ReadAllSms());
+            Assert.Equal(pdu, sent.Pdu);
+            Assert.Equal(SmsState.Sent, sent.State);
+            Assert.Equal(pdu, sim.ReadSms(sent.Index).Pdu);
+
+            Assert.True(sim.DeleteSms(sent.Index));
+            Assert.Empty(sim.ReadAllSms());
+            // A message that is gone is not deleted twice.
+            Assert.False(sim.DeleteSms(sent.Index));
+            data.Stop();
+        }
+
+        [Fact]
+        public void Gobi2000DataConnectsOnceAndDisconnects()
+        {
+            CompositeDevice device = GobiDevice();
+            IATSimHelper helper = Select(device);
+            Assert.Equal("Gobi2KATSimHelper", ((IService)helper).FriendlyName);
+
+            INdisApiHelper data = StartData(helper, device);
+            ConnectAndDisconnect(data, () =>
+            {
+                // The API has no effect on a session already up, and says so.
+                uint error;
+                Assert.Equal(ActionStatus.Failure, data.ConnectAsync(out error));
+                Assert.Equal(1026u, error);
+            });
+        }
+
+        [Fact]
+        public void Gobi2000NetworkAndSignalComeFromTheApi()
+        {
+            var sim = new SimHelper { Selector = Selector() };
+            sim.CompositeDevice = GobiDevice();
+            IATNetworksHelper networks = sim.ATCommandsHelper.NetworksHelper;
+            string lac, cell;
+            Assert.Equal(RegistrationState.Registred, networks.GetRegistrationInfo(out lac, out cell));
+            Assert.Equal("Home Network", networks.GetNetworkName());
+            // -67 dBm on the AT+CSQ scale.
+            Assert.Equal(23u, networks.GetSignalQuality());
+        }
+
+        [Fact]
+        public void ZteDataConnectsOnceAndDisconnects()
+        {
+            CompositeDevice device = ZteDevice();
+            IATSimHelper helper = Select(device);
+            Assert.StartsWith("ZTE MF", ((IService)helper).FriendlyName);
+
+            INdisApiHelper data = StartData(helper, device);
+            try
+            {
+                ConnectAndDisconnect(data, () =>
+                {
+                    // The server reports a connect while connected as connected again.
+                    uint error;
+                    Assert.Equal(ActionStatus.Done, data.ConnectAsync(out error));
+                    Assert.Equal(LinkState.Connected, data.GetConnectionState(out error));
+                });
+            }
+            finally
+            {
+                // The server host's finalizer waits for its STA thread, which is gone when the
+                // test host unloads; it would hang the unload.
+                object host = data.GetType().GetField("s_serverManager", BindingFlags.NonPublic | BindingFlags.Static).GetValue(null);
+                GC.SuppressFinalize(host);
+            }
+        }
+
+        // --- Helpers --------------------------------------------------------------------------
+
+        /// <summary>
+        /// The data path a dongle connection takes: the helper's factory makes the NDIS API helper
+        /// for the device's network card, which is started with the connection properties.
+        /// </summary>
+        private static INdisApiHelper StartData(IATSimHelper helper, CompositeDevice device)
+        {
+            INdisApiHelper data = helper.NdisApiHelperFactory.CreateNdisApiHelper(device.FirstNetworkCard, device.FirstNetworkAdapter);
+            data.ConnectionProperties = new RasProperties { AccessPointName = "internet" };
+            data.Start();
+            return data;
+        }
+
+        /// <summary>
+        /// Connects, runs the check of a second connect, disconnects; each state change also
+        /// reaches the helper's listeners.
+        /// </summary>
+        private static void ConnectAndDisconnect(INdisApiHelper data, Action whileConnected)
+        {
+            var states = new List<ConnectionState>();
+            data.ConnectionStateChanged += (s, e) => { lock (states) states.Add(e.Element.State); };
+            uint error;
+            try
+            {
+                data.ConnectAsync(out error);
+                Assert.Equal(0u, error);
+                Eventually(() => data.GetConnectionState(out error) == LinkState.Connected);
+                Eventually(() => { lock (states) return states.Contains(ConnectionState.Connected); });
+                whileConnected();
+
+                data.DisconnectAsync(out error);
+                Assert.Equal(0u, error);
+                Eventually(() => data.GetConnectionState(out error) == LinkState.Disconnected);
+                Eventually(() => { lock (states) return states.LastOrDefault() == ConnectionState.Unconnected; });
+            }
+            finally
+            {
+                data.DisconnectAsync(out error);
+                data.Stop();
+                data.Dispose();
+            }
+        }
+
+        private static IATSimHelper Select(CompositeDevice device)
+        {
+            IATSimHelper helper = Selector().Select(device);
+            Assert.NotNull(helper);
+            helper.Device = device;
+            return helper;
+        }
+
+        /// <summary>
+        /// The SIM helpers' plug-ins as the plug-in service loads them from out/app/Plugins/, once
+        /// for all tests (each load is a new copy of the assemblies).
+        /// </summary>
+        private static PluginsSelector<CompositeDevice, IATSimHelper> Selector()
+        {
+            lock (LoadLock)
+            {
+                if (_selector == null)
+                {
+                    string operators = Directory.CreateDirectory(Path.Combine(Path.GetTempPath(), "dashboard-devices", "Operators")).FullName;
+                    ExternalAssembliesSettings.Default["OperatorsPath"] = operators;
+                    ExternalAssembliesSettings.Default["PluginsPath"] = Path.Combine(Root(), "out", "app", "Plugins");
+                    ExternalAssembliesSettings.Default["DiscoverElementsUsingCustomAttributes"] = false;
+                    ExternalAssembliesSettings.Default["PluginsAvoidQuickRefresh"] = false;
+                    var host = new MinimalServiceHost();
+                    host.Start();
+                    var service = new PluginService { TaskManager = new TaskManager(null), PluginHelper = new Fake<IPluginHelper>().Object };
+                    service.SetOperatorConfigurationService(host);
+                    service.Initialize();
+                    var selector = new PluginsSelector<CompositeDevice, IATSimHelper>();
+                    var listener = new PluginsListener<IATSimHelper>();
+                    listener.SetPluginsService(service);
+                    listener.Register(PluginsGroups.Default.SimHelpers, selector.Add, selector.Remove);
+                    service.Start();
+                    ExternalAssembliesSettings.Default.Reload();
+                    _selector = selector;
+                }
+
+                return _selector;
+            }
+        }
+
+        private static string Root()
+        {
+            string directory = AppDomain.CurrentDomain.BaseDirectory;
+            while (!File.Exists(Path.Combine(directory, "Dashboard.sln")))
+            {
+                directory = Path.GetDirectoryName(directory.TrimEnd(Path.DirectorySeparatorChar));
+            }
+
+            return directory;
+        }
+
+        /// <summary>
+        /// A Mobile Broadband modem: its network adapter is the stand-in's interface.
+        /// </summary>
+        private static CompositeDevice MbnDevice()
+        {
+            var device = new CompositeDevice { VendorId = "1199" };
+            device.Devices.Add(new DeviceInfo { Id = "MBN0", Type = DeviceType.NetworkCard, FriendlyName = "Mobile Broadband Adapter" });
+            device.NetworkAdapters.Add(new Adapter { Name = new Guid(MbnInterfaceId) });
+            return device;
+        }
+
+        private static CompositeDevice GobiDevice()
+        {
+            var device = new CompositeDevice { VendorId = "05C6" };
+            device.Devices.Add(new DeviceInfo { Id = "GOBI0", Type = DeviceType.NetworkCard, FriendlyName = GobiDeviceName });
+            device.NetworkAdapters.Add(new Adapter { Name = new Guid("00000000-0000-0000-0000-0000000000C6") });
+            return device;
+        }
+
+        private static CompositeDevice ZteDevice()
+        {
+            var device = new CompositeDevice { VendorId = "19D2" };
+            device.Devices.Add(new DeviceInfo { Id = "ZTE0", Type = DeviceType.Modem, FriendlyName = "ZTE Proprietary USB Modem" });
+            device.Devices.Add(new DeviceInfo { Id = "ZTE1", Type = DeviceType.NetworkCard, FriendlyName = "ZTE Wireless Ethernet Adapter" });
+            return device;
+        }
+
+        /// <summary>
+        /// Calls a static member of the Mobile Broadband stand-in, in the copy the plug-in uses.
+        /// </summary>
+        private static void MbnStandIn(string method)
+        {
+            Assembly stub = AppDomain.CurrentDomain.GetAssemblies().Last(a => a.GetName().Name == "Interop.MbnApi");
+            stub.GetType("MbnApi.MbnStandIn").GetMethod(method).Invoke(null, null);
+        }
+
+        private static void Eventually(Func<bool> condition)
+        {
+            DateTime limit = DateTime.UtcNow.AddSeconds(10);
+            while (!condition())
+            {
+                Assert.True(DateTime.UtcNow < limit, "The state did not come.");
+                Thread.Sleep(20);
+            }
+        }
+
+        /// <summary>
+        /// IThreadsHelper.QueueLongRunning: a background thread in the apartment asked.
+        /// </summary>
+        private static object StartThread(object[] args)
+        {
+            var procedure = (Procedure)args[0];
+            var thread = new Thread(() => procedure()) { IsBackground = true };
+            thread.SetApartmentState((ApartmentState)args[1]);
+            thread.Start();
+            return thread;
+        }
+
+        private static object ForEach(object[] args)
+        {
+            foreach (object item in (IEnumerable)args[0])
+            {
+                try
+                {
+                    ((Delegate)args[1]).DynamicInvoke(item);
+                }
+                catch (TargetInvocationException)
+                {
+                    if (!(bool)args[2])
+                    {
+                        throw;
+                    }
+                }
+            }
+
+            return null;
+        }
+
+        /// <summary>
+        /// Stand-in for an interface: a call runs the handler given for its method name, or gives
+        /// the default value of its type.
+        /// </summary>
+        private sealed class Fake<T> : RealProxy
+        {
+            private readonly Dictionary<string, Func<object[], object>> _calls = new Dictionary<string, Func<object[], object>>();
+
+            public Fake() : base(typeof(T)) { }
+
+            public T Object { get { return (T)GetTransparentProxy(); } }
+
+            public Fake<T> On(string method, Func<object[], object> handler) { _calls[method] = handler; return this; }
+
+            public override IMessage Invoke(IMessage message)
+            {
+                var call = (IMethodCallMessage)message;
+                var method = (MethodInfo)call.MethodBase;
+                Func<object[], object> handler;
+                object result = _calls.TryGetValue(method.Name, out handler) ? handler(call.Args)
+                    : method.ReturnType.IsValueType && method.ReturnType != typeof(void) ? Activator.CreateInstance(method.ReturnType) : null;
+                return new ReturnMessage(result, null, 0, call.LogicalCallContext, call);
+            }
+        }
+    }
+}
