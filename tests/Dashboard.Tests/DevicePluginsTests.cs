@@ -35,28 +35,25 @@ namespace Dashboard.Tests
         private const string MbnInterfaceId = "{8B2E3F10-5C4D-4E6A-9F01-000000000001}";
         private const string GobiDeviceName = "Gobi 2000 HS-USB Network Adapter 9225";
 
-        private static readonly object LoadLock = new object();
-        private static PluginsSelector<CompositeDevice, IATSimHelper> _selector;
-
         public DevicePluginsTests()
         {
             string directory = Path.Combine(Path.GetTempPath(), "dashboard-devices");
-            Directory.CreateDirectory(directory);
+            Directory.CreateDirectory(Path.Combine(directory, "Operators"));
             Factory.Instance.LocalUserConfigurationPath = directory;
             Factory.Instance.AllUsersConfigurationPath = directory;
             Factory.Instance.Lists = new ListsFactory();
             Factory.Instance.SpecificHelpers = new DORLATO.Dashboard.Helpers.Specific.SpecificHelpersFactory();
             // The helpers the client's HelpersFactory hands out, as the Library and Interop write them.
             Factory.Instance.Helpers = new Fake<IHelpersFactory>()
-                .On("CreateLockHelper", a => new LockHelper())
-                .On("CreateWebClient", a => new WebClient())
-                .On("CreateActionsLoop", a => new Fake<IActionsLoop>().On("SyncForEach", ForEach).Object)
+                .On("CreateLockHelper", a => new LockHelper { DefaultTimeout = TimeSpan.FromMinutes(1) })
+                .On("CreateTaskManager", a => new TaskManager(null))
+                .On("CreateActionsLoop", a => new ActionsLoop())
+                .On("CreateOverflowHandler", a => new SignalThrottle())
                 .On("CreateSingleThreadAppartementHelper", a => new ApartmentQueueInvoker(new Fake<IThreadsHelper>().On("QueueLongRunning", StartThread).Object))
                 .Object;
-            Factory.Instance.Library = new Fake<ILibraryFactory>()
-                .On("get_ApplicationId", a => "test-installation")
-                .On("get_EntryAssemblyVersionInfo", a => new VersionInfo { CurrentVersion = new Version(3, 0, 0, 0) })
-                .Object;
+            // The plug-ins of out/app/Plugins/, loaded once in the test host by the services that
+            // LibraryFactory creates (an assembly already loaded is not loaded again).
+            Factory.Instance.Library = GenericModemPluginTests.Library.Value;
         }
 
         // --- Jobs -----------------------------------------------------------------------------
@@ -120,6 +117,7 @@ namespace Dashboard.Tests
         {
             var sim = new SimHelper { Selector = Selector() };
             sim.CompositeDevice = GobiDevice();
+            ((IService)sim.ATCommandsHelper).Start();
             IATNetworksHelper networks = sim.ATCommandsHelper.NetworksHelper;
             string lac, cell;
             Assert.Equal(RegistrationState.Registred, networks.GetRegistrationInfo(out lac, out cell));
@@ -204,51 +202,16 @@ namespace Dashboard.Tests
             IATSimHelper helper = Selector().Select(device);
             Assert.NotNull(helper);
             helper.Device = device;
+            // Started as its plug-in starts it (the Gobi helper opens the device then).
+            ((IService)helper).Start();
             return helper;
         }
 
-        /// <summary>
-        /// The SIM helpers' plug-ins as the plug-in service loads them from out/app/Plugins/, once
-        /// for all tests (each load is a new copy of the assemblies).
-        /// </summary>
-        private static PluginsSelector<CompositeDevice, IATSimHelper> Selector()
+        private static ISelector<CompositeDevice, IATSimHelper> Selector()
         {
-            lock (LoadLock)
-            {
-                if (_selector == null)
-                {
-                    string operators = Directory.CreateDirectory(Path.Combine(Path.GetTempPath(), "dashboard-devices", "Operators")).FullName;
-                    ExternalAssembliesSettings.Default["OperatorsPath"] = operators;
-                    ExternalAssembliesSettings.Default["PluginsPath"] = Path.Combine(Root(), "out", "app", "Plugins");
-                    ExternalAssembliesSettings.Default["DiscoverElementsUsingCustomAttributes"] = false;
-                    ExternalAssembliesSettings.Default["PluginsAvoidQuickRefresh"] = false;
-                    var host = new MinimalServiceHost();
-                    host.Start();
-                    var service = new PluginService { TaskManager = new TaskManager(null), PluginHelper = new Fake<IPluginHelper>().Object };
-                    service.SetOperatorConfigurationService(host);
-                    service.Initialize();
-                    var selector = new PluginsSelector<CompositeDevice, IATSimHelper>();
-                    var listener = new PluginsListener<IATSimHelper>();
-                    listener.SetPluginsService(service);
-                    listener.Register(PluginsGroups.Default.SimHelpers, selector.Add, selector.Remove);
-                    service.Start();
-                    ExternalAssembliesSettings.Default.Reload();
-                    _selector = selector;
-                }
-
-                return _selector;
-            }
-        }
-
-        private static string Root()
-        {
-            string directory = AppDomain.CurrentDomain.BaseDirectory;
-            while (!File.Exists(Path.Combine(directory, "Dashboard.sln")))
-            {
-                directory = Path.GetDirectoryName(directory.TrimEnd(Path.DirectorySeparatorChar));
-            }
-
-            return directory;
+            ISelector<CompositeDevice, IATSimHelper> selector = Factory.Instance.Library.CreatePluginsSelector<CompositeDevice, IATSimHelper>(PluginsGroups.Default.SimHelpers);
+            selector.Initialize();
+            return selector;
         }
 
         /// <summary>
@@ -307,26 +270,6 @@ namespace Dashboard.Tests
             thread.SetApartmentState((ApartmentState)args[1]);
             thread.Start();
             return thread;
-        }
-
-        private static object ForEach(object[] args)
-        {
-            foreach (object item in (IEnumerable)args[0])
-            {
-                try
-                {
-                    ((Delegate)args[1]).DynamicInvoke(item);
-                }
-                catch (TargetInvocationException)
-                {
-                    if (!(bool)args[2])
-                    {
-                        throw;
-                    }
-                }
-            }
-
-            return null;
         }
 
         /// <summary>

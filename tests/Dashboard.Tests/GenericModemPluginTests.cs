@@ -34,7 +34,7 @@ namespace Dashboard.Tests
         /// <summary>
         /// The plug-ins are loaded once in the test host: an assembly already loaded is not loaded again.
         /// </summary>
-        private static readonly Lazy<LibraryFactory> Library = new Lazy<LibraryFactory>(LoadPlugins);
+        internal static readonly Lazy<LibraryFactory> Library = new Lazy<LibraryFactory>(LoadPlugins);
         private readonly string _directory;
         private readonly Process _modem;
         private readonly CompositeDevice _device;
