@@ -70,6 +70,27 @@ namespace Dashboard.Tests
         }
 
         [Fact]
+        public void MobileBroadbandWrongPinCostsATryAndTheRightOneUnlocksTheSim()
+        {
+            var sim = new SimHelper { Selector = Selector() };
+            CompositeDevice device = MbnDevice();
+            sim.CompositeDevice = device;
+            MbnStandIn("Reset");
+            INdisApiHelper data = StartData(sim.ATCommandsHelper, device);
+            var pins = new Queue<string>(new[] { "0000", "1234" });
+            var remaining = new List<int>();
+            sim.PasswordNeeded += (s, e) => e.Password = pins.Count > 0 ? pins.Dequeue() : null;
+            sim.PasswordFailed += (s, e) => remaining.Add(sim.GetPinState().Remaining);
+
+            Assert.True(sim.EnterPinIfNeeded().IsEntred);
+            Assert.Equal(new[] { 2 }, remaining);
+            PinInfo state = sim.GetPinState();
+            Assert.Equal(SimLockState.Ready, state.State);
+            Assert.Equal(3, state.Remaining);
+            data.Stop();
+        }
+
+        [Fact]
         public void MobileBroadbandMessagesAreSentListedAndDeleted()
         {
             var sim = new SimHelper { Selector = Selector() };

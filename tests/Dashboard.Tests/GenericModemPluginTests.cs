@@ -89,6 +89,9 @@ namespace Dashboard.Tests
             ExternalAssembliesSettings.Default["PluginsPath"] = Path.Combine(app, "Plugins");
             ExternalAssembliesSettings.Default["DiscoverElementsUsingCustomAttributes"] = false;
             ExternalAssembliesSettings.Default["PluginsAvoidQuickRefresh"] = false;
+            // Only the device plug-ins: an assembly is loaded once in the test host, and the other
+            // plug-ins are created by the tests of their own services.
+            ExternalAssembliesSettings.Default["PluginsFilter"] = "DORLATO.Dashboard.Plugins.Mobile.*.dll";
             var library = new LibraryFactory();
             Factory.Instance.Library = library;
             var plugins = (PluginService)library.CreateServices().PluginsHandler;

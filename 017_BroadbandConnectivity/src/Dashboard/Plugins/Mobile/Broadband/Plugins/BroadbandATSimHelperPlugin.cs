@@ -10,7 +10,8 @@ namespace DORLATO.Dashboard.Plugins.Mobile.Broadband.Plugins
 {
     /// <summary>
     /// Plugin that supplies the SIM helper of the devices the Mobile Broadband API drives: their
-    /// messages go through AtSmsService and their data connection through BroadbandService.
+    /// PIN goes through MbnPinService, their messages through AtSmsService and their data
+    /// connection through BroadbandService.
     /// </summary>
     public class BroadbandATSimHelperPlugin : AbstractATSimHelperPlugin
     {
@@ -50,6 +51,11 @@ namespace DORLATO.Dashboard.Plugins.Mobile.Broadband.Plugins
             }
 
             return 3;
+        }
+
+        protected override IATPinHelper CreatePinHelper()
+        {
+            return new MbnPinService();
         }
 
         protected override IATSmsHelper CreateSmsHelper()
