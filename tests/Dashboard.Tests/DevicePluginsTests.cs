@@ -1,6 +1,7 @@
 using System;
 using System.Collections;
 using System.Collections.Generic;
+using System.Diagnostics;
 using System.IO;
 using System.Linq;
 using System.Reflection;
@@ -145,6 +146,51 @@ namespace Dashboard.Tests
             Assert.Equal("Home Network", networks.GetNetworkName());
             // -67 dBm on the AT+CSQ scale.
             Assert.Equal(23u, networks.GetSignalQuality());
+        }
+
+        [Fact]
+        public void Gobi2000WrongPinCostsATryThroughItsAtPortAndTheRightOneUnlocksTheSim()
+        {
+            using (Process modem = Process.Start(new ProcessStartInfo("python3", "\"" + Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "atmodem.py") + "\"")
+            {
+                UseShellExecute = false,
+                RedirectStandardInput = true,
+                RedirectStandardOutput = true,
+            }))
+            {
+                string port = modem.StandardOutput.ReadLine();
+                CompositeDevice device = GobiDevice();
+                device.Devices.Add(new DeviceInfo { Id = port, RegValue = port, Type = DeviceType.BetType3 });
+                var sim = new SimHelper { Selector = Selector() };
+                var simService = new SimService { SimHelper = sim };
+                var pins = new Queue<string>(new[] { "0000", "1234" });
+                var counts = new List<string>();
+                simService.PasswordNeeded += (s, e) => e.Password = pins.Count > 0 ? pins.Dequeue() : null;
+                simService.PasswordFailed += (s, e) => counts.Add(sim.ExecuteSimpleCommand("AT+CPINR"));
+                try
+                {
+                    sim.CompositeDevice = device;
+                    // Started as its plug-in starts it: it opens the device through the Gobi API.
+                    ((IService)sim.ATCommandsHelper).Start();
+                    simService.SetDongle(device, true);
+
+                    Assert.Equal("Gobi2KATSimHelper", ((IService)sim.ATCommandsHelper).FriendlyName);
+                    Assert.Contains("SIM PIN,2,3", Assert.Single(counts));
+                    Assert.True(simService.IsSimReady);
+                    Assert.Equal(SimLockState.Ready, sim.GetPinState().State);
+                    // The ICCID comes from the Gobi API, not from the AT port.
+                    Assert.Equal("8900100000000000002", sim.CurrentInfo.Iccid);
+                }
+                finally
+                {
+                    simService.SetDongle(null, true);
+                    modem.StandardInput.Close();
+                    if (!modem.WaitForExit(5000))
+                    {
+                        modem.Kill();
+                    }
+                }
+            }
         }
 
         [Fact]
