@@ -315,7 +315,7 @@ class Modem:
         handler = getattr(self, "at_" + name.lower(), None)
         if handler is None:
             raise cme(4)
-        if name not in ("CPIN", "CMEE", "CFUN", "CGMI", "CGMM", "CGMR", "CGSN", "CREG", "CGREG", "CSQ", "CPINR", "CLCK") and self.lock != "READY":
+        if name not in ("CPIN", "CMEE", "CFUN", "CGMI", "CGMM", "CGMR", "CGSN", "CREG", "CGREG", "CSQ", "CPINR", "CLCK", "WRVEXTPINPUKCNT") and self.lock != "READY":
             raise cme(11 if self.lock == "SIM PIN" else 12)
         return handler("test" if form == "=?" else "read" if form == "?" else "set" if form else "run", self.params(value))
 
@@ -373,6 +373,10 @@ class Modem:
 
     def at_cpinr(self, form, p):
         return ["+CPINR: SIM PIN,%d,3" % self.pin_tries, "+CPINR: SIM PUK,%d,10" % self.puk_tries]
+
+    def at_wrvextpinpukcnt(self, form, p):
+        # The ZTE modems' tries left: PIN, PIN2, PUK, PUK2.
+        return ["+WRVEXTPINPUKCNT: %d,3,%d,10" % (self.pin_tries, self.puk_tries)]
 
     def at_clck(self, form, p):
         if form != "set" or len(p) < 2 or p[0].upper() != "SC":

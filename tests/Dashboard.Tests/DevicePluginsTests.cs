@@ -151,46 +151,27 @@ namespace Dashboard.Tests
         [Fact]
         public void Gobi2000WrongPinCostsATryThroughItsAtPortAndTheRightOneUnlocksTheSim()
         {
-            using (Process modem = Process.Start(new ProcessStartInfo("python3", "\"" + Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "atmodem.py") + "\"")
+            WithModem(GobiDevice(), (sim, failure) =>
             {
-                UseShellExecute = false,
-                RedirectStandardInput = true,
-                RedirectStandardOutput = true,
-            }))
-            {
-                string port = modem.StandardOutput.ReadLine();
-                CompositeDevice device = GobiDevice();
-                device.Devices.Add(new DeviceInfo { Id = port, RegValue = port, Type = DeviceType.BetType3 });
-                var sim = new SimHelper { Selector = Selector() };
-                var simService = new SimService { SimHelper = sim };
-                var pins = new Queue<string>(new[] { "0000", "1234" });
-                var counts = new List<string>();
-                simService.PasswordNeeded += (s, e) => e.Password = pins.Count > 0 ? pins.Dequeue() : null;
-                simService.PasswordFailed += (s, e) => counts.Add(sim.ExecuteSimpleCommand("AT+CPINR"));
-                try
-                {
-                    sim.CompositeDevice = device;
-                    // Started as its plug-in starts it: it opens the device through the Gobi API.
-                    ((IService)sim.ATCommandsHelper).Start();
-                    simService.SetDongle(device, true);
+                Assert.Equal("Gobi2KATSimHelper", ((IService)sim.ATCommandsHelper).FriendlyName);
+                Assert.Contains("SIM PIN,2,3", failure);
+                Assert.Equal(SimLockState.Ready, sim.GetPinState().State);
+                // The ICCID comes from the Gobi API, not from the AT port.
+                Assert.Equal("8900100000000000002", sim.CurrentInfo.Iccid);
+            });
+        }
 
-                    Assert.Equal("Gobi2KATSimHelper", ((IService)sim.ATCommandsHelper).FriendlyName);
-                    Assert.Contains("SIM PIN,2,3", Assert.Single(counts));
-                    Assert.True(simService.IsSimReady);
-                    Assert.Equal(SimLockState.Ready, sim.GetPinState().State);
-                    // The ICCID comes from the Gobi API, not from the AT port.
-                    Assert.Equal("8900100000000000002", sim.CurrentInfo.Iccid);
-                }
-                finally
-                {
-                    simService.SetDongle(null, true);
-                    modem.StandardInput.Close();
-                    if (!modem.WaitForExit(5000))
-                    {
-                        modem.Kill();
-                    }
-                }
-            }
+        [Fact]
+        public void ZteWrongPinCostsATryCountedByTheVendorCommand()
+        {
+            WithModem(ZteDevice(), (sim, failure) =>
+            {
+                Assert.StartsWith("ZTE MF", ((IService)sim.ATCommandsHelper).FriendlyName);
+                Assert.StartsWith("2 ", failure);
+                PinInfo state = sim.GetPinState();
+                Assert.Equal(SimLockState.Ready, state.State);
+                Assert.Equal(3, state.Remaining);
+            });
         }
 
         [Fact]
@@ -261,6 +242,49 @@ namespace Dashboard.Tests
                 data.DisconnectAsync(out error);
                 data.Stop();
                 data.Dispose();
+            }
+        }
+
+        /// <summary>
+        /// Brings the device up through the SIM service with its AT port on the modem stand-in
+        /// (stubs/atmodem), giving a wrong PIN then the right one; the check gets the tries left
+        /// after the failure, as the helper counts them and as the modem does.
+        /// </summary>
+        private static void WithModem(CompositeDevice device, Action<SimHelper, string> check)
+        {
+            using (Process modem = Process.Start(new ProcessStartInfo("python3", "\"" + Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "atmodem.py") + "\"")
+            {
+                UseShellExecute = false,
+                RedirectStandardInput = true,
+                RedirectStandardOutput = true,
+            }))
+            {
+                string port = modem.StandardOutput.ReadLine();
+                device.Devices.Add(new DeviceInfo { Id = port, RegValue = port, Type = DeviceType.BetType3 });
+                var sim = new SimHelper { Selector = Selector() };
+                var simService = new SimService { SimHelper = sim };
+                var pins = new Queue<string>(new[] { "0000", "1234" });
+                var failures = new List<string>();
+                simService.PasswordNeeded += (s, e) => e.Password = pins.Count > 0 ? pins.Dequeue() : null;
+                simService.PasswordFailed += (s, e) => failures.Add(sim.GetPinState().Remaining + " " + sim.ExecuteSimpleCommand("AT+CPINR"));
+                try
+                {
+                    sim.CompositeDevice = device;
+                    // Started as its plug-in starts it (the Gobi helper opens the device then).
+                    ((IService)sim.ATCommandsHelper).Start();
+                    simService.SetDongle(device, true);
+                    Assert.True(simService.IsSimReady);
+                    check(sim, Assert.Single(failures));
+                }
+                finally
+                {
+                    simService.SetDongle(null, true);
+                    modem.StandardInput.Close();
+                    if (!modem.WaitForExit(5000))
+                    {
+                        modem.Kill();
+                    }
+                }
             }
         }
 
