@@ -38,6 +38,12 @@ namespace Dashboard.Tests
 
         public DevicePluginsTests()
         {
+            PluginService plugins;
+            using (new OperatorServicesTests())
+            {
+                plugins = OperatorServicesTests.Application.Get().Plugins;
+            }
+
             string directory = Path.Combine(Path.GetTempPath(), "dashboard-devices");
             Directory.CreateDirectory(Path.Combine(directory, "Operators"));
             Factory.Instance.LocalUserConfigurationPath = directory;
@@ -52,9 +58,23 @@ namespace Dashboard.Tests
                 .On("CreateOverflowHandler", a => new SignalThrottle())
                 .On("CreateSingleThreadAppartementHelper", a => new ApartmentQueueInvoker(new Fake<IThreadsHelper>().On("QueueLongRunning", StartThread).Object))
                 .Object;
-            // The plug-ins of out/app/Plugins/, loaded once in the test host by the services that
-            // LibraryFactory creates (an assembly already loaded is not loaded again).
-            Factory.Instance.Library = GenericModemPluginTests.Library.Value;
+            // The SIM helpers' selector and listener, as LibraryFactory creates them, on the
+            // plug-ins of out/app/Plugins/: the loader takes each assembly once for the process,
+            // so they are those of the plug-in service that the operator tests start.
+            Factory.Instance.Library = new Fake<ILibraryFactory>()
+                .On("CreatePluginsListener", a =>
+                {
+                    var listener = new PluginsListener<IATSimHelper>();
+                    listener.SetPluginsService(plugins);
+                    return listener;
+                })
+                .On("CreatePluginsSelector", a =>
+                {
+                    var selector = new PluginsSelector<CompositeDevice, IATSimHelper>();
+                    selector.SetGroupName(PluginsGroups.Default.SimHelpers);
+                    return selector;
+                })
+                .Object;
         }
 
         // --- Jobs -----------------------------------------------------------------------------

@@ -13,6 +13,7 @@ using DORLATO.Dashboard.Interop;
 using DORLATO.Dashboard.Library;
 using DORLATO.Dashboard.Library.Helpers;
 using DORLATO.Dashboard.Library.Properties;
+using DORLATO.Dashboard.Settings.ApplicationScope;
 using Xunit;
 using DeviceType = DORLATO.DashBoard.Core.BusinessEntities.DeviceType;
 using Factory = DORLATO.DashBoard.Core.Factory;
@@ -31,10 +32,6 @@ namespace Dashboard.Tests
     {
         private const string OwnNumber = "+33612345678";
 
-        /// <summary>
-        /// The plug-ins are loaded once in the test host: an assembly already loaded is not loaded again.
-        /// </summary>
-        internal static readonly Lazy<LibraryFactory> Library = new Lazy<LibraryFactory>(LoadPlugins);
         private readonly string _directory;
         private readonly Process _modem;
         private readonly CompositeDevice _device;
@@ -45,8 +42,15 @@ namespace Dashboard.Tests
 
         public GenericModemPluginTests()
         {
+            // The loader takes each assembly once for the process: the plug-ins of out/app/Plugins/
+            // are those of the plug-in service that the operator tests start, as they set it up.
+            PluginService plugins;
+            using (new OperatorServicesTests())
+            {
+                plugins = OperatorServicesTests.Application.Get().Plugins;
+            }
+
             _directory = Path.Combine(Path.GetTempPath(), "dashboard-modem-" + Guid.NewGuid().ToString("N"));
-            Directory.CreateDirectory(Path.Combine(_directory, "Operators"));
             Factory.Instance.LocalUserConfigurationPath = _directory;
             Factory.Instance.AllUsersConfigurationPath = _directory;
             Factory.Instance.Lists = new DORLATO.Dashboard.Core.ListsFactory();
@@ -59,7 +63,19 @@ namespace Dashboard.Tests
             var numbers = new PhoneNumberFormatter { InternationalCode = "33" };
             typeof(SmsNumber).GetProperty("PhoneNumberHelper").SetValue(null, numbers, null);
 
-            Factory.Instance.Library = Library.Value;
+            // The SIM helpers' selector and listener, as LibraryFactory creates them.
+            Factory.Instance.Library = new Fake<ILibraryFactory>(name =>
+            {
+                if (name == "CreatePluginsListener")
+                {
+                    var listener = new PluginsListener<IATSimHelper>();
+                    listener.SetPluginsService(plugins);
+                    return listener;
+                }
+                var selector = new PluginsSelector<CompositeDevice, IATSimHelper>();
+                selector.SetGroupName(PluginsGroups.Default.SimHelpers);
+                return name == "CreatePluginsSelector" ? selector : null;
+            }).Object;
 
             _modem = Process.Start(new ProcessStartInfo("python3", "\"" + Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "atmodem.py") + "\"")
             {
@@ -82,24 +98,6 @@ namespace Dashboard.Tests
             _simService.PasswordFailed += (s, e) => _countsAfterFailure.Add(_sim.ExecuteSimpleCommand("AT+CPINR"));
         }
 
-        private static LibraryFactory LoadPlugins()
-        {
-            string app = Path.GetFullPath(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "../../../../out/app"));
-            ExternalAssembliesSettings.Default["OperatorsPath"] = Path.Combine(Factory.Instance.LocalUserConfigurationPath, "Operators");
-            ExternalAssembliesSettings.Default["PluginsPath"] = Path.Combine(app, "Plugins");
-            ExternalAssembliesSettings.Default["DiscoverElementsUsingCustomAttributes"] = false;
-            ExternalAssembliesSettings.Default["PluginsAvoidQuickRefresh"] = false;
-            // Only the device plug-ins: an assembly is loaded once in the test host, and the other
-            // plug-ins are created by the tests of their own services.
-            ExternalAssembliesSettings.Default["PluginsFilter"] = "DORLATO.Dashboard.Plugins.Mobile.*.dll";
-            var library = new LibraryFactory();
-            Factory.Instance.Library = library;
-            var plugins = (PluginService)library.CreateServices().PluginsHandler;
-            plugins.Initialize();
-            plugins.Start();
-            return library;
-        }
-
         /// <summary>
         /// Brings the device up, giving the PINs in turn when the SIM asks for one.
         /// </summary>
@@ -117,8 +115,10 @@ namespace Dashboard.Tests
             {
                 _modem.Kill();
             }
-            ExternalAssembliesSettings.Default.Reload();
-            Directory.Delete(_directory, true);
+            if (Directory.Exists(_directory))
+            {
+                Directory.Delete(_directory, true);
+            }
         }
 
         [Fact]
