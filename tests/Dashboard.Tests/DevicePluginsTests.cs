@@ -8,12 +8,11 @@ using System.Reflection;
 using System.Runtime.Remoting.Messaging;
 using System.Runtime.Remoting.Proxies;
 using System.Threading;
+using DORLATO.Dashboard.Client.Helpers;
 using DORLATO.Dashboard.Core;
 using DORLATO.Dashboard.Core.BusinessEntities;
-using DORLATO.Dashboard.Core.Common;
 using DORLATO.Dashboard.Core.Interfaces;
 using DORLATO.Dashboard.Core.Interfaces.MobileApiHelpers;
-using DORLATO.Dashboard.Interop;
 using DORLATO.Dashboard.Library;
 using DORLATO.Dashboard.Library.Helpers;
 using DORLATO.Dashboard.Library.Properties;
@@ -50,14 +49,10 @@ namespace Dashboard.Tests
             Factory.Instance.AllUsersConfigurationPath = directory;
             Factory.Instance.Lists = new ListsFactory();
             Factory.Instance.SpecificHelpers = new DORLATO.Dashboard.Helpers.Specific.SpecificHelpersFactory();
-            // The helpers the client's HelpersFactory hands out, as the Library and Interop write them.
-            Factory.Instance.Helpers = new Fake<IHelpersFactory>()
-                .On("CreateLockHelper", a => new LockHelper { DefaultTimeout = TimeSpan.FromMinutes(1) })
-                .On("CreateTaskManager", a => new TaskManager(null))
-                .On("CreateActionsLoop", a => new ActionsLoop())
-                .On("CreateOverflowHandler", a => new SignalThrottle())
-                .On("CreateSingleThreadAppartementHelper", a => new ApartmentQueueInvoker(new Fake<IThreadsHelper>().On("QueueLongRunning", StartThread).Object))
-                .Object;
+            // The client's helpers (Initializer.InitializeFactories).
+            var helpers = new HelpersFactory();
+            helpers.ThreadsHelper = helpers.CreateThreadsHelper();
+            Factory.Instance.Helpers = helpers;
             // The SIM helpers' selector and listener, as LibraryFactory creates them, on the
             // plug-ins of out/app/Plugins/: the loader takes each assembly once for the process,
             // so they are those of the plug-in service that the operator tests start.
@@ -369,18 +364,6 @@ namespace Dashboard.Tests
                 Assert.True(DateTime.UtcNow < limit, "The state did not come.");
                 Thread.Sleep(20);
             }
-        }
-
-        /// <summary>
-        /// IThreadsHelper.QueueLongRunning: a background thread in the apartment asked.
-        /// </summary>
-        private static object StartThread(object[] args)
-        {
-            var procedure = (Procedure)args[0];
-            var thread = new Thread(() => procedure()) { IsBackground = true };
-            thread.SetApartmentState((ApartmentState)args[1]);
-            thread.Start();
-            return thread;
         }
 
         /// <summary>
