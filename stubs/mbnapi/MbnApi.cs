@@ -408,9 +408,9 @@ namespace MbnApi
         private MBN_RADIO softwareRadio = MBN_RADIO.MBN_RADIO_ON;
         private readonly MBN_PROVIDER[] providers =
         {
-            new MBN_PROVIDER { providerID = "00101", providerName = "Home Network", providerState = 1 | 8, dataClass = 4 | 8 },
-            new MBN_PROVIDER { providerID = "00102", providerName = "Other Network", providerState = 8, dataClass = 1 | 2 },
-            new MBN_PROVIDER { providerID = "00103", providerName = "Barred Network", providerState = 2 | 8, dataClass = 4 },
+            new MBN_PROVIDER { providerID = "20801", providerName = "Home Network", providerState = 1 | 8, dataClass = 4 | 8 },
+            new MBN_PROVIDER { providerID = "20810", providerName = "Other Network", providerState = 8, dataClass = 1 | 2 },
+            new MBN_PROVIDER { providerID = "20820", providerName = "Barred Network", providerState = 2 | 8, dataClass = 4 },
         };
         private int registered;
         private MBN_CONTEXT context = new MBN_CONTEXT { contextID = 1, contextType = MBN_CONTEXT_TYPE.MBN_CONTEXT_TYPE_INTERNET, accessString = "internet", userName = string.Empty, password = string.Empty };
@@ -460,7 +460,7 @@ namespace MbnApi
         public IMbnConnection GetConnection() { return this; }
 
         // IMbnSubscriberInformation
-        public string SubscriberID { get { return "001010123456789"; } }
+        public string SubscriberID { get { return "208010123456789"; } }
 
         public string SimIccID { get { return "8900100000000000001"; } }
 

@@ -22,6 +22,7 @@ using Adapter = DORLATO.DashBoard.Core.BusinessEntities.Adapter;
 using DeviceType = DORLATO.DashBoard.Core.BusinessEntities.DeviceType;
 using Factory = DORLATO.DashBoard.Core.Factory;
 using LinkState = DORLATO.DashBoard.Core.BusinessEntities.ConnectionState;
+using NetworkSelectionStatus = DORLATO.DashBoard.Core.BusinessEntities.NetworkSelectionStatus;
 using RegistrationState = DORLATO.DashBoard.Core.BusinessEntities.RegistrationState;
 
 namespace Dashboard.Tests
@@ -103,6 +104,37 @@ namespace Dashboard.Tests
             PinInfo state = sim.GetPinState();
             Assert.Equal(SimLockState.Ready, state.State);
             Assert.Equal(3, state.Remaining);
+            data.Stop();
+        }
+
+        [Fact]
+        public void MobileBroadbandNetworksAreListedAndOneIsSelected()
+        {
+            var sim = new SimHelper { Selector = Selector() };
+            CompositeDevice device = MbnDevice();
+            sim.CompositeDevice = device;
+            MbnStandIn("Reset");
+            INdisApiHelper data = StartData(sim.ATCommandsHelper, device);
+            IATNetworksHelper networks = sim.ATCommandsHelper.NetworksHelper;
+
+            IList<NetworkOperator> operators = networks.GetNetworksOperators();
+            Assert.Equal(new[] { 20801, 20810, 20820 }, operators.Select(o => o.Code));
+            Assert.Equal(new[] { "Home Network", "Other Network", "Barred Network" }, operators.Select(o => o.Name));
+            Assert.Equal(NetworkSelectionStatus.Current, operators[0].Status);
+            Assert.Equal(MobileAccessTechnology.HSPA, operators[0].CurrentTechnology);
+            Assert.Equal(18u, networks.GetSignalQuality());
+
+            networks.SetManualOperator(operators[1]);
+            string lac, cell;
+            Assert.Equal(RegistrationState.Roaming, networks.GetRegistrationInfo(out lac, out cell));
+            Assert.Equal("Other Network", networks.GetNetworkName());
+            Assert.Equal(SwitcherMode.Manual, networks.GetNetworkInfo().Mode);
+
+            // A barred network is refused: the device stays where it is.
+            networks.SetManualOperator(operators[2]);
+            Assert.Equal("Other Network", networks.GetNetworkName());
+            Assert.True(networks.Register());
+            Assert.Equal("Home Network", networks.GetNetworkName());
             data.Stop();
         }
 

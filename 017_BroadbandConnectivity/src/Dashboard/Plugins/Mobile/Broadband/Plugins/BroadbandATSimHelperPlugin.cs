@@ -10,8 +10,8 @@ namespace DORLATO.Dashboard.Plugins.Mobile.Broadband.Plugins
 {
     /// <summary>
     /// Plugin that supplies the SIM helper of the devices the Mobile Broadband API drives: their
-    /// PIN goes through MbnPinService, their messages through AtSmsService and their data
-    /// connection through BroadbandService.
+    /// PIN goes through MbnPinService, their networks through MbnNetworksService, their messages
+    /// through AtSmsService and their data connection through BroadbandService.
     /// </summary>
     public class BroadbandATSimHelperPlugin : AbstractATSimHelperPlugin
     {
@@ -56,6 +56,11 @@ namespace DORLATO.Dashboard.Plugins.Mobile.Broadband.Plugins
         protected override IATPinHelper CreatePinHelper()
         {
             return new MbnPinService();
+        }
+
+        protected override IATNetworksHelper CreateNetworksHelper()
+        {
+            return new MbnNetworksService();
         }
 
         protected override IATSmsHelper CreateSmsHelper()
