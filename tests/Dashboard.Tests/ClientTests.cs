@@ -30,7 +30,9 @@ namespace Dashboard.Tests
         /// <summary>
         /// Runs the check in an application domain whose entry assembly stands for the client's
         /// exe (Mono has no WPF, so the exe itself cannot be its entry): the start reads its
-        /// version and folder from the entry assembly.
+        /// version and folder from the entry assembly. The domain stays loaded until the test host
+        /// ends: Mono's AppDomain.Unload, once the Library's collections ran in the domain, leaves
+        /// the runtime corrupted, and the host crashes (SIGSEGV) in a later test.
         /// </summary>
         private static void RunInClientDomain(CrossAppDomainDelegate check)
         {
@@ -53,7 +55,6 @@ namespace Dashboard.Tests
             }
             finally
             {
-                AppDomain.Unload(domain);
                 File.Delete(entry);
             }
         }
