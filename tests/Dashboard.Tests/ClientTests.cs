@@ -31,8 +31,9 @@ namespace Dashboard.Tests
         /// Runs the check in an application domain whose entry assembly stands for the client's
         /// exe (Mono has no WPF, so the exe itself cannot be its entry): the start reads its
         /// version and folder from the entry assembly. The domain stays loaded until the test host
-        /// ends: Mono's AppDomain.Unload, once the Library's collections ran in the domain, leaves
-        /// the runtime corrupted, and the host crashes (SIGSEGV) in a later test.
+        /// ends: after the start's code ran in it (the Core's thread-safe collections are enough),
+        /// Mono's AppDomain.Unload leaves the runtime corrupted, and the host crashes (SIGSEGV)
+        /// in a later test.
         /// </summary>
         private static void RunInClientDomain(CrossAppDomainDelegate check)
         {
