@@ -1,15 +1,18 @@
 using System;
 using System.CodeDom.Compiler;
 using System.IO;
-using System.Reflection;
-using System.ServiceModel;
-using DORLATO.Dashboard.Service.Helper;
 using Microsoft.CSharp;
+using DORLATO.Dashboard.Client.BusinessEntities;
 using DORLATO.Dashboard.Client.Helpers;
+using DORLATO.Dashboard.Client.Interfaces;
+using DORLATO.Dashboard.Client.Properties;
+using DORLATO.Dashboard.Client.ViewModel;
+using DORLATO.Dashboard.Core.BusinessEntities;
 using DORLATO.Dashboard.Core.Interfaces;
 using DORLATO.Dashboard.Interop;
 using DORLATO.Dashboard.Library;
 using DORLATO.Dashboard.Library.Helpers;
+using DORLATO.Dashboard.Settings.Helpers;
 using Xunit;
 using Factory = DORLATO.DashBoard.Core.Factory;
 
@@ -28,12 +31,95 @@ namespace Dashboard.Tests
         }
 
         /// <summary>
+        /// The PIN the user asks to remember is kept per SIM in the generic settings, as the
+        /// client's start registers their serializers; an unknown SIM gets the PIN saved with no
+        /// SIM, nothing is given while remembering is off, and deleting forgets them all.
+        /// </summary>
+        [Fact]
+        public void SavedPinsAreKeptPerSimWithTheOneOfNoSimAsFallback()
+        {
+            RunInClientDomain(SavedPinsAreKeptPerSim);
+        }
+
+        private static void SavedPinsAreKeptPerSim()
+        {
+            UseHttpAdminEndpoint();
+            Initializer.InitializeFactories();
+            string folder = Path.Combine(Path.GetTempPath(), "client-pins-" + Guid.NewGuid().ToString("N"));
+            Factory.Instance.LocalUserConfigurationPath = folder;
+            Initializer.RegisterSerializers();
+            try
+            {
+                var pins = new PinViewModel { SettingsHelper = new GenericSettings() };
+                pins.Save("SIM1", "1234");
+                pins.Save(null, "0000");
+                pins.Save("SIM1", "4321");
+
+                var later = new PinViewModel { SettingsHelper = new GenericSettings() };
+                Assert.Equal("4321", later.GetSavedPin("SIM1"));
+                Assert.Equal("0000", later.GetSavedPin("SIM2"));
+                Assert.Equal("0000", later.GetSavedPin(null));
+
+                PasswordSettings.Default["CanRememberPin"] = false;
+                Assert.Null(later.GetSavedPin("SIM1"));
+                PasswordSettings.Default["CanRememberPin"] = true;
+
+                later.DeleteSavedPinCode();
+                Assert.Null(pins.GetSavedPin("SIM1"));
+            }
+            finally
+            {
+                if (Directory.Exists(folder))
+                {
+                    Directory.Delete(folder, true);
+                }
+            }
+        }
+
+        /// <summary>
+        /// The settings helper of the client as far as the PIN memory uses it: the generic settings
+        /// in their folder.
+        /// </summary>
+        private sealed class GenericSettings : ISettingsHelper
+        {
+            public GenericSettings()
+            {
+                GenericSettingsHelper = Factory.Instance.Library.CreateMultiplePersistentsElementsHelper();
+                GenericSettingsHelper.Folder = GlobalSettings.Default.GenericSettingsFolder;
+            }
+
+            public UserSettings Settings { get; private set; }
+
+            public IMultiplePersistentsElementsHelper GenericSettingsHelper { get; set; }
+
+            public INotificationHandler NotificationHandler { get; set; }
+
+            public void Initialize()
+            {
+            }
+
+            public void LoadSettings(SettingsSection section)
+            {
+            }
+
+            public void Reset(SettingsSection section)
+            {
+            }
+
+            public void SaveSettings()
+            {
+            }
+
+            public ActionStatus CanChangeSettings(SettingsChangesAction action, IWindow ownerWindow)
+            {
+                return ActionStatus.Failed;
+            }
+        }
+
+        /// <summary>
         /// Runs the check in an application domain whose entry assembly stands for the client's
         /// exe (Mono has no WPF, so the exe itself cannot be its entry): the start reads its
-        /// version and folder from the entry assembly. The domain stays loaded until the test host
-        /// ends: after the start's code ran in it (the Core's thread-safe collections are enough),
-        /// Mono's AppDomain.Unload leaves the runtime corrupted, and the host crashes (SIGSEGV)
-        /// in a later test.
+        /// version and folder from the entry assembly.
         /// </summary>
         private static void RunInClientDomain(CrossAppDomainDelegate check)
         {
@@ -56,6 +142,9 @@ namespace Dashboard.Tests
             }
             finally
             {
+                // The domain is left to the end of the run: once the start's code ran in it (the
+                // Core's thread-safe collections are enough), Mono's AppDomain.Unload corrupts the
+                // runtime, and the test host crashed (SIGSEGV) in a later test.
                 File.Delete(entry);
             }
         }
@@ -87,15 +176,12 @@ namespace Dashboard.Tests
         }
 
         /// <summary>
-        /// Mono has no named pipes, which the admin service's client uses: it is pointed at an
-        /// HTTP address on this machine, as the admin-service tests do (nothing is called here).
+        /// Mono has no named pipes, which the admin service's client uses by default: its setting
+        /// points it at an HTTP address on this machine (nothing is called here).
         /// </summary>
         private static void UseHttpAdminEndpoint()
         {
-            const BindingFlags Static = BindingFlags.Static | BindingFlags.NonPublic;
-            var endpoints = typeof(AdminServiceWcfClient).Assembly.GetType("DORLATO.ServiceEndpoints", true);
-            endpoints.GetProperty("Binding", Static).SetValue(null, new BasicHttpBinding());
-            endpoints.GetProperty("EndpointAddress", Static).SetValue(null, new EndpointAddress("http://127.0.0.1:1/AdminServiceWcf"));
+            DORLATO.Dashboard.Service.Helper.Properties.Settings.Default["AdminServiceLimitedAddress"] = "http://127.0.0.1:1/AdminServiceWcfLimited";
         }
     }
 }
