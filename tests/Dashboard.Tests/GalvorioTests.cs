@@ -22,13 +22,16 @@ namespace Dashboard.Tests
     /// <summary>
     /// The router plug-in (022), taken from out/app/Plugins/ and reached through the Library's
     /// services for a router plugged in as a network card, against the stand-in router
-    /// (stubs/webtrotter) that each test starts on 127.0.0.2:80.
+    /// (stubs/webtrotter) that each test starts on port 80 of RouterHost.
     /// </summary>
     public sealed class GalvorioTests : IDisposable
     {
         private const string Pin = "1234";
         private const string OwnNumber = "+33600000001";
         private static readonly string RepositoryRoot = FindRepositoryRoot();
+        // A loopback address of this test host's own, so that test runs at the same time on the
+        // machine do not meet on the router's fixed port.
+        private static readonly string RouterHost = "127.0.0." + (2 + Process.GetCurrentProcess().Id % 250);
         private string _directory;
         private readonly Process _router;
         private readonly SimHelper _sim;
@@ -208,7 +211,7 @@ namespace Dashboard.Tests
             Assert.False(_sim.SupportsPhonebook);
             // The router's own pages, which the captive-portal handling opens.
             Uri page = StartDongle().CurrentConnector.GetConfigurationUri();
-            Assert.Equal("http://127.0.0.2/html/home.html", page.ToString());
+            Assert.Equal("http://" + RouterHost + "/html/home.html", page.ToString());
             Assert.Contains("WebTrotter", new System.Net.WebClient().DownloadString(page));
         }
 
@@ -218,7 +221,7 @@ namespace Dashboard.Tests
         public void ExpiredTokenIsRenewed()
         {
             IDongleConnectionService connection = StartDongle().CurrentConnector;
-            new System.Net.WebClient().DownloadString("http://127.0.0.2/stub/expire-token");
+            new System.Net.WebClient().DownloadString("http://" + RouterHost + "/stub/expire-token");
 
             Assert.Equal(ActionStatus.Success, connection.ChangeMobileDataSwitch(false));
             Assert.False(connection.IsMobileDataSwitchActivated());
@@ -267,7 +270,7 @@ namespace Dashboard.Tests
 
         private static Process StartRouter()
         {
-            var start = new ProcessStartInfo("python3", "\"" + Path.Combine(RepositoryRoot, "stubs", "webtrotter", "webtrotter.py") + "\"")
+            var start = new ProcessStartInfo("python3", "\"" + Path.Combine(RepositoryRoot, "stubs", "webtrotter", "webtrotter.py") + "\" --host " + RouterHost)
             {
                 UseShellExecute = false,
                 RedirectStandardOutput = true,
@@ -298,7 +301,7 @@ namespace Dashboard.Tests
 
             public bool TryGetGateway(Guid id, out IPAddress ip)
             {
-                ip = IPAddress.Parse("127.0.0.2");
+                ip = IPAddress.Parse(RouterHost);
                 return true;
             }
         }
