@@ -44,14 +44,8 @@ namespace Dashboard.Tests
                 // The VPN plug-ins of the folder register their texts with it when first loaded.
                 Factory.Instance.CoreUI = new DORLATO.Dashboard.CoreUI.CoreUIFactory();
             }
-            Factory.Instance.Helpers = new Fake<IHelpersFactory>()
-                .On("CreateLockHelper", a => new LockHelper())
-                .On("CreateTaskManager", a => new TaskManager(null))
-                .On("CreateWebHelper", a => new WebHelper())
-                .On("CreateWebClient", a => new DORLATO.Dashboard.Library.Helpers.WebClient())
-                .On("CreateActionsLoop", a => new DORLATO.Dashboard.Interop.ActionsLoop())
-                .On("CreateRegistryHelper", a => new RegistryHelper((Microsoft.Win32.RegistryView)a[0]))
-                .Object;
+            // The helpers as the client creates them.
+            Factory.Instance.Helpers = new DORLATO.Dashboard.Client.Helpers.HelpersFactory();
             Factory.Instance.Library = new Fake<ILibraryFactory>()
                 .On("get_ApplicationId", a => "test-installation")
                 .On("get_EntryAssemblyVersionInfo", a => new VersionInfo { CurrentVersion = new Version(3, 0, 0, 0) })
@@ -140,6 +134,75 @@ namespace Dashboard.Tests
             }
         }
 
+        // --- Online balance (D29) from the remote configuration (D32) ----------------------------
+
+        [Fact]
+        public void BalanceIsAskedWhereTheRemoteConfigurationSaysAndKeptWithTheSim()
+        {
+            using (var server = new OperatorWebServer())
+            {
+                server.Consumption["test-installation"] = new[] { 300.0, 1000.0 };
+                UpdaterSettings.Default["ConfigurationUpdateUrl"] = server.BaseAddress + "config";
+                var configuration = CreateUpdater<ConfigurationUpdater, DORLATO.Dashboard.Core.BusinessEntities.RemoteConfiguration.ConfigurationUpdateInfo>(new ConfigurationUpdater());
+                var repository = new SimRepository();
+                var consumption = CreateUpdater<ConsumptionService, DORLATO.Dashboard.Core.BusinessEntities.RemoteConfiguration.UserConsumptionInfo>(new ConsumptionService());
+                consumption.SetSimRepositoriesService(new Fake<ISimRepositoriesService>().On("get_Current", a => repository).Object);
+                consumption.SetConfigurationUpdater(configuration);
+                consumption.Start();
+                configuration.Start();
+
+                configuration.RefreshImmediatly(true);
+                for (int i = 0; i < 500 && repository.UserConsumption == null; i++)
+                {
+                    System.Threading.Thread.Sleep(10);
+                }
+
+                var credit = repository.UserConsumption.Credits.Single();
+                Assert.Equal(300, credit.Consumed);
+                Assert.Equal(700, credit.Remains);
+            }
+        }
+
+        // --- Services bar links decorated (D25) -----------------------------------------------
+
+        [Fact]
+        public void LinksOfTheOperatorAreDecoratedByItsRulesOthersLaunchedAsTheyAre()
+        {
+            using (var server = new OperatorWebServer())
+            {
+                server.Decorations["http://hotspots.operator.example/"] = "from=dashboard";
+                var host = new MinimalServiceHost();
+                host.Start();
+                host.Select(new OperatorSelectionKey { Code = "GARRITRO" });
+                var urls = (ApplicationSettingsBase)host.Current.Urls;
+                try
+                {
+                    urls["UrlDecorator"] = server.BaseAddress + "UrlDecorator";
+                    var started = new List<string>();
+                    var launcher = new FileLauncher();
+                    launcher.SetLaunchTimeout(TimeSpan.FromMinutes(1));
+                    launcher.SetProcessLauncherHelper(new Fake<IProcessLauncherHelper>().On("Start", a => { started.Add(((LaunchFile)a[0]).FileName); return null; }).Object);
+                    launcher.SetFileManager(new Fake<IDongleService>().On("GetConnectionState", a => ConnectionState.Connected).Object);
+                    var updater = CreateUpdater<UrlDecoratorUpdater, ExtendedUpdateInfo<string>>(new UrlDecoratorUpdater { AutoRefresh = false, SwallowErrors = true });
+                    var decorator = new UrlDecoratorService();
+                    decorator.SetOperatorConfiguration(host);
+                    decorator.SetFileLauncher(launcher);
+                    decorator.SetUrlDecoratorUpdater(updater);
+                    decorator.Initialize();
+                    decorator.Start();
+
+                    // Host, port and path of one of the operator's auto-decorated addresses.
+                    launcher.Launch("http://hotspots.operator.example/?near=me");
+                    launcher.Launch("http://www.operator-pro.example/");
+                    Assert.Equal(new[] { "http://hotspots.operator.example/?near=me&from=dashboard", "http://www.operator-pro.example/" }, started);
+                }
+                finally
+                {
+                    urls.Reload();
+                }
+            }
+        }
+
         // --- Reports (D34) ---------------------------------------------------------------------
 
         [Fact]
@@ -182,12 +245,13 @@ namespace Dashboard.Tests
 
         /// <summary>
         /// An updater wired as LibraryFactory wires it, over stand-in services: no device, no
-        /// connection, no phone number.
+        /// connection, a known phone number.
         /// </summary>
         private static TU CreateUpdater<TU, TI>(TU updater) where TU : UpdaterBase<TI> where TI : UpdateInfo
         {
             var simHelper = new Fake<ISimHelper>().On("get_CurrentInfo", a => new SimGeneralInfo()).Object;
-            var sim = new Fake<ISimService>().On("get_MsisdnService", a => new Fake<IMsisdnService>().Object).On("get_SimHelper", a => simHelper).Object;
+            var sim = new Fake<ISimService>().On("get_MsisdnService", a => new Fake<IMsisdnService>().On("get_CurrentNumber", b => "0612345678").Object).On("get_SimHelper", a => simHelper)
+                .On("get_SimRepositoriesService", a => new Fake<ISimRepositoriesService>().Object).Object;
             updater.Services = new DashboardServices
                                    {
                                        DongleService = new Fake<IDongleService>().On("get_SimService", a => sim).Object,
@@ -197,6 +261,31 @@ namespace Dashboard.Tests
             updater.TaskManager = new TaskManager(null);
             updater.SetSimHelper(simHelper);
             return updater;
+        }
+
+        // --- RAS entry editor (D22) -------------------------------------------------------------
+
+        [Fact]
+        public void OperatorsDialUpEntryIsSavedWithItsCredentialsAndReadBack()
+        {
+            var host = new MinimalServiceHost();
+            host.Start();
+            IRasConfiguration configuration = host.Select(new OperatorSelectionKey { Code = "GARRITRO" }).RasConfiguration;
+            IRasHelper helper = Factory.Instance.Helpers.CreateRasHelper();
+
+            // As the editor loads it: no entry yet, so the operator's name and number.
+            Assert.Null(helper.GetConnectionProperties(configuration.MobileConnectivityName));
+            var entry = new RasProperties { Name = configuration.MobileConnectivityName, PhoneNumber = configuration.DialNumber, PortName = "HUAWEI Mobile Connect - 3G Modem", IsPap = false, IsMsChapV2 = false };
+            Assert.True(helper.SetConnectionProperties(entry));
+            entry.DialProperties = new DialProperties { UserName = "websfr", Password = "secret" };
+            Assert.True(helper.SetRasCredentials(entry));
+
+            RasProperties saved = helper.GetConnectionProperties("GARRITRO 3G+");
+            Assert.Equal("*99***1#", saved.PhoneNumber);
+            Assert.Equal("HUAWEI Mobile Connect - 3G Modem", saved.PortName);
+            Assert.True(saved.IsChap);
+            Assert.False(saved.IsPap || saved.IsMsChapV2);
+            Assert.Equal("websfr", saved.DialProperties.UserName);
         }
 
         // --- Bearer publisher (D35) -----------------------------------------------------------
