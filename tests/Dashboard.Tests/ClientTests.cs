@@ -142,8 +142,9 @@ namespace Dashboard.Tests
             }
             finally
             {
-                // The domain is left to the end of the run: the start's worker threads run in it,
-                // and Mono does not unload a domain under running threads safely.
+                // The domain is left to the end of the run: once the start's code ran in it (the
+                // Core's thread-safe collections are enough), Mono's AppDomain.Unload corrupts the
+                // runtime, and the test host crashed (SIGSEGV) in a later test.
                 File.Delete(entry);
             }
         }
