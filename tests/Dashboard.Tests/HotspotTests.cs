@@ -12,7 +12,6 @@ using System.Xml.Linq;
 using DORLATO.Dashboard.Core.BusinessEntities;
 using DORLATO.Dashboard.Core.Interfaces;
 using DORLATO.Dashboard.Library;
-using DORLATO.Dashboard.Library.Helpers;
 using DORLATO.Dashboard.Library.Properties;
 using DORLATO.SimEap.AuthLibrary;
 using Xunit;
@@ -46,14 +45,8 @@ namespace Dashboard.Tests
             Factory.Instance.AllUsersConfigurationPath = directory;
             Factory.Instance.Lists = new DORLATO.Dashboard.Core.ListsFactory();
             Factory.Instance.SpecificHelpers = new DORLATO.Dashboard.Helpers.Specific.SpecificHelpersFactory();
-            // The helpers the client's HelpersFactory hands out, as the Library and Interop write them.
-            Factory.Instance.Helpers = new Fake(typeof(IHelpersFactory))
-                .On("CreateTaskManager", a => new TaskManager(null))
-                .On("CreateWebHelper", a => new WebHelper())
-                .On("CreateLockHelper", a => new LockHelper { DefaultTimeout = TimeSpan.FromMinutes(1) })
-                .On("CreateActionsLoop", a => new DORLATO.Dashboard.Interop.ActionsLoop())
-                .On("CreateOverflowHandler", a => new DORLATO.Dashboard.Interop.SignalThrottle())
-                .As<IHelpersFactory>();
+            // The helpers that the client's start creates.
+            Factory.Instance.Helpers = new DORLATO.Dashboard.Client.Helpers.HelpersFactory();
             Factory.Instance.Authenticator = new AuthenticatorFactory();
             Factory.Instance.Library = PluginsHost.Library.Value;
             Services = PluginsHost.Library.Value.Services;
