@@ -1,7 +1,8 @@
 // Stand-in for the Dashboard's admin Windows service, which is not in the tree: a console program
 // hosting 040's IAdminWcfService with a BasicHttpBinding on 127.0.0.1 (Mono has no named pipes).
 // Each operation is done on this machine: routes on the table of the iphlpapi stand-in through
-// Interop's NetworkRouteService (share it with the client through IPHLPAPI_ROUTE_TABLE), processes
+// Interop's NetworkRouteService (share it with the client through IPHLPAPI_ROUTE_TABLE), an
+// interface's main routes and gateway from its default routes there (041's RouterActions), processes
 // started and their exit codes kept, files copied or moved, software paths and module versions
 // read from the disk. What is Windows' own (services, USB autorun, driver updates, Plug and Play,
 // kill protection) is recorded in the state file, as are the pending-install marks and the
@@ -20,6 +21,8 @@ using System.Diagnostics;
 using System.IO;
 using System.Linq;
 using System.Net;
+using System.Net.NetworkInformation;
+using System.Net.Sockets;
 using System.Reflection;
 using System.ServiceModel;
 using System.Threading;
@@ -28,6 +31,7 @@ using DORLATO.Dashboard.Core.BusinessEntities;
 using DORLATO.Dashboard.Core.BusinessEntities.Installation;
 using DORLATO.Dashboard.Interop;
 using DORLATO.Dashboard.Service.Helper;
+using DORLATO.Dashboard.Service.Router;
 
 namespace DORLATO.Stubs.AdminService
 {
@@ -149,19 +153,50 @@ namespace DORLATO.Stubs.AdminService
             return _routes.UnblacklistAdapter(id);
         }
 
+        /// <summary>
+        /// The gateway kept when the adapter was blacklisted, else the next hop of the main route
+        /// of the interface whose id it is (IPv4 first).
+        /// </summary>
         public bool TryGetGateway(Guid id, out IPAddress address)
         {
-            return _routes.TryGetGateway(id, out address);
+            address = null;
+            if (_routes.TryGetGateway(id, out address))
+            {
+                return true;
+            }
+            Guid candidate;
+            NetworkInterface adapter = NetworkInterface.GetAllNetworkInterfaces().FirstOrDefault(i => Guid.TryParse(i.Id, out candidate) && candidate == id);
+            RouteInfo route;
+            if (adapter != null && (TryGetMainRoutesV4(adapter.GetIPProperties().GetIPv4Properties().Index, out route) || TryGetMainRoutesV6(adapter.GetIPProperties().GetIPv6Properties().Index, out route)))
+            {
+                address = route.NextHop;
+                return true;
+            }
+            return false;
         }
 
+        /// <summary>
+        /// The interface's default route of the family in the table; of several, the last read
+        /// (as the router's main routes take it).
+        /// </summary>
+        private bool TryGetDefaultRoute(int index, AddressFamily family, out RouteInfo route)
+        {
+            route = _routes.GetRoutes().LastOrDefault(r => r.InterfaceIndex == index && RouterActions.IsDefaultRoute(r) && r.Destination.AddressFamily == family);
+            return route != null;
+        }
+
+        /// <summary>
+        /// The default route the router took from the interface (kept by NetworkRouteService),
+        /// else its default route in the table now.
+        /// </summary>
         public bool TryGetMainRoutesV4(int index, out RouteInfo route)
         {
-            return _routes.TryGetMainRoutesV4(index, out route);
+            return _routes.TryGetMainRoutesV4(index, out route) || TryGetDefaultRoute(index, AddressFamily.InterNetwork, out route);
         }
 
         public bool TryGetMainRoutesV6(int index, out RouteInfo route)
         {
-            return _routes.TryGetMainRoutesV6(index, out route);
+            return _routes.TryGetMainRoutesV6(index, out route) || TryGetDefaultRoute(index, AddressFamily.InterNetworkV6, out route);
         }
 
         public int StartAdminProcess(string path, string args)

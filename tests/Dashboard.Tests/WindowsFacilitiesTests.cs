@@ -225,6 +225,17 @@ namespace Dashboard.Tests
             Assert.Contains(client.GetRoutes(), r => host.Equals(r.Destination) && IPAddress.Loopback.Equals(r.NextHop));
             client.RemoveAdapterRoute2(host, loopback);
             Assert.DoesNotContain(client.GetRoutes(), r => host.Equals(r.Destination));
+            // A default route in the table is the interface's main route; its gateway is found for
+            // an adapter id that an interface has, and no other.
+            IPAddress gateway = IPAddress.Parse("10.98.76.1");
+            Assert.True(Factory.Instance.AdminHelpers.CreateAdminRoutingHelper2().CreateRoute(new RouteInfo { Destination = IPAddress.Any, Mask = IPAddress.Any, NextHop = gateway, InterfaceIndex = loopback.Index, Metric = 1 }));
+            var mainRoutes = (AdminServiceWcfClient)Factory.Instance.AdminHelpers.CreateAdminMainRoutesHelper();
+            RouteInfo mainRoute;
+            Assert.True(mainRoutes.TryGetMainRoutesV4(loopback.Index, out mainRoute));
+            Assert.Equal(gateway, mainRoute.NextHop);
+            Assert.False(mainRoutes.TryGetMainRoutesV6(loopback.Index, out mainRoute));
+            IPAddress found;
+            Assert.False(((AdminServiceWcfClient)Factory.Instance.AdminHelpers.CreateAdminAdaptersHelper()).TryGetGateway(Guid.NewGuid(), out found));
 
             // A pending-install mark is kept by the service.
             admin.MarkFinishInstall(FinishInstallReason.Reboot);
