@@ -7,12 +7,13 @@ using System.Linq;
 using System.Reflection;
 using System.Runtime.Remoting.Messaging;
 using System.Runtime.Remoting.Proxies;
-using System.Threading;
 using DORLATO.Dashboard.Client.Helpers;
 using DORLATO.Dashboard.Core;
 using DORLATO.Dashboard.Core.BusinessEntities;
+using DORLATO.Dashboard.Core.Exceptions;
 using DORLATO.Dashboard.Core.Interfaces;
 using DORLATO.Dashboard.Core.Interfaces.MobileApiHelpers;
+using DORLATO.Dashboard.Core.Interfaces.OperatorConfiguration;
 using DORLATO.Dashboard.Library;
 using DORLATO.Dashboard.Library.Helpers;
 using DORLATO.Dashboard.Library.Properties;
@@ -21,7 +22,6 @@ using Xunit;
 using Adapter = DORLATO.DashBoard.Core.BusinessEntities.Adapter;
 using DeviceType = DORLATO.DashBoard.Core.BusinessEntities.DeviceType;
 using Factory = DORLATO.DashBoard.Core.Factory;
-using LinkState = DORLATO.DashBoard.Core.BusinessEntities.ConnectionState;
 using NetworkSelectionStatus = DORLATO.DashBoard.Core.BusinessEntities.NetworkSelectionStatus;
 using RegistrationState = DORLATO.DashBoard.Core.BusinessEntities.RegistrationState;
 
@@ -56,8 +56,12 @@ namespace Dashboard.Tests
             Factory.Instance.Helpers = helpers;
             // The SIM helpers' selector and listener, as LibraryFactory creates them, on the
             // plug-ins of out/app/Plugins/: the loader takes each assembly once for the process,
-            // so they are those of the plug-in service that the operator tests start.
+            // so they are those of the plug-in service that the operator tests start. The
+            // dongle's connectors are the Library's.
+            var library = new LibraryFactory();
             Factory.Instance.Library = new Fake<ILibraryFactory>()
+                .On("CreateNdisService", a => library.CreateNdisService((INdisApiHelperFactory)a[0]))
+                .On("CreateRasService", a => library.CreateRasService())
                 .On("CreatePluginsListener", a =>
                 {
                     var listener = new PluginsListener<IATSimHelper>();
@@ -78,12 +82,33 @@ namespace Dashboard.Tests
         [Fact]
         public void MobileBroadbandDataConnectsOnceAndDisconnects()
         {
-            CompositeDevice device = MbnDevice();
-            IATSimHelper helper = Select(device);
-            Assert.Equal("Mobile Broadband API", ((IService)helper).FriendlyName);
-
-            INdisApiHelper data = StartData(helper, device);
-            ConnectAndDisconnect(data, () => { });
+            var sim = new SimHelper { Selector = Selector() };
+            // The SIM is brought up in the background, as the client's task manager does: after
+            // the connectors, whose NDIS helper selects the device's interface.
+            var background = new Queue<Delegate>();
+            var simService = new SimService { SimHelper = sim, TaskManager = new Fake<ITaskManager>().On("ExecuteBackground", a => { background.Enqueue((Delegate)a[0]); return true; }).Object };
+            simService.PasswordNeeded += (s, e) => e.Password = "1234";
+            DongleService dongles = CreateDongleService(simService);
+            try
+            {
+                dongles.SetDongle(MbnDevice(), true);
+                MbnStandIn("Reset");
+                while (background.Count > 0)
+                {
+                    background.Dequeue().DynamicInvoke();
+                }
+                Assert.Equal("Mobile Broadband API", ((IService)sim.ATCommandsHelper).FriendlyName);
+                ConnectAndDisconnect(sim, dongles, errors =>
+                {
+                    // The device is told to connect again; it stays connected.
+                    Assert.Equal(ActionStatus.Success, dongles.ConnectAsync());
+                    Assert.Empty(errors);
+                });
+            }
+            finally
+            {
+                dongles.SetDongle(null, true);
+            }
         }
 
         [Fact]
@@ -167,18 +192,12 @@ namespace Dashboard.Tests
         [Fact]
         public void Gobi2000DataConnectsOnceAndDisconnects()
         {
-            CompositeDevice device = GobiDevice();
-            IATSimHelper helper = Select(device);
-            Assert.Equal("Gobi2KATSimHelper", ((IService)helper).FriendlyName);
-
-            INdisApiHelper data = StartData(helper, device);
-            ConnectAndDisconnect(data, () =>
+            WithModem(GobiDevice(), (sim, failure, dongles) => ConnectAndDisconnect(sim, dongles, errors =>
             {
                 // The API has no effect on a session already up, and says so.
-                uint error;
-                Assert.Equal(ActionStatus.Failure, data.ConnectAsync(out error));
-                Assert.Equal(1026u, error);
-            });
+                Assert.Equal(ActionStatus.Failure, dongles.ConnectAsync());
+                Assert.Equal(1026u, Assert.Single(errors).ErrorCode);
+            }));
         }
 
         [Fact]
@@ -198,7 +217,7 @@ namespace Dashboard.Tests
         [Fact]
         public void Gobi2000WrongPinCostsATryThroughItsAtPortAndTheRightOneUnlocksTheSim()
         {
-            WithModem(GobiDevice(), (sim, failure) =>
+            WithModem(GobiDevice(), (sim, failure, dongles) =>
             {
                 Assert.Equal("Gobi2KATSimHelper", ((IService)sim.ATCommandsHelper).FriendlyName);
                 Assert.Contains("SIM PIN,2,3", failure);
@@ -211,7 +230,7 @@ namespace Dashboard.Tests
         [Fact]
         public void ZteWrongPinCostsATryCountedByTheVendorCommand()
         {
-            WithModem(ZteDevice(), (sim, failure) =>
+            WithModem(ZteDevice(), (sim, failure, dongles) =>
             {
                 Assert.StartsWith("ZTE MF", ((IService)sim.ATCommandsHelper).FriendlyName);
                 Assert.StartsWith("2 ", failure);
@@ -224,28 +243,12 @@ namespace Dashboard.Tests
         [Fact]
         public void ZteDataConnectsOnceAndDisconnects()
         {
-            CompositeDevice device = ZteDevice();
-            IATSimHelper helper = Select(device);
-            Assert.StartsWith("ZTE MF", ((IService)helper).FriendlyName);
-
-            INdisApiHelper data = StartData(helper, device);
-            try
+            WithModem(ZteDevice(), (sim, failure, dongles) => ConnectAndDisconnect(sim, dongles, errors =>
             {
-                ConnectAndDisconnect(data, () =>
-                {
-                    // The server reports a connect while connected as connected again.
-                    uint error;
-                    Assert.Equal(ActionStatus.Done, data.ConnectAsync(out error));
-                    Assert.Equal(LinkState.Connected, data.GetConnectionState(out error));
-                });
-            }
-            finally
-            {
-                // The server host's finalizer waits for its STA thread, which is gone when the
-                // test host unloads; it would hang the unload.
-                object host = data.GetType().GetField("s_serverManager", BindingFlags.NonPublic | BindingFlags.Static).GetValue(null);
-                GC.SuppressFinalize(host);
-            }
+                // The server reports a connect while connected as connected again.
+                Assert.Equal(ActionStatus.Done, dongles.ConnectAsync());
+                Assert.Empty(errors);
+            }));
         }
 
         // --- Helpers --------------------------------------------------------------------------
@@ -263,41 +266,41 @@ namespace Dashboard.Tests
         }
 
         /// <summary>
-        /// Connects, runs the check of a second connect, disconnects; each state change also
-        /// reaches the helper's listeners.
+        /// The dongle service, its device set, connects through its NDIS connector, runs the
+        /// check of a second connect (given the connection errors reported so far; the state
+        /// stays connected), and disconnects.
         /// </summary>
-        private static void ConnectAndDisconnect(INdisApiHelper data, Action whileConnected)
+        private static void ConnectAndDisconnect(SimHelper sim, DongleService dongles, Action<List<MobileConnectionException>> whileConnected)
         {
-            var states = new List<ConnectionState>();
-            data.ConnectionStateChanged += (s, e) => { lock (states) states.Add(e.Element.State); };
-            uint error;
+            var errors = new List<MobileConnectionException>();
+            dongles.ConnectionErrorOccured += (s, e) => errors.Add(e.Element);
+            Assert.True(dongles.IsSimReady);
+            Assert.Equal(MobileConnectionType.Ndis, dongles.CurrentConnector.ConnectionType);
+            sim.SimContext.AccessPointNameToUse = "internet";
+            dongles.UpdateConnectionProperties(new RasProperties { AccessPointName = "internet" }, false);
             try
             {
-                data.ConnectAsync(out error);
-                Assert.Equal(0u, error);
-                Eventually(() => data.GetConnectionState(out error) == LinkState.Connected);
-                Eventually(() => { lock (states) return states.Contains(ConnectionState.Connected); });
-                whileConnected();
+                Assert.Equal(ActionStatus.Success, dongles.ConnectSync());
+                Assert.Equal(ConnectionState.Connected, dongles.GetConnectionState());
+                whileConnected(errors);
+                Assert.Equal(ConnectionState.Connected, dongles.GetConnectionState());
 
-                data.DisconnectAsync(out error);
-                Assert.Equal(0u, error);
-                Eventually(() => data.GetConnectionState(out error) == LinkState.Disconnected);
-                Eventually(() => { lock (states) return states.LastOrDefault() == ConnectionState.Unconnected; });
+                Assert.Equal(ActionStatus.Success, dongles.DisconnectSync());
+                Assert.Equal(ConnectionState.Unconnected, dongles.GetConnectionState());
             }
             finally
             {
-                data.DisconnectAsync(out error);
-                data.Stop();
-                data.Dispose();
+                dongles.TryDisconnect();
             }
         }
 
         /// <summary>
         /// Brings the device up through the SIM service with its AT port on the modem stand-in
         /// (stubs/atmodem), giving a wrong PIN then the right one; the check gets the tries left
-        /// after the failure, as the helper counts them and as the modem does.
+        /// after the failure, as the helper counts them and as the modem does, and the dongle
+        /// service that set the device.
         /// </summary>
-        private static void WithModem(CompositeDevice device, Action<SimHelper, string> check)
+        private static void WithModem(CompositeDevice device, Action<SimHelper, string, DongleService> check)
         {
             using (Process modem = Process.Start(new ProcessStartInfo("python3", "\"" + Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "atmodem.py") + "\"")
             {
@@ -310,6 +313,7 @@ namespace Dashboard.Tests
                 device.Devices.Add(new DeviceInfo { Id = port, RegValue = port, Type = DeviceType.BetType3 });
                 var sim = new SimHelper { Selector = Selector() };
                 var simService = new SimService { SimHelper = sim };
+                DongleService dongles = CreateDongleService(simService);
                 var pins = new Queue<string>(new[] { "0000", "1234" });
                 var failures = new List<string>();
                 simService.PasswordNeeded += (s, e) => e.Password = pins.Count > 0 ? pins.Dequeue() : null;
@@ -319,13 +323,21 @@ namespace Dashboard.Tests
                     sim.CompositeDevice = device;
                     // Started as its plug-in starts it (the Gobi helper opens the device then).
                     ((IService)sim.ATCommandsHelper).Start();
-                    simService.SetDongle(device, true);
+                    dongles.SetDongle(device, true);
                     Assert.True(simService.IsSimReady);
-                    check(sim, Assert.Single(failures));
+                    check(sim, Assert.Single(failures), dongles);
                 }
                 finally
                 {
-                    simService.SetDongle(null, true);
+                    dongles.SetDongle(null, true);
+                    // The ZTE server host's finalizer waits for its STA thread, which is gone
+                    // when the test host unloads; it would hang the unload.
+                    Assembly zte = AppDomain.CurrentDomain.GetAssemblies().FirstOrDefault(a => a.GetName().Name == "DORLATO.Dashboard.Plugins.Mobile.Zte");
+                    object host = zte == null ? null : zte.GetType("DORLATO.NdisConnectionService").GetField("s_serverManager", BindingFlags.NonPublic | BindingFlags.Static).GetValue(null);
+                    if (host != null)
+                    {
+                        GC.SuppressFinalize(host);
+                    }
                     modem.StandardInput.Close();
                     if (!modem.WaitForExit(5000))
                     {
@@ -335,14 +347,15 @@ namespace Dashboard.Tests
             }
         }
 
-        private static IATSimHelper Select(CompositeDevice device)
+        /// <summary>
+        /// The dongle service on the SIM service, with the NDIS connector allowed; the operator's
+        /// configuration is not loaded (no dial-up entry).
+        /// </summary>
+        private static DongleService CreateDongleService(SimService simService)
         {
-            IATSimHelper helper = Selector().Select(device);
-            Assert.NotNull(helper);
-            helper.Device = device;
-            // Started as its plug-in starts it (the Gobi helper opens the device then).
-            ((IService)helper).Start();
-            return helper;
+            var dongles = new DongleService { SimService = simService, AllowNdis = true };
+            dongles.SetOperatorConfigurationService(new Fake<IOperatorConfigurationService>().Object);
+            return dongles;
         }
 
         private static ISelector<CompositeDevice, IATSimHelper> Selector()
@@ -386,16 +399,6 @@ namespace Dashboard.Tests
         {
             Assembly stub = AppDomain.CurrentDomain.GetAssemblies().Last(a => a.GetName().Name == "Interop.MbnApi");
             stub.GetType("MbnApi.MbnStandIn").GetMethod(method).Invoke(null, null);
-        }
-
-        private static void Eventually(Func<bool> condition)
-        {
-            DateTime limit = DateTime.UtcNow.AddSeconds(10);
-            while (!condition())
-            {
-                Assert.True(DateTime.UtcNow < limit, "The state did not come.");
-                Thread.Sleep(20);
-            }
         }
 
         /// <summary>

@@ -53,6 +53,23 @@ namespace DORLATO.Dashboard.Plugins.Mobile.Broadband.Plugins
             return 3;
         }
 
+        /// <summary>
+        /// The device has no AT port: the API reaches it through its interface, so there is no
+        /// port to open.
+        /// </summary>
+        public override ActionStatus AcquirePort(string portName)
+        {
+            return ActionStatus.Success;
+        }
+
+        /// <summary>
+        /// No AT packet context: the connection is the API's, made by the NDIS helper.
+        /// </summary>
+        protected override IATConnectionHelper CreateConnectionHelper()
+        {
+            return null;
+        }
+
         protected override IATPinHelper CreatePinHelper()
         {
             return new MbnPinService();
