@@ -228,6 +228,18 @@ namespace Dashboard.Tests
         }
 
         [Fact]
+        public void Gobi2000MessageSentToItsOwnNumberIsListed()
+        {
+            WithModem(GobiDevice(), (sim, failure, dongles) =>
+            {
+                var store = new SmsStoreHelper { SimHelper = sim };
+                // Sent to the modem's own number, it comes back as a received message.
+                Assert.Equal(SmsSentResult.Sent, store.SendSms(new Sms { User = new SmsNumber { Number = "+33612345678" }, Message = "hello" }));
+                Assert.Equal("hello", Assert.Single(sim.ReadAllSms()).Sms.Message);
+            });
+        }
+
+        [Fact]
         public void ZteWrongPinCostsATryCountedByTheVendorCommand()
         {
             WithModem(ZteDevice(), (sim, failure, dongles) =>
