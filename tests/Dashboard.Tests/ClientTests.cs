@@ -1,7 +1,5 @@
 using System;
-using System.CodeDom.Compiler;
 using System.IO;
-using Microsoft.CSharp;
 using DORLATO.Dashboard.Client.BusinessEntities;
 using DORLATO.Dashboard.Client.Helpers;
 using DORLATO.Dashboard.Client.Interfaces;
@@ -27,7 +25,7 @@ namespace Dashboard.Tests
         [Fact]
         public void StartCreatesTheServicesWithTheHelpersOfTheClientFactory()
         {
-            RunInClientDomain(StartCreatesTheServices);
+            ClientStart.InDomain(StartCreatesTheServices);
         }
 
         /// <summary>
@@ -38,12 +36,12 @@ namespace Dashboard.Tests
         [Fact]
         public void SavedPinsAreKeptPerSimWithTheOneOfNoSimAsFallback()
         {
-            RunInClientDomain(SavedPinsAreKeptPerSim);
+            ClientStart.InDomain(SavedPinsAreKeptPerSim);
         }
 
         private static void SavedPinsAreKeptPerSim()
         {
-            UseHttpAdminEndpoint();
+            ClientStart.UseHttpAdminEndpoint();
             Initializer.InitializeFactories();
             string folder = Path.Combine(Path.GetTempPath(), "client-pins-" + Guid.NewGuid().ToString("N"));
             Factory.Instance.LocalUserConfigurationPath = folder;
@@ -116,46 +114,9 @@ namespace Dashboard.Tests
             }
         }
 
-        /// <summary>
-        /// Runs the check in an application domain whose entry assembly stands for the client's
-        /// exe (Mono has no WPF, so the exe itself cannot be its entry): the start reads its
-        /// version and folder from the entry assembly.
-        /// </summary>
-        private static void RunInClientDomain(CrossAppDomainDelegate check)
-        {
-            string entry = Path.Combine(Path.GetTempPath(), "client-entry-" + Guid.NewGuid().ToString("N") + ".exe");
-            var parameters = new CompilerParameters { OutputAssembly = entry, GenerateExecutable = true };
-            CompilerResults results = new CSharpCodeProvider().CompileAssemblyFromSource(parameters,
-                "[assembly: System.Reflection.AssemblyVersion(\"3.0.0.0\")] static class Entry { static void Main() { } }");
-            Assert.False(results.Errors.HasErrors);
-
-            var setup = new AppDomainSetup
-                            {
-                                ApplicationBase = AppDomain.CurrentDomain.BaseDirectory,
-                                ConfigurationFile = AppDomain.CurrentDomain.SetupInformation.ConfigurationFile
-                            };
-            AppDomain domain = AppDomain.CreateDomain("client", null, setup);
-            try
-            {
-                domain.ExecuteAssembly(entry);
-                domain.DoCallBack(check);
-            }
-            finally
-            {
-                // The domain is left to the end of the run: once the start's code ran in it (the
-                // Core's thread-safe collections are enough), Mono's AppDomain.Unload corrupts the
-                // runtime, and the test host crashed (SIGSEGV) in a later test.
-                File.Delete(entry);
-            }
-        }
-
         private static void StartCreatesTheServices()
         {
-            UseHttpAdminEndpoint();
-            Initializer.InitializeFactories();
-            IServices services = Factory.Instance.Library.CreateServices();
-            PluginsInitializer.Initialize(services);
-            Initializer.InitializeServicesProps(services);
+            IServices services = ClientStart.Start();
 
             Assert.IsType<HelpersFactory>(Factory.Instance.Helpers);
             Assert.IsType<TaskManager>(services.TaskManager);
@@ -172,16 +133,8 @@ namespace Dashboard.Tests
 
             Assert.Equal(Path.Combine(Path.GetDirectoryName(System.Reflection.Assembly.GetEntryAssembly().Location), "Drivers"), services.DevicesService.DriversPath);
             var plugins = (PluginService)services.PluginsHandler;
-            Assert.Equal(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Plugins"), plugins.GetRootPath());
-        }
-
-        /// <summary>
-        /// Mono has no named pipes, which the admin service's client uses by default: its setting
-        /// points it at an HTTP address on this machine (nothing is called here).
-        /// </summary>
-        private static void UseHttpAdminEndpoint()
-        {
-            DORLATO.Dashboard.Service.Helper.Properties.Settings.Default["AdminServiceLimitedAddress"] = "http://127.0.0.1:1/AdminServiceWcfLimited";
+            Assert.Equal(Path.Combine(ClientStart.AppFolder, "Plugins"), plugins.GetRootPath());
+            services.Stop();
         }
     }
 }
