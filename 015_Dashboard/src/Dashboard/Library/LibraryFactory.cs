@@ -249,6 +249,7 @@ namespace DORLATO.Dashboard.Library
             // The SMS store helper, the SMS store, the MSISDN service and the SIM repositories all
             // share one SIM helper instance.
             smsHistoryHelper.SimHelper = simHelper;
+            ((RefreshService)smsHistoryHelper).TaskManager = taskManager;
 
             // Sms store service
             SmsStoreService smsStoreService = new SmsStoreService

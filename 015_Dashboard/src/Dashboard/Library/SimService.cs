@@ -287,13 +287,10 @@ namespace DORLATO.Dashboard.Library
             try
             {
                 TryStep(() => _simHelper.FullFunctionality());
-                _simHelper.ReadDeviceInfo();
+                TryStep(() => _simHelper.ReadDeviceInfo());
 
                 // The repository of the SIM holds its manual operator and its messages.
-                if (SimRepositoriesService != null)
-                {
-                    SimRepositoriesService.Start();
-                }
+                StartService(SimRepositoriesService);
 
                 TryStep(() => _simHelper.UpdateAccessTechnology());
                 TryStep(() => _simHelper.InitOperatorSelection());
@@ -304,8 +301,8 @@ namespace DORLATO.Dashboard.Library
                 if (MobileNetworkInfoService != null)
                 {
                     MobileNetworkInfoService.Dongle = _dongle;
-                    MobileNetworkInfoService.Start();
                 }
+                StartService(MobileNetworkInfoService);
                 StartService(SmsStoreService);
                 StartService(MsisdnService);
                 if (PhoneContactsService != null)
@@ -326,11 +323,11 @@ namespace DORLATO.Dashboard.Library
             Raise(SimReady);
         }
 
-        private static void StartService(IService service)
+        private void StartService(IService service)
         {
             if (service != null)
             {
-                service.Start();
+                TryStep(service.Start);
             }
         }
 
