@@ -475,6 +475,14 @@ class Modem:
             self.unsolicited.append("+CREG: 1")
         return []
 
+    def at_wrvextcurrws(self, form, p):
+        # The ZTE modems' technology in use, of the current operator's AcT (27.007): 0 GSM,
+        # 2 UMTS, 3 EGPRS, 4 HSDPA/HSUPA/HSPA, 5 LTE.
+        op = self.current()
+        if not op:
+            raise cme(30)
+        return ["+WRVEXTCURRWS: %d" % {0: 0, 1: 0, 2: 2, 3: 3, 4: 4, 5: 4, 6: 4, 7: 5}.get(op[4], 0)]
+
     # -- messages --------------------------------------------------------------------------------
 
     def at_cmgf(self, form, p):

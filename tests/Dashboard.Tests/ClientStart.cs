@@ -17,7 +17,9 @@ namespace Dashboard.Tests
     /// RenderOptions.ProcessRenderMode and Timeline.DesiredFrameRateProperty Initializer's
     /// SetGraphicsPerformances sets; a stand-in of those two, compiled here, answers for it. And
     /// PresentationFramework's Application.Current, which UI's thread-safe lists ask for the UI
-    /// thread: no application runs, so it is null, as in a program without windows.
+    /// thread (no application runs, so it is null, as in a program without windows), and its
+    /// UserControl, the base of the router plug-in's settings control (022), so that the plug-in
+    /// loader can list that assembly's types.
     /// </summary>
     internal static class ClientStart
     {
@@ -103,7 +105,8 @@ namespace Dashboard.Tests
                 var parameters = new CompilerParameters { OutputAssembly = Path.Combine(Path.GetTempPath(), "PresentationFramework-" + Guid.NewGuid().ToString("N") + ".dll") };
                 parameters.ReferencedAssemblies.Add("WindowsBase.dll");
                 CompilerResults results = new CSharpCodeProvider().CompileAssemblyFromSource(parameters,
-                    "namespace System.Windows { public class Application : System.Windows.Threading.DispatcherObject { public static Application Current { get { return null; } } } }");
+                    "namespace System.Windows { public class Application : System.Windows.Threading.DispatcherObject { public static Application Current { get { return null; } } } }" +
+                    "namespace System.Windows.Controls { public class UserControl : System.Windows.DependencyObject { } }");
                 Assert.False(results.Errors.HasErrors);
                 presentationFramework = Assembly.LoadFrom(parameters.OutputAssembly);
             }

@@ -3,120 +3,248 @@ using System.Collections.Generic;
 using System.Diagnostics;
 using System.IO;
 using System.Linq;
+using System.Net;
+using System.Reflection;
 using System.Text.RegularExpressions;
 using System.Threading;
 using DORLATO.Dashboard.Core.BusinessEntities;
 using DORLATO.Dashboard.Core.Interfaces;
 using Xunit;
+using Adapter = DORLATO.DashBoard.Core.BusinessEntities.Adapter;
 using DeviceType = DORLATO.DashBoard.Core.BusinessEntities.DeviceType;
 
 namespace Dashboard.Tests
 {
     /// <summary>
-    /// Each device family from the client's start (ClientStart): the device arrives through
-    /// DongleService.SetDongle as the devices-list handler gives it, and the SIM, the connection
-    /// and the messages are used through the SIM, dongle and SMS store services as the screens use
-    /// them, against the family's stand-in.
+    /// Each device family from the client's start (ClientStart, with its WPF pieces swapped): the
+    /// device arrives through DongleService.SetDongle as the devices-list handler gives it, once
+    /// the plug-in service has loaded the family's plug-in, and the SIM, the connection and the
+    /// messages are used through the SIM, dongle and SMS store services as the screens use them,
+    /// against the family's stand-in.
     /// </summary>
     public class DeviceStartTests
     {
-        private const string OwnNumber = "+33612345678";
-
         [Fact]
         public void GenericModemFromTheStart()
         {
             ClientStart.InDomain(GenericModem);
         }
 
+        [Fact]
+        public void Gobi2000FromTheStart()
+        {
+            ClientStart.InDomain(Gobi2000);
+        }
+
+        [Fact]
+        public void ZteFromTheStart()
+        {
+            ClientStart.InDomain(Zte);
+        }
+
+        [Fact]
+        public void MobileBroadbandFromTheStart()
+        {
+            ClientStart.InDomain(MobileBroadband);
+        }
+
+        [Fact]
+        public void WebTrotterFromTheStart()
+        {
+            ClientStart.InDomain(WebTrotter);
+        }
+
         private static void GenericModem()
         {
-            using (Process modem = StartModem())
+            WithModem(port =>
             {
-                string port = modem.StandardOutput.ReadLine();
-                IServices services = ClientStart.Start();
                 // The simulated device of the user settings, as the client's SimulatedDeviceHelper builds it.
                 var device = new CompositeDevice { Id = 1, VendorId = "SIMULATED", IsVirtual = true };
                 device.Devices.Add(new DeviceInfo { Id = "Simulated modem", Parent = 1, FriendlyName = "Simulated modem", RegValue = "Simulated modem", Type = DeviceType.BetType1 });
                 device.Devices.Add(new DeviceInfo { Id = port, Parent = 1, RegValue = port, Type = DeviceType.BetType3 });
                 device.Validate();
+                return device;
+            }, "GenericATSimHelperPlugin", h => int.Parse(Regex.Match(h.ExecuteSimpleCommand("AT+CPINR"), "SIM PIN,(\\d)").Groups[1].Value));
+        }
+
+        private static void Gobi2000()
+        {
+            WithModem(port =>
+            {
+                var device = new CompositeDevice { VendorId = "05C6" };
+                device.Devices.Add(new DeviceInfo { Id = "GOBI0", Type = DeviceType.NetworkCard, FriendlyName = "Gobi 2000 HS-USB Network Adapter 9225" });
+                device.Devices.Add(new DeviceInfo { Id = port, RegValue = port, Type = DeviceType.BetType3 });
+                device.NetworkAdapters.Add(new Adapter { Name = new Guid("00000000-0000-0000-0000-0000000000C6") });
+                return device;
+            }, "Gobi2KATSimHelperPlugin", null);
+        }
+
+        private static void Zte()
+        {
+            WithModem(port =>
+            {
+                var device = new CompositeDevice { VendorId = "19D2" };
+                device.Devices.Add(new DeviceInfo { Id = "ZTE0", Type = DeviceType.Modem, FriendlyName = "ZTE Proprietary USB Modem" });
+                device.Devices.Add(new DeviceInfo { Id = "ZTE1", Type = DeviceType.NetworkCard, FriendlyName = "ZTE Wireless Ethernet Adapter" });
+                device.Devices.Add(new DeviceInfo { Id = port, RegValue = port, Type = DeviceType.BetType3 });
+                return device;
+            }, "ZteATSimHelperPlugin", null);
+            // The ZTE server host's finalizer waits for its STA thread, which is gone when the
+            // test host ends; it would hang there.
+            Assembly zte = AppDomain.CurrentDomain.GetAssemblies().First(a => a.GetName().Name == "DORLATO.Dashboard.Plugins.Mobile.Zte");
+            object host = zte.GetType("DORLATO.NdisConnectionService").GetField("s_serverManager", BindingFlags.NonPublic | BindingFlags.Static).GetValue(null);
+            if (host != null)
+            {
+                GC.SuppressFinalize(host);
+            }
+        }
+
+        private static void MobileBroadband()
+        {
+            // The device's network adapter is the stand-in's Mobile Broadband interface; the
+            // stand-in keeps a message sent among the sent ones.
+            var device = new CompositeDevice { VendorId = "1199" };
+            device.Devices.Add(new DeviceInfo { Id = "MBN0", Type = DeviceType.NetworkCard, FriendlyName = "Mobile Broadband Adapter" });
+            device.NetworkAdapters.Add(new Adapter { Name = new Guid("{8B2E3F10-5C4D-4E6A-9F01-000000000001}") });
+            Run(device, "BroadbandATSimHelperPlugin", null, "+33612345678", false, null);
+        }
+
+        private static void WebTrotter()
+        {
+            // The router on a loopback address of this test host's own (runs at the same time on
+            // the machine do not meet on its fixed port), found as the first address of the
+            // adapter's subnet.
+            int host = 2 * (10 + Process.GetCurrentProcess().Id % 100);
+            using (Process router = Start(Path.Combine(FindRepositoryRoot(), "stubs", "webtrotter", "webtrotter.py"), " --host 127.0.0." + (host + 1)))
+            {
                 try
                 {
-                    // The standard commands tell no tries left: the stand-in's AT+CPINR is asked.
-                    UseDevice(services, "GenericATSimHelperPlugin", device, h => int.Parse(Regex.Match(h.ExecuteSimpleCommand("AT+CPINR"), "SIM PIN,(\\d)").Groups[1].Value), true);
-                }
-                catch (Exception e)
-                {
-                    // xunit's exceptions do not cross the domain: their text does.
-                    throw new InvalidOperationException(e.ToString());
+                    Assert.Equal("ready", router.StandardOutput.ReadLine());
+                    var device = new CompositeDevice { VendorId = "12D1", ProductId = "1F01", DevicePath = "USB\\VID_12D1&PID_1F01\\WEBTROTTER" };
+                    device.Devices.Add(new DeviceInfo { Type = DeviceType.NetworkCard, Description = "WebTrotter" });
+                    device.NetworkAdapters.Add(new Adapter { Ip = BitConverter.ToInt32(IPAddress.Parse("127.0.0." + host).GetAddressBytes(), 0), IpMask = BitConverter.ToInt32(IPAddress.Parse("255.255.255.254").GetAddressBytes(), 0) });
+                    Run(device, "WebTrotterNetworkPortATSimHelperPlugin", null, "+33600000001", true, "+33609001390");
                 }
                 finally
                 {
-                    services.DongleService.SetDongle(null, true);
-                    services.Stop();
-                    modem.StandardInput.Close();
+                    router.Kill();
+                    router.WaitForExit();
                 }
             }
         }
 
         /// <summary>
-        /// The device arrives; a wrong PIN costs a try and asks again, the right one makes the SIM
-        /// ready; the dongle connects and disconnects; a message to the device's own number comes
-        /// back into the inbox (when sendsSms).
+        /// The family's device with its AT port on the modem stand-in (stubs/atmodem).
         /// </summary>
-        private static void UseDevice(IServices services, string plugin, CompositeDevice device, Func<ISimHelper, int> triesLeft, bool sendsSms)
+        private static void WithModem(Func<string, CompositeDevice> device, string plugin, Func<ISimHelper, int> triesLeft)
         {
-            // The plug-in service loads the plug-ins in the background from the start; the device
-            // is plugged in once its family's plug-in is there.
-            for (int i = 0; i < 300 && !HasPlugin(services, plugin); i++)
+            using (Process modem = Start(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "atmodem.py"), string.Empty))
             {
-                Thread.Sleep(100);
+                try
+                {
+                    Run(device(modem.StandardOutput.ReadLine()), plugin, triesLeft, "+33612345678", true, null);
+                }
+                finally
+                {
+                    modem.StandardInput.Close();
+                    if (!modem.WaitForExit(5000))
+                    {
+                        modem.Kill();
+                    }
+                }
             }
+        }
 
-            ISimService sim = services.DongleService.SimService;
+        /// <summary>
+        /// The client starts; the device arrives; a wrong PIN costs a try (the tries left after it
+        /// as the PIN prompt gives them, or as triesLeft reads them) and the prompt comes again,
+        /// the right one makes the SIM ready; the dongle connects and disconnects; a message to the
+        /// device's own number is sent and, where the stand-in delivers it (loopsBack), listed in
+        /// the inbox (the router's only at the store's next refresh).
+        /// </summary>
+        private static void Run(CompositeDevice device, string plugin, Func<ISimHelper, int> triesLeft, string ownNumber, bool loopsBack, string center)
+        {
+            IServices services = ClientStart.Start();
             if (Environment.GetEnvironmentVariable("I22TRACE") != null)
             {
                 DORLATO.Dashboard.Core.TraceWriter.ActivateDebugLevel(TraceWriterLevel.Debug);
-                Trace.Listeners.Add(new TextWriterTraceListener(Environment.GetEnvironmentVariable("I22TRACE")));
+                Trace.Listeners.Add(new TextWriterTraceListener(Environment.GetEnvironmentVariable("I22TRACE") + plugin));
                 Trace.AutoFlush = true;
             }
-            var pins = new Queue<string>(new[] { "0000", "1234" });
-            var prompts = new List<string>();
-            var failures = new List<int>();
-            var ready = new ManualResetEvent(false);
-            sim.PasswordNeeded += (s, e) =>
+            try
             {
-                prompts.Add(e.Info.Remaining + "/" + e.Info.Total);
-                e.Password = pins.Count > 0 ? pins.Dequeue() : null;
-            };
-            sim.PasswordFailed += (s, e) => failures.Add(triesLeft == null ? -1 : triesLeft(sim.SimHelper));
-            sim.SimReady += (s, e) => ready.Set();
+                // The plug-in service loads the plug-ins in the background from the start; the
+                // device is plugged in once its family's plug-in is there.
+                for (int i = 0; i < 300 && !HasPlugin(services, plugin); i++)
+                {
+                    Thread.Sleep(100);
+                }
+                ISimService sim = services.DongleService.SimService;
+                var pins = new Queue<string>(new[] { "0000", "1234" });
+                var prompts = new List<string>();
+                var failures = new List<int>();
+                var ready = new ManualResetEvent(false);
+                sim.PasswordNeeded += (s, e) =>
+                {
+                    prompts.Add(e.Info.Remaining + "/" + e.Info.Total);
+                    e.Password = pins.Count > 0 ? pins.Dequeue() : null;
+                };
+                sim.PasswordFailed += (s, e) => failures.Add(triesLeft == null ? -1 : triesLeft(sim.SimHelper));
+                sim.SimReady += (s, e) => ready.Set();
 
-            services.DongleService.SetDongle(device, false);
-            Assert.True(ready.WaitOne(TimeSpan.FromSeconds(20)), "SimReady");
-            if (triesLeft == null)
-            {
-                Assert.Equal(new[] { "3/3", "2/3" }, prompts);
-            }
-            else
-            {
-                Assert.Equal(2, Assert.Single(failures));
-            }
-            Assert.True(services.DongleService.IsSimReady);
+                services.DongleService.SetDongle(device, false);
+                Assert.True(ready.WaitOne(TimeSpan.FromSeconds(30)), "SimReady");
+                Assert.Equal(triesLeft == null ? -1 : 2, Assert.Single(failures));
+                if (triesLeft == null)
+                {
+                    Assert.Equal(new[] { "3/3", "2/3" }, prompts);
+                }
 
-            IDongleService dongles = services.DongleService;
-            Assert.Equal(ActionStatus.Success, dongles.ConnectSync());
-            Assert.Equal(ConnectionState.Connected, dongles.GetConnectionState());
-            Assert.Equal(ActionStatus.Success, dongles.DisconnectSync());
-            Assert.Equal(ConnectionState.Unconnected, dongles.GetConnectionState());
+                IDongleService dongles = services.DongleService;
+                // The connection's properties, as the RAS entry editor (025) gives them when saved;
+                // under Mono that editor does not run.
+                dongles.UpdateConnectionProperties(new RasProperties { AccessPointName = "internet", IsPap = true, IsChap = true }, false);
+                var errors = new List<string>();
+                dongles.ConnectionErrorOccured += (s, e) => errors.Add(e.Element.ToString());
+                ActionStatus connected = dongles.ConnectSync();
+                Assert.True(connected == ActionStatus.Success, connected + " " + string.Join(" ", errors));
+                Assert.Equal(ConnectionState.Connected, dongles.GetConnectionState());
+                Assert.Equal(ActionStatus.Success, dongles.DisconnectSync());
+                Assert.Equal(ConnectionState.Unconnected, dongles.GetConnectionState());
 
-            if (sendsSms)
-            {
                 ISmsStoreService store = sim.SmsStoreService;
-                var received = new ManualResetEvent(false);
-                store.ReceivedSms += (s, e) => received.Set();
-                store.SendSms(new Sms { User = new SmsNumber { Number = OwnNumber }, Message = "hello" });
-                Assert.True(received.WaitOne(TimeSpan.FromSeconds(20)), "ReceivedSms");
-                Assert.Contains("hello", sim.SimRepositoriesService.Current.SmsStore.Inbox.SmsCollection.Select(m => m.Message));
+                if (center != null)
+                {
+                    // The service centre, as the settings screen gives it (SmsCenterNumberHelper):
+                    // the default operator's configuration has none, and the router needs one.
+                    store.SetCenterNumber(new SmsNumber { Number = center });
+                }
+                var done = new ManualResetEvent(false);
+                var unsent = new List<Sms>();
+                store.UnsentSms += (s, e) => unsent.Add(e.Element);
+                if (loopsBack)
+                {
+                    store.ReceivedSms += (s, e) => done.Set();
+                }
+                else
+                {
+                    store.SentSms += (s, e) => done.Set();
+                }
+                store.SendSms(new Sms { User = new SmsNumber { Number = ownNumber }, Message = "hello" });
+                Assert.True(done.WaitOne(TimeSpan.FromSeconds(45)), loopsBack ? "ReceivedSms" : "SentSms");
+                Assert.Empty(unsent);
+                SmsStore boxes = sim.SimRepositoriesService.Current.SmsStore;
+                Assert.Contains("hello", (loopsBack ? boxes.Inbox : boxes.Sent).SmsCollection.Select(m => m.Message));
+            }
+            catch (Exception e)
+            {
+                // xunit's exceptions do not cross the domain: their text does.
+                throw new InvalidOperationException(e.ToString());
+            }
+            finally
+            {
+                services.DongleService.SetDongle(null, true);
+                services.Stop();
             }
         }
 
@@ -127,14 +255,24 @@ namespace Dashboard.Tests
             return found;
         }
 
-        private static Process StartModem()
+        private static Process Start(string script, string arguments)
         {
-            return Process.Start(new ProcessStartInfo("python3", "\"" + Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "atmodem.py") + "\"")
+            return Process.Start(new ProcessStartInfo("python3", "\"" + script + "\"" + arguments)
             {
                 UseShellExecute = false,
                 RedirectStandardInput = true,
                 RedirectStandardOutput = true,
             });
+        }
+
+        private static string FindRepositoryRoot()
+        {
+            var directory = new DirectoryInfo(AppDomain.CurrentDomain.BaseDirectory);
+            while (!File.Exists(Path.Combine(directory.FullName, "Dashboard.sln")))
+            {
+                directory = directory.Parent;
+            }
+            return directory.FullName;
         }
     }
 }

@@ -1,5 +1,6 @@
 using DORLATO.Dashboard.Core;
 using DORLATO.Dashboard.Core.BusinessEntities;
+using DORLATO.Dashboard.Core.Exceptions;
 using DORLATO.Dashboard.Core.Interfaces;
 using DORLATO.Dashboard.Core.Interfaces.MobileApiHelpers;
 using DORLATO.Dashboard.Plugins.Mobile.Galvorio.Properties;
@@ -71,9 +72,20 @@ namespace Core
             return info;
         }
 
+        /// <summary>
+        /// A code the router refuses comes as a SimPasswordException: a failed try, as for UnlockPin.
+        /// </summary>
         public bool EnterPin(string pin)
         {
-            var result = GetSharedHelper().VerifyPin(pin);
+            ActionStatus result;
+            try
+            {
+                result = GetSharedHelper().VerifyPin(pin);
+            }
+            catch (SimPasswordException)
+            {
+                return false;
+            }
             var isSuccess = (result == ActionStatus.Success);
             // Cached status was read while the SIM was locked and would otherwise keep reporting
             // the old state.
@@ -94,7 +106,15 @@ namespace Core
 
         public bool UnlockPin(string puk, string newPin)
         {
-            var result = GetSharedHelper().UnlockPin(puk, newPin);
+            ActionStatus result;
+            try
+            {
+                result = GetSharedHelper().UnlockPin(puk, newPin);
+            }
+            catch (SimPasswordException)
+            {
+                return false;
+            }
             var isSuccess = (result == ActionStatus.Success);
             if (isSuccess)
                 GetSharedHelper().ClearCache();

@@ -597,9 +597,10 @@ namespace DORLATO.Dashboard.Library
                 }
                 status = async ? connector.ConnectAsync() : connector.ConnectSync();
             }
-            catch (MobileConnectionException e)
+            catch (Exception e)
             {
-                OnConnectionError(e);
+                // A refusal of the device itself (a router's answer) is a connection error too.
+                OnConnectionError(e as MobileConnectionException ?? new MobileConnectionException(connector.ConnectionType, e.Message));
                 SetState(ConnectionState.Error);
                 if (RaiseExceptions)
                 {

@@ -54,11 +54,12 @@ namespace DORLATO.Dashboard.Plugins.Mobile.Broadband.Plugins
         }
 
         /// <summary>
-        /// The device has no AT port: the API reaches it through its interface, so there is no
-        /// port to open.
+        /// The device has no AT port: the API reaches it through its interface, which is selected
+        /// in place of a port to open.
         /// </summary>
         public override ActionStatus AcquirePort(string portName)
         {
+            ModemServiceBase.GetSingleton().SelectInterface(Device.FirstNetworkAdapter.InterfaceId);
             return ActionStatus.Success;
         }
 
@@ -78,6 +79,14 @@ namespace DORLATO.Dashboard.Plugins.Mobile.Broadband.Plugins
         protected override IATNetworksHelper CreateNetworksHelper()
         {
             return new MbnNetworksService();
+        }
+
+        /// <summary>
+        /// No AT port, so no AT phone book.
+        /// </summary>
+        protected override IATPhonebookHelper CreatePhonebookHelper()
+        {
+            return null;
         }
 
         protected override IATSmsHelper CreateSmsHelper()
