@@ -164,9 +164,18 @@ namespace Broadband.Connectivity
             ModemServiceBase.GetSingleton().SendSms(pdu, length);
         }
 
+        /// <summary>
+        /// The API sends GSM messages as PDUs only: the text is coded into its parts, as the AT
+        /// helpers code it in PDU mode.
+        /// </summary>
         public void SendPlainTextSms(Sms sms)
         {
-            ModemServiceBase.GetSingleton().StoreSms(sms);
+            var coder = new DORLATO.Dashboard.Interop.MessageSplitter();
+            coder.SetServiceCenter(sms.Center ?? GetCenterNumber());
+            foreach (string pdu in coder.SplitMessage(sms))
+            {
+                SendPduSms(pdu, coder.GetTpduOffset(pdu));
+            }
         }
 
         public bool DeleteSms(int index)

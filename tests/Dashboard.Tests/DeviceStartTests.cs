@@ -64,7 +64,7 @@ namespace Dashboard.Tests
                 device.Devices.Add(new DeviceInfo { Id = port, Parent = 1, RegValue = port, Type = DeviceType.BetType3 });
                 device.Validate();
                 return device;
-            }, "GenericATSimHelperPlugin", h => int.Parse(Regex.Match(h.ExecuteSimpleCommand("AT+CPINR"), "SIM PIN,(\\d)").Groups[1].Value));
+            }, "GenericATSimHelperPlugin", CpinrTries);
         }
 
         private static void Gobi2000()
@@ -76,7 +76,7 @@ namespace Dashboard.Tests
                 device.Devices.Add(new DeviceInfo { Id = port, RegValue = port, Type = DeviceType.BetType3 });
                 device.NetworkAdapters.Add(new Adapter { Name = new Guid("00000000-0000-0000-0000-0000000000C6") });
                 return device;
-            }, "Gobi2KATSimHelperPlugin", null);
+            }, "Gobi2KATSimHelperPlugin", CpinrTries);
         }
 
         private static void Zte()
@@ -204,6 +204,8 @@ namespace Dashboard.Tests
                 // The connection's properties, as the RAS entry editor (025) gives them when saved;
                 // under Mono that editor does not run.
                 dongles.UpdateConnectionProperties(new RasProperties { AccessPointName = "internet", IsPap = true, IsChap = true }, false);
+                // The access point name, as the client's settings give it (AccessPointNameHelper).
+                sim.SimHelper.SimContext.AccessPointNameToUse = "internet";
                 var errors = new List<string>();
                 dongles.ConnectionErrorOccured += (s, e) => errors.Add(e.Element.ToString());
                 ActionStatus connected = dongles.ConnectSync();
@@ -246,6 +248,15 @@ namespace Dashboard.Tests
                 services.DongleService.SetDongle(null, true);
                 services.Stop();
             }
+        }
+
+        /// <summary>
+        /// The tries left as the stand-in modem tells them (AT+CPINR), for the helpers whose
+        /// standard commands tell none.
+        /// </summary>
+        private static int CpinrTries(ISimHelper helper)
+        {
+            return int.Parse(Regex.Match(helper.ExecuteSimpleCommand("AT+CPINR"), "SIM PIN,(\\d)").Groups[1].Value);
         }
 
         private static bool HasPlugin(IServices services, string name)
