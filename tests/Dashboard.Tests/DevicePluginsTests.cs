@@ -28,8 +28,10 @@ using RegistrationState = DORLATO.DashBoard.Core.BusinessEntities.RegistrationSt
 namespace Dashboard.Tests
 {
     /// <summary>
-    /// The Mobile Broadband, Gobi and ZTE plug-ins, loaded from out/app/Plugins/ by the plug-in
-    /// service and chosen for a device as the SIM helper chooses, against their stand-ins.
+    /// The Mobile Broadband and Gobi plug-ins' networks and message store, loaded from
+    /// out/app/Plugins/ by the plug-in service and chosen for a device as the SIM helper chooses,
+    /// against their stand-ins (their PIN, connection and messages from the client's start are in
+    /// DeviceStartTests).
     /// </summary>
     public class DevicePluginsTests
     {
@@ -56,12 +58,8 @@ namespace Dashboard.Tests
             Factory.Instance.Helpers = helpers;
             // The SIM helpers' selector and listener, as LibraryFactory creates them, on the
             // plug-ins of out/app/Plugins/: the loader takes each assembly once for the process,
-            // so they are those of the plug-in service that the operator tests start. The
-            // dongle's connectors are the Library's.
-            var library = new LibraryFactory();
+            // so they are those of the plug-in service that the operator tests start.
             Factory.Instance.Library = new Fake<ILibraryFactory>()
-                .On("CreateNdisService", a => library.CreateNdisService((INdisApiHelperFactory)a[0]))
-                .On("CreateRasService", a => library.CreateRasService())
                 .On("CreatePluginsListener", a =>
                 {
                     var listener = new PluginsListener<IATSimHelper>();
@@ -78,59 +76,6 @@ namespace Dashboard.Tests
         }
 
         // --- Jobs -----------------------------------------------------------------------------
-
-        [Fact]
-        public void MobileBroadbandDataConnectsOnceAndDisconnects()
-        {
-            var sim = new SimHelper { Selector = Selector() };
-            // The SIM is brought up in the background, as the client's task manager does: after
-            // the connectors, whose NDIS helper selects the device's interface.
-            var background = new Queue<Delegate>();
-            var simService = new SimService { SimHelper = sim, TaskManager = new Fake<ITaskManager>().On("ExecuteBackground", a => { background.Enqueue((Delegate)a[0]); return true; }).Object };
-            simService.PasswordNeeded += (s, e) => e.Password = "1234";
-            DongleService dongles = CreateDongleService(simService);
-            try
-            {
-                dongles.SetDongle(MbnDevice(), true);
-                MbnStandIn("Reset");
-                while (background.Count > 0)
-                {
-                    background.Dequeue().DynamicInvoke();
-                }
-                Assert.Equal("Mobile Broadband API", ((IService)sim.ATCommandsHelper).FriendlyName);
-                ConnectAndDisconnect(sim, dongles, errors =>
-                {
-                    // The device is told to connect again; it stays connected.
-                    Assert.Equal(ActionStatus.Success, dongles.ConnectAsync());
-                    Assert.Empty(errors);
-                });
-            }
-            finally
-            {
-                dongles.SetDongle(null, true);
-            }
-        }
-
-        [Fact]
-        public void MobileBroadbandWrongPinCostsATryAndTheRightOneUnlocksTheSim()
-        {
-            var sim = new SimHelper { Selector = Selector() };
-            CompositeDevice device = MbnDevice();
-            sim.CompositeDevice = device;
-            MbnStandIn("Reset");
-            INdisApiHelper data = StartData(sim.ATCommandsHelper, device);
-            var pins = new Queue<string>(new[] { "0000", "1234" });
-            var remaining = new List<int>();
-            sim.PasswordNeeded += (s, e) => e.Password = pins.Count > 0 ? pins.Dequeue() : null;
-            sim.PasswordFailed += (s, e) => remaining.Add(sim.GetPinState().Remaining);
-
-            Assert.True(sim.EnterPinIfNeeded().IsEntred);
-            Assert.Equal(new[] { 2 }, remaining);
-            PinInfo state = sim.GetPinState();
-            Assert.Equal(SimLockState.Ready, state.State);
-            Assert.Equal(3, state.Remaining);
-            data.Stop();
-        }
 
         [Fact]
         public void MobileBroadbandNetworksAreListedAndOneIsSelected()
@@ -190,17 +135,6 @@ namespace Dashboard.Tests
         }
 
         [Fact]
-        public void Gobi2000DataConnectsOnceAndDisconnects()
-        {
-            WithModem(GobiDevice(), (sim, failure, dongles) => ConnectAndDisconnect(sim, dongles, errors =>
-            {
-                // The API has no effect on a session already up, and says so.
-                Assert.Equal(ActionStatus.Failure, dongles.ConnectAsync());
-                Assert.Equal(1026u, Assert.Single(errors).ErrorCode);
-            }));
-        }
-
-        [Fact]
         public void Gobi2000NetworkAndSignalComeFromTheApi()
         {
             var sim = new SimHelper { Selector = Selector() };
@@ -212,55 +146,6 @@ namespace Dashboard.Tests
             Assert.Equal("Home Network", networks.GetNetworkName());
             // -67 dBm on the AT+CSQ scale.
             Assert.Equal(23u, networks.GetSignalQuality());
-        }
-
-        [Fact]
-        public void Gobi2000WrongPinCostsATryThroughItsAtPortAndTheRightOneUnlocksTheSim()
-        {
-            WithModem(GobiDevice(), (sim, failure, dongles) =>
-            {
-                Assert.Equal("Gobi2KATSimHelper", ((IService)sim.ATCommandsHelper).FriendlyName);
-                Assert.Contains("SIM PIN,2,3", failure);
-                Assert.Equal(SimLockState.Ready, sim.GetPinState().State);
-                // The ICCID comes from the Gobi API, not from the AT port.
-                Assert.Equal("8900100000000000002", sim.CurrentInfo.Iccid);
-            });
-        }
-
-        [Fact]
-        public void Gobi2000MessageSentToItsOwnNumberIsListed()
-        {
-            WithModem(GobiDevice(), (sim, failure, dongles) =>
-            {
-                var store = new SmsStoreHelper { SimHelper = sim };
-                // Sent to the modem's own number, it comes back as a received message.
-                Assert.Equal(SmsSentResult.Sent, store.SendSms(new Sms { User = new SmsNumber { Number = "+33612345678" }, Message = "hello" }));
-                Assert.Equal("hello", Assert.Single(sim.ReadAllSms()).Sms.Message);
-            });
-        }
-
-        [Fact]
-        public void ZteWrongPinCostsATryCountedByTheVendorCommand()
-        {
-            WithModem(ZteDevice(), (sim, failure, dongles) =>
-            {
-                Assert.StartsWith("ZTE MF", ((IService)sim.ATCommandsHelper).FriendlyName);
-                Assert.StartsWith("2 ", failure);
-                PinInfo state = sim.GetPinState();
-                Assert.Equal(SimLockState.Ready, state.State);
-                Assert.Equal(3, state.Remaining);
-            });
-        }
-
-        [Fact]
-        public void ZteDataConnectsOnceAndDisconnects()
-        {
-            WithModem(ZteDevice(), (sim, failure, dongles) => ConnectAndDisconnect(sim, dongles, errors =>
-            {
-                // The server reports a connect while connected as connected again.
-                Assert.Equal(ActionStatus.Done, dongles.ConnectAsync());
-                Assert.Empty(errors);
-            }));
         }
 
         // --- Helpers --------------------------------------------------------------------------
@@ -275,99 +160,6 @@ namespace Dashboard.Tests
             data.ConnectionProperties = new RasProperties { AccessPointName = "internet" };
             data.Start();
             return data;
-        }
-
-        /// <summary>
-        /// The dongle service, its device set, connects through its NDIS connector, runs the
-        /// check of a second connect (given the connection errors reported so far; the state
-        /// stays connected), and disconnects.
-        /// </summary>
-        private static void ConnectAndDisconnect(SimHelper sim, DongleService dongles, Action<List<MobileConnectionException>> whileConnected)
-        {
-            var errors = new List<MobileConnectionException>();
-            dongles.ConnectionErrorOccured += (s, e) => errors.Add(e.Element);
-            Assert.True(dongles.IsSimReady);
-            Assert.Equal(MobileConnectionType.Ndis, dongles.CurrentConnector.ConnectionType);
-            sim.SimContext.AccessPointNameToUse = "internet";
-            dongles.UpdateConnectionProperties(new RasProperties { AccessPointName = "internet" }, false);
-            try
-            {
-                Assert.Equal(ActionStatus.Success, dongles.ConnectSync());
-                Assert.Equal(ConnectionState.Connected, dongles.GetConnectionState());
-                whileConnected(errors);
-                Assert.Equal(ConnectionState.Connected, dongles.GetConnectionState());
-
-                Assert.Equal(ActionStatus.Success, dongles.DisconnectSync());
-                Assert.Equal(ConnectionState.Unconnected, dongles.GetConnectionState());
-            }
-            finally
-            {
-                dongles.TryDisconnect();
-            }
-        }
-
-        /// <summary>
-        /// Brings the device up through the SIM service with its AT port on the modem stand-in
-        /// (stubs/atmodem), giving a wrong PIN then the right one; the check gets the tries left
-        /// after the failure, as the helper counts them and as the modem does, and the dongle
-        /// service that set the device.
-        /// </summary>
-        private static void WithModem(CompositeDevice device, Action<SimHelper, string, DongleService> check)
-        {
-            using (Process modem = Process.Start(new ProcessStartInfo("python3", "\"" + Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "atmodem.py") + "\"")
-            {
-                UseShellExecute = false,
-                RedirectStandardInput = true,
-                RedirectStandardOutput = true,
-            }))
-            {
-                string port = modem.StandardOutput.ReadLine();
-                device.Devices.Add(new DeviceInfo { Id = port, RegValue = port, Type = DeviceType.BetType3 });
-                var sim = new SimHelper { Selector = Selector() };
-                var simService = new SimService { SimHelper = sim };
-                DongleService dongles = CreateDongleService(simService);
-                var pins = new Queue<string>(new[] { "0000", "1234" });
-                var failures = new List<string>();
-                simService.PasswordNeeded += (s, e) => e.Password = pins.Count > 0 ? pins.Dequeue() : null;
-                simService.PasswordFailed += (s, e) => failures.Add(sim.GetPinState().Remaining + " " + sim.ExecuteSimpleCommand("AT+CPINR"));
-                try
-                {
-                    sim.CompositeDevice = device;
-                    // Started as its plug-in starts it (the Gobi helper opens the device then).
-                    ((IService)sim.ATCommandsHelper).Start();
-                    dongles.SetDongle(device, true);
-                    Assert.True(simService.IsSimReady);
-                    check(sim, Assert.Single(failures), dongles);
-                }
-                finally
-                {
-                    dongles.SetDongle(null, true);
-                    // The ZTE server host's finalizer waits for its STA thread, which is gone
-                    // when the test host unloads; it would hang the unload.
-                    Assembly zte = AppDomain.CurrentDomain.GetAssemblies().FirstOrDefault(a => a.GetName().Name == "DORLATO.Dashboard.Plugins.Mobile.Zte");
-                    object host = zte == null ? null : zte.GetType("DORLATO.NdisConnectionService").GetField("s_serverManager", BindingFlags.NonPublic | BindingFlags.Static).GetValue(null);
-                    if (host != null)
-                    {
-                        GC.SuppressFinalize(host);
-                    }
-                    modem.StandardInput.Close();
-                    if (!modem.WaitForExit(5000))
-                    {
-                        modem.Kill();
-                    }
-                }
-            }
-        }
-
-        /// <summary>
-        /// The dongle service on the SIM service, with the NDIS connector allowed; the operator's
-        /// configuration is not loaded (no dial-up entry).
-        /// </summary>
-        private static DongleService CreateDongleService(SimService simService)
-        {
-            var dongles = new DongleService { SimService = simService, AllowNdis = true };
-            dongles.SetOperatorConfigurationService(new Fake<IOperatorConfigurationService>().Object);
-            return dongles;
         }
 
         private static ISelector<CompositeDevice, IATSimHelper> Selector()
@@ -393,14 +185,6 @@ namespace Dashboard.Tests
             var device = new CompositeDevice { VendorId = "05C6" };
             device.Devices.Add(new DeviceInfo { Id = "GOBI0", Type = DeviceType.NetworkCard, FriendlyName = GobiDeviceName });
             device.NetworkAdapters.Add(new Adapter { Name = new Guid("00000000-0000-0000-0000-0000000000C6") });
-            return device;
-        }
-
-        private static CompositeDevice ZteDevice()
-        {
-            var device = new CompositeDevice { VendorId = "19D2" };
-            device.Devices.Add(new DeviceInfo { Id = "ZTE0", Type = DeviceType.Modem, FriendlyName = "ZTE Proprietary USB Modem" });
-            device.Devices.Add(new DeviceInfo { Id = "ZTE1", Type = DeviceType.NetworkCard, FriendlyName = "ZTE Wireless Ethernet Adapter" });
             return device;
         }
 

@@ -8,7 +8,9 @@ using System.Reflection;
 using System.Text.RegularExpressions;
 using System.Threading;
 using DORLATO.Dashboard.Core.BusinessEntities;
+using DORLATO.Dashboard.Core.EventArguments;
 using DORLATO.Dashboard.Core.Interfaces;
+using DORLATO.DashBoard.Core.EventArguments;
 using Xunit;
 using Adapter = DORLATO.DashBoard.Core.BusinessEntities.Adapter;
 using DeviceType = DORLATO.DashBoard.Core.BusinessEntities.DeviceType;
@@ -16,42 +18,80 @@ using DeviceType = DORLATO.DashBoard.Core.BusinessEntities.DeviceType;
 namespace Dashboard.Tests
 {
     /// <summary>
-    /// Each device family from the client's start (ClientStart, with its WPF pieces swapped): the
-    /// device arrives through DongleService.SetDongle as the devices-list handler gives it, once
-    /// the plug-in service has loaded the family's plug-in, and the SIM, the connection and the
-    /// messages are used through the SIM, dongle and SMS store services as the screens use them,
-    /// against the family's stand-in.
+    /// Each device family in a client started once as the client starts (ClientStart, with its
+    /// WPF pieces swapped), as a user plugs the devices in one after the other: the device arrives
+    /// through DongleService.SetDongle as the devices-list handler gives it, once the plug-in
+    /// service has loaded the family's plug-in, and the SIM, the connection and the messages are
+    /// used through the SIM, dongle and SMS store services as the screens use them, against the
+    /// family's stand-in.
     /// </summary>
-    public class DeviceStartTests
+    public class DeviceStartTests : IClassFixture<DeviceStartTests.Client>
     {
+        private readonly AppDomain _client;
+
+        public DeviceStartTests(Client client)
+        {
+            _client = client.Domain;
+        }
+
         [Fact]
         public void GenericModemFromTheStart()
         {
-            ClientStart.InDomain(GenericModem);
+            _client.DoCallBack(GenericModem);
         }
 
         [Fact]
         public void Gobi2000FromTheStart()
         {
-            ClientStart.InDomain(Gobi2000);
+            _client.DoCallBack(Gobi2000);
         }
 
         [Fact]
         public void ZteFromTheStart()
         {
-            ClientStart.InDomain(Zte);
+            _client.DoCallBack(Zte);
         }
 
         [Fact]
         public void MobileBroadbandFromTheStart()
         {
-            ClientStart.InDomain(MobileBroadband);
+            _client.DoCallBack(MobileBroadband);
         }
 
         [Fact]
         public void WebTrotterFromTheStart()
         {
-            ClientStart.InDomain(WebTrotter);
+            _client.DoCallBack(WebTrotter);
+        }
+
+        /// <summary>
+        /// The client's domain, its services started at the first device and stopped at the end.
+        /// </summary>
+        public sealed class Client : IDisposable
+        {
+            public readonly AppDomain Domain;
+            private readonly string _entry;
+
+            public Client()
+            {
+                Domain = ClientStart.Domain(out _entry);
+            }
+
+            public void Dispose()
+            {
+                Domain.DoCallBack(Stop);
+                File.Delete(_entry);
+            }
+        }
+
+        private static IServices services;
+
+        private static void Stop()
+        {
+            if (services != null)
+            {
+                services.Stop();
+            }
         }
 
         private static void GenericModem()
@@ -164,12 +204,41 @@ namespace Dashboard.Tests
         /// </summary>
         private static void Run(CompositeDevice device, string plugin, Func<ISimHelper, int> triesLeft, string ownNumber, bool loopsBack, string center)
         {
-            IServices services = ClientStart.Start();
+            services = services ?? ClientStart.Start();
             if (Environment.GetEnvironmentVariable("I22TRACE") != null)
             {
                 DORLATO.Dashboard.Core.TraceWriter.ActivateDebugLevel(TraceWriterLevel.Debug);
                 Trace.Listeners.Add(new TextWriterTraceListener(Environment.GetEnvironmentVariable("I22TRACE") + plugin));
                 Trace.AutoFlush = true;
+            }
+            ISimService sim = services.DongleService.SimService;
+            ISmsStoreService store = sim.SmsStoreService;
+            var pins = new Queue<string>(new[] { "0000", "1234" });
+            var prompts = new List<string>();
+            var failures = new List<int>();
+            var ready = new ManualResetEvent(false);
+            var done = new ManualResetEvent(false);
+            var unsent = new List<Sms>();
+            EventHandler<PasswordNeededEventArgs> needed = (s, e) =>
+            {
+                prompts.Add(e.Info.Remaining + "/" + e.Info.Total);
+                e.Password = pins.Count > 0 ? pins.Dequeue() : null;
+            };
+            EventHandler<PasswordNeededEventArgs> failed = (s, e) => failures.Add(triesLeft == null ? -1 : triesLeft(sim.SimHelper));
+            EventHandler simReady = (s, e) => ready.Set();
+            EventHandler<ElementEventArgs<Sms>> smsDone = (s, e) => done.Set();
+            EventHandler<ElementEventArgs<Sms>> smsUnsent = (s, e) => unsent.Add(e.Element);
+            sim.PasswordNeeded += needed;
+            sim.PasswordFailed += failed;
+            sim.SimReady += simReady;
+            store.UnsentSms += smsUnsent;
+            if (loopsBack)
+            {
+                store.ReceivedSms += smsDone;
+            }
+            else
+            {
+                store.SentSms += smsDone;
             }
             try
             {
@@ -179,19 +248,6 @@ namespace Dashboard.Tests
                 {
                     Thread.Sleep(100);
                 }
-                ISimService sim = services.DongleService.SimService;
-                var pins = new Queue<string>(new[] { "0000", "1234" });
-                var prompts = new List<string>();
-                var failures = new List<int>();
-                var ready = new ManualResetEvent(false);
-                sim.PasswordNeeded += (s, e) =>
-                {
-                    prompts.Add(e.Info.Remaining + "/" + e.Info.Total);
-                    e.Password = pins.Count > 0 ? pins.Dequeue() : null;
-                };
-                sim.PasswordFailed += (s, e) => failures.Add(triesLeft == null ? -1 : triesLeft(sim.SimHelper));
-                sim.SimReady += (s, e) => ready.Set();
-
                 services.DongleService.SetDongle(device, false);
                 Assert.True(ready.WaitOne(TimeSpan.FromSeconds(30)), "SimReady");
                 Assert.Equal(triesLeft == null ? -1 : 2, Assert.Single(failures));
@@ -214,23 +270,11 @@ namespace Dashboard.Tests
                 Assert.Equal(ActionStatus.Success, dongles.DisconnectSync());
                 Assert.Equal(ConnectionState.Unconnected, dongles.GetConnectionState());
 
-                ISmsStoreService store = sim.SmsStoreService;
                 if (center != null)
                 {
                     // The service centre, as the settings screen gives it (SmsCenterNumberHelper):
                     // the default operator's configuration has none, and the router needs one.
                     store.SetCenterNumber(new SmsNumber { Number = center });
-                }
-                var done = new ManualResetEvent(false);
-                var unsent = new List<Sms>();
-                store.UnsentSms += (s, e) => unsent.Add(e.Element);
-                if (loopsBack)
-                {
-                    store.ReceivedSms += (s, e) => done.Set();
-                }
-                else
-                {
-                    store.SentSms += (s, e) => done.Set();
                 }
                 store.SendSms(new Sms { User = new SmsNumber { Number = ownNumber }, Message = "hello" });
                 Assert.True(done.WaitOne(TimeSpan.FromSeconds(45)), loopsBack ? "ReceivedSms" : "SentSms");
@@ -246,7 +290,12 @@ namespace Dashboard.Tests
             finally
             {
                 services.DongleService.SetDongle(null, true);
-                services.Stop();
+                sim.PasswordNeeded -= needed;
+                sim.PasswordFailed -= failed;
+                sim.SimReady -= simReady;
+                store.UnsentSms -= smsUnsent;
+                store.ReceivedSms -= smsDone;
+                store.SentSms -= smsDone;
             }
         }
 

@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.Diagnostics;
 using System.IO;
 using System.Linq;
@@ -99,24 +100,6 @@ namespace Dashboard.Tests
         // --- Jobs -----------------------------------------------------------------------------
 
         [Fact]
-        public void WrongPinIsRefusedThenTheRightOneUnlocksTheSim()
-        {
-            Assert.Equal(SimLockState.Pin, _sim.GetPinState().State);
-            string code = "0000";
-            _sim.PasswordNeeded += (s, e) => e.Password = code;
-
-            Assert.Throws<SimPasswordException>(() => _sim.EnterPinIfNeeded());
-            PinInfo info = _sim.GetPinState();
-            Assert.Equal(SimLockState.Pin, info.State);
-            Assert.Equal(2, info.Remaining);
-
-            code = Pin;
-            Assert.True(_sim.EnterPinIfNeeded().IsEntred);
-            Assert.True(_sim.IsReady);
-            Assert.Equal(SimLockState.Ready, _sim.GetPinState().State);
-        }
-
-        [Fact]
         public void NetworksAreListedAndOneIsChosen()
         {
             EnterPin();
@@ -130,21 +113,6 @@ namespace Dashboard.Tests
         }
 
         [Fact]
-        public void ConnectThenDisconnect()
-        {
-            DongleService dongles = StartDongle();
-
-            Assert.Equal(ActionStatus.Success, dongles.ConnectSync());
-            Assert.Equal(ConnectionState.Connected, dongles.GetConnectionState());
-            // The profile that the connection needs was written to the router.
-            Assert.Equal("internet.test", _sim.ATCommandsHelper.ConnectionHelper.GetAccessPointName());
-            Assert.True(dongles.CurrentConnector.GetStats().TotalBytesReceived > 0);
-
-            Assert.Equal(ActionStatus.Success, dongles.DisconnectSync());
-            Assert.Equal(ConnectionState.Unconnected, dongles.GetConnectionState());
-        }
-
-        [Fact]
         public void MobileDataAutoConnectAndWifiAccessAreSwitched()
         {
             DongleService dongles = StartDongle();
@@ -153,8 +121,11 @@ namespace Dashboard.Tests
 
             Assert.Equal(ActionStatus.Success, connection.ChangeMobileDataSwitch(false));
             Assert.False(connection.IsMobileDataSwitchActivated());
-            // Without mobile data the router refuses to dial.
-            Assert.ThrowsAny<Exception>(() => dongles.ConnectSync());
+            // Without mobile data the router refuses to dial: a connection error.
+            var errors = new List<MobileConnectionException>();
+            dongles.ConnectionErrorOccured += (s, e) => errors.Add(e.Element);
+            Assert.Equal(ActionStatus.Exception, dongles.ConnectSync());
+            Assert.Single(errors);
             Assert.Equal(ActionStatus.Success, connection.ChangeMobileDataSwitch(true));
             Assert.True(connection.IsMobileDataSwitchActivated());
 

@@ -122,17 +122,11 @@ namespace Dashboard.Tests
         }
 
         [Fact]
-        public void WrongPinCostsATryAndTheRightOneUnlocksTheSim()
+        public void TheSimAndTheModemTellAboutThemselves()
         {
-            BringUp("0000", "1234");
+            BringUp("1234");
 
-            Assert.Contains("SIM PIN,2,3", Assert.Single(_countsAfterFailure));
-            Assert.True(_simService.IsSimReady);
             Assert.Equal("DORLATO.Dashboard.Plugins.Mobile.Generic.CommandsHelpers.GenericATHelpers", _sim.ATCommandsHelper.GetType().FullName);
-            Assert.Equal(SimLockState.Ready, _sim.GetPinState().State);
-            Assert.Contains("SIM PIN,3,3", _sim.ExecuteSimpleCommand("AT+CPINR"));
-
-            // What the SIM and the modem tell about themselves.
             Assert.Equal("208011234567890", _sim.CurrentInfo.Imsi);
             Assert.Equal("20801", _sim.CurrentInfo.OwnerOperator);
             Assert.Equal("8933011234567890123", _sim.CurrentInfo.Iccid);
