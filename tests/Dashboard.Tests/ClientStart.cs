@@ -35,28 +35,7 @@ namespace Dashboard.Tests
         /// </summary>
         public static void InDomain(CrossAppDomainDelegate check)
         {
-            string entry;
-            AppDomain domain = Domain(out entry);
-            try
-            {
-                domain.DoCallBack(check);
-            }
-            finally
-            {
-                // The domain is left to the end of the run: once the start's code ran in it (the
-                // Core's thread-safe collections are enough), Mono's AppDomain.Unload corrupts the
-                // runtime, and the test host crashed (SIGSEGV) in a later test.
-                File.Delete(entry);
-            }
-        }
-
-        /// <summary>
-        /// A new application domain for the client, its entry assembly (which the caller deletes
-        /// once done with the domain) run.
-        /// </summary>
-        public static AppDomain Domain(out string entry)
-        {
-            entry = Path.Combine(Path.GetTempPath(), "client-entry-" + Guid.NewGuid().ToString("N") + ".exe");
+            string entry = Path.Combine(Path.GetTempPath(), "client-entry-" + Guid.NewGuid().ToString("N") + ".exe");
             var parameters = new CompilerParameters { OutputAssembly = entry, GenerateExecutable = true };
             CompilerResults results = new CSharpCodeProvider().CompileAssemblyFromSource(parameters,
                 "[assembly: System.Reflection.AssemblyVersion(\"3.0.0.0\")] static class Entry { static void Main() { } }");
@@ -68,8 +47,18 @@ namespace Dashboard.Tests
                                 ConfigurationFile = AppDomain.CurrentDomain.SetupInformation.ConfigurationFile
                             };
             AppDomain domain = AppDomain.CreateDomain("client", null, setup);
-            domain.ExecuteAssembly(entry);
-            return domain;
+            try
+            {
+                domain.ExecuteAssembly(entry);
+                domain.DoCallBack(check);
+            }
+            finally
+            {
+                // The domain is left to the end of the run: once the start's code ran in it (the
+                // Core's thread-safe collections are enough), Mono's AppDomain.Unload corrupts the
+                // runtime, and the test host crashed (SIGSEGV) in a later test.
+                File.Delete(entry);
+            }
         }
 
         /// <summary>

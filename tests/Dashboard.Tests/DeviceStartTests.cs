@@ -3,14 +3,17 @@ using System.Collections.Generic;
 using System.Diagnostics;
 using System.IO;
 using System.Linq;
+using System.CodeDom.Compiler;
 using System.Net;
 using System.Reflection;
 using System.Text.RegularExpressions;
 using System.Threading;
+using System.Threading.Tasks;
 using DORLATO.Dashboard.Core.BusinessEntities;
 using DORLATO.Dashboard.Core.EventArguments;
 using DORLATO.Dashboard.Core.Interfaces;
 using DORLATO.DashBoard.Core.EventArguments;
+using Microsoft.CSharp;
 using Xunit;
 using Adapter = DORLATO.DashBoard.Core.BusinessEntities.Adapter;
 using DeviceType = DORLATO.DashBoard.Core.BusinessEntities.DeviceType;
@@ -18,79 +21,81 @@ using DeviceType = DORLATO.DashBoard.Core.BusinessEntities.DeviceType;
 namespace Dashboard.Tests
 {
     /// <summary>
-    /// Each device family in a client started once as the client starts (ClientStart, with its
-    /// WPF pieces swapped), as a user plugs the devices in one after the other: the device arrives
-    /// through DongleService.SetDongle as the devices-list handler gives it, once the plug-in
-    /// service has loaded the family's plug-in, and the SIM, the connection and the messages are
-    /// used through the SIM, dongle and SMS store services as the screens use them, against the
-    /// family's stand-in.
+    /// Each device family from the client's start (ClientStart, with its WPF pieces swapped), in a
+    /// test process of its own: under Mono the plug-ins and operator configurations, loaded from
+    /// their bytes, load in one application domain of a process only, and the other tests load
+    /// them in theirs. The device arrives through DongleService.SetDongle as the devices-list
+    /// handler gives it, once the plug-in service has loaded the family's plug-in, and the SIM,
+    /// the connection and the messages are used through the SIM, dongle and SMS store services as
+    /// the screens use them, against the family's stand-in.
     /// </summary>
-    public class DeviceStartTests : IClassFixture<DeviceStartTests.Client>
+    public class DeviceStartTests
     {
-        private readonly AppDomain _client;
-
-        public DeviceStartTests(Client client)
-        {
-            _client = client.Domain;
-        }
-
         [Fact]
         public void GenericModemFromTheStart()
         {
-            _client.DoCallBack(GenericModem);
+            InProcess("GenericModem");
         }
 
         [Fact]
         public void Gobi2000FromTheStart()
         {
-            _client.DoCallBack(Gobi2000);
+            InProcess("Gobi2000");
         }
 
         [Fact]
         public void ZteFromTheStart()
         {
-            _client.DoCallBack(Zte);
+            InProcess("Zte");
         }
 
         [Fact]
         public void MobileBroadbandFromTheStart()
         {
-            _client.DoCallBack(MobileBroadband);
+            InProcess("MobileBroadband");
         }
 
         [Fact]
         public void WebTrotterFromTheStart()
         {
-            _client.DoCallBack(WebTrotter);
+            InProcess("WebTrotter");
         }
 
         /// <summary>
-        /// The client's domain, its services started at the first device and stopped at the end.
+        /// Runs the family's method in a new process (under Mono, as the test host, with its
+        /// environment) whose entry assembly, beside the tests, stands for the client's exe.
         /// </summary>
-        public sealed class Client : IDisposable
+        private static void InProcess(string family)
         {
-            public readonly AppDomain Domain;
-            private readonly string _entry;
-
-            public Client()
+            string entry = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "client-" + Guid.NewGuid().ToString("N") + ".exe");
+            var parameters = new CompilerParameters { OutputAssembly = entry, GenerateExecutable = true };
+            parameters.ReferencedAssemblies.Add(typeof(DeviceStartTests).Assembly.Location);
+            CompilerResults results = new CSharpCodeProvider().CompileAssemblyFromSource(parameters,
+                "[assembly: System.Reflection.AssemblyVersion(\"3.0.0.0\")] static class Entry { static void Main(string[] a) { try {" +
+                " typeof(Dashboard.Tests.DeviceStartTests).GetMethod(a[0], System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static).Invoke(null, null);" +
+                " System.Environment.Exit(0); } catch (System.Exception e) { System.Console.Error.WriteLine(e); System.Environment.Exit(1); } } }");
+            Assert.False(results.Errors.HasErrors);
+            try
             {
-                Domain = ClientStart.Domain(out _entry);
+                using (Process client = Process.Start(new ProcessStartInfo("mono", "\"" + entry + "\" " + family)
+                {
+                    UseShellExecute = false,
+                    RedirectStandardError = true,
+                    WorkingDirectory = AppDomain.CurrentDomain.BaseDirectory,
+                }))
+                {
+                    Task<string> errors = client.StandardError.ReadToEndAsync();
+                    bool exited = client.WaitForExit(180000);
+                    if (!exited)
+                    {
+                        client.Kill();
+                    }
+                    Assert.True(exited && client.ExitCode == 0, exited ? errors.Result : "timed out");
+                }
             }
-
-            public void Dispose()
+            finally
             {
-                Domain.DoCallBack(Stop);
-                File.Delete(_entry);
-            }
-        }
-
-        private static IServices services;
-
-        private static void Stop()
-        {
-            if (services != null)
-            {
-                services.Stop();
+                File.Delete(entry);
             }
         }
 
@@ -204,13 +209,7 @@ namespace Dashboard.Tests
         /// </summary>
         private static void Run(CompositeDevice device, string plugin, Func<ISimHelper, int> triesLeft, string ownNumber, bool loopsBack, string center)
         {
-            services = services ?? ClientStart.Start();
-            if (Environment.GetEnvironmentVariable("I22TRACE") != null)
-            {
-                DORLATO.Dashboard.Core.TraceWriter.ActivateDebugLevel(TraceWriterLevel.Debug);
-                Trace.Listeners.Add(new TextWriterTraceListener(Environment.GetEnvironmentVariable("I22TRACE") + plugin));
-                Trace.AutoFlush = true;
-            }
+            IServices services = ClientStart.Start();
             ISimService sim = services.DongleService.SimService;
             ISmsStoreService store = sim.SmsStoreService;
             var pins = new Queue<string>(new[] { "0000", "1234" });
@@ -282,20 +281,10 @@ namespace Dashboard.Tests
                 SmsStore boxes = sim.SimRepositoriesService.Current.SmsStore;
                 Assert.Contains("hello", (loopsBack ? boxes.Inbox : boxes.Sent).SmsCollection.Select(m => m.Message));
             }
-            catch (Exception e)
-            {
-                // xunit's exceptions do not cross the domain: their text does.
-                throw new InvalidOperationException(e.ToString());
-            }
             finally
             {
                 services.DongleService.SetDongle(null, true);
-                sim.PasswordNeeded -= needed;
-                sim.PasswordFailed -= failed;
-                sim.SimReady -= simReady;
-                store.UnsentSms -= smsUnsent;
-                store.ReceivedSms -= smsDone;
-                store.SentSms -= smsDone;
+                services.Stop();
             }
         }
 
