@@ -21,7 +21,8 @@ using DeviceType = DORLATO.DashBoard.Core.BusinessEntities.DeviceType;
 namespace Dashboard.Tests
 {
     /// <summary>
-    /// Each device family from the client's start (ClientStart, with its WPF pieces swapped), in a
+    /// Each device family from the client's start (ClientStart; PresentationCore's render mode and
+    /// frame rate, PresentationFramework's Application.Current and UserControl swapped), in a
     /// test process of its own: under Mono the plug-ins and operator configurations, loaded from
     /// their bytes, load in one application domain of a process only, and the other tests load
     /// them in theirs. The device arrives through DongleService.SetDongle as the devices-list
@@ -156,7 +157,7 @@ namespace Dashboard.Tests
 
         private static void WebTrotter()
         {
-            // The router on a loopback address of this test host's own (runs at the same time on
+            // The router on a loopback address of this process's own (runs at the same time on
             // the machine do not meet on its fixed port), found as the first address of the
             // adapter's subnet.
             int host = 2 * (10 + Process.GetCurrentProcess().Id % 100);
