@@ -1,0 +1,328 @@
+using System;
+using System.Collections.Generic;
+using System.Diagnostics;
+using System.IO;
+using System.Linq;
+using System.CodeDom.Compiler;
+using System.Net;
+using System.Reflection;
+using System.Text.RegularExpressions;
+using System.Threading;
+using System.Threading.Tasks;
+using DORLATO.Dashboard.Core.BusinessEntities;
+using DORLATO.Dashboard.Core.EventArguments;
+using DORLATO.Dashboard.Core.Interfaces;
+using DORLATO.DashBoard.Core.EventArguments;
+using Microsoft.CSharp;
+using Xunit;
+using Adapter = DORLATO.DashBoard.Core.BusinessEntities.Adapter;
+using DeviceType = DORLATO.DashBoard.Core.BusinessEntities.DeviceType;
+
+namespace Dashboard.Tests
+{
+    /// <summary>
+    /// Each device family from the client's start (ClientStart; PresentationCore's render mode and
+    /// frame rate, PresentationFramework's Application.Current and UserControl swapped), in a
+    /// test process of its own: under Mono the plug-ins and operator configurations, loaded from
+    /// their bytes, load in one application domain of a process only, and the other tests load
+    /// them in theirs. The device arrives through DongleService.SetDongle as the devices-list
+    /// handler gives it, once the plug-in service has loaded the family's plug-in, and the SIM,
+    /// the connection and the messages are used through the SIM, dongle and SMS store services as
+    /// the screens use them, against the family's stand-in.
+    /// </summary>
+    public class DeviceStartTests
+    {
+        [Fact]
+        public void GenericModemFromTheStart()
+        {
+            InProcess("GenericModem");
+        }
+
+        [Fact]
+        public void Gobi2000FromTheStart()
+        {
+            InProcess("Gobi2000");
+        }
+
+        [Fact]
+        public void ZteFromTheStart()
+        {
+            InProcess("Zte");
+        }
+
+        [Fact]
+        public void MobileBroadbandFromTheStart()
+        {
+            InProcess("MobileBroadband");
+        }
+
+        [Fact]
+        public void WebTrotterFromTheStart()
+        {
+            InProcess("WebTrotter");
+        }
+
+        /// <summary>
+        /// Runs the family's method in a new process (under Mono, as the test host, with its
+        /// environment) whose entry assembly, beside the tests, stands for the client's exe.
+        /// </summary>
+        private static void InProcess(string family)
+        {
+            string entry = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "client-" + Guid.NewGuid().ToString("N") + ".exe");
+            var parameters = new CompilerParameters { OutputAssembly = entry, GenerateExecutable = true };
+            parameters.ReferencedAssemblies.Add(typeof(DeviceStartTests).Assembly.Location);
+            CompilerResults results = new CSharpCodeProvider().CompileAssemblyFromSource(parameters,
+                "[assembly: System.Reflection.AssemblyVersion(\"3.0.0.0\")] static class Entry { static void Main(string[] a) { try {" +
+                " typeof(Dashboard.Tests.DeviceStartTests).GetMethod(a[0], System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static).Invoke(null, null);" +
+                " System.Environment.Exit(0); } catch (System.Exception e) { System.Console.Error.WriteLine(e); System.Environment.Exit(1); } } }");
+            Assert.False(results.Errors.HasErrors);
+            try
+            {
+                using (Process client = Process.Start(new ProcessStartInfo("mono", "\"" + entry + "\" " + family)
+                {
+                    UseShellExecute = false,
+                    RedirectStandardError = true,
+                    WorkingDirectory = AppDomain.CurrentDomain.BaseDirectory,
+                }))
+                {
+                    Task<string> errors = client.StandardError.ReadToEndAsync();
+                    bool exited = client.WaitForExit(180000);
+                    if (!exited)
+                    {
+                        client.Kill();
+                    }
+                    Assert.True(exited && client.ExitCode == 0, exited ? errors.Result : "timed out");
+                }
+            }
+            finally
+            {
+                File.Delete(entry);
+            }
+        }
+
+        private static void GenericModem()
+        {
+            WithModem(port =>
+            {
+                // The simulated device of the user settings, as the client's SimulatedDeviceHelper builds it.
+                var device = new CompositeDevice { Id = 1, VendorId = "SIMULATED", IsVirtual = true };
+                device.Devices.Add(new DeviceInfo { Id = "Simulated modem", Parent = 1, FriendlyName = "Simulated modem", RegValue = "Simulated modem", Type = DeviceType.BetType1 });
+                device.Devices.Add(new DeviceInfo { Id = port, Parent = 1, RegValue = port, Type = DeviceType.BetType3 });
+                device.Validate();
+                return device;
+            }, "GenericATSimHelperPlugin", CpinrTries);
+        }
+
+        private static void Gobi2000()
+        {
+            WithModem(port =>
+            {
+                var device = new CompositeDevice { VendorId = "05C6" };
+                device.Devices.Add(new DeviceInfo { Id = "GOBI0", Type = DeviceType.NetworkCard, FriendlyName = "Gobi 2000 HS-USB Network Adapter 9225" });
+                device.Devices.Add(new DeviceInfo { Id = port, RegValue = port, Type = DeviceType.BetType3 });
+                device.NetworkAdapters.Add(new Adapter { Name = new Guid("00000000-0000-0000-0000-0000000000C6") });
+                return device;
+            }, "Gobi2KATSimHelperPlugin", CpinrTries);
+        }
+
+        private static void Zte()
+        {
+            WithModem(port =>
+            {
+                var device = new CompositeDevice { VendorId = "19D2" };
+                device.Devices.Add(new DeviceInfo { Id = "ZTE0", Type = DeviceType.Modem, FriendlyName = "ZTE Proprietary USB Modem" });
+                device.Devices.Add(new DeviceInfo { Id = "ZTE1", Type = DeviceType.NetworkCard, FriendlyName = "ZTE Wireless Ethernet Adapter" });
+                device.Devices.Add(new DeviceInfo { Id = port, RegValue = port, Type = DeviceType.BetType3 });
+                return device;
+            }, "ZteATSimHelperPlugin", null);
+            // The ZTE server host's finalizer waits for its STA thread, which is gone when the
+            // test host ends; it would hang there.
+            Assembly zte = AppDomain.CurrentDomain.GetAssemblies().First(a => a.GetName().Name == "DORLATO.Dashboard.Plugins.Mobile.Zte");
+            object host = zte.GetType("DORLATO.NdisConnectionService").GetField("s_serverManager", BindingFlags.NonPublic | BindingFlags.Static).GetValue(null);
+            if (host != null)
+            {
+                GC.SuppressFinalize(host);
+            }
+        }
+
+        private static void MobileBroadband()
+        {
+            // The device's network adapter is the stand-in's Mobile Broadband interface; the
+            // stand-in keeps a message sent among the sent ones.
+            var device = new CompositeDevice { VendorId = "1199" };
+            device.Devices.Add(new DeviceInfo { Id = "MBN0", Type = DeviceType.NetworkCard, FriendlyName = "Mobile Broadband Adapter" });
+            device.NetworkAdapters.Add(new Adapter { Name = new Guid("{8B2E3F10-5C4D-4E6A-9F01-000000000001}") });
+            Run(device, "BroadbandATSimHelperPlugin", null, "+33612345678", false, null);
+        }
+
+        private static void WebTrotter()
+        {
+            // The router on a loopback address of this process's own (runs at the same time on
+            // the machine do not meet on its fixed port), found as the first address of the
+            // adapter's subnet.
+            int host = 2 * (10 + Process.GetCurrentProcess().Id % 100);
+            using (Process router = Start(Path.Combine(FindRepositoryRoot(), "stubs", "webtrotter", "webtrotter.py"), " --host 127.0.0." + (host + 1)))
+            {
+                try
+                {
+                    Assert.Equal("ready", router.StandardOutput.ReadLine());
+                    var device = new CompositeDevice { VendorId = "12D1", ProductId = "1F01", DevicePath = "USB\\VID_12D1&PID_1F01\\WEBTROTTER" };
+                    device.Devices.Add(new DeviceInfo { Type = DeviceType.NetworkCard, Description = "WebTrotter" });
+                    device.NetworkAdapters.Add(new Adapter { Ip = BitConverter.ToInt32(IPAddress.Parse("127.0.0." + host).GetAddressBytes(), 0), IpMask = BitConverter.ToInt32(IPAddress.Parse("255.255.255.254").GetAddressBytes(), 0) });
+                    Run(device, "WebTrotterNetworkPortATSimHelperPlugin", null, "+33600000001", true, "+33609001390");
+                }
+                finally
+                {
+                    router.Kill();
+                    router.WaitForExit();
+                }
+            }
+        }
+
+        /// <summary>
+        /// The family's device with its AT port on the modem stand-in (stubs/atmodem).
+        /// </summary>
+        private static void WithModem(Func<string, CompositeDevice> device, string plugin, Func<ISimHelper, int> triesLeft)
+        {
+            using (Process modem = Start(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "atmodem.py"), string.Empty))
+            {
+                try
+                {
+                    Run(device(modem.StandardOutput.ReadLine()), plugin, triesLeft, "+33612345678", true, null);
+                }
+                finally
+                {
+                    modem.StandardInput.Close();
+                    if (!modem.WaitForExit(5000))
+                    {
+                        modem.Kill();
+                    }
+                }
+            }
+        }
+
+        /// <summary>
+        /// The client starts; the device arrives; a wrong PIN costs a try (the tries left after it
+        /// as the PIN prompt gives them, or as triesLeft reads them) and the prompt comes again,
+        /// the right one makes the SIM ready; the dongle connects and disconnects; a message to the
+        /// device's own number is sent and, where the stand-in delivers it (loopsBack), listed in
+        /// the inbox (the router's only at the store's next refresh).
+        /// </summary>
+        private static void Run(CompositeDevice device, string plugin, Func<ISimHelper, int> triesLeft, string ownNumber, bool loopsBack, string center)
+        {
+            IServices services = ClientStart.Start();
+            ISimService sim = services.DongleService.SimService;
+            ISmsStoreService store = sim.SmsStoreService;
+            var pins = new Queue<string>(new[] { "0000", "1234" });
+            var prompts = new List<string>();
+            var failures = new List<int>();
+            var ready = new ManualResetEvent(false);
+            var done = new ManualResetEvent(false);
+            var unsent = new List<Sms>();
+            EventHandler<PasswordNeededEventArgs> needed = (s, e) =>
+            {
+                prompts.Add(e.Info.Remaining + "/" + e.Info.Total);
+                e.Password = pins.Count > 0 ? pins.Dequeue() : null;
+            };
+            EventHandler<PasswordNeededEventArgs> failed = (s, e) => failures.Add(triesLeft == null ? -1 : triesLeft(sim.SimHelper));
+            EventHandler simReady = (s, e) => ready.Set();
+            EventHandler<ElementEventArgs<Sms>> smsDone = (s, e) => done.Set();
+            EventHandler<ElementEventArgs<Sms>> smsUnsent = (s, e) => unsent.Add(e.Element);
+            sim.PasswordNeeded += needed;
+            sim.PasswordFailed += failed;
+            sim.SimReady += simReady;
+            store.UnsentSms += smsUnsent;
+            if (loopsBack)
+            {
+                store.ReceivedSms += smsDone;
+            }
+            else
+            {
+                store.SentSms += smsDone;
+            }
+            try
+            {
+                // The plug-in service loads the plug-ins in the background from the start; the
+                // device is plugged in once its family's plug-in is there.
+                for (int i = 0; i < 300 && !HasPlugin(services, plugin); i++)
+                {
+                    Thread.Sleep(100);
+                }
+                services.DongleService.SetDongle(device, false);
+                Assert.True(ready.WaitOne(TimeSpan.FromSeconds(30)), "SimReady");
+                Assert.Equal(triesLeft == null ? -1 : 2, Assert.Single(failures));
+                if (triesLeft == null)
+                {
+                    Assert.Equal(new[] { "3/3", "2/3" }, prompts);
+                }
+
+                IDongleService dongles = services.DongleService;
+                // The connection's properties, as the RAS entry editor (025) gives them when saved;
+                // under Mono that editor does not run.
+                dongles.UpdateConnectionProperties(new RasProperties { AccessPointName = "internet", IsPap = true, IsChap = true }, false);
+                // The access point name, as the client's settings give it (AccessPointNameHelper).
+                sim.SimHelper.SimContext.AccessPointNameToUse = "internet";
+                var errors = new List<string>();
+                dongles.ConnectionErrorOccured += (s, e) => errors.Add(e.Element.ToString());
+                ActionStatus connected = dongles.ConnectSync();
+                Assert.True(connected == ActionStatus.Success, connected + " " + string.Join(" ", errors));
+                Assert.Equal(ConnectionState.Connected, dongles.GetConnectionState());
+                Assert.Equal(ActionStatus.Success, dongles.DisconnectSync());
+                Assert.Equal(ConnectionState.Unconnected, dongles.GetConnectionState());
+
+                if (center != null)
+                {
+                    // The service centre, as the settings screen gives it (SmsCenterNumberHelper):
+                    // the default operator's configuration has none, and the router needs one.
+                    store.SetCenterNumber(new SmsNumber { Number = center });
+                }
+                store.SendSms(new Sms { User = new SmsNumber { Number = ownNumber }, Message = "hello" });
+                Assert.True(done.WaitOne(TimeSpan.FromSeconds(45)), loopsBack ? "ReceivedSms" : "SentSms");
+                Assert.Empty(unsent);
+                SmsStore boxes = sim.SimRepositoriesService.Current.SmsStore;
+                Assert.Contains("hello", (loopsBack ? boxes.Inbox : boxes.Sent).SmsCollection.Select(m => m.Message));
+            }
+            finally
+            {
+                services.DongleService.SetDongle(null, true);
+                services.Stop();
+            }
+        }
+
+        /// <summary>
+        /// The tries left as the stand-in modem tells them (AT+CPINR), for the helpers whose
+        /// standard commands tell none.
+        /// </summary>
+        private static int CpinrTries(ISimHelper helper)
+        {
+            return int.Parse(Regex.Match(helper.ExecuteSimpleCommand("AT+CPINR"), "SIM PIN,(\\d)").Groups[1].Value);
+        }
+
+        private static bool HasPlugin(IServices services, string name)
+        {
+            bool found = false;
+            services.PluginsHandler.DoForEachPlugin(p => found |= p.GetType().Name == name);
+            return found;
+        }
+
+        private static Process Start(string script, string arguments)
+        {
+            return Process.Start(new ProcessStartInfo("python3", "\"" + script + "\"" + arguments)
+            {
+                UseShellExecute = false,
+                RedirectStandardInput = true,
+                RedirectStandardOutput = true,
+            });
+        }
+
+        private static string FindRepositoryRoot()
+        {
+            var directory = new DirectoryInfo(AppDomain.CurrentDomain.BaseDirectory);
+            while (!File.Exists(Path.Combine(directory.FullName, "Dashboard.sln")))
+            {
+                directory = directory.Parent;
+            }
+            return directory.FullName;
+        }
+    }
+}
