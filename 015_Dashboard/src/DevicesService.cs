@@ -282,6 +282,15 @@ namespace DORLATO.Dashboard.Library
         /// </summary>
         protected override void OnStarted()
         {
+            // The devices that the Dashboard manages, as the settings name them
+            foreach (var pattern in DevicesSettings.Default.CorpInstancePatterns)
+            {
+                if (!CompositeDevice.CorpInstancePatterns.Contains(pattern))
+                {
+                    CompositeDevice.CorpInstancePatterns.Add(pattern);
+                }
+            }
+
             // Triggers new device scan, for other plug and play devices scan, 
             // without taking into acocount DORLATO devices
             GetAdminDevicesHelper().RescanPlugAndPlayDevices();
@@ -660,7 +669,7 @@ namespace DORLATO.Dashboard.Library
             });
 
             // Execute updates
-            ListsHelper.Update(devices, updated, updatedOld, updatedNew, updateOperation);
+            ListsHelper.Update(devices, updated, updatedNew, updatedOld, updateOperation);
             
             if (needsFullRefresh || args.New.Count > 0 || args.Old.Count > 0)
             {

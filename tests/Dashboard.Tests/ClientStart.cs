@@ -13,9 +13,10 @@ namespace Dashboard.Tests
 {
     /// <summary>
     /// The client's start under Mono, as ApplicationLoader runs it, in an application domain of its
-    /// own. The one WPF piece swapped: PresentationCore, which Mono lacks, whose
+    /// own. The WPF pieces swapped, which Mono lacks: PresentationCore, whose
     /// RenderOptions.ProcessRenderMode and Timeline.DesiredFrameRateProperty Initializer's
-    /// SetGraphicsPerformances sets; a stand-in of those two, compiled here, answers for it.
+    /// SetGraphicsPerformances sets (a stand-in of those two, compiled here, answers for it), and
+    /// the client's lists, which change on WPF's dispatcher (the Core's lists take their place).
     /// </summary>
     internal static class ClientStart
     {
@@ -84,6 +85,9 @@ namespace Dashboard.Tests
             ExternalAssembliesSettings.Default["OperatorsPath"] = Path.Combine(AppFolder, "Operators");
 
             Initializer.InitializeFactories();
+            // The client's lists run their changes on WPF's dispatcher (PresentationFramework's
+            // Application), which Mono lacks: the Core's thread-safe lists stand in for them.
+            Factory.Instance.Lists = new DORLATO.Dashboard.Core.ListsFactory();
             Initializer.Initialize();
             IServices services = Factory.Instance.Library.Services;
             Initializer.InitializeServicesProps(services);

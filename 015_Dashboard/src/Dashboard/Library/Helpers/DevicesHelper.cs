@@ -15,7 +15,7 @@ namespace DORLATO.Dashboard.Library.Helpers
     /// <summary>
     /// The Plug and Play device tree of Windows (configuration manager, cfgmgr32), each node with
     /// its parent, first child and next sibling, its type (from its setup class), its state and
-    /// its problem. The rescan is asked of the admin helper.
+    /// its problem, and the port of a serial port or modem. The rescan is asked of the admin helper.
     /// </summary>
     public sealed class DevicesHelper : IDevicesHelper
     {
@@ -127,7 +127,7 @@ namespace DORLATO.Dashboard.Library.Helpers
             device.Description = ReadProperty(node, CmDrpDeviceDesc);
             device.FriendlyName = ReadProperty(node, CmDrpFriendlyName) ?? device.Description;
             device.Manufacturer = ReadProperty(node, CmDrpMfg);
-            device.RegValue = ReadProperty(node, CmDrpDriver);
+            device.RegValue = ReadPortName(node) ?? ReadProperty(node, CmDrpDriver);
             device.Type = GetDeviceType(ReadProperty(node, CmDrpClass), device.InstanceId);
 
             uint status;
@@ -203,6 +203,23 @@ namespace DORLATO.Dashboard.Library.Helpers
             return Encoding.Unicode.GetString(buffer, 0, (int)length).TrimEnd('\0');
         }
 
+        /// <summary>
+        /// The port name (COMn) that a serial port or a modem keeps in its hardware key, the port
+        /// that AT commands are sent through; null for a device without one.
+        /// </summary>
+        private static string ReadPortName(uint node)
+        {
+            uint type;
+            var buffer = new byte[512];
+            var length = (uint)buffer.Length;
+            if (CM_Get_DevNode_Custom_Property(node, "PortName", out type, buffer, ref length, 0) != CrSuccess)
+            {
+                return null;
+            }
+
+            return Encoding.Unicode.GetString(buffer, 0, (int)length).TrimEnd('\0');
+        }
+
         [DllImport("cfgmgr32.dll", CharSet = CharSet.Unicode)]
         private static extern int CM_Locate_DevNode(out uint devInst, string deviceId, uint flags);
 
@@ -220,6 +237,9 @@ namespace DORLATO.Dashboard.Library.Helpers
 
         [DllImport("cfgmgr32.dll", EntryPoint = "CM_Get_DevNode_Registry_PropertyW")]
         private static extern int CM_Get_DevNode_Registry_Property(uint devInst, uint property, out uint regDataType, byte[] buffer, ref uint length, uint flags);
+
+        [DllImport("cfgmgr32.dll", EntryPoint = "CM_Get_DevNode_Custom_PropertyW", CharSet = CharSet.Unicode)]
+        private static extern int CM_Get_DevNode_Custom_Property(uint devInst, string propertyName, out uint regDataType, byte[] buffer, ref uint length, uint flags);
 
         [DllImport("setupapi.dll")]
         private static extern uint CMP_WaitNoPendingInstallEvents(uint timeOut);

@@ -1,0 +1,113 @@
+using System;
+using System.Diagnostics;
+using System.IO;
+using System.Linq;
+using System.Threading;
+using DORLATO.Dashboard.Core.BusinessEntities;
+using DORLATO.Dashboard.Core.BusinessEntities.Collections.Specialized;
+using DORLATO.Dashboard.Core.Interfaces;
+using DORLATO.Dashboard.Library.Properties;
+using Xunit;
+
+namespace Dashboard.Tests
+{
+    /// <summary>
+    /// A modem plugged in, as the device tree of the cfgmgr32 stand-in (stubs/cfgmgr32) describes
+    /// it, its AT port the pseudo-terminal of the modem stand-in (stubs/atmodem), from the client's
+    /// start. Under Mono no window gets WM_DEVICECHANGE: the test hands it to the devices service as
+    /// the hook of the client's ActionsWindow does.
+    /// </summary>
+    public sealed class DeviceDetectionTests
+    {
+        private const string Modem = @"STANDIN\VID_1E0E&PID_9001\0001";
+        private const int WmDeviceChange = 537;
+        private const int DbtDeviceRemoveComplete = 0x8004;
+
+        [Fact]
+        public void PluggedModemIsSelectedWithTheGenericPluginAndReleasedWhenRemoved()
+        {
+            string tree = Path.Combine(Path.GetTempPath(), "devices-" + Guid.NewGuid().ToString("N"));
+            var modem = Process.Start(new ProcessStartInfo("python3", "\"" + Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "atmodem.py") + "\" --no-pin")
+            {
+                UseShellExecute = false,
+                RedirectStandardInput = true,
+                RedirectStandardOutput = true,
+            });
+            try
+            {
+                string port = modem.StandardOutput.ReadLine();
+                File.WriteAllLines(tree, new[]
+                {
+                    @"USB\ROOT_HUB30\4&1||0x0180200A|0|USB|USB Root Hub",
+                    Modem + @"|USB\ROOT_HUB30\4&1|0x0180200A|0|USB|AT modem",
+                    @"STANDIN\VID_1E0E&PID_9001&MI_00\1|" + Modem + "|0x0180200A|0|Modem|AT modem|AT modem|Stand-in",
+                    @"STANDIN\VID_1E0E&PID_9001&MI_01\2|" + Modem + "|0x0180200A|0|Ports|AT port|AT port (" + port + ")|Stand-in||" + port,
+                });
+                Environment.SetEnvironmentVariable("CFGMGR32_DEVICES", tree);
+                ClientStart.InDomain(ModemIsSelectedThenReleased);
+            }
+            finally
+            {
+                Environment.SetEnvironmentVariable("CFGMGR32_DEVICES", null);
+                File.Delete(tree);
+                modem.StandardInput.Close();
+                if (!modem.WaitForExit(5000))
+                {
+                    modem.Kill();
+                }
+            }
+        }
+
+        private static void ModemIsSelectedThenReleased()
+        {
+            // The devices this client manages: the clients of earlier tests, whose domains are never
+            // unloaded, may still scan the tree, which is the process's, and take the modem.
+            DevicesSettings.Default["CorpInstancePatterns"] = new StringCollection { @"^STANDIN\\" };
+            IServices services = ClientStart.Start();
+            try
+            {
+                IDongleService dongles = services.DongleService;
+                ISimHelper sim = dongles.SimService.SimHelper;
+                Assert.True(WaitFor(() => dongles.CurrentDongle != null && !string.IsNullOrEmpty(sim.CurrentInfo.Imsi)));
+                CompositeDevice device = Assert.Single(services.DevicesService.Devices.Items);
+                Assert.Same(device, dongles.CurrentDongle);
+                Assert.Equal(Modem, device.DevicePath);
+                Assert.True(device.IsValid);
+                Assert.Equal("AT modem", device.FirstModem.FriendlyName);
+
+                // The SIM service brings it up through the generic plug-in, whose port answers.
+                Assert.Equal("DORLATO.Dashboard.Plugins.Mobile.Generic.CommandsHelpers.GenericATHelpers", sim.ATCommandsHelper.GetType().FullName);
+                Assert.Equal("208011234567890", sim.CurrentInfo.Imsi);
+
+                // Taken out: the tree no longer has it, and Windows tells the window.
+                string tree = Environment.GetEnvironmentVariable("CFGMGR32_DEVICES");
+                File.WriteAllLines(tree, File.ReadAllLines(tree).Take(1));
+                bool handled = false;
+                services.DevicesService.DevicesEventsCallBack(IntPtr.Zero, WmDeviceChange, new IntPtr(DbtDeviceRemoveComplete), IntPtr.Zero, ref handled);
+                Assert.True(WaitFor(() => dongles.CurrentDongle == null));
+                Assert.Empty(services.DevicesService.Devices.Items);
+            }
+            catch (Exception e)
+            {
+                throw new Exception(e.ToString());
+            }
+            finally
+            {
+                services.Stop();
+            }
+        }
+
+        private static bool WaitFor(Func<bool> condition)
+        {
+            for (var watch = Stopwatch.StartNew(); watch.Elapsed < TimeSpan.FromSeconds(30); Thread.Sleep(100))
+            {
+                if (condition())
+                {
+                    return true;
+                }
+            }
+
+            return condition();
+        }
+    }
+}
