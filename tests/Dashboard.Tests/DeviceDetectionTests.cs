@@ -89,6 +89,7 @@ namespace Dashboard.Tests
             }
             catch (Exception e)
             {
+                // xunit's failures cannot cross to the test's domain: their text does.
                 throw new Exception(e.ToString());
             }
             finally
