@@ -1,7 +1,9 @@
 using System;
 using System.CodeDom.Compiler;
+using System.Diagnostics;
 using System.IO;
 using System.Reflection;
+using System.Threading.Tasks;
 using DORLATO.Dashboard.Client.Helpers;
 using DORLATO.Dashboard.Core.Interfaces;
 using DORLATO.Dashboard.Library.Properties;
@@ -57,6 +59,46 @@ namespace Dashboard.Tests
                 // The domain is left to the end of the run: once the start's code ran in it (the
                 // Core's thread-safe collections are enough), Mono's AppDomain.Unload corrupts the
                 // runtime, and the test host crashed (SIGSEGV) in a later test.
+                File.Delete(entry);
+            }
+        }
+
+        /// <summary>
+        /// Runs the type's static method in a new process (under Mono, as the test host, with its
+        /// environment) whose entry assembly, beside the tests, stands for the client's exe: under
+        /// Mono the plug-ins and operator configurations, loaded from their bytes, load in one
+        /// application domain of a process only, and the other tests load them in theirs.
+        /// </summary>
+        public static void InProcess(Type type, string method)
+        {
+            string entry = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "client-" + Guid.NewGuid().ToString("N") + ".exe");
+            var parameters = new CompilerParameters { OutputAssembly = entry, GenerateExecutable = true };
+            parameters.ReferencedAssemblies.Add(type.Assembly.Location);
+            CompilerResults results = new CSharpCodeProvider().CompileAssemblyFromSource(parameters,
+                "[assembly: System.Reflection.AssemblyVersion(\"3.0.0.0\")] static class Entry { static void Main(string[] a) { try {" +
+                " System.Type.GetType(a[0]).GetMethod(a[1], System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static).Invoke(null, null);" +
+                " System.Environment.Exit(0); } catch (System.Exception e) { System.Console.Error.WriteLine(e); System.Environment.Exit(1); } } }");
+            Assert.False(results.Errors.HasErrors);
+            try
+            {
+                using (Process client = Process.Start(new ProcessStartInfo("mono", "\"" + entry + "\" \"" + type.AssemblyQualifiedName + "\" " + method)
+                {
+                    UseShellExecute = false,
+                    RedirectStandardError = true,
+                    WorkingDirectory = AppDomain.CurrentDomain.BaseDirectory,
+                }))
+                {
+                    Task<string> errors = client.StandardError.ReadToEndAsync();
+                    bool exited = client.WaitForExit(180000);
+                    if (!exited)
+                    {
+                        client.Kill();
+                    }
+                    Assert.True(exited && client.ExitCode == 0, exited ? errors.Result : "timed out");
+                }
+            }
+            finally
+            {
                 File.Delete(entry);
             }
         }

@@ -35,69 +35,31 @@ namespace Dashboard.Tests
         [Fact]
         public void GenericModemFromTheStart()
         {
-            InProcess("GenericModem");
+            ClientStart.InProcess(typeof(DeviceStartTests), "GenericModem");
         }
 
         [Fact]
         public void Gobi2000FromTheStart()
         {
-            InProcess("Gobi2000");
+            ClientStart.InProcess(typeof(DeviceStartTests), "Gobi2000");
         }
 
         [Fact]
         public void ZteFromTheStart()
         {
-            InProcess("Zte");
+            ClientStart.InProcess(typeof(DeviceStartTests), "Zte");
         }
 
         [Fact]
         public void MobileBroadbandFromTheStart()
         {
-            InProcess("MobileBroadband");
+            ClientStart.InProcess(typeof(DeviceStartTests), "MobileBroadband");
         }
 
         [Fact]
         public void WebTrotterFromTheStart()
         {
-            InProcess("WebTrotter");
-        }
-
-        /// <summary>
-        /// Runs the family's method in a new process (under Mono, as the test host, with its
-        /// environment) whose entry assembly, beside the tests, stands for the client's exe.
-        /// </summary>
-        private static void InProcess(string family)
-        {
-            string entry = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "client-" + Guid.NewGuid().ToString("N") + ".exe");
-            var parameters = new CompilerParameters { OutputAssembly = entry, GenerateExecutable = true };
-            parameters.ReferencedAssemblies.Add(typeof(DeviceStartTests).Assembly.Location);
-            CompilerResults results = new CSharpCodeProvider().CompileAssemblyFromSource(parameters,
-                "[assembly: System.Reflection.AssemblyVersion(\"3.0.0.0\")] static class Entry { static void Main(string[] a) { try {" +
-                " typeof(Dashboard.Tests.DeviceStartTests).GetMethod(a[0], System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static).Invoke(null, null);" +
-                " System.Environment.Exit(0); } catch (System.Exception e) { System.Console.Error.WriteLine(e); System.Environment.Exit(1); } } }");
-            Assert.False(results.Errors.HasErrors);
-            try
-            {
-                using (Process client = Process.Start(new ProcessStartInfo("mono", "\"" + entry + "\" " + family)
-                {
-                    UseShellExecute = false,
-                    RedirectStandardError = true,
-                    WorkingDirectory = AppDomain.CurrentDomain.BaseDirectory,
-                }))
-                {
-                    Task<string> errors = client.StandardError.ReadToEndAsync();
-                    bool exited = client.WaitForExit(180000);
-                    if (!exited)
-                    {
-                        client.Kill();
-                    }
-                    Assert.True(exited && client.ExitCode == 0, exited ? errors.Result : "timed out");
-                }
-            }
-            finally
-            {
-                File.Delete(entry);
-            }
+            ClientStart.InProcess(typeof(DeviceStartTests), "WebTrotter");
         }
 
         private static void GenericModem()
