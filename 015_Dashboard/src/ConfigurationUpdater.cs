@@ -103,7 +103,7 @@ namespace DORLATO.Dashboard.Library
 
         public void UnregisterUpdater(string value, EventHandler<ElementEventArgs<ModularUpdaterInfo>> modularUpdater)
         {
-            GetHandlers().AddHandler(value, modularUpdater);
+            GetHandlers().RemoveHandler(value, modularUpdater);
         }
         #endregion
 

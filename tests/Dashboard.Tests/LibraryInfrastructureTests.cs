@@ -117,6 +117,10 @@ namespace Dashboard.Tests
                 var updater = CreateConfigurationUpdater();
                 var modules = new List<string>();
                 updater.RegisterUpdater("plugins", (s, e) => modules.Add(e.Element.Url));
+                // A module that unregisters is told nothing.
+                EventHandler<DORLATO.DashBoard.Core.EventArguments.ElementEventArgs<ModularUpdaterInfo>> dropped = (s, e) => modules.Add("dropped");
+                updater.RegisterUpdater("plugins", dropped);
+                updater.UnregisterUpdater("plugins", dropped);
                 var states = new List<UpdateState>();
                 updater.UpdateEnded += (s, e) => states.Add(e.State);
                 int rejected = 0;

@@ -14,6 +14,7 @@ using DORLATO.Dashboard.Core.Exceptions;
 using DORLATO.Dashboard.Core.Interfaces;
 using DORLATO.Dashboard.CoreUI;
 using DORLATO.Dashboard.Library;
+using DORLATO.Dashboard.Library.Properties;
 using DORLATO.DashBoard.Core.EventArguments;
 using Microsoft.Win32;
 using Xunit;
@@ -38,6 +39,7 @@ namespace Dashboard.Tests
         private readonly string _programFiles;
         private readonly string _oldProgramFiles;
         private readonly VpnManager _vpn;
+        private readonly PluginService _plugins;
         private readonly List<ActionStatus> _connectionFailures = new List<ActionStatus>();
         private string _typedPassword = "secret";
 
@@ -68,11 +70,16 @@ namespace Dashboard.Tests
                     .On("ShowModal", b => _typedPassword != null)
                     .On("get_Password", b => _typedPassword).Object)
                 .Object;
-            Factory.Instance.Library.CreateServices();
+            // The operator configurations of out/app/: none chosen, the DORLATO one is current.
+            ExternalAssembliesSettings.Default["OperatorsPath"] = Path.Combine(PluginsDirectory, "..", "Operators");
+            _plugins = (PluginService)Factory.Instance.Library.CreateServices().PluginsHandler;
 
-            // As LibraryFactory.InitializeServicesProps creates it.
+            // As LibraryFactory.InitializeServicesProps creates it, listening to the plug-ins.
             _vpn = new VpnManager();
             _vpn.SetRoutingHelper(new Fake<IRoutingHelper>().Object);
+            _vpn.SetDevicesService(new Fake<IDevicesService>().Object);
+            _vpn.SetAdaptersHelper(new Fake<IAdaptersHelper>().Object);
+            _vpn.Initialize();
             _vpn.ConnectionCallUnsuccessful += (sender, e) => _connectionFailures.Add(e.Element);
         }
 
@@ -83,6 +90,7 @@ namespace Dashboard.Tests
                 Stop(pidFile);
             }
             Environment.SetEnvironmentVariable("ProgramFiles", _oldProgramFiles);
+            ExternalAssembliesSettings.Default.Reload();
             Registry.LocalMachine.DeleteSubKeyTree(CiscoKey, false);
             Registry.LocalMachine.DeleteSubKeyTree(JuniperKey, false);
             // VpnManager keeps the selected profile's key in the user settings.
@@ -323,18 +331,20 @@ namespace Dashboard.Tests
         // --- Helpers --------------------------------------------------------------------------
 
         /// <summary>
-        /// Loads the plug-in from out/app/Plugins/ and hands its client type to VpnManager, as the
-        /// plug-ins listener of the group Vpn does.
+        /// Loads the plug-in from out/app/Plugins/ through the plug-in service, which activates it
+        /// for the current operator configuration and hands its client type to VpnManager through
+        /// the plug-ins listener of the group Vpn.
         /// </summary>
         private IVpnClient AddClient(string assembly, string pluginName)
         {
             Assembly plugins = Assembly.LoadFrom(Path.Combine(PluginsDirectory, assembly));
             // By name: Mono has no WPF, so the template plug-ins' types of the assembly do not load.
+            // The type is given to the service as its listing of the assembly's types gives it.
             string space = Path.GetFileNameWithoutExtension(assembly);
-            var plugin = (IPlugin)Activator.CreateInstance(plugins.GetType(space + ".Plugins." + pluginName, true));
-            plugin.Initialize();
-            var vpnType = (VpnType)plugin.Extension;
-            _vpn.AddType(vpnType);
+            Type type = plugins.GetType(space + ".Plugins." + pluginName, true);
+            typeof(PluginService).BaseType.GetMethod("LoadElementsFromExportedTypes", BindingFlags.NonPublic | BindingFlags.Instance)
+                .Invoke(_plugins, new object[] { new List<ExportedPluginAttribute> { new ExportedPluginAttribute(type, ElementImportance.Low, plugins.FullName, new string[0]) } });
+            var vpnType = (VpnType)_plugins.GetLoadedPlugins().Last(p => p.GetType() == type).Extension;
             return _vpn.VpnClients.Last(c => c.TypeInfo == vpnType);
         }
 
