@@ -11,6 +11,7 @@ using DORLATO.Dashboard.Interop;
 using DORLATO.Dashboard.Library;
 using DORLATO.Dashboard.Library.Helpers;
 using DORLATO.Dashboard.Settings.Helpers;
+using DORLATO.Dashboard.Settings.UserScope;
 using Xunit;
 using Factory = DORLATO.DashBoard.Core.Factory;
 
@@ -20,7 +21,9 @@ namespace Dashboard.Tests
     {
         /// <summary>
         /// The client's start as Initializer runs it, without its windows: the factories, the
-        /// services, the plug-in loader joined to the client and the services' properties.
+        /// services, the plug-in loader joined to the client and the services' properties. The
+        /// operator saved at the last run (LatestOperator: the one the SIM's IMSI starts with, as
+        /// the main window's IMSI handler saves it) selects its configuration again (D43).
         /// </summary>
         [Fact]
         public void StartCreatesTheServicesWithTheHelpersOfTheClientFactory()
@@ -116,6 +119,7 @@ namespace Dashboard.Tests
 
         private static void StartCreatesTheServices()
         {
+            ClientSettings.Default.LatestOperator = "20810";
             IServices services = ClientStart.Start();
 
             Assert.IsType<HelpersFactory>(Factory.Instance.Helpers);
@@ -134,6 +138,7 @@ namespace Dashboard.Tests
             Assert.Equal(Path.Combine(Path.GetDirectoryName(System.Reflection.Assembly.GetEntryAssembly().Location), "Drivers"), services.DevicesService.DriversPath);
             var plugins = (PluginService)services.PluginsHandler;
             Assert.Equal(Path.Combine(ClientStart.AppFolder, "Plugins"), plugins.GetRootPath());
+            Assert.Equal("GARRITRO", services.OperatorConfigurationService.Current.Code);
             services.Stop();
         }
     }

@@ -435,7 +435,7 @@ namespace DORLATO.Dashboard.Client
             var op = Services.DongleService.SimService.SimHelper.CurrentInfo.OwnerOperator;
             if (ClientSettings.Default.LatestOperator != op)
             {
-                Services.OperatorConfigurationService.Select(new OperatorSelectionKey { Code = op });
+                Services.OperatorConfigurationService.Select(new OperatorSelectionKey { Imsi = op });
                 ClientSettings.Default.LatestOperator = op;
                 ClientSettings.Default.Save();
             }

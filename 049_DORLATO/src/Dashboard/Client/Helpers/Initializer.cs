@@ -147,15 +147,15 @@ namespace DORLATO.Dashboard.Client.Helpers
         {
             OperatorSelectionKey key;
             var code = ClientSettings.Default.LatestOperator;
-            // An empty or missing code is passed on as a null key rather than a key with an empty
-            // code.
+            // The operator saved is the one the SIM's IMSI starts with; an empty or missing one is
+            // passed on as a null key rather than a key with an empty IMSI.
             if (string.IsNullOrEmpty(code))
             {
                 key = null;
             }
             else
             {
-                key = new OperatorSelectionKey { Code = code };
+                key = new OperatorSelectionKey { Imsi = code };
             }
 
             Factory.Instance.Library.Services
