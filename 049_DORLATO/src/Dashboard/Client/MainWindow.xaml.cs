@@ -842,6 +842,17 @@ namespace DORLATO.Dashboard.Client
             e.Handled = true;
         }
 
+        /// <summary>
+        /// Help (F1) and the links of an SMS raise RequestNavigate: the address opens as a navigate
+        /// link does, through the file launcher.
+        /// </summary>
+        private void Window_RequestNavigate(object sender, System.Windows.Navigation.RequestNavigateEventArgs e)
+        {
+            string link = e.Uri.OriginalString;
+            TaskManager.ExecuteBackground(() => Services.FileLauncher.Launch(link));
+            e.Handled = true;
+        }
+
         private void ShowMainWindow()
         {
             if (this.IsClosed)
