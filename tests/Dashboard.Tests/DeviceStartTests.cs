@@ -9,6 +9,8 @@ using System.Reflection;
 using System.Text.RegularExpressions;
 using System.Threading;
 using System.Threading.Tasks;
+using DORLATO.Dashboard.Client;
+using DORLATO.Dashboard.Client.BusinessEntities;
 using DORLATO.Dashboard.Core.BusinessEntities;
 using DORLATO.Dashboard.Core.EventArguments;
 using DORLATO.Dashboard.Core.Interfaces;
@@ -28,7 +30,8 @@ namespace Dashboard.Tests
     /// them in theirs. The device arrives through DongleService.SetDongle as the devices-list
     /// handler gives it, once the plug-in service has loaded the family's plug-in, and the SIM,
     /// the connection and the messages are used through the SIM, dongle and SMS store services as
-    /// the screens use them, against the family's stand-in.
+    /// the screens use them, against the family's stand-in; the generic modem is the support tab's
+    /// simulated device, built from the settings and the client's resources.
     /// </summary>
     public class DeviceStartTests
     {
@@ -64,14 +67,15 @@ namespace Dashboard.Tests
 
         private static void GenericModem()
         {
-            WithModem(port =>
+            // The support tab's simulated device: its settings name the modem stand-in's port, and
+            // SimulatedDeviceHelper builds the device from them and the client's resources for
+            // the devices service, which lists it.
+            WithModem(port => services =>
             {
-                // The simulated device of the user settings, as the client's SimulatedDeviceHelper builds it.
-                var device = new CompositeDevice { Id = 1, VendorId = "SIMULATED", IsVirtual = true };
-                device.Devices.Add(new DeviceInfo { Id = "Simulated modem", Parent = 1, FriendlyName = "Simulated modem", RegValue = "Simulated modem", Type = DeviceType.BetType1 });
-                device.Devices.Add(new DeviceInfo { Id = port, Parent = 1, RegValue = port, Type = DeviceType.BetType3 });
-                device.Validate();
-                return device;
+                UserSettings settings = Root.SettingsHelper.Settings;
+                settings.ModemFriendlyName = "Simulated modem";
+                settings.InteractivePort = port;
+                settings.IsSimulatedDevice = true;
             }, "GenericATSimHelperPlugin", CpinrTries);
         }
 
@@ -83,7 +87,7 @@ namespace Dashboard.Tests
                 device.Devices.Add(new DeviceInfo { Id = "GOBI0", Type = DeviceType.NetworkCard, FriendlyName = "Gobi 2000 HS-USB Network Adapter 9225" });
                 device.Devices.Add(new DeviceInfo { Id = port, RegValue = port, Type = DeviceType.BetType3 });
                 device.NetworkAdapters.Add(new Adapter { Name = new Guid("00000000-0000-0000-0000-0000000000C6") });
-                return device;
+                return Plug(device);
             }, "Gobi2KATSimHelperPlugin", CpinrTries);
         }
 
@@ -95,7 +99,7 @@ namespace Dashboard.Tests
                 device.Devices.Add(new DeviceInfo { Id = "ZTE0", Type = DeviceType.Modem, FriendlyName = "ZTE Proprietary USB Modem" });
                 device.Devices.Add(new DeviceInfo { Id = "ZTE1", Type = DeviceType.NetworkCard, FriendlyName = "ZTE Wireless Ethernet Adapter" });
                 device.Devices.Add(new DeviceInfo { Id = port, RegValue = port, Type = DeviceType.BetType3 });
-                return device;
+                return Plug(device);
             }, "ZteATSimHelperPlugin", null);
             // The ZTE server host's finalizer waits for its STA thread, which is gone when the
             // test host ends; it would hang there.
@@ -114,7 +118,7 @@ namespace Dashboard.Tests
             var device = new CompositeDevice { VendorId = "1199" };
             device.Devices.Add(new DeviceInfo { Id = "MBN0", Type = DeviceType.NetworkCard, FriendlyName = "Mobile Broadband Adapter" });
             device.NetworkAdapters.Add(new Adapter { Name = new Guid("{8B2E3F10-5C4D-4E6A-9F01-000000000001}") });
-            Run(device, "BroadbandATSimHelperPlugin", null, "+33612345678", false, null);
+            Run(Plug(device), "BroadbandATSimHelperPlugin", null, "+33612345678", false, null);
         }
 
         private static void WebTrotter()
@@ -131,7 +135,7 @@ namespace Dashboard.Tests
                     var device = new CompositeDevice { VendorId = "12D1", ProductId = "1F01", DevicePath = "USB\\VID_12D1&PID_1F01\\WEBTROTTER" };
                     device.Devices.Add(new DeviceInfo { Type = DeviceType.NetworkCard, Description = "WebTrotter" });
                     device.NetworkAdapters.Add(new Adapter { Ip = BitConverter.ToInt32(IPAddress.Parse("127.0.0." + host).GetAddressBytes(), 0), IpMask = BitConverter.ToInt32(IPAddress.Parse("255.255.255.254").GetAddressBytes(), 0) });
-                    Run(device, "WebTrotterNetworkPortATSimHelperPlugin", null, "+33600000001", true, "+33609001390");
+                    Run(Plug(device), "WebTrotterNetworkPortATSimHelperPlugin", null, "+33600000001", true, "+33609001390");
                 }
                 finally
                 {
@@ -142,15 +146,23 @@ namespace Dashboard.Tests
         }
 
         /// <summary>
+        /// The device arrives through DongleService.SetDongle, as the devices-list handler gives it.
+        /// </summary>
+        private static Action<IServices> Plug(CompositeDevice device)
+        {
+            return services => services.DongleService.SetDongle(device, false);
+        }
+
+        /// <summary>
         /// The family's device with its AT port on the modem stand-in (stubs/atmodem).
         /// </summary>
-        private static void WithModem(Func<string, CompositeDevice> device, string plugin, Func<ISimHelper, int> triesLeft)
+        private static void WithModem(Func<string, Action<IServices>> plugIn, string plugin, Func<ISimHelper, int> triesLeft)
         {
             using (Process modem = Start(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "atmodem.py"), string.Empty))
             {
                 try
                 {
-                    Run(device(modem.StandardOutput.ReadLine()), plugin, triesLeft, "+33612345678", true, null);
+                    Run(plugIn(modem.StandardOutput.ReadLine()), plugin, triesLeft, "+33612345678", true, null);
                 }
                 finally
                 {
@@ -170,7 +182,7 @@ namespace Dashboard.Tests
         /// device's own number is sent and, where the stand-in delivers it (loopsBack), listed in
         /// the inbox (the router's only at the store's next refresh).
         /// </summary>
-        private static void Run(CompositeDevice device, string plugin, Func<ISimHelper, int> triesLeft, string ownNumber, bool loopsBack, string center)
+        private static void Run(Action<IServices> plugIn, string plugin, Func<ISimHelper, int> triesLeft, string ownNumber, bool loopsBack, string center)
         {
             IServices services = ClientStart.Start();
             ISimService sim = services.DongleService.SimService;
@@ -210,7 +222,7 @@ namespace Dashboard.Tests
                 {
                     Thread.Sleep(100);
                 }
-                services.DongleService.SetDongle(device, false);
+                plugIn(services);
                 Assert.True(ready.WaitOne(TimeSpan.FromSeconds(30)), "SimReady");
                 Assert.Equal(triesLeft == null ? -1 : 2, Assert.Single(failures));
                 if (triesLeft == null)
