@@ -120,6 +120,8 @@ static char *result(int code, const char *page, const char *log_off_url, const c
 /* Fetches a page once the navigation callback allows it. */
 static char *navigate(const char *url, const char *body)
 {
+    /* No address (no portal page was read): no request, and nothing offered to the callback. */
+    if (!url || !*url) return NULL;
     if (navigation && !navigation(url)) return NULL;
     return http(url, body);
 }

@@ -9,6 +9,9 @@
  * none, AES...). A connection succeeds when the profile's SSID is offered and its authentication,
  * encryption and key (keyMaterial) are the network's. Notifications (ACM scan complete, connection
  * complete or failed, disconnected) come from a thread of its own, as Windows sends them.
+ * The interface's description is WLANAPI_INTERFACE when set: the name of an interface of the
+ * machine, whose adapter (addresses, physical address, routes) the Wi-Fi connection then has;
+ * else "Stand-in Wi-Fi adapter", which names none.
  * Strings are UTF-16 (uint16_t), as the declarations marshal them.
  * Built by 014_Dashboard's project into libwlanapi.so, mapped by DORLATO.Dashboard.Interop.dll.config
  * from both spellings, wlanapi.dll and Wlanapi.dll.
@@ -223,7 +226,7 @@ uint32_t WlanEnumInterfaces(void *handle, void *reserved, WLAN_INTERFACE_INFO_LI
     memset(&result, 0, sizeof result);
     result.count = 1;
     result.items[0].guid = interfaceGuid;
-    widen(result.items[0].description, "Stand-in Wi-Fi adapter", 256);
+    widen(result.items[0].description, getenv("WLANAPI_INTERFACE") ? getenv("WLANAPI_INTERFACE") : "Stand-in Wi-Fi adapter", 256);
     pthread_mutex_lock(&lock);
     result.items[0].state = connected >= 0 ? STATE_CONNECTED : STATE_DISCONNECTED;
     pthread_mutex_unlock(&lock);

@@ -15,13 +15,16 @@ namespace Dashboard.Tests
     /// The client's start under Mono, as ApplicationLoader runs it, in an application domain of its
     /// own. The one WPF piece swapped: PresentationCore, which Mono lacks, whose
     /// RenderOptions.ProcessRenderMode and Timeline.DesiredFrameRateProperty Initializer's
-    /// SetGraphicsPerformances sets; a stand-in of those two, compiled here, answers for it.
+    /// SetGraphicsPerformances sets; a stand-in of those two, compiled here, answers for it. And
+    /// PresentationFramework's Application.Current, which UI's thread-safe lists ask for the UI
+    /// thread: no application runs, so it is null, as in a program without windows.
     /// </summary>
     internal static class ClientStart
     {
         public static readonly string AppFolder = Path.GetFullPath(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "../../../../out/app"));
 
         private static Assembly presentationCore;
+        private static Assembly presentationFramework;
 
         /// <summary>
         /// Runs the check in an application domain whose entry assembly stands for the client's
@@ -74,7 +77,8 @@ namespace Dashboard.Tests
         /// </summary>
         public static IServices Start()
         {
-            AppDomain.CurrentDomain.AssemblyResolve += (sender, args) => args.Name.StartsWith("PresentationCore,", StringComparison.Ordinal) ? PresentationCore() : null;
+            AppDomain.CurrentDomain.AssemblyResolve += (sender, args) => args.Name.StartsWith("PresentationCore,", StringComparison.Ordinal) ? PresentationCore()
+                : args.Name.StartsWith("PresentationFramework,", StringComparison.Ordinal) ? PresentationFramework() : null;
             if (((string)DORLATO.Dashboard.Service.Helper.Properties.Settings.Default["AdminServiceLimitedAddress"]).StartsWith("net.pipe:", StringComparison.Ordinal))
             {
                 UseHttpAdminEndpoint();
@@ -90,6 +94,21 @@ namespace Dashboard.Tests
             services.Initialize();
             services.Start();
             return services;
+        }
+
+        private static Assembly PresentationFramework()
+        {
+            if (presentationFramework == null)
+            {
+                var parameters = new CompilerParameters { OutputAssembly = Path.Combine(Path.GetTempPath(), "PresentationFramework-" + Guid.NewGuid().ToString("N") + ".dll") };
+                parameters.ReferencedAssemblies.Add("WindowsBase.dll");
+                CompilerResults results = new CSharpCodeProvider().CompileAssemblyFromSource(parameters,
+                    "namespace System.Windows { public class Application : System.Windows.Threading.DispatcherObject { public static Application Current { get { return null; } } } }");
+                Assert.False(results.Errors.HasErrors);
+                presentationFramework = Assembly.LoadFrom(parameters.OutputAssembly);
+            }
+
+            return presentationFramework;
         }
 
         private static Assembly PresentationCore()

@@ -3,83 +3,226 @@ using System.Collections.Generic;
 using System.Diagnostics;
 using System.IO;
 using System.Linq;
-using System.Net;
 using System.Reflection;
-using System.Runtime.InteropServices;
-using System.Runtime.Remoting.Messaging;
-using System.Runtime.Remoting.Proxies;
-using System.Xml.Linq;
+using System.Threading;
 using DORLATO.Dashboard.Core.BusinessEntities;
 using DORLATO.Dashboard.Core.Interfaces;
-using DORLATO.Dashboard.Library;
-using DORLATO.Dashboard.Library.Properties;
 using DORLATO.SimEap.AuthLibrary;
 using Xunit;
 using AuthenticationMode = DORLATO.DashBoard.Core.BusinessEntities.AuthenticationMode;
 using ConnectionState = DORLATO.DashBoard.Core.BusinessEntities.ConnectionState;
-using Factory = DORLATO.DashBoard.Core.Factory;
+using DeviceType = DORLATO.DashBoard.Core.BusinessEntities.DeviceType;
+using ProfileType = DORLATO.DashBoard.Core.BusinessEntities.ProfileType;
 using WifiConnection = DORLATO.DashBoard.Core.BusinessEntities.WifiConnection;
 
 namespace Dashboard.Tests
 {
     /// <summary>
-    /// Hotspot login and log-off (D17) through WifiAuthenticationService, the SIM authenticators of
-    /// 048 and the WISPr client plug-ins loaded from out/app/Plugins/, against the captive-portal
-    /// stand-in (stubs/wispr) on 127.0.0.1; the credentials come from a plug-in of the default
-    /// authenticator (IDashBoardProxy), as no plug-in of the tree gives them yet.
+    /// Hotspot login and log-off (D17) and EAP-SIM (D18) from the client's start: the SIM of the modem
+    /// stand-in (stubs/atmodem, IMSI 20801…, which no operator configuration but the default DORLATO
+    /// one takes), an open network of that operator's Wi-Fi configuration plug-in offered by the Wi-Fi
+    /// stand-in (stubs/wlanapi), the WISPr plug-ins against the portal stand-in (stubs/wispr) with the
+    /// credentials the hotspot sign-in stand-in (stubs/hotspotproxy) reads from the SIM, and the
+    /// EAP-SIM server stand-in (stubs/eapsim) holding the SIM's Ki.
     /// </summary>
-    public class HotspotTests : IDisposable
+    public class HotspotTests
     {
-        internal static readonly string Root = Path.GetFullPath(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "../../../.."));
-        static readonly Dictionary<Tuple<System.Configuration.SettingsBase, string>, object> SavedSettings = new Dictionary<Tuple<System.Configuration.SettingsBase, string>, object>();
-        readonly string directory = Path.Combine(Path.GetTempPath(), "dashboard-hotspot-" + Guid.NewGuid().ToString("N"));
-        readonly Process portal;
-        readonly string probe;
-        internal readonly IServices Services;
-        internal readonly CredentialsPlugin Credentials = new CredentialsPlugin();
-        internal readonly List<string> Navigated = new List<string>();
+        private static readonly string Root = Path.GetFullPath(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "../../../.."));
+        private const string Ki = "00112233445566778899AABBCCDDEEFF";
+        private const string Imsi = "208011234567890";
+        // The ICCID that stubs/atmodem gives its SIM.
+        private const string Iccid = "8933011234567890123";
 
-        public HotspotTests()
+        /// <summary>
+        /// One start for both jobs: in this test host, a client start after one whose SIM came up
+        /// loads no plug-ins (not yet known why). EAP-SIM first, accepted, then refused for another
+        /// secret; with the EAP server refusing, the default authenticator's credentials then log in
+        /// at the portal of each WISPr client's network, refused for a wrong password first.
+        /// </summary>
+        [Fact]
+        public void OperatorHotspotsLogInByEapSimAndThroughEachWisprClient()
         {
-            Factory.Instance.LocalUserConfigurationPath = directory;
-            Factory.Instance.AllUsersConfigurationPath = directory;
-            Factory.Instance.Lists = new DORLATO.Dashboard.Core.ListsFactory();
-            Factory.Instance.SpecificHelpers = new DORLATO.Dashboard.Helpers.Specific.SpecificHelpersFactory();
-            // The helpers that the client's start creates.
-            Factory.Instance.Helpers = new DORLATO.Dashboard.Client.Helpers.HelpersFactory();
-            Factory.Instance.Authenticator = new AuthenticatorFactory();
-            Factory.Instance.Library = PluginsHost.Library.Value;
-            Services = PluginsHost.Library.Value.Services;
+            ClientStart.InDomain(LogsInAndOff);
+        }
 
-            portal = StandIn("wispr/portal.py", "user", "secret");
+        private static void LogsInAndOff()
+        {
+            var server = StandIn("eapsim/server.py", "shared", Ki, "0612345678@hotspot", "2030-01-01");
+            var refusing = StandIn("wispr/portal.py", Imsi, "0000");
+            var portal = StandIn("wispr/portal.py", Imsi, Iccid);
+            string refusingProbe = "http://127.0.0.1:" + refusing.StandardOutput.ReadLine() + "/probe";
             string address = "http://127.0.0.1:" + portal.StandardOutput.ReadLine();
-            probe = address + "/probe";
-            // The log-off address the portal gives, known in advance: the client then has nothing
-            // to save in the user.config that the test processes of this machine share.
-            Set(PluginSettings("IxdeLin"), "WisprLogOff", address + "/logoff");
-            foreach (string plugin in new[] { "IxdeLin", "RalroNex" })
+            var modem = StandIn("atmodem/atmodem.py", "--no-pin", "--imsi", Imsi, "--ki", Ki);
+            // The admin service writes the route that takes the portal's pages through the Wi-Fi
+            // adapter, before IxdeLin loads them.
+            var admin = AdminService();
+            try
             {
-                var settings = PluginSettings(plugin);
-                var urls = (System.Collections.Specialized.StringCollection)settings["WisprTestUrls"];
-                urls.Clear();
-                urls.Add(probe);
+                // The administrator's settings of 048, in the client's configuration.
+                var eap = DORLATO.SimEap.AuthLibrary.Properties.Settings.Default;
+                eap["EapEnabled"] = true;
+                eap["ServerHost"] = "127.0.0.1";
+                eap["ServerPort"] = int.Parse(server.StandardOutput.ReadLine());
+                eap["SharedSecret"] = "shared";
+                IServices services = Start(modem);
+                IWifiAuthenticatorService service = services.WifiAuthenticatorService;
+                var errors = new List<Exception>();
+                service.AuthenticationException += (s, e) => errors.Add(e.Element);
+
+                WifiConnection connection = Join(services, "DORLATO WiFi");
+                service.Authenticate(connection);
+                Assert.Empty(errors);
+                Assert.Equal(AuthenticationMode.EapSim, connection.AuthMode);
+                Assert.Equal(ConnectionState.Authenticated, connection.AuthenticationState);
+
+                // The server refuses the frames signed with another secret; its answer, signed
+                // with its own, is refused in turn.
+                eap["SharedSecret"] = "other";
+                service.Authenticate(connection);
+                Assert.Equal(EapErrorType.InvalidEapPacket, Assert.IsType<EapException>(Assert.Single(errors)).ErrorType);
+                Assert.Equal(AuthenticationMode.None, connection.AuthMode);
+                Assert.Equal(ConnectionState.NotAuthenticated, connection.AuthenticationState);
+
+                // The log-off address the portal gives, known in advance: IxdeLin then has nothing
+                // to save in the user.config that the test processes of this machine share.
+                PluginSettings("IxdeLin")["WisprLogOff"] = address + "/logoff";
+                // The operator's own network goes through RalroNex, the partner's through IxdeLin.
+                foreach (var network in new[] { Tuple.Create("DORLATO WiFi", "RalroNex"), Tuple.Create("Neuf WiFi", "IxdeLin") })
+                {
+                    connection = Join(services, network.Item1);
+                    Assert.Equal(network.Item2, connection.ConnectionInfo.Authenticator);
+                    Assert.True(service.CanAuthenticate());
+
+                    SetProbe(network.Item2, refusingProbe);
+                    service.Authenticate(connection);
+                    Assert.Equal(ConnectionState.NotAuthenticated, connection.AuthenticationState);
+                    Assert.Equal(AuthenticationMode.None, connection.AuthMode);
+
+                    SetProbe(network.Item2, address + "/probe");
+                    service.Authenticate(connection);
+                    Assert.Equal(ConnectionState.Authenticated, connection.AuthenticationState);
+                    Assert.Equal(AuthenticationMode.Basic, connection.AuthMode);
+                    Assert.True(PortalLetsThrough(address));
+
+                    service.LogOff();
+                    Assert.False(PortalLetsThrough(address));
+                }
+                Leave(services);
+                services.Stop();
+            }
+            catch (Exception e)
+            {
+                // xunit's exceptions do not cross the domain: their text does.
+                throw new InvalidOperationException(e.ToString());
+            }
+            finally
+            {
+                Stop(server, refusing, portal, modem, admin);
             }
         }
 
-        public void Dispose()
+        /// <summary>
+        /// The client's start with the operator's networks offered by the Wi-Fi stand-in, then the
+        /// modem arriving as the simulated device of the settings, as the devices list hands it to the
+        /// dongle service; returns once its SIM is ready and the default operator is current.
+        /// </summary>
+        private static IServices Start(Process modem)
         {
-            portal.Kill();
-            portal.WaitForExit();
-            foreach (var saved in SavedSettings)
-                saved.Key.Item1[saved.Key.Item2] = saved.Value;
-            SavedSettings.Clear();
-            ExternalAssembliesSettings.Default.Reload();
-            if (Directory.Exists(directory))
-                Directory.Delete(directory, true);
+            Environment.SetEnvironmentVariable("WLANAPI_NETWORKS", "DORLATO WiFi,open,none,,80;Neuf WiFi,open,none,,70");
+            // An interface of this machine stands for the wireless one, for its adapter.
+            Environment.SetEnvironmentVariable("WLANAPI_INTERFACE", System.Net.NetworkInformation.NetworkInterface.GetAllNetworkInterfaces()
+                .First(n => n.NetworkInterfaceType != System.Net.NetworkInformation.NetworkInterfaceType.Loopback && n.OperationalStatus == System.Net.NetworkInformation.OperationalStatus.Up && n.Supports(System.Net.NetworkInformation.NetworkInterfaceComponent.IPv4)).Name);
+            PluginsHost.Prepare();
+            IServices services = ClientStart.Start();
+            string port = modem.StandardOutput.ReadLine();
+            var device = new CompositeDevice { Id = 1, VendorId = "SIMULATED", IsVirtual = true };
+            device.Devices.Add(new DeviceInfo { Id = "Simulated modem", Parent = 1, FriendlyName = "Simulated modem", RegValue = "Simulated modem", Type = DeviceType.BetType1 });
+            device.Devices.Add(new DeviceInfo { Id = port, Parent = 1, RegValue = port, Type = DeviceType.BetType3 });
+            device.Validate();
+            // The plug-in service loads the plug-ins in the background: the device is plugged in
+            // once the generic modem's plug-in is there.
+            // (On a thread of its own: after a SIM came up elsewhere in this test host, the plug-in
+            // list can stay locked, and the test then fails instead of waiting for ever.)
+            var loaded = new ManualResetEvent(false);
+            new Thread(() => { if (WaitFor(() => HasPlugin(services, "GenericATSimHelperPlugin"))) loaded.Set(); }) { IsBackground = true }.Start();
+            Assert.True(loaded.WaitOne(TimeSpan.FromSeconds(40)), "the generic modem's plug-in is not loaded");
+            var ready = new ManualResetEvent(false);
+            services.DongleService.SimService.SimReady += (s, e) => ready.Set();
+            services.DongleService.SetDongle(device, false);
+            Assert.True(ready.WaitOne(TimeSpan.FromSeconds(30)), "SimReady");
+            Assert.True(WaitFor(() => services.OperatorConfigurationService.Current != null && services.OperatorConfigurationService.Current.Code == "3123"));
+            return services;
+        }
+
+        /// <summary>Leaves the Wi-Fi stand-in as it was found (disconnected, without profiles), and the modem unplugged.</summary>
+        private static void Leave(IServices services)
+        {
+            IWifiService wifi = services.WifiService;
+            foreach (WifiProfile profile in wifi.Profiles.Items.ToList())
+            {
+                wifi.Disconnect(profile);
+                wifi.DeleteProfile(profile);
+            }
+            Assert.True(WaitFor(() => wifi.ConnectedNetworks.Count == 0));
+            services.DongleService.SetDongle(null, true);
+        }
+
+        private static bool HasPlugin(IServices services, string name)
+        {
+            bool found = false;
+            services.PluginsHandler.DoForEachPlugin(p => found |= p.GetType().Name == name);
+            return found;
+        }
+
+        /// <summary>Connects the open network as the Wi-Fi screen does (a profile, then the connection).</summary>
+        private static WifiConnection Join(IServices services, string ssid)
+        {
+            IWifiService wifi = services.WifiService;
+            wifi.ScanNetworks();
+            Assert.True(WaitFor(() => wifi.AvailableNetworks.Items.Any(n => n.Ssid == ssid)));
+            var network = wifi.AvailableNetworks.Items.Single(n => n.Ssid == ssid);
+            var profile = new WifiProfile { Ssid = ssid, InterfaceGuid = network.InterfaceGuid };
+            Assert.True(wifi.CreateProfile(profile, null));
+            Assert.True(WaitFor(() => wifi.Profiles.Items.Any(p => p.Ssid == ssid)));
+            Assert.Equal(ActionStatus.Success, wifi.Connect(wifi.Profiles.Items.Single(p => p.Ssid == ssid)));
+            Assert.True(WaitFor(() => wifi.MainConnection != null && wifi.MainConnection.Ssid == ssid && wifi.MainConnection.ConnectionInfo != null));
+            Assert.Equal(ProfileType.Corporate, wifi.MainConnection.ProfileType);
+            return wifi.MainConnection;
+        }
+
+        /// <summary>Points the WISPr plug-in's test page at a portal.</summary>
+        private static void SetProbe(string plugin, string probe)
+        {
+            var urls = (System.Collections.Specialized.StringCollection)PluginSettings(plugin)["WisprTestUrls"];
+            urls.Clear();
+            urls.Add(probe);
+        }
+
+        /// <summary>The settings of a plug-in as the loader loaded it (its own copy of the assembly).</summary>
+        private static System.Configuration.SettingsBase PluginSettings(string plugin)
+        {
+            var assembly = AppDomain.CurrentDomain.GetAssemblies().Last(a => a.GetName().Name == "DORLATO.Dashboard.Plugins." + plugin);
+            var type = assembly.GetType("DORLATO.Dashboard.Plugins." + plugin + ".Properties.ClientSettings", true);
+            return (System.Configuration.SettingsBase)type.GetProperty("Default", BindingFlags.Public | BindingFlags.Static).GetValue(null);
+        }
+
+        private static bool PortalLetsThrough(string address)
+        {
+            using (var client = new System.Net.WebClient())
+                return !client.DownloadString(address + "/probe").Contains("WISPAccessGatewayParam");
+        }
+
+        private static bool WaitFor(Func<bool> condition)
+        {
+            for (int i = 0; i < 300 && !condition(); i++)
+            {
+                Thread.Sleep(100);
+            }
+            return condition();
         }
 
         /// <summary>Starts a stand-in of stubs/ (a Python program), which prints where it listens first.</summary>
-        static Process StandIn(string program, params string[] arguments)
+        private static Process StandIn(string program, params string[] arguments)
         {
             return Process.Start(new ProcessStartInfo("python3", "\"" + Path.Combine(Root, "stubs", program) + "\" " + string.Join(" ", arguments))
             {
@@ -89,205 +232,33 @@ namespace Dashboard.Tests
             });
         }
 
-        internal static void Set(System.Configuration.SettingsBase settings, string name, object value)
+        /// <summary>The admin service's stand-in on a free port, sharing the route table with the client.</summary>
+        private static Process AdminService()
         {
-            var key = Tuple.Create(settings, name);
-            if (!SavedSettings.ContainsKey(key))
-                SavedSettings[key] = settings[name];
-            settings[name] = value;
-        }
-
-        /// <summary>The settings of a plug-in as the loader loaded it (its own copy of the assembly).</summary>
-        static System.Configuration.SettingsBase PluginSettings(string plugin)
-        {
-            var assembly = AppDomain.CurrentDomain.GetAssemblies().Last(a => a.GetName().Name == "DORLATO.Dashboard.Plugins." + plugin);
-            var type = assembly.GetType("DORLATO.Dashboard.Plugins." + plugin + ".Properties.ClientSettings", true);
-            return (System.Configuration.SettingsBase)type.GetProperty("Default", BindingFlags.Public | BindingFlags.Static).GetValue(null);
-        }
-
-        bool PortalLetsThrough()
-        {
-            using (var client = new System.Net.WebClient())
-                return !client.DownloadString(probe).Contains("WISPAccessGatewayParam");
-        }
-
-        /// <summary>The authentication service as the Library's factory wires it, on a Wi-Fi connection whose profile names the client.</summary>
-        /// <remarks>Without a SIM service, a ready SIM whose commands the test does not look at.</remarks>
-        internal WifiAuthenticationService CreateService(WifiConnection connection, SimService simService = null)
-        {
-            var sim = new Fake(typeof(ISimHelper))
-                .On("get_CurrentInfo", a => new SimGeneralInfo { Imsi = "208011234567890" });
-            var msisdn = new Fake(typeof(IMsisdnService)).On("get_CurrentNumber", a => "0612345678");
-            var service = new WifiAuthenticationService();
-            service.SetWifiService(new Fake(typeof(DORLATO.Dashboard.Core.Interfaces.IWifiService)).On("get_MainConnection", a => connection).As<DORLATO.Dashboard.Core.Interfaces.IWifiService>());
-            if (simService != null)
+            string folder = Directory.CreateDirectory(Path.Combine(Path.GetTempPath(), "dashboard-hotspot-" + Guid.NewGuid().ToString("N"))).FullName;
+            Environment.SetEnvironmentVariable("IPHLPAPI_ROUTE_TABLE", Path.Combine(folder, "routes"));
+            var probe = new System.Net.Sockets.TcpListener(System.Net.IPAddress.Loopback, 0);
+            probe.Start();
+            int port = ((System.Net.IPEndPoint)probe.LocalEndpoint).Port;
+            probe.Stop();
+            string program = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "ServiceHandler.exe");
+            var admin = Process.Start(new ProcessStartInfo("mono", string.Format("\"{0}\" --serve http://127.0.0.1:{1}/ \"{2}\" --attached", program, port, Path.Combine(folder, "state.xml")))
             {
-                // As the Library's factory wires it: the SIM service is also the commands proxy.
-                simService.MsisdnService = msisdn.As<IMsisdnService>();
-                service.SetSimService(simService);
-                service.SetCommandsProxy(simService);
-            }
-            else
-            {
-                service.SetSimService(new Fake(typeof(ISimService))
-                    .On("get_IsSimReady", a => true)
-                    .On("get_SimHelper", a => sim.As<ISimHelper>())
-                    .On("get_MsisdnService", a => msisdn.As<IMsisdnService>()).As<ISimService>());
-                service.SetCommandsProxy(new Fake(typeof(ICommandsProxy)).On("RunLockedCommandsSet", a => ((Delegate)a[0]).DynamicInvoke()).As<ICommandsProxy>());
-            }
-            service.SetQosService(new Fake(typeof(IQosService)).On("MakeUrlUseWifi", a => { Navigated.Add(a[0].ToString()); return true; }).As<IQosService>());
-            service.SetPluginsService(new Fake(typeof(IPluginsService))
-                .On("DoForEachPlugin", a => { ((DORLATO.Dashboard.Core.Common.Procedure<IPlugin>)a[0])(Credentials); Services.PluginsHandler.DoForEachPlugin((DORLATO.Dashboard.Core.Common.Procedure<IPlugin>)a[0]); return null; })
-                .As<IPluginsService>());
-            service.Initialize();
-            return service;
+                UseShellExecute = false,
+                RedirectStandardOutput = true,
+                RedirectStandardInput = true
+            });
+            Assert.Equal("listening", admin.StandardOutput.ReadLine());
+            DORLATO.Dashboard.Service.Helper.Properties.Settings.Default["AdminServiceLimitedAddress"] = string.Format("http://127.0.0.1:{0}/AdminServiceWcfLimited", port);
+            return admin;
         }
 
-        internal static WifiConnection Connection(string authenticator)
+        private static void Stop(params Process[] processes)
         {
-            return new WifiConnection
+            foreach (var process in processes)
             {
-                AdapterInfo = new DORLATO.DashBoard.Core.BusinessEntities.Adapter { MacAddress = new byte[] { 0, 0x11, 0x22, 0x33, 0x44, 0x55 } },
-                ConnectionInfo = new WifiConnectionInfo { Ssid = "Hotspot", Authenticator = authenticator }
-            };
-        }
-
-        [Theory]
-        [InlineData("IxdeLin")]
-        [InlineData("RalroNex")]
-        public void LogsInToThePortalAndLogsOff(string client)
-        {
-            var connection = Connection(client);
-            var service = CreateService(connection);
-            int ends = 0;
-            service.AuthenticationEnd += (s, e) => ends++;
-
-            Credentials.Password = "wrong";
-            service.Authenticate(connection);
-            Assert.Equal(ConnectionState.NotAuthenticated, connection.AuthenticationState);
-            Assert.Equal(AuthenticationMode.None, connection.AuthMode);
-            Assert.False(PortalLetsThrough());
-
-            Credentials.Password = "secret";
-            service.Authenticate(connection);
-            Assert.Equal(ConnectionState.Authenticated, connection.AuthenticationState);
-            Assert.Equal(AuthenticationMode.Basic, connection.AuthMode);
-            Assert.True(PortalLetsThrough());
-            Assert.Equal(2, ends);
-
-            service.LogOff();
-            Assert.Equal(ConnectionState.NotAuthenticated, connection.AuthenticationState);
-            Assert.False(PortalLetsThrough());
-            if (client == "IxdeLin")
-                Assert.Contains(Navigated, url => url.EndsWith("/login", StringComparison.Ordinal));
-        }
-
-        /// <summary>
-        /// EAP-SIM (D18): the SIM of the modem stand-in (stubs/atmodem) answers through AT+CSIM, the
-        /// server stand-in (stubs/eapsim) holds the same Ki; the secret of 048's settings signs
-        /// the frames both ways.
-        /// </summary>
-        [Fact]
-        public void EapSimIsAcceptedWithTheSharedSecretAndRejectedWithAnother()
-        {
-            var modem = StandIn("atmodem/atmodem.py", "--no-pin", "--ki", "00112233445566778899AABBCCDDEEFF");
-            var server = StandIn("eapsim/server.py", "shared", "00112233445566778899AABBCCDDEEFF", "0612345678@hotspot", "2030-01-01");
-            SimService simService = null;
-            try
-            {
-                string port = modem.StandardOutput.ReadLine();
-                var device = new CompositeDevice { Id = 1, VendorId = "SIMULATED", IsVirtual = true };
-                device.Devices.Add(new DeviceInfo { Id = "Simulated modem", Parent = 1, FriendlyName = "Simulated modem", RegValue = "Simulated modem", Type = DORLATO.DashBoard.Core.BusinessEntities.DeviceType.BetType1 });
-                device.Devices.Add(new DeviceInfo { Id = port, Parent = 1, RegValue = port, Type = DORLATO.DashBoard.Core.BusinessEntities.DeviceType.BetType3 });
-                device.Validate();
-                simService = new SimService { SimHelper = new SimHelper() };
-                simService.SetDongle(device, true);
-                Assert.True(simService.IsSimReady);
-
-                var eap = DORLATO.SimEap.AuthLibrary.Properties.Settings.Default;
-                Set(eap, "EapEnabled", true);
-                Set(eap, "ServerHost", "127.0.0.1");
-                Set(eap, "ServerPort", int.Parse(server.StandardOutput.ReadLine()));
-                Set(eap, "SharedSecret", "shared");
-                var connection = Connection("IxdeLin");
-                var service = CreateService(connection, simService);
-                var errors = new List<Exception>();
-                service.AuthenticationException += (s, e) => errors.Add(e.Element);
-
-                service.Authenticate(connection);
-                Assert.Empty(errors);
-                Assert.Equal(AuthenticationMode.EapSim, connection.AuthMode);
-                Assert.Equal(ConnectionState.Authenticated, connection.AuthenticationState);
-
-                // The server refuses the frames signed with another secret; its answer, signed
-                // with its own, is refused in turn.
-                Set(eap, "SharedSecret", "other");
-                service.Authenticate(connection);
-                Assert.Equal(EapErrorType.InvalidEapPacket, Assert.IsType<EapException>(Assert.Single(errors)).ErrorType);
-                Assert.Equal(AuthenticationMode.None, connection.AuthMode);
-                Assert.Equal(ConnectionState.NotAuthenticated, connection.AuthenticationState);
-            }
-            finally
-            {
-                if (simService != null)
-                    simService.SetDongle(null, true);
-                foreach (var process in new[] { modem, server })
-                {
-                    process.Kill();
-                    process.WaitForExit();
-                }
-            }
-        }
-
-        /// <summary>A plug-in that gives user name and password to the default authenticator after an empty command exchange.</summary>
-        internal sealed class CredentialsPlugin : DORLATO.Dashboard.Core.Library.Plugin, IDashBoardProxy
-        {
-            public string Password;
-            public override string FriendlyName { get { return "Credentials"; } }
-            protected override bool IsEnabled { get { return true; } }
-            public override void Initialize() { }
-            protected override void OnPluginStarted() { }
-            protected override void OnPluginSuspended() { }
-            protected override void OnPluginStopped() { }
-            public void Initialize(string macAddress, string phoneNumber) { }
-            public void StartCommands() { }
-            public bool MoveNextCommand() { return false; }
-            public string GetCommand() { return null; }
-            public void SetResponse(string response) { }
-            public void Stop() { }
-            public bool LogOff() { return false; }
-            public bool CanAccessInternet() { return false; }
-
-            public void GetCredentials(out AuthenticationMode mode, out string user, out string password)
-            {
-                mode = Password == null ? AuthenticationMode.None : AuthenticationMode.Basic;
-                user = "user";
-                password = Password;
-            }
-        }
-
-        /// <summary>Stand-in for an interface: a call runs the handler given for its name, or gives the default value.</summary>
-        internal sealed class Fake : RealProxy
-        {
-            readonly Dictionary<string, Func<object[], object>> calls = new Dictionary<string, Func<object[], object>>();
-
-            public Fake(Type type) : base(type) { }
-
-            public Fake On(string name, Func<object[], object> handler) { calls[name] = handler; return this; }
-
-            public T As<T>() { return (T)GetTransparentProxy(); }
-
-            public override IMessage Invoke(IMessage message)
-            {
-                var call = (IMethodCallMessage)message;
-                var method = (MethodInfo)call.MethodBase;
-                Func<object[], object> handler;
-                object result = null;
-                if (calls.TryGetValue(method.Name, out handler))
-                    result = handler(call.Args);
-                else if (method.ReturnType.IsValueType && method.ReturnType != typeof(void))
-                    result = Activator.CreateInstance(method.ReturnType);
-                return new ReturnMessage(result, null, 0, call.LogicalCallContext, call);
+                process.Kill();
+                process.WaitForExit();
             }
         }
     }

@@ -60,7 +60,8 @@ namespace DORLATO.Dashboard.Interop
                 }
                 if (adapter != null)
                 {
-                    roles.Remove(adapter);
+                    // By reference: Adapter.Equals compares indexes, and every unbound role has index 0.
+                    roles.RemoveAll(role => object.ReferenceEquals(role, adapter));
                 }
                 else
                 {
