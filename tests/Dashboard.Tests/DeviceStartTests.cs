@@ -272,7 +272,7 @@ namespace Dashboard.Tests
             return int.Parse(Regex.Match(helper.ExecuteSimpleCommand("AT+CPINR"), "SIM PIN,(\\d)").Groups[1].Value);
         }
 
-        private static bool HasPlugin(IServices services, string name)
+        internal static bool HasPlugin(IServices services, string name)
         {
             bool found = false;
             services.PluginsHandler.DoForEachPlugin(p => found |= p.GetType().Name == name);
