@@ -152,7 +152,9 @@ namespace Dashboard.Tests
                 configuration.Start();
 
                 configuration.RefreshImmediatly(true);
-                for (int i = 0; i < 500 && repository.UserConsumption == null; i++)
+                // The consumption service asks the new address after its quick-refresh wait.
+                var deadline = DateTime.UtcNow + UpdaterSettings.Default.UpdateQuickRefreshTimeWait + TimeSpan.FromSeconds(15);
+                while (DateTime.UtcNow < deadline && repository.UserConsumption == null)
                 {
                     System.Threading.Thread.Sleep(10);
                 }
