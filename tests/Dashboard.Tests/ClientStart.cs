@@ -140,6 +140,19 @@ namespace Dashboard.Tests
             return services;
         }
 
+        /// <summary>
+        /// Waits up to 30 s for what the started services do in the background.
+        /// </summary>
+        public static bool WaitFor(Func<bool> condition)
+        {
+            for (int i = 0; i < 300 && !condition(); i++)
+            {
+                System.Threading.Thread.Sleep(100);
+            }
+
+            return condition();
+        }
+
         private static Assembly PresentationFramework()
         {
             if (presentationFramework == null)

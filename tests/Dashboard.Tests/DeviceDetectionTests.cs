@@ -65,7 +65,7 @@ namespace Dashboard.Tests
             {
                 IDongleService dongles = services.DongleService;
                 ISimHelper sim = dongles.SimService.SimHelper;
-                Assert.True(WaitFor(() => dongles.CurrentDongle != null && !string.IsNullOrEmpty(sim.CurrentInfo.Imsi)));
+                Assert.True(ClientStart.WaitFor(() => dongles.CurrentDongle != null && !string.IsNullOrEmpty(sim.CurrentInfo.Imsi)));
                 CompositeDevice device = Assert.Single(services.DevicesService.Devices.Items);
                 Assert.Same(device, dongles.CurrentDongle);
                 Assert.Equal(Modem, device.DevicePath);
@@ -75,33 +75,20 @@ namespace Dashboard.Tests
                 // The SIM service brings it up through the generic plug-in, whose port answers.
                 Assert.Equal("DORLATO.Dashboard.Plugins.Mobile.Generic.CommandsHelpers.GenericATHelpers", sim.ATCommandsHelper.GetType().FullName);
                 Assert.Equal("208011234567890", sim.CurrentInfo.Imsi);
-                Assert.True(WaitFor(() => dongles.SimService.IsSimReady));
+                Assert.True(ClientStart.WaitFor(() => dongles.SimService.IsSimReady));
 
                 // Taken out: the tree no longer has it, and Windows tells the window.
                 string tree = Environment.GetEnvironmentVariable("CFGMGR32_DEVICES");
                 File.WriteAllLines(tree, File.ReadAllLines(tree).Take(1));
                 bool handled = false;
                 services.DevicesService.DevicesEventsCallBack(IntPtr.Zero, WmDeviceChange, new IntPtr(DbtDeviceRemoveComplete), IntPtr.Zero, ref handled);
-                Assert.True(WaitFor(() => dongles.CurrentDongle == null));
+                Assert.True(ClientStart.WaitFor(() => dongles.CurrentDongle == null));
                 Assert.Empty(services.DevicesService.Devices.Items);
             }
             finally
             {
                 services.Stop();
             }
-        }
-
-        private static bool WaitFor(Func<bool> condition)
-        {
-            for (var watch = Stopwatch.StartNew(); watch.Elapsed < TimeSpan.FromSeconds(30); Thread.Sleep(100))
-            {
-                if (condition())
-                {
-                    return true;
-                }
-            }
-
-            return condition();
         }
     }
 }

@@ -130,7 +130,7 @@ namespace Dashboard.Tests
             IServices services = ClientStart.Start();
             // The plug-in service loads the plug-ins in the background: the device is plugged in
             // once the generic modem's plug-in is there.
-            Assert.True(WaitFor(() => DeviceStartTests.HasPlugin(services, "GenericATSimHelperPlugin")), "the generic modem's plug-in is not loaded");
+            Assert.True(ClientStart.WaitFor(() => DeviceStartTests.HasPlugin(services, "GenericATSimHelperPlugin")), "the generic modem's plug-in is not loaded");
             var ready = new ManualResetEvent(false);
             services.DongleService.SimService.SimReady += (s, e) => ready.Set();
             // The support tab's simulated device on the modem stand-in's port.
@@ -139,7 +139,7 @@ namespace Dashboard.Tests
             settings.InteractivePort = modem.StandardOutput.ReadLine();
             settings.IsSimulatedDevice = true;
             Assert.True(ready.WaitOne(TimeSpan.FromSeconds(30)), "SimReady");
-            Assert.True(WaitFor(() => services.OperatorConfigurationService.Current != null && services.OperatorConfigurationService.Current.Code == "3123"));
+            Assert.True(ClientStart.WaitFor(() => services.OperatorConfigurationService.Current != null && services.OperatorConfigurationService.Current.Code == "3123"));
             return services;
         }
 
@@ -152,7 +152,7 @@ namespace Dashboard.Tests
                 wifi.Disconnect(profile);
                 wifi.DeleteProfile(profile);
             }
-            Assert.True(WaitFor(() => wifi.ConnectedNetworks.Count == 0));
+            Assert.True(ClientStart.WaitFor(() => wifi.ConnectedNetworks.Count == 0));
             services.DongleService.SetDongle(null, true);
         }
 
@@ -161,13 +161,13 @@ namespace Dashboard.Tests
         {
             IWifiService wifi = services.WifiService;
             wifi.ScanNetworks();
-            Assert.True(WaitFor(() => wifi.AvailableNetworks.Items.Any(n => n.Ssid == ssid)));
+            Assert.True(ClientStart.WaitFor(() => wifi.AvailableNetworks.Items.Any(n => n.Ssid == ssid)));
             var network = wifi.AvailableNetworks.Items.Single(n => n.Ssid == ssid);
             var profile = new WifiProfile { Ssid = ssid, InterfaceGuid = network.InterfaceGuid };
             Assert.True(wifi.CreateProfile(profile, null));
-            Assert.True(WaitFor(() => wifi.Profiles.Items.Any(p => p.Ssid == ssid)));
+            Assert.True(ClientStart.WaitFor(() => wifi.Profiles.Items.Any(p => p.Ssid == ssid)));
             Assert.Equal(ActionStatus.Success, wifi.Connect(wifi.Profiles.Items.Single(p => p.Ssid == ssid)));
-            Assert.True(WaitFor(() => wifi.MainConnection != null && wifi.MainConnection.Ssid == ssid && wifi.MainConnection.ConnectionInfo != null));
+            Assert.True(ClientStart.WaitFor(() => wifi.MainConnection != null && wifi.MainConnection.Ssid == ssid && wifi.MainConnection.ConnectionInfo != null));
             Assert.Equal(ProfileType.Corporate, wifi.MainConnection.ProfileType);
             return wifi.MainConnection;
         }
@@ -192,15 +192,6 @@ namespace Dashboard.Tests
         {
             using (var client = new System.Net.WebClient())
                 return !client.DownloadString(address + "/probe").Contains("WISPAccessGatewayParam");
-        }
-
-        private static bool WaitFor(Func<bool> condition)
-        {
-            for (int i = 0; i < 300 && !condition(); i++)
-            {
-                Thread.Sleep(100);
-            }
-            return condition();
         }
 
         /// <summary>Starts a stand-in of stubs/ (a Python program), which prints where it listens first.</summary>
