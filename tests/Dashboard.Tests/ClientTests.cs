@@ -1,4 +1,5 @@
 using System;
+using System.Diagnostics;
 using System.IO;
 using DORLATO.Dashboard.Client.BusinessEntities;
 using DORLATO.Dashboard.Client.Helpers;
@@ -12,6 +13,7 @@ using DORLATO.Dashboard.Library;
 using DORLATO.Dashboard.Library.Helpers;
 using DORLATO.Dashboard.Settings.Helpers;
 using DORLATO.Dashboard.Settings.UserScope;
+using Microsoft.Win32;
 using Xunit;
 using Factory = DORLATO.DashBoard.Core.Factory;
 
@@ -40,6 +42,41 @@ namespace Dashboard.Tests
         public void SavedPinsAreKeptPerSimWithTheOneOfNoSimAsFallback()
         {
             ClientStart.InDomain(SavedPinsAreKeptPerSim);
+        }
+
+        /// <summary>
+        /// Remote assistance (D26) starts the program its installer registered under
+        /// HKLM\SOFTWARE\DORLATO\RemoteAssistance, as the client's start joins its launcher. In a
+        /// process of its own, whose registry is a folder of the test's (MONO_REGISTRY_PATH).
+        /// </summary>
+        [Fact]
+        public void RemoteAssistanceStartsTheProgramItsInstallerRegistered()
+        {
+            string folder = Directory.CreateDirectory(Path.Combine(Path.GetTempPath(), "client-assistance-" + Guid.NewGuid().ToString("N"))).FullName;
+            string saved = Environment.GetEnvironmentVariable("MONO_REGISTRY_PATH");
+            Environment.SetEnvironmentVariable("MONO_REGISTRY_PATH", Path.Combine(folder, "registry"));
+            try
+            {
+                ClientStart.InProcess(typeof(ClientTests), "LaunchesRemoteAssistance");
+            }
+            finally
+            {
+                Environment.SetEnvironmentVariable("MONO_REGISTRY_PATH", saved);
+                Directory.Delete(folder, true);
+            }
+        }
+
+        private static void LaunchesRemoteAssistance()
+        {
+            string program = Path.Combine(Path.GetDirectoryName(Environment.GetEnvironmentVariable("MONO_REGISTRY_PATH")), "assistance.exe");
+            File.WriteAllText(program, "#!/bin/sh\ntouch \"$0.ran\"\n");
+            Process.Start("chmod", "+x \"" + program + "\"").WaitForExit();
+            Registry.SetValue(@"HKEY_LOCAL_MACHINE\SOFTWARE\DORLATO\RemoteAssistance", "InstallPath", program);
+
+            IServices services = ClientStart.Start();
+            Assert.True(services.RemoteAssistanceHelper.LaunchRemoteAssistance());
+            Assert.True(ClientStart.WaitFor(() => File.Exists(program + ".ran")));
+            services.Stop();
         }
 
         private static void SavedPinsAreKeptPerSim()

@@ -171,8 +171,9 @@ namespace Dashboard.Tests
 
             IVpnClient cisco = AddClient("DORLATO.Dashboard.Plugins.Vpn.Cisco.dll", "CiscoVpnPlugin");
             cisco.Initialize();
-            Assert.Contains("office", (IEnumerable<string>)((dynamic)cisco).Tunnels);
             dynamic profile = AddProfile(cisco, "Office", p => p.ProfileName = "office");
+            // Initialized again by AddProfile, as the tab's dialogs do: each tunnel is listed once.
+            Assert.Equal(new[] { "office" }, (IEnumerable<string>)((dynamic)cisco).Tunnels);
             Assert.True(_vpn.TrySelectProfile(cisco, (IVpnProfile)profile));
 
             _vpn.ConnectCurrent();

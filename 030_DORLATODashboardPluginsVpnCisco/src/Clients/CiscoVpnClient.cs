@@ -110,8 +110,8 @@ namespace DORLATO.Dashboard.Plugins.Vpn.Cisco.Clients
             // Always true once the check above has passed.
             if (!string.IsNullOrEmpty(InstallPath))
             {
-                // Tunnels is not cleared first, so calling Initialize twice lists each profile
-                // twice.
+                // Tunnels is filled anew, so calling Initialize again lists each profile once.
+                this.Tunnels.Clear();
                 this.PushListValues();
             }
         }
