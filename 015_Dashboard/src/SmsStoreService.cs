@@ -568,7 +568,8 @@ namespace DORLATO.Dashboard.Library
             }
             if (
                 this.GetOperatorConfigurationService() != null &&
-                this.GetOperatorConfigurationService().Current != null
+                this.GetOperatorConfigurationService().Current != null &&
+                this.GetOperatorConfigurationService().Current.SmsConfiguration.CenterNumber != null
             )
             {
                 return this.GetOperatorConfigurationService().Current.SmsConfiguration.CenterNumber;

@@ -118,7 +118,7 @@ namespace Dashboard.Tests
             var device = new CompositeDevice { VendorId = "1199" };
             device.Devices.Add(new DeviceInfo { Id = "MBN0", Type = DeviceType.NetworkCard, FriendlyName = "Mobile Broadband Adapter" });
             device.NetworkAdapters.Add(new Adapter { Name = new Guid("{8B2E3F10-5C4D-4E6A-9F01-000000000001}") });
-            Run(Plug(device), "BroadbandATSimHelperPlugin", null, "+33612345678", false, null);
+            Run(Plug(device), "BroadbandATSimHelperPlugin", null, "+33612345678", false);
         }
 
         private static void WebTrotter()
@@ -135,7 +135,7 @@ namespace Dashboard.Tests
                     var device = new CompositeDevice { VendorId = "12D1", ProductId = "1F01", DevicePath = "USB\\VID_12D1&PID_1F01\\WEBTROTTER" };
                     device.Devices.Add(new DeviceInfo { Type = DeviceType.NetworkCard, Description = "WebTrotter" });
                     device.NetworkAdapters.Add(new Adapter { Ip = BitConverter.ToInt32(IPAddress.Parse("127.0.0." + host).GetAddressBytes(), 0), IpMask = BitConverter.ToInt32(IPAddress.Parse("255.255.255.254").GetAddressBytes(), 0) });
-                    Run(Plug(device), "WebTrotterNetworkPortATSimHelperPlugin", null, "+33600000001", true, "+33609001390");
+                    Run(Plug(device), "WebTrotterNetworkPortATSimHelperPlugin", null, "+33600000001", true);
                 }
                 finally
                 {
@@ -162,7 +162,7 @@ namespace Dashboard.Tests
             {
                 try
                 {
-                    Run(plugIn(modem.StandardOutput.ReadLine()), plugin, triesLeft, "+33612345678", true, null);
+                    Run(plugIn(modem.StandardOutput.ReadLine()), plugin, triesLeft, "+33612345678", true);
                 }
                 finally
                 {
@@ -178,11 +178,12 @@ namespace Dashboard.Tests
         /// <summary>
         /// The client starts; the device arrives; a wrong PIN costs a try (the tries left after it
         /// as the PIN prompt gives them, or as triesLeft reads them) and the prompt comes again,
-        /// the right one makes the SIM ready; the dongle connects and disconnects; a message to the
-        /// device's own number is sent and, where the stand-in delivers it (loopsBack), listed in
-        /// the inbox (the router's only at the store's next refresh).
+        /// the right one makes the SIM ready, its PIN read as on, then turned off; the dongle
+        /// connects and disconnects; a message to the device's own number is sent through the
+        /// SIM's own centre and, where the stand-in delivers it (loopsBack), listed in the inbox
+        /// (the router's only at the store's next refresh).
         /// </summary>
-        private static void Run(Action<IServices> plugIn, string plugin, Func<ISimHelper, int> triesLeft, string ownNumber, bool loopsBack, string center)
+        private static void Run(Action<IServices> plugIn, string plugin, Func<ISimHelper, int> triesLeft, string ownNumber, bool loopsBack)
         {
             IServices services = ClientStart.Start();
             ISimService sim = services.DongleService.SimService;
@@ -230,6 +231,24 @@ namespace Dashboard.Tests
                     Assert.Equal(new[] { "3/3", "2/3" }, prompts);
                 }
 
+                // The PIN is on, as the SIM asked for it; the settings screen's switch turns it off.
+                ISimHelper simHelper = sim.SimHelper;
+                Assert.True(simHelper.SimContext.IsPinEnabled, "IsPinEnabled");
+                Assert.True(simHelper.SetPinActivation(!simHelper.SimContext.IsPinEnabled, "1234"));
+                Assert.False(simHelper.ATCommandsHelper.PinHelper.GetPinActivation());
+                if (plugin == "GenericATSimHelperPlugin")
+                {
+                    // A contact with an international number, added as the contacts screen adds
+                    // it, reads back from the SIM as that international number.
+                    IPhoneContactsService book = sim.PhoneContactsService;
+                    Assert.True(ClientStart.WaitFor(() => book.IsReady), "contacts");
+                    Assert.True(book.Add(new PhoneContact { Name = "Alice", Number = "+33611111111" }));
+                    var memory = new PhonebookMemory { Name = simHelper.GetPrincipalMemoryName() };
+                    simHelper.SelectMemory(memory);
+                    PhoneContact read = Assert.Single(simHelper.GetContacts(memory));
+                    Assert.Equal("33611111111,145", read.Number + "," + read.Type);
+                }
+
                 IDongleService dongles = services.DongleService;
                 // The connection's properties, as the RAS entry editor (025) gives them when saved;
                 // under Mono that editor does not run.
@@ -244,12 +263,6 @@ namespace Dashboard.Tests
                 Assert.Equal(ActionStatus.Success, dongles.DisconnectSync());
                 Assert.Equal(ConnectionState.Unconnected, dongles.GetConnectionState());
 
-                if (center != null)
-                {
-                    // The service centre, as the settings screen gives it (SmsCenterNumberHelper):
-                    // the default operator's configuration has none, and the router needs one.
-                    store.SetCenterNumber(new SmsNumber { Number = center });
-                }
                 store.SendSms(new Sms { User = new SmsNumber { Number = ownNumber }, Message = "hello" });
                 Assert.True(done.WaitOne(TimeSpan.FromSeconds(45)), loopsBack ? "ReceivedSms" : "SentSms");
                 Assert.Empty(unsent);

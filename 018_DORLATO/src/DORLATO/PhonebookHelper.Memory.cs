@@ -60,14 +60,17 @@ namespace DORLATO
         }
 
         /// <summary>
-        /// Writes the contact at its index; a number that begins with '+' is international (145),
-        /// any other is of unknown type (129).
+        /// Writes the contact at its index. PhoneContact keeps an international number as its
+        /// digits without '+', a local one with its leading '0', a short one in five characters
+        /// or fewer (as PhoneNumberFormatter tells them apart): an international number is
+        /// written with its '+' (145), any other is of unknown type (129).
         /// </summary>
         public void UpdateContact(PhoneContact contact, PhonebookMemory memory)
         {
             string number = contact.Number ?? string.Empty;
-            int type = number.StartsWith("+", StringComparison.Ordinal) ? 145 : 129;
-            string command = String.Format(CultureInfo.InvariantCulture, "AT+CPBW={0},\"{1}\",{2},\"{3}\"", contact.Index, number, type, EncodeText(contact.Name ?? string.Empty));
+            bool international = number.Length > 5 && !number.StartsWith("0", StringComparison.Ordinal);
+            int type = international ? 145 : 129;
+            string command = String.Format(CultureInfo.InvariantCulture, "AT+CPBW={0},\"{1}\",{2},\"{3}\"", contact.Index, international ? "+" + number : number, type, EncodeText(contact.Name ?? string.Empty));
             SimExecutor.ExecuteSimpleCommand(new CmdExecutionParams { Command = command, SpecificErrorMessage = SimErrorMessages.PhonebookReading });
             contact.Type = type;
         }

@@ -483,6 +483,8 @@ namespace DORLATO.Dashboard.Library
             if (_atHelper != null)
             {
                 _atHelper.OnSimReady();
+                // Whether the SIM asks for its PIN, as "change PIN" and the PIN switch read it.
+                _simContext.IsPinEnabled = _atHelper.PinHelper.GetPinActivation();
             }
             Raise(SimReady);
         }
