@@ -79,14 +79,20 @@ namespace Dashboard.Tests
                 " System.Type.GetType(a[0]).GetMethod(a[1], System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static).Invoke(null, null);" +
                 " System.Environment.Exit(0); } catch (System.Exception e) { System.Console.Error.WriteLine(e); System.Environment.Exit(1); } } }");
             Assert.False(results.Errors.HasErrors);
+            // The client's saved data and user settings in a folder of this run's own, so that no
+            // earlier run's state takes part.
+            string data = Path.Combine(Path.GetTempPath(), "client-data-" + Guid.NewGuid().ToString("N"));
+            var start = new ProcessStartInfo("mono", "\"" + entry + "\" \"" + type.AssemblyQualifiedName + "\" " + method)
+            {
+                UseShellExecute = false,
+                RedirectStandardError = true,
+                WorkingDirectory = AppDomain.CurrentDomain.BaseDirectory,
+            };
+            start.EnvironmentVariables["XDG_DATA_HOME"] = Path.Combine(data, "data");
+            start.EnvironmentVariables["XDG_CONFIG_HOME"] = Path.Combine(data, "config");
             try
             {
-                using (Process client = Process.Start(new ProcessStartInfo("mono", "\"" + entry + "\" \"" + type.AssemblyQualifiedName + "\" " + method)
-                {
-                    UseShellExecute = false,
-                    RedirectStandardError = true,
-                    WorkingDirectory = AppDomain.CurrentDomain.BaseDirectory,
-                }))
+                using (Process client = Process.Start(start))
                 {
                     Task<string> errors = client.StandardError.ReadToEndAsync();
                     bool exited = client.WaitForExit(180000);
@@ -100,6 +106,10 @@ namespace Dashboard.Tests
             finally
             {
                 File.Delete(entry);
+                if (Directory.Exists(data))
+                {
+                    Directory.Delete(data, true);
+                }
             }
         }
 
