@@ -254,6 +254,9 @@ namespace DORLATO.Dashboard.Library
         public void Initialize()
         {
             GetConfigurationUpdater().UpdateSucceeded += ConfigurationUpdaterService_UpdateSucceeded;
+            // At the services' start the SIM is not ready yet, which stops the service: it starts
+            // once the SIM is.
+            DongleService.SimService.SimReady += (sender, e) => StartAndRefresh(Qos.Default.StartDelay);
         }
 
         public void StartAndRefresh(TimeSpan startDelay)

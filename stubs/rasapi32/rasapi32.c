@@ -3,7 +3,7 @@
  * Mono on Linux. It keeps a phone book (entries and their credentials) and the one dial-up
  * connection in memory, for the entry points that 014's NativeRasApi declares: entry properties
  * and credentials, dialing (synchronously, or asynchronously with RasDialFunc2 notifications from
- * a thread of its own), connection status and statistics, enumeration, hang-up, error strings.
+ * a thread of its own), connection status and statistics (a steady traffic while connected), enumeration, hang-up, error strings.
  * Structures follow 014's declarations (Pack 4, 2-byte UTF-16 strings); RASDIALPARAMS comes as
  * Mono lays out CharSet.Auto (1-byte strings) or as Windows does (UTF-16), told apart by its size.
  * The network it dials into: the number is the entry's (or the one given), a GPRS dial string
@@ -407,6 +407,9 @@ uint32_t RasGetConnectionStatistics(intptr_t handle, RAS_STATS *stats)
             clock_gettime(CLOCK_MONOTONIC, &now);
             stats->counters[12] = 236800; /* bits per second of the link */
             stats->counters[13] = (uint32_t)((now.tv_sec - conn.since.tv_sec) * 1000 + (now.tv_nsec - conn.since.tv_nsec) / 1000000);
+            /* Bytes sent and received: the link carries a steady 1 and 8 bytes a millisecond. */
+            stats->counters[0] = stats->counters[13];
+            stats->counters[1] = 8 * stats->counters[13];
         }
     }
     pthread_mutex_unlock(&lock);

@@ -147,6 +147,10 @@ namespace DORLATO.Dashboard.Library
                 {
                     _simService.MobileNetworkInfoService.CurrentConnector = value;
                 }
+                if (_connectionStatsService != null)
+                {
+                    _connectionStatsService.DongleConnectionService = value;
+                }
                 OnPropertyChanged("CurrentConnector");
             }
         }

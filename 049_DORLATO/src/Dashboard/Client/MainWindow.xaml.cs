@@ -412,6 +412,11 @@ namespace DORLATO.Dashboard.Client
             Services.DevicesService.DevicesListUpdated += DevicesService_DevicesListUpdated;
 
             simService.SimHelper.IsImsiReady += SimHelper_IsImsiReady;
+            // A SIM read before the window attached raised IsImsiReady unheard.
+            if (!string.IsNullOrEmpty(simService.SimHelper.CurrentInfo.Imsi))
+            {
+                SimHelper_IsImsiReady(simService.SimHelper, EventArgs.Empty);
+            }
 
             Services.DongleService.ConnectionErrorOccured += DongleService_ConnectionErrorOccured;
 
