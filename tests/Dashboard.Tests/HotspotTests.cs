@@ -120,7 +120,7 @@ namespace Dashboard.Tests
         /// modem arriving as the simulated device of the settings, as the devices list hands it to the
         /// dongle service; returns once its SIM is ready and the default operator is current.
         /// </summary>
-        private static IServices Start(Process modem)
+        internal static IServices Start(Process modem)
         {
             Environment.SetEnvironmentVariable("WLANAPI_NETWORKS", "DORLATO WiFi,open,none,,80;Neuf WiFi,open,none,,70");
             // An interface of this machine stands for the wireless one, for its adapter.
@@ -144,7 +144,7 @@ namespace Dashboard.Tests
         }
 
         /// <summary>Leaves the Wi-Fi stand-in as it was found (disconnected, without profiles), and the modem unplugged.</summary>
-        private static void Leave(IServices services)
+        internal static void Leave(IServices services)
         {
             IWifiService wifi = services.WifiService;
             foreach (WifiProfile profile in wifi.Profiles.Items.ToList())
@@ -157,7 +157,7 @@ namespace Dashboard.Tests
         }
 
         /// <summary>Connects the open network as the Wi-Fi screen does (a profile, then the connection).</summary>
-        private static WifiConnection Join(IServices services, string ssid)
+        internal static WifiConnection Join(IServices services, string ssid)
         {
             IWifiService wifi = services.WifiService;
             wifi.ScanNetworks();
@@ -195,7 +195,7 @@ namespace Dashboard.Tests
         }
 
         /// <summary>Starts a stand-in of stubs/ (a Python program), which prints where it listens first.</summary>
-        private static Process StandIn(string program, params string[] arguments)
+        internal static Process StandIn(string program, params string[] arguments)
         {
             return Process.Start(new ProcessStartInfo("python3", "\"" + Path.Combine(Root, "stubs", program) + "\" " + string.Join(" ", arguments))
             {
@@ -226,7 +226,7 @@ namespace Dashboard.Tests
             return admin;
         }
 
-        private static void Stop(params Process[] processes)
+        internal static void Stop(params Process[] processes)
         {
             foreach (var process in processes)
             {
