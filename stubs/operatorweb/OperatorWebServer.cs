@@ -1,9 +1,10 @@
 // Stand-in for the operator's web services (stubs/operatorweb): one small HTTP server on
 // 127.0.0.1 that answers, from the state it keeps, the calls of the dashboard: the application
 // update check and the download of its files, the remote configuration (with the plug-ins to
-// download), the URL decorator, the consumption ("InfoConso"), the usage and quality reports
-// (kept as received) and the XML-RPC method get_msisdn. Not the operator's servers: no accounts,
-// no billing, no security.
+// download and the connection switcher's thresholds), the URL decorator, the consumption
+// ("InfoConso"), the usage and quality reports (kept as received), the XML-RPC method get_msisdn
+// and the connection quality's test pages (test.txt, "OK", and bandwidth.bin, a million bytes).
+// Not the operator's servers: no accounts, no billing, no security.
 using System;
 using System.Collections.Generic;
 using System.Globalization;
@@ -50,6 +51,13 @@ namespace Dashboard.Stubs.OperatorWeb
 
         /// <summary>The service ids that get_msisdn answers.</summary>
         public readonly HashSet<string> ServiceIds = new HashSet<string>();
+
+        /// <summary>
+        /// The connection switcher's quality thresholds (bytes a second) in the remote
+        /// configuration: to leave Wi-Fi for 3G under the first, 3G for Wi-Fi over the second
+        /// (null: none given).
+        /// </summary>
+        public double[] SwitchThresholds { get; set; }
 
         public OperatorWebServer(int port = 0)
         {
@@ -148,6 +156,12 @@ namespace Dashboard.Stubs.OperatorWeb
                     case "xmlrpc":
                         answer = AnswerRpc(XDocument.Parse(body), context.Request.RemoteEndPoint.Address.ToString());
                         break;
+                    case "test.txt":
+                        answer = "OK";
+                        break;
+                    case "bandwidth.bin":
+                        answer = new string('0', 1000000);
+                        break;
                     default:
                         Send(context, 404, "text/plain", new byte[0]);
                         return;
@@ -190,7 +204,19 @@ namespace Dashboard.Stubs.OperatorWeb
             }
 
             var modules = new XElement("ModularUpdaters", new XElement("Info", new XElement("Name", "Consumption"), new XElement("Url", BaseAddress + "InfoConso")));
-            return new XElement("ConfigurationUpdateInfo", modules, plugins).ToString();
+            var switcher = SwitchThresholds == null ? null
+                : new XElement("SwitcherInfo", SwitchParams("Switch3GToWifi", SwitchThresholds[1]), SwitchParams("SwitchWifiTo3G", SwitchThresholds[0]));
+            return new XElement("ConfigurationUpdateInfo", modules, plugins, switcher).ToString();
+        }
+
+        /// <summary>
+        /// One direction of the switch: its threshold, three proposals at most, the next look
+        /// 2 s after no switch, a minute after a proposal refused or accepted.
+        /// </summary>
+        private static XElement SwitchParams(string name, double threshold)
+        {
+            return new XElement(name, new XElement("Threshold", Format(threshold)), new XElement("MaximumPopUp", 3),
+                new XElement("NoSwitch", "00:00:02"), new XElement("PopUpRejected", "00:01:00"), new XElement("PopUpAccepted", "00:01:00"));
         }
 
         /// <summary>

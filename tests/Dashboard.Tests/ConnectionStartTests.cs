@@ -1,19 +1,25 @@
 using System;
+using System.Collections.Generic;
 using System.Diagnostics;
+using Dashboard.Stubs.OperatorWeb;
 using DORLATO.Dashboard.Core.BusinessEntities;
 using DORLATO.Dashboard.Core.BusinessEntities.Usage;
 using DORLATO.Dashboard.Core.Interfaces;
+using DORLATO.Dashboard.Library.Properties;
+using DORLATO.Dashboard.Settings.UserScope;
 using Xunit;
 using ConnectionState = DORLATO.Dashboard.Core.BusinessEntities.ConnectionState;
+using SwitcherMode = DORLATO.Dashboard.Core.BusinessEntities.SwitcherMode;
+using SwitchType = DORLATO.Dashboard.Core.BusinessEntities.SwitchType;
 using DORLATO.DashBoard.Core.BusinessEntities;
 
 namespace Dashboard.Tests
 {
     /// <summary>
-    /// The mobile connection's usage (D29, D34) from the client's start, in a test process of its
-    /// own (ClientStart.InProcess), with the modem stand-in's SIM (no PIN) as the support tab's
-    /// simulated device (HotspotTests.Start) and the RAS stand-in's link, whose traffic is a
-    /// steady 1 byte sent and 8 received a millisecond.
+    /// The mobile connection's usage (D29, D34) and the connection switcher (D33) from the
+    /// client's start, each in a test process of its own (ClientStart.InProcess), with the modem
+    /// stand-in's SIM (no PIN) as the support tab's simulated device (HotspotTests.Start) and the
+    /// RAS stand-in's link, whose traffic is a steady 1 byte sent and 8 received a millisecond.
     /// </summary>
     public class ConnectionStartTests
     {
@@ -50,6 +56,64 @@ namespace Dashboard.Tests
             finally
             {
                 HotspotTests.Stop(modem);
+            }
+        }
+
+        [Fact]
+        public void SwitcherLeavesWifiUnderTheRemoteThresholdFromTheStart()
+        {
+            ClientStart.InProcess(typeof(ConnectionStartTests), "Switcher");
+        }
+
+        /// <summary>
+        /// The switcher in mode Automatic, chosen before the SIM is ready: connected on 3G, the line's
+        /// number comes from the operator's web service (stubs/operatorweb, through the MSISDN
+        /// retrieval plug-in), then the remote configuration with the switcher's thresholds; the
+        /// operator's Wi-Fi (stubs/wlanapi) comes, whose quality, measured on the operator's test
+        /// pages through the route the admin service writes, is under the threshold to leave
+        /// Wi-Fi: the switcher switches back to 3G.
+        /// </summary>
+        private static void Switcher()
+        {
+            Process modem = HotspotTests.StandIn("atmodem/atmodem.py", "--no-pin");
+            Process admin = HotspotTests.AdminService();
+            var web = new OperatorWebServer { SwitchThresholds = new[] { 1e15, 1e16 } };
+            web.ServiceIds.Add("dashboard");
+            web.Lines["127.0.0.1"] = "0612345678";
+            UpdaterSettings.Default["ConfigurationUpdateUrl"] = web.BaseAddress + "config";
+            Qos.Default["Servers"] = new[] { web.BaseAddress };
+            try
+            {
+                IServices services = HotspotTests.Start(modem, SwitcherMode.Automatic);
+                IConnectionSwitcherService switcher = services.ConnectionSwitcher;
+                var accepted = new List<SwitchType>();
+                var qualities = new List<double?>();
+                switcher.SwitchAccepted += (s, e) => accepted.Add(e.Element);
+                switcher.QosCalculated += (s, e) => qualities.Add(e.Qos);
+                var configuration = (System.Configuration.ApplicationSettingsBase)services.OperatorConfigurationService.Current.MsisdnRetrievalConfiguration;
+                // The default operator's MSISDN web service, which it leaves empty, is the stand-in.
+                configuration["MobileWebServiceUrl"] = web.BaseAddress + "xmlrpc";
+                configuration["MobileRequestMethodName"] = "get_msisdn";
+                configuration["MobileServiceId"] = "dashboard";
+                Connect(services);
+                IMsisdnService msisdn = services.DongleService.SimService.MsisdnService;
+                // The plug-in asks 30 s after the connection.
+                Assert.True(ClientStart.WaitFor(() => msisdn.CurrentNumber != null) || ClientStart.WaitFor(() => msisdn.CurrentNumber != null), "no phone number");
+                // The remote configuration, asked as the configuration updater's timer asks it
+                // (AutoCheck, every 12 h).
+                services.ConfigurationUpdaterService.RefreshImmediatly(true);
+                Assert.True(ClientStart.WaitFor(() => LibrarySettings.Default.SwitchWifiTo3G != null && LibrarySettings.Default.SwitchWifiTo3G.Threshold == 1e15), "no switcher configuration");
+
+                HotspotTests.Join(services, "DORLATO WiFi");
+                Assert.True(ClientStart.WaitFor(() => accepted.Contains(SwitchType.To3G)), "no switch to 3G");
+                Assert.True(qualities[qualities.Count - 1] > 0, "no quality measured");
+                HotspotTests.Leave(services);
+                services.Stop();
+            }
+            finally
+            {
+                web.Dispose();
+                HotspotTests.Stop(modem, admin);
             }
         }
 

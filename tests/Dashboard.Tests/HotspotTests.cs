@@ -118,9 +118,10 @@ namespace Dashboard.Tests
         /// <summary>
         /// The client's start with the operator's networks offered by the Wi-Fi stand-in, then the
         /// modem arriving as the simulated device of the settings, as the devices list hands it to the
-        /// dongle service; returns once its SIM is ready and the default operator is current.
+        /// dongle service; returns once its SIM is ready and the default operator is current. The
+        /// connection switcher's mode is the settings' before the device arrives.
         /// </summary>
-        internal static IServices Start(Process modem)
+        internal static IServices Start(Process modem, SwitcherMode switcherMode = SwitcherMode.SemiAutomatic)
         {
             Environment.SetEnvironmentVariable("WLANAPI_NETWORKS", "DORLATO WiFi,open,none,,80;Neuf WiFi,open,none,,70");
             // An interface of this machine stands for the wireless one, for its adapter.
@@ -135,6 +136,7 @@ namespace Dashboard.Tests
             services.DongleService.SimService.SimReady += (s, e) => ready.Set();
             // The support tab's simulated device on the modem stand-in's port.
             var settings = DORLATO.Dashboard.Client.Root.SettingsHelper.Settings;
+            settings.ConnectionSwitcherMode = switcherMode;
             settings.ModemFriendlyName = "Simulated modem";
             settings.InteractivePort = modem.StandardOutput.ReadLine();
             settings.IsSimulatedDevice = true;
@@ -206,7 +208,7 @@ namespace Dashboard.Tests
         }
 
         /// <summary>The admin service's stand-in on a free port, sharing the route table with the client.</summary>
-        private static Process AdminService()
+        internal static Process AdminService()
         {
             string folder = Directory.CreateDirectory(Path.Combine(Path.GetTempPath(), "dashboard-hotspot-" + Guid.NewGuid().ToString("N"))).FullName;
             Environment.SetEnvironmentVariable("IPHLPAPI_ROUTE_TABLE", Path.Combine(folder, "routes"));
