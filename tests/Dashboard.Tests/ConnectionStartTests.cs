@@ -99,9 +99,7 @@ namespace Dashboard.Tests
                 IMsisdnService msisdn = services.DongleService.SimService.MsisdnService;
                 // The plug-in asks 30 s after the connection.
                 Assert.True(ClientStart.WaitFor(() => msisdn.CurrentNumber != null) || ClientStart.WaitFor(() => msisdn.CurrentNumber != null), "no phone number");
-                // The remote configuration, asked as the configuration updater's timer asks it
-                // (AutoCheck, every 12 h).
-                services.ConfigurationUpdaterService.RefreshImmediatly(true);
+                // The remote configuration, asked once the number is known.
                 Assert.True(ClientStart.WaitFor(() => LibrarySettings.Default.SwitchWifiTo3G != null && LibrarySettings.Default.SwitchWifiTo3G.Threshold == 1e15), "no switcher configuration");
 
                 HotspotTests.Join(services, "DORLATO WiFi");

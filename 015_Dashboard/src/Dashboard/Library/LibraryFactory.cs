@@ -415,6 +415,9 @@ namespace DORLATO.Dashboard.Library
             ((RefreshService)configurationUpdaterService).TaskManager = taskManager;
             services.ConfigurationUpdaterService = configurationUpdaterService;
 
+            // The remote configuration is asked for the line's number (none is asked without it),
+            // so it is asked again once the number is known.
+            msisdnService.PhoneNumberReceived += (sender, e) => configurationUpdaterService.RefreshImmediatly(false);
             // Adds the updater to the proxy
             simService.AddUpdater((IUpdaterService<ConfigurationUpdateInfo>)services.ConfigurationUpdaterService);
             // The switcher was created before the configuration updater existed, so the updater is
