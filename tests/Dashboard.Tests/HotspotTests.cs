@@ -118,9 +118,10 @@ namespace Dashboard.Tests
         /// <summary>
         /// The client's start with the operator's networks offered by the Wi-Fi stand-in, then the
         /// modem arriving as the simulated device of the settings, as the devices list hands it to the
-        /// dongle service; returns once its SIM is ready and the default operator is current.
+        /// dongle service; returns once its SIM is ready and the default operator is current. The
+        /// connection switcher's mode is the settings' before the device arrives.
         /// </summary>
-        private static IServices Start(Process modem)
+        internal static IServices Start(Process modem, SwitcherMode switcherMode = SwitcherMode.SemiAutomatic)
         {
             Environment.SetEnvironmentVariable("WLANAPI_NETWORKS", "DORLATO WiFi,open,none,,80;Neuf WiFi,open,none,,70");
             // An interface of this machine stands for the wireless one, for its adapter.
@@ -135,6 +136,7 @@ namespace Dashboard.Tests
             services.DongleService.SimService.SimReady += (s, e) => ready.Set();
             // The support tab's simulated device on the modem stand-in's port.
             var settings = DORLATO.Dashboard.Client.Root.SettingsHelper.Settings;
+            settings.ConnectionSwitcherMode = switcherMode;
             settings.ModemFriendlyName = "Simulated modem";
             settings.InteractivePort = modem.StandardOutput.ReadLine();
             settings.IsSimulatedDevice = true;
@@ -144,7 +146,7 @@ namespace Dashboard.Tests
         }
 
         /// <summary>Leaves the Wi-Fi stand-in as it was found (disconnected, without profiles), and the modem unplugged.</summary>
-        private static void Leave(IServices services)
+        internal static void Leave(IServices services)
         {
             IWifiService wifi = services.WifiService;
             foreach (WifiProfile profile in wifi.Profiles.Items.ToList())
@@ -157,7 +159,7 @@ namespace Dashboard.Tests
         }
 
         /// <summary>Connects the open network as the Wi-Fi screen does (a profile, then the connection).</summary>
-        private static WifiConnection Join(IServices services, string ssid)
+        internal static WifiConnection Join(IServices services, string ssid)
         {
             IWifiService wifi = services.WifiService;
             wifi.ScanNetworks();
@@ -195,7 +197,7 @@ namespace Dashboard.Tests
         }
 
         /// <summary>Starts a stand-in of stubs/ (a Python program), which prints where it listens first.</summary>
-        private static Process StandIn(string program, params string[] arguments)
+        internal static Process StandIn(string program, params string[] arguments)
         {
             return Process.Start(new ProcessStartInfo("python3", "\"" + Path.Combine(Root, "stubs", program) + "\" " + string.Join(" ", arguments))
             {
@@ -206,7 +208,7 @@ namespace Dashboard.Tests
         }
 
         /// <summary>The admin service's stand-in on a free port, sharing the route table with the client.</summary>
-        private static Process AdminService()
+        internal static Process AdminService()
         {
             string folder = Directory.CreateDirectory(Path.Combine(Path.GetTempPath(), "dashboard-hotspot-" + Guid.NewGuid().ToString("N"))).FullName;
             Environment.SetEnvironmentVariable("IPHLPAPI_ROUTE_TABLE", Path.Combine(folder, "routes"));
@@ -226,7 +228,7 @@ namespace Dashboard.Tests
             return admin;
         }
 
-        private static void Stop(params Process[] processes)
+        internal static void Stop(params Process[] processes)
         {
             foreach (var process in processes)
             {
