@@ -20,11 +20,27 @@ namespace Dashboard.Tests
     public sealed class DeviceDetectionTests
     {
         private const string Modem = @"USB\VID_1E0E&PID_9001\0001";
+        private const string ZteModem = @"USB\VID_19D2&PID_0031\0001";
         private const int WmDeviceChange = 537;
         private const int DbtDeviceRemoveComplete = 0x8004;
 
         [Fact]
         public void PluggedModemIsSelectedWithTheGenericPluginAndReleasedWhenRemoved()
+        {
+            WithModemPlugged(Modem, "ModemIsSelectedThenReleased");
+        }
+
+        /// <summary>
+        /// A ZTE modem there at the start is matched before the ZTE plug-in has loaded; once it
+        /// has, the device is taken again with that plug-in's helper.
+        /// </summary>
+        [Fact]
+        public void ZteModemPluggedBeforeTheStartGetsTheZtePlugin()
+        {
+            WithModemPlugged(ZteModem, "ZteModemGetsItsPlugin");
+        }
+
+        private static void WithModemPlugged(string device, string method)
         {
             string tree = Path.Combine(Path.GetTempPath(), "devices-" + Guid.NewGuid().ToString("N"));
             var modem = Process.Start(new ProcessStartInfo("python3", "\"" + Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "atmodem.py") + "\" --no-pin")
@@ -39,12 +55,12 @@ namespace Dashboard.Tests
                 File.WriteAllLines(tree, new[]
                 {
                     @"USB\ROOT_HUB30\4&1||0x0180200A|0|USB|USB Root Hub",
-                    Modem + @"|USB\ROOT_HUB30\4&1|0x0180200A|0|USB|AT modem",
-                    @"USB\VID_1E0E&PID_9001&MI_00\1|" + Modem + "|0x0180200A|0|Modem|AT modem|AT modem|Stand-in",
-                    @"USB\VID_1E0E&PID_9001&MI_01\2|" + Modem + "|0x0180200A|0|Ports|AT port|AT port (" + port + ")|Stand-in||" + port,
+                    device + @"|USB\ROOT_HUB30\4&1|0x0180200A|0|USB|AT modem",
+                    device.Replace(@"\0001", @"&MI_00\1|") + device + "|0x0180200A|0|Modem|AT modem|AT modem|Stand-in",
+                    device.Replace(@"\0001", @"&MI_01\2|") + device + "|0x0180200A|0|Ports|AT port|AT port (" + port + ")|Stand-in||" + port,
                 });
                 Environment.SetEnvironmentVariable("CFGMGR32_DEVICES", tree);
-                ClientStart.InProcess(typeof(DeviceDetectionTests), "ModemIsSelectedThenReleased");
+                ClientStart.InProcess(typeof(DeviceDetectionTests), method);
             }
             finally
             {
@@ -55,6 +71,22 @@ namespace Dashboard.Tests
                 {
                     modem.Kill();
                 }
+            }
+        }
+
+        private static void ZteModemGetsItsPlugin()
+        {
+            IServices services = ClientStart.Start();
+            try
+            {
+                ISimService sim = services.DongleService.SimService;
+                Assert.True(ClientStart.WaitFor(() => sim.IsSimReady && sim.SimHelper.ATCommandsHelper?.GetType().Assembly.GetName().Name == "DORLATO.Dashboard.Plugins.Mobile.Zte"));
+                Assert.Equal(ZteModem, services.DongleService.CurrentDongle.DevicePath);
+                Assert.Equal("208011234567890", sim.SimHelper.CurrentInfo.Imsi);
+            }
+            finally
+            {
+                services.Stop();
             }
         }
 

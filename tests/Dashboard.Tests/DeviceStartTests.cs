@@ -65,6 +65,12 @@ namespace Dashboard.Tests
             ClientStart.InProcess(typeof(DeviceStartTests), "WebTrotter");
         }
 
+        [Fact]
+        public void GenericModemMovedToAnotherPortFromTheStart()
+        {
+            ClientStart.InProcess(typeof(DeviceStartTests), "GenericModemMoved");
+        }
+
         private static void GenericModem()
         {
             // The support tab's simulated device: its settings name the modem stand-in's port, and
@@ -77,6 +83,39 @@ namespace Dashboard.Tests
                 settings.InteractivePort = port;
                 settings.IsSimulatedDevice = true;
             }, "GenericATSimHelperPlugin", CpinrTries);
+        }
+
+        /// <summary>
+        /// The support tab points the simulated device at the port of another modem (its
+        /// SetComPorts_Click writes the settings): the device is taken again on that port, and
+        /// its SIM answers from that modem.
+        /// </summary>
+        private static void GenericModemMoved()
+        {
+            string script = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "atmodem.py");
+            using (Process first = Start(script, " --no-pin --imsi 208011234567891"))
+            using (Process second = Start(script, " --no-pin --imsi 208011234567892"))
+            {
+                IServices services = ClientStart.Start();
+                try
+                {
+                    ISimHelper sim = services.DongleService.SimService.SimHelper;
+                    UserSettings settings = Root.SettingsHelper.Settings;
+                    settings.ModemFriendlyName = "Simulated modem";
+                    settings.InteractivePort = first.StandardOutput.ReadLine();
+                    settings.IsSimulatedDevice = true;
+                    Assert.True(ClientStart.WaitFor(() => services.DongleService.IsSimReady && sim.CurrentInfo.Imsi == "208011234567891"));
+                    settings.InteractivePort = second.StandardOutput.ReadLine();
+                    Assert.True(ClientStart.WaitFor(() => services.DongleService.IsSimReady && sim.CurrentInfo.Imsi == "208011234567892"));
+                }
+                finally
+                {
+                    services.DongleService.SetDongle(null, true);
+                    services.Stop();
+                    first.Kill();
+                    second.Kill();
+                }
+            }
         }
 
         private static void Gobi2000()
@@ -231,9 +270,6 @@ namespace Dashboard.Tests
                 }
 
                 IDongleService dongles = services.DongleService;
-                // The connection's properties, as the RAS entry editor (025) gives them when saved;
-                // under Mono that editor does not run.
-                dongles.UpdateConnectionProperties(new RasProperties { AccessPointName = "internet", IsPap = true, IsChap = true }, false);
                 // The access point name, as the client's settings give it (AccessPointNameHelper).
                 sim.SimHelper.SimContext.AccessPointNameToUse = "internet";
                 var errors = new List<string>();

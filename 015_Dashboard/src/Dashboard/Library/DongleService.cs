@@ -34,6 +34,7 @@ namespace DORLATO.Dashboard.Library
         private ISimService _simService;
         private IDevicesService _devicesService;
         private CompositeDevice _currentDongle;
+        private string _currentPort;
         private IDongleConnectionService _currentConnector;
         private ConnectionState _lastState;
         private bool? _allowNdis;
@@ -268,6 +269,7 @@ namespace DORLATO.Dashboard.Library
 
                 ReleaseConnectors();
                 _currentDongle = device;
+                _currentPort = GetPortName(device);
                 if (_simService != null)
                 {
                     _simService.SetDongle(device, forceChange);
@@ -396,8 +398,9 @@ namespace DORLATO.Dashboard.Library
         }
 
         /// <summary>
-        /// Follows the devices list: a managed device that is gone is released, and without one
-        /// the first usable device listed is taken, unless devices must not be chosen without the
+        /// Follows the devices list: a managed device that is gone is released, one whose AT port
+        /// changed in place (the support tab's ports) is taken again on it, and without one the
+        /// first usable device listed is taken, unless devices must not be chosen without the
         /// user (IServices.AutoSelectDevice, switched off while drivers are installed).
         /// </summary>
         private void OnDevicesListUpdated(object sender, ElementsChangedEventArgs<CompositeDevice> e)
@@ -407,6 +410,10 @@ namespace DORLATO.Dashboard.Library
             {
                 SetDongle(null, false);
                 current = null;
+            }
+            else if (current != null && GetPortName(current) != _currentPort)
+            {
+                SetDongle(current, true);
             }
 
             IServices services = Factory.Instance.Library == null ? null : Factory.Instance.Library.Services;
@@ -430,9 +437,18 @@ namespace DORLATO.Dashboard.Library
             }
         }
 
+        private static string GetPortName(CompositeDevice device)
+        {
+            return device == null || device.SelectedPort == null ? null : device.SelectedPort.RegValue;
+        }
+
+        /// <summary>
+        /// The device is taken again, unless this reload overflows (the handler's Signal answers
+        /// true then, and DeviceReloadOverflow is raised).
+        /// </summary>
         private void OnDeviceNeedsReload(object sender, EventArgs e)
         {
-            if (ReloadHandler.Signal())
+            if (!ReloadHandler.Signal())
             {
                 CompositeDevice device = _currentDongle;
                 TaskManager.ExecuteBackground(() => SetDongle(device, true));
@@ -595,6 +611,12 @@ namespace DORLATO.Dashboard.Library
                     SetState(ConnectionState.Error);
                     return ActionStatus.Failure;
                 }
+                // An NDIS connector dials with the operator's entry, as the dial-up one makes it
+                // (MobileConnection), unless the entry editor gave one, and the access point above.
+                IRasConfiguration ras = _operatorService.Current.RasConfiguration;
+                RasProperties properties = connector.ConnectionProperties ?? new RasProperties { Name = ras.MobileConnectivityName, PhoneNumber = ras.DialNumber };
+                properties.AccessPointName = apn;
+                connector.ConnectionProperties = properties;
                 status = async ? connector.ConnectAsync() : connector.ConnectSync();
             }
             catch (Exception e)

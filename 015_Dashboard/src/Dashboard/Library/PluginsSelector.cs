@@ -9,7 +9,8 @@ namespace DORLATO.Dashboard.Library
     /// <summary>
     /// Chooses, among the active plug-ins of one group, the one that supports a key best: the
     /// highest support metric wins; a plug-in that answers null or int.MinValue does not support
-    /// the key; on a tie the one activated first wins.
+    /// the key; on a tie the one activated first wins. A plug-in that arrives after a key was
+    /// selected may fit it better: the key is selected again.
     /// </summary>
     internal sealed class PluginsSelector<TKey, TType> : ISelector<TKey, TType>
         where TType : class, IPluginSupport<TKey>
@@ -19,6 +20,8 @@ namespace DORLATO.Dashboard.Library
         private string groupName;
         private IPluginsListener<TType> listener;
         private TType current;
+        private TKey selectedKey;
+        private bool isSelected;
 
         public event EventHandler<ElementEventArgs<TType>> CurrentChanged;
 
@@ -71,6 +74,11 @@ namespace DORLATO.Dashboard.Library
                     plugins.Add(plugin);
                 }
             }
+
+            if (isSelected)
+            {
+                Select(selectedKey);
+            }
         }
 
         /// <summary>
@@ -99,6 +107,8 @@ namespace DORLATO.Dashboard.Library
 
         public TType Select(TKey key)
         {
+            selectedKey = key;
+            isSelected = true;
             TType found = Find(key);
             SetCurrent(found);
             return found;

@@ -128,6 +128,7 @@ namespace DORLATO.Dashboard.Library
                 {
                     _selector = Factory.Instance.Library.CreatePluginsSelector<CompositeDevice, IATSimHelper>(PluginsGroups.Default.SimHelpers);
                     _selector.Initialize();
+                    _selector.CurrentChanged += OnSelectedATHelperChanged;
                 }
                 return _selector;
             }
@@ -202,6 +203,18 @@ namespace DORLATO.Dashboard.Library
                 TraceWriter.WriteFormattedLine(TraceWriterLevel.Warning, DiagnosticSwitches.DiagnosticSwitch05, "No AT helper supports the device {0}", device);
             }
             return helper;
+        }
+
+        /// <summary>
+        /// A plug-in that fits the device better, loaded after the device's helper was chosen:
+        /// the device is taken again (DeviceNeedsReload) and gets that plug-in's helper.
+        /// </summary>
+        private void OnSelectedATHelperChanged(object sender, ElementEventArgs<IATSimHelper> e)
+        {
+            if (_atHelper != null && !ReferenceEquals(e.Element, _atHelper))
+            {
+                Raise(DeviceNeedsReload);
+            }
         }
 
         private void SetATHelper(IATSimHelper helper)
