@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Threading;
 using DORLATO.Dashboard.Core;
 using DORLATO.Dashboard.Core.BusinessEntities;
 using DORLATO.Dashboard.Core.Common;
@@ -206,14 +207,22 @@ namespace DORLATO.Dashboard.Library
         }
 
         /// <summary>
-        /// A plug-in that fits the device better, loaded after the device's helper was chosen:
-        /// the device is taken again (DeviceNeedsReload) and gets that plug-in's helper.
+        /// A plug-in that fits the device better (or at all), loaded after the device's helper was
+        /// chosen: the device is taken again (DeviceNeedsReload) and gets that plug-in's helper.
+        /// The helper's own choices are made under its lock: one under way ends first.
         /// </summary>
         private void OnSelectedATHelperChanged(object sender, ElementEventArgs<IATSimHelper> e)
         {
-            if (_atHelper != null && !ReferenceEquals(e.Element, _atHelper))
+            if (Monitor.IsEntered(_syncRoot))
             {
-                Raise(DeviceNeedsReload);
+                return;
+            }
+            lock (_syncRoot)
+            {
+                if (_compositeDevice != null && !ReferenceEquals(e.Element, _atHelper))
+                {
+                    Raise(DeviceNeedsReload);
+                }
             }
         }
 
@@ -289,9 +298,12 @@ namespace DORLATO.Dashboard.Library
             {
                 throw new InvalidOperationException("No device is selected.");
             }
-            if (_atHelper == null)
+            lock (_syncRoot)
             {
-                SetATHelper(SelectATHelper(_compositeDevice));
+                if (_atHelper == null)
+                {
+                    SetATHelper(SelectATHelper(_compositeDevice));
+                }
             }
             if (_atHelper == null)
             {

@@ -26,6 +26,7 @@ namespace DORLATO.Dashboard.Library
         private IOverflowHandler _errorsHandler;
         private bool _isInitialized;
         private bool _isInitializing;
+        private int _generation;
         private bool _disposed;
 
         #region Events
@@ -208,6 +209,9 @@ namespace DORLATO.Dashboard.Library
                 _simHelper.CompositeDevice = null;
                 _dongle = value;
                 _isInitialized = false;
+                // A set-up of the device taken before that still runs is stale from now on.
+                _generation++;
+                _isInitializing = false;
                 if (value == null)
                 {
                     return;
@@ -271,10 +275,12 @@ namespace DORLATO.Dashboard.Library
 
         /// <summary>
         /// Prepares the modem of an unlocked SIM and starts the services of the SIM. Steps that
-        /// the device does not support are skipped.
+        /// the device does not support are skipped. A set-up overtaken by SetDongle (a device
+        /// taken again) ends without a mark.
         /// </summary>
         private void CompleteInitialization()
         {
+            int generation;
             lock (_syncRoot)
             {
                 if (_isInitialized || _isInitializing || _dongle == null)
@@ -282,6 +288,7 @@ namespace DORLATO.Dashboard.Library
                     return;
                 }
                 _isInitializing = true;
+                generation = _generation;
             }
 
             try
@@ -313,14 +320,18 @@ namespace DORLATO.Dashboard.Library
                 }
                 StartService(PhoneContactsService);
 
-                _isInitialized = true;
+                _isInitialized |= generation == _generation;
             }
             finally
             {
-                _isInitializing = false;
+                // A stale set-up leaves the marks to the one that overtook it.
+                _isInitializing &= generation != _generation;
             }
 
-            Raise(SimReady);
+            if (generation == _generation)
+            {
+                Raise(SimReady);
+            }
         }
 
         private void StartService(IService service)
