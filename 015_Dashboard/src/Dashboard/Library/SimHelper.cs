@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Threading;
 using DORLATO.Dashboard.Core;
 using DORLATO.Dashboard.Core.BusinessEntities;
 using DORLATO.Dashboard.Core.Common;
@@ -128,6 +129,7 @@ namespace DORLATO.Dashboard.Library
                 {
                     _selector = Factory.Instance.Library.CreatePluginsSelector<CompositeDevice, IATSimHelper>(PluginsGroups.Default.SimHelpers);
                     _selector.Initialize();
+                    _selector.CurrentChanged += OnSelectedATHelperChanged;
                 }
                 return _selector;
             }
@@ -204,6 +206,26 @@ namespace DORLATO.Dashboard.Library
             return helper;
         }
 
+        /// <summary>
+        /// A plug-in that fits the device better (or at all), loaded after the device's helper was
+        /// chosen: the device is taken again (DeviceNeedsReload) and gets that plug-in's helper.
+        /// The helper's own choices are made under its lock: one under way ends first.
+        /// </summary>
+        private void OnSelectedATHelperChanged(object sender, ElementEventArgs<IATSimHelper> e)
+        {
+            if (Monitor.IsEntered(_syncRoot))
+            {
+                return;
+            }
+            lock (_syncRoot)
+            {
+                if (_compositeDevice != null && !ReferenceEquals(e.Element, _atHelper))
+                {
+                    Raise(DeviceNeedsReload);
+                }
+            }
+        }
+
         private void SetATHelper(IATSimHelper helper)
         {
             if (_atHelper != null)
@@ -276,9 +298,12 @@ namespace DORLATO.Dashboard.Library
             {
                 throw new InvalidOperationException("No device is selected.");
             }
-            if (_atHelper == null)
+            lock (_syncRoot)
             {
-                SetATHelper(SelectATHelper(_compositeDevice));
+                if (_atHelper == null)
+                {
+                    SetATHelper(SelectATHelper(_compositeDevice));
+                }
             }
             if (_atHelper == null)
             {
