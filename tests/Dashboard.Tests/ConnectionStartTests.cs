@@ -116,15 +116,12 @@ namespace Dashboard.Tests
         }
 
         /// <summary>
-        /// The dongle connects over the RAS stand-in, with the access point and the RAS entry's
-        /// properties that the settings and the RAS entry editor (which does not run under Mono)
-        /// give.
+        /// The dongle connects over the RAS stand-in, with the operator's entry and the SIM's
+        /// access point.
         /// </summary>
         internal static void Connect(IServices services)
         {
             IDongleService dongles = services.DongleService;
-            dongles.UpdateConnectionProperties(new RasProperties { AccessPointName = "internet", IsPap = true, IsChap = true }, false);
-            dongles.SimService.SimHelper.SimContext.AccessPointNameToUse = "internet";
             Assert.Equal(ActionStatus.Success, dongles.ConnectSync());
             Assert.Equal(ConnectionState.Connected, dongles.GetConnectionState());
         }
