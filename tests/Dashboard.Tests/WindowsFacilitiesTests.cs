@@ -299,8 +299,10 @@ namespace Dashboard.Tests
             wifi.Start();
 
             wifi.ScanNetworks();
-            Assert.True(WaitFor(() => wifi.AvailableNetworks.Items.Any(n => n.Ssid == "DORLATO-WIFI")));
-            DORLATO.DashBoard.Core.BusinessEntities.WifiInfo network = wifi.AvailableNetworks.Items.Single(n => n.Ssid == "DORLATO-WIFI");
+            // The list, which the service's refresh changes, is read under its lock.
+            Func<DORLATO.DashBoard.Core.BusinessEntities.WifiInfo> find = () => wifi.AvailableNetworks.ExecuteLocked(DORLATO.Dashboard.Core.BusinessEntities.Collections.LockType.Read, () => wifi.AvailableNetworks.Items.SingleOrDefault(n => n.Ssid == "DORLATO-WIFI"));
+            Assert.True(WaitFor(() => find() != null));
+            DORLATO.DashBoard.Core.BusinessEntities.WifiInfo network = find();
             Assert.Equal(80, network.SignalQuality.Current);
             Assert.True(network.IsSecurityEnabled);
 
