@@ -309,7 +309,7 @@ namespace Dashboard.Tests
             var profile = new WifiProfile { Ssid = "DORLATO-WIFI", InterfaceGuid = network.InterfaceGuid, AuthAlgorithm = WifiAuthenticationAlgorithm.Wpa2Personal, CipherAlgorithm = WifiCipherAlgorithm.AES };
             Assert.True(wifi.CreateProfile(profile, "secret-key"));
             Assert.True(WaitFor(() => wifi.Profiles.Count == 1));
-            WifiProfile saved = wifi.Profiles.Items.Single();
+            WifiProfile saved = wifi.Profiles.ExecuteLocked(DORLATO.Dashboard.Core.BusinessEntities.Collections.LockType.Read, () => wifi.Profiles.Items.Single());
             Assert.Equal("DORLATO-WIFI", saved.ProfileName);
             Assert.Equal(WifiCipherAlgorithm.AES, saved.CipherAlgorithm);
 
