@@ -11,9 +11,9 @@ namespace Dashboard.Operators.DORLATO.WifiConfiguration
     /// <summary>
     /// The Wi-Fi networks of the DORLATO operator (code 3123), for the Library's Wi-Fi
     /// configuration service: the operator's hotspot profiles of the older generation
-    /// (WifiConfig.CorporateProfiles), each a Corporate network (all are open: authentication Open, no cipher, as a
-    /// WifiConnectionInfo is by default), whose login goes through the
-    /// WISPr client named by its authenticator: the operator's own networks ("DORLATO …") through
+    /// (WifiConfig.CorporateProfiles), each a Corporate network (all are open: authentication
+    /// Open, no cipher, as a WifiConnectionInfo is by default), whose login goes through the WISPr
+    /// client named by its authenticator: the operator's own networks ("DORLATO …") through
     /// RalroNex, the others through IxdeLin.
     /// </summary>
     public class WifiConfigurationPlugin : Plugin, IWifiConfiguration

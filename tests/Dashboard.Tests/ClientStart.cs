@@ -165,36 +165,30 @@ namespace Dashboard.Tests
 
         private static Assembly PresentationFramework()
         {
-            if (presentationFramework == null)
-            {
-                var parameters = new CompilerParameters { OutputAssembly = Path.Combine(Path.GetTempPath(), "PresentationFramework-" + Guid.NewGuid().ToString("N") + ".dll") };
-                parameters.ReferencedAssemblies.Add("WindowsBase.dll");
-                CompilerResults results = new CSharpCodeProvider().CompileAssemblyFromSource(parameters,
-                    "namespace System.Windows { public class Application : System.Windows.Threading.DispatcherObject { public static Application Current { get { return null; } } } }" +
-                    "namespace System.Windows.Controls { public class UserControl : System.Windows.DependencyObject { } }");
-                Assert.False(results.Errors.HasErrors);
-                presentationFramework = Assembly.LoadFrom(parameters.OutputAssembly);
-            }
-
-            return presentationFramework;
+            return presentationFramework ?? (presentationFramework = CompileStandIn("PresentationFramework",
+                "namespace System.Windows { public class Application : System.Windows.Threading.DispatcherObject { public static Application Current { get { return null; } } } }" +
+                "namespace System.Windows.Controls { public class UserControl : System.Windows.DependencyObject { } }"));
         }
 
         private static Assembly PresentationCore()
         {
-            if (presentationCore == null)
-            {
-                var parameters = new CompilerParameters { OutputAssembly = Path.Combine(Path.GetTempPath(), "PresentationCore-" + Guid.NewGuid().ToString("N") + ".dll") };
-                parameters.ReferencedAssemblies.Add("WindowsBase.dll");
-                CompilerResults results = new CSharpCodeProvider().CompileAssemblyFromSource(parameters,
-                    "namespace System.Windows.Interop { public enum RenderMode { Default, SoftwareOnly } }" +
-                    "namespace System.Windows.Media { public static class RenderOptions { public static System.Windows.Interop.RenderMode ProcessRenderMode { get; set; } } }" +
-                    "namespace System.Windows.Media.Animation { public abstract class Timeline : System.Windows.DependencyObject {" +
-                    " public static readonly System.Windows.DependencyProperty DesiredFrameRateProperty = System.Windows.DependencyProperty.RegisterAttached(\"DesiredFrameRate\", typeof(int?), typeof(Timeline), new System.Windows.PropertyMetadata(null)); } }");
-                Assert.False(results.Errors.HasErrors);
-                presentationCore = Assembly.LoadFrom(parameters.OutputAssembly);
-            }
+            return presentationCore ?? (presentationCore = CompileStandIn("PresentationCore",
+                "namespace System.Windows.Interop { public enum RenderMode { Default, SoftwareOnly } }" +
+                "namespace System.Windows.Media { public static class RenderOptions { public static System.Windows.Interop.RenderMode ProcessRenderMode { get; set; } } }" +
+                "namespace System.Windows.Media.Animation { public abstract class Timeline : System.Windows.DependencyObject {" +
+                " public static readonly System.Windows.DependencyProperty DesiredFrameRateProperty = System.Windows.DependencyProperty.RegisterAttached(\"DesiredFrameRate\", typeof(int?), typeof(Timeline), new System.Windows.PropertyMetadata(null)); } }"));
+        }
 
-            return presentationCore;
+        /// <summary>
+        /// The stand-in of a WPF assembly (over Mono's WindowsBase), compiled from its source.
+        /// </summary>
+        private static Assembly CompileStandIn(string name, string source)
+        {
+            var parameters = new CompilerParameters { OutputAssembly = Path.Combine(Path.GetTempPath(), name + "-" + Guid.NewGuid().ToString("N") + ".dll") };
+            parameters.ReferencedAssemblies.Add("WindowsBase.dll");
+            CompilerResults results = new CSharpCodeProvider().CompileAssemblyFromSource(parameters, source);
+            Assert.False(results.Errors.HasErrors);
+            return Assembly.LoadFrom(parameters.OutputAssembly);
         }
     }
 }

@@ -7,11 +7,11 @@ using DORLATO.Dashboard.Core.BusinessEntities.Usage;
 using DORLATO.Dashboard.Core.Interfaces;
 using DORLATO.Dashboard.Library.Properties;
 using DORLATO.Dashboard.Settings.UserScope;
+using DORLATO.DashBoard.Core.BusinessEntities;
 using Xunit;
 using ConnectionState = DORLATO.Dashboard.Core.BusinessEntities.ConnectionState;
 using SwitcherMode = DORLATO.Dashboard.Core.BusinessEntities.SwitcherMode;
 using SwitchType = DORLATO.Dashboard.Core.BusinessEntities.SwitchType;
-using DORLATO.DashBoard.Core.BusinessEntities;
 
 namespace Dashboard.Tests
 {
@@ -44,12 +44,13 @@ namespace Dashboard.Tests
                 Connect(services);
                 Assert.True(ClientStart.WaitFor(() => Totals(mobile)[0] - before[0] >= 3000), "no mobile usage counted");
                 Assert.Equal(ActionStatus.Success, services.DongleService.DisconnectSync());
-                System.Threading.Thread.Sleep(2 * (int)DORLATO.Dashboard.Library.Properties.RasSettings.Default.ConnectionStatsInterval.TotalMilliseconds);
+                System.Threading.Thread.Sleep(2 * (int)RasSettings.Default.ConnectionStatsInterval.TotalMilliseconds);
 
+                // The bytes as the link counted them (its duration is sampled apart from them).
                 long[] after = Totals(mobile);
-                long milliseconds = after[0] - before[0];
-                Assert.Equal(milliseconds, after[1] - before[1]);
-                Assert.Equal(8 * milliseconds, after[2] - before[2]);
+                long sent = after[1] - before[1];
+                Assert.True(sent > 0, "no bytes counted");
+                Assert.Equal(8 * sent, after[2] - before[2]);
                 services.DongleService.SetDongle(null, true);
                 services.Stop();
             }
@@ -119,7 +120,7 @@ namespace Dashboard.Tests
         /// The dongle connects over the RAS stand-in, with the operator's entry and the SIM's
         /// access point.
         /// </summary>
-        internal static void Connect(IServices services)
+        private static void Connect(IServices services)
         {
             IDongleService dongles = services.DongleService;
             Assert.Equal(ActionStatus.Success, dongles.ConnectSync());
