@@ -5,6 +5,7 @@ using System.IO;
 using System.Linq;
 using System.Reflection;
 using System.Threading;
+using DORLATO.Dashboard.Client.ViewModel;
 using DORLATO.Dashboard.Core.BusinessEntities;
 using DORLATO.Dashboard.Core.Interfaces;
 using DORLATO.SimEap.AuthLibrary;
@@ -36,7 +37,8 @@ namespace Dashboard.Tests
         /// In a process of its own (ClientStart.InProcess). EAP-SIM first, accepted, then refused
         /// for another secret; with the EAP server refusing, the default authenticator's credentials
         /// then log in at the portal of each WISPr client's network, refused for a wrong password
-        /// first.
+        /// first; the login outlasts the next Wi-Fi refresh, and the Wi-Fi screen's disconnect logs
+        /// off at the portal.
         /// </summary>
         [Fact]
         public void OperatorHotspotsLogInByEapSimAndThroughEachWisprClient()
@@ -103,7 +105,12 @@ namespace Dashboard.Tests
                     Assert.Equal(AuthenticationMode.Basic, connection.AuthMode);
                     Assert.True(PortalLetsThrough(address));
 
-                    service.LogOff();
+                    // The next refresh reads the connection again: it keeps its login, and the Wi-Fi
+                    // screen's disconnect logs off at the portal.
+                    services.WifiService.Refresh();
+                    Assert.True(ClientStart.WaitFor(() => !ReferenceEquals(connection, services.WifiService.MainConnection)));
+                    Assert.True(service.IsAuthenticated);
+                    new WifiViewModel { WifiService = services.WifiService, WifiAuthService = service }.Disconnect(services.WifiService.MainConnection);
                     Assert.False(PortalLetsThrough(address));
                 }
                 Leave(services);

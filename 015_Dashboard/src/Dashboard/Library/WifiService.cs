@@ -248,6 +248,12 @@ namespace DORLATO.Dashboard.Library
             WifiConnection previous = _mainConnection;
             if (Equals(previous, connection))
             {
+                // The same connection read again keeps its hotspot login.
+                if (previous != null)
+                {
+                    connection.AuthenticationState = previous.AuthenticationState;
+                    connection.AuthMode = previous.AuthMode;
+                }
                 _mainConnection = connection;
                 if (previous != null && connection != null && previous.ProfileType != connection.ProfileType)
                 {
