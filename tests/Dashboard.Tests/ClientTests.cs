@@ -46,7 +46,8 @@ namespace Dashboard.Tests
 
         /// <summary>
         /// Remote assistance (D26) starts the program its installer registered under
-        /// HKLM\SOFTWARE\DORLATO\RemoteAssistance, as the client's start joins its launcher. In a
+        /// HKLM\SOFTWARE\DORLATO\RemoteAssistance, as the client's start joins its launcher, and
+        /// answers false for a registered program that is missing. In a
         /// process of its own, whose registry is a folder of the test's (MONO_REGISTRY_PATH).
         /// </summary>
         [Fact]
@@ -76,6 +77,9 @@ namespace Dashboard.Tests
             IServices services = ClientStart.Start();
             Assert.True(services.RemoteAssistanceHelper.LaunchRemoteAssistance());
             Assert.True(ClientStart.WaitFor(() => File.Exists(program + ".ran")));
+            // A registered program that is missing starts nothing: false, the tab's failure message.
+            Registry.SetValue(@"HKEY_LOCAL_MACHINE\SOFTWARE\DORLATO\RemoteAssistance", "InstallPath", program + ".missing");
+            Assert.False(services.RemoteAssistanceHelper.LaunchRemoteAssistance());
             services.Stop();
         }
 

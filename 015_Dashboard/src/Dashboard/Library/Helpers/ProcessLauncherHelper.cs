@@ -1,4 +1,5 @@
 using System;
+using System.ComponentModel;
 using System.Diagnostics;
 using System.Reflection;
 using System.Text;
@@ -17,7 +18,9 @@ namespace DORLATO.Dashboard.Library.Helpers
     /// - A file that waits for its exit makes the call return once it has ended, with its exit
     ///   code.
     /// - QuickRestart starts the given file (by default the application again, with the same
-    ///   arguments), raises KillingCurrentProcess, then ends the current process.
+    ///   arguments) and, once it has started, raises KillingCurrentProcess, then ends the current
+    ///   process.
+    /// - Start answers null when the process could not be started.
     /// </summary>
     public sealed class ProcessLauncherHelper : IProcessLauncherHelper
     {
@@ -57,7 +60,18 @@ namespace DORLATO.Dashboard.Library.Helpers
                 startInfo.Verb = "runas";
             }
 
-            using (Process process = Process.Start(startInfo))
+            Process started;
+            try
+            {
+                started = Process.Start(startInfo);
+            }
+            catch (Win32Exception)
+            {
+                // The file is missing or the elevation was refused: no process was started.
+                return null;
+            }
+
+            using (Process process = started)
             {
                 if (process == null)
                 {
@@ -104,8 +118,10 @@ namespace DORLATO.Dashboard.Library.Helpers
 
         public void QuickRestart(LaunchFile launchArgs)
         {
-            Start(launchArgs);
-            KillCurrentProcess();
+            if (Start(launchArgs) != null)
+            {
+                KillCurrentProcess();
+            }
         }
 
         public void QuickRestartAndBypassUac(LaunchFile launchArgs)

@@ -75,9 +75,9 @@ namespace DORLATO.Dashboard.Client.Helpers
                 try
                 {
                     ProcessInfo processInfo = Services.Launcher.Start(launch);
-                    // A missing exit code counts as success; only a known non-zero code is
-                    // reported as a failure.
-                    if (processInfo != null && processInfo.ExitCode != null && (int)processInfo.ExitCode != 0)
+                    // A missing exit code counts as success; a known non-zero code, or no process
+                    // started (the elevation refused), is reported as a failure.
+                    if (processInfo == null || processInfo.ExitCode != null && (int)processInfo.ExitCode != 0)
                     {
                         Root.NotificationHandler.Warn(null, WindowIdentifiers.DefaultWarn, GlobalResources.DorlatoServiceLaunchFailed);
                         return false;
