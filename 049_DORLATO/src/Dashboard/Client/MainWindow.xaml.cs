@@ -839,8 +839,15 @@ namespace DORLATO.Dashboard.Client
 
         private void NavigateLink_Executed(object sender, ExecutedRoutedEventArgs e)
         {
+            // The services bar's links pass their NavigateCommandParameter (a command line), the
+            // ads' links a string.
+            var parameter = e.Parameter as NavigateCommandParameter;
             var link = e.Parameter as string;
-            if (!string.IsNullOrEmpty(link))
+            if (parameter != null)
+            {
+                TaskManager.ExecuteBackground(() => Services.FileLauncher.LaunchCommandLine(parameter.CommandLine));
+            }
+            else if (!string.IsNullOrEmpty(link))
             {
                 TaskManager.ExecuteBackground(() => Services.FileLauncher.Launch(link));
             }
