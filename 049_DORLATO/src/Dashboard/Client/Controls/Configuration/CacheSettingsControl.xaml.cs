@@ -63,6 +63,7 @@ namespace DORLATO.Dashboard.Client.Controls.Configuration
                 // Services must be assigned before the command can run. Because it defaults to
                 // null, an unset binding makes this call throw.
                 Services.GenericSettingsHelper.Delete(cacheItem);
+                cacheItems.GetBindingExpression(ItemsControl.ItemsSourceProperty).UpdateTarget();
             }
 
             // Marking the command handled stops it routing to outer bindings, whether or not the

@@ -63,11 +63,14 @@ namespace DORLATO.Dashboard.Client.Controls.Configuration
             // Bindings reach SettingsProperty without this getter, so extra logic here would be
             // skipped.
             get { return (UserSettings)this.GetValue(SettingsProperty); }
-            // The checkbox and reset button have no binding to Settings in the XAML; setting it
-            // alone changes nothing they show.
             set { this.SetValue(SettingsProperty, value); }
         }
 
         #endregion
+
+        private void ResetParams_Click(object sender, RoutedEventArgs e)
+        {
+            Root.SettingsHelper.Reset(BusinessEntities.SettingsSection.All);
+        }
     }
 }
