@@ -4,6 +4,8 @@ namespace DORLATO.Dashboard.Client.Controls.Configuration
     using DORLATO.Dashboard.Core.Interfaces;
     using DORLATO.Dashboard.UI.Controls;
     using System.Windows;
+    using System.Windows.Controls;
+    using MainConnectionType = DORLATO.DashBoard.Core.BusinessEntities.MainConnectionType;
 
     /// <summary>
     /// Représente le contrôle de configuration pour les paramètres autres.
@@ -69,5 +71,33 @@ namespace DORLATO.Dashboard.Client.Controls.Configuration
         }
 
         #endregion
+
+        /// <summary>
+        /// A check box per connection type shows whether its pane is among the displayed ones.
+        /// </summary>
+        private void OtherConfigurationControl_Loaded(object sender, RoutedEventArgs e)
+        {
+            foreach (CheckBox box in displayedConnections.Children)
+            {
+                box.IsChecked = Settings != null && Settings.DisplayedConnections != null
+                                && Settings.DisplayedConnections.Contains((MainConnectionType)box.Tag);
+            }
+        }
+
+        /// <summary>
+        /// A new list, in the check boxes' order: the panes are built again when the list changes.
+        /// </summary>
+        private void DisplayedConnection_Click(object sender, RoutedEventArgs e)
+        {
+            var types = new MainConnectionTypes();
+            foreach (CheckBox box in displayedConnections.Children)
+            {
+                if (box.IsChecked == true)
+                {
+                    types.Add((MainConnectionType)box.Tag);
+                }
+            }
+            Settings.DisplayedConnections = types;
+        }
     }
 }
