@@ -7,7 +7,9 @@ using DORLATO.Dashboard.Core.BusinessEntities.ServicesBar;
 using DORLATO.Dashboard.Core.Interfaces;
 using System;
 using DORLATO.Dashboard.Core.EventArguments;
+using DORLATO.Dashboard.Settings.ApplicationScope;
 using DORLATO.Dashboard.UI.Controls;
+using Factory = DORLATO.DashBoard.Core.Factory;
 
 
 namespace DORLATO.Dashboard.Client.Views.FullView
@@ -45,9 +47,20 @@ namespace DORLATO.Dashboard.Client.Views.FullView
         }
 
 
+        /// <summary>
+        /// The tabs of the MainTabs plug-ins (the VPN tab), added after the view's own; null when no
+        /// library is loaded.
+        /// </summary>
+        private IPluginsListener<object> MainTabsListener { get; set; }
+
+
         public View()
         {
             InitializeComponent();
+            if (Factory.Instance.Library != null)
+            {
+                MainTabsListener = Factory.Instance.Library.CreatePluginsListener<object>();
+            }
         }
 
         protected override void OnSettingsHelperChanged(ISettingsHelper oldValue, ISettingsHelper newValue)
@@ -66,6 +79,10 @@ namespace DORLATO.Dashboard.Client.Views.FullView
             // attached to the old services object.
             services.DongleService.CurrentDongleChanged += DongleService_CurrentDongleChanged;
             services.DongleService.SimService.SimRepositoriesService.CurrentRepositoryChanged += SimRepositoriesService_CurrentRepositoryChanged;
+            if (MainTabsListener != null)
+            {
+                TaskManager.ExecuteBackground(() => MainTabsListener.Register(PluginsGroups.Default.MainTabs, AddMainTab, RemoveMainTab));
+            }
 
             base.ListenEvents(services);
         }
@@ -74,6 +91,10 @@ namespace DORLATO.Dashboard.Client.Views.FullView
         {
             services.DongleService.CurrentDongleChanged -= DongleService_CurrentDongleChanged;
             services.DongleService.SimService.SimRepositoriesService.CurrentRepositoryChanged -= SimRepositoriesService_CurrentRepositoryChanged;
+            if (MainTabsListener != null)
+            {
+                MainTabsListener.Unregister();
+            }
 
             base.RemoveEventsNotifications(services);
         }
@@ -89,6 +110,22 @@ namespace DORLATO.Dashboard.Client.Views.FullView
                 // // il faut absolument s'exécuter dans le thread UI pour traiter la mise à jour du service de SMS après un évènement de branchement de l'appareil.
                 TSUserControl.TaskManager.InvokeInUI(CheckSmsPane);
             }
+        }
+
+        // Plug-ins come and go on background threads; the tabs are changed on the UI thread.
+        private void AddMainTab(object tab)
+        {
+            TaskManager.InvokeInUI(() => tabControl.Items.Add(tab));
+        }
+
+        private bool RemoveMainTab(object tab)
+        {
+            return TaskManager.InvokeInUI<bool>(delegate
+                {
+                    bool found = tabControl.Items.Contains(tab);
+                    tabControl.Items.Remove(tab);
+                    return found;
+                });
         }
         #endregion
 
