@@ -2,6 +2,7 @@ using Factory = DORLATO.DashBoard.Core.Factory;
 using DiagnosticSwitches = DORLATO.DashBoard.Core.DiagnosticSwitches;
 using System;
 using System.Windows;
+using System.Windows.Data;
 
 using DORLATO.Dashboard.UI;
 using DORLATO.Dashboard.UI.Controls;
@@ -35,6 +36,10 @@ namespace DORLATO.Dashboard.Plugins.VpnClient.Controls
 
             commandBinding = new CommandBinding(Gui.Apply, new ExecutedRoutedEventHandler(Apply_Executed), new CanExecuteRoutedEventHandler(CanExecuteAlways));
             CommandBindings.Add(commandBinding);
+
+            // The profile edited is the dialog's (VpnProfileWindow.VpnProfile, a clone): the
+            // EditorTemplate plug-ins' templates bind only the client.
+            SetBinding(ClonedProfileProperty, new Binding("VpnProfile") { RelativeSource = new RelativeSource(RelativeSourceMode.FindAncestor, typeof(VpnProfileWindow), 1) });
 
             TraceWriter.WriteFormattedLine(TraceWriterLevel.Information, DiagnosticSwitches.Gui, "{0} constructed.", typeof(T));
         }
