@@ -8,8 +8,10 @@ using System.Xml.Serialization;
 using DORLATO.Dashboard.Core;
 using DORLATO.Dashboard.Core.Interfaces;
 using DORLATO.Dashboard.ClientCommands;
+using DORLATO.Dashboard.CoreUI.Collections;
 using DORLATO.Dashboard.Helpers.Specific;
 using DORLATO.Dashboard.Library;
+using DORLATO.Dashboard.Settings.ApplicationScope;
 using DORLATO.Dashboard.UI.Controls;
 using DORLATO.Dashboard.UI.Windows;
 using DORLATO.SimEap.AuthLibrary;
@@ -40,6 +42,8 @@ namespace DORLATO.Dashboard.Client.Controls.Usage
         public UsageControl()
         {
             InitializeComponent();
+            // The tabs of the Usage plug-ins (mobile, Wi-Fi usage).
+            usageTabs.ItemsSource = new PluginsCompositeCollection { PluginsGroup = PluginsGroups.Default.Usage };
         }
 
         /// <summary>
