@@ -1,5 +1,6 @@
 using DORLATO.Dashboard.Client.Interfaces;
 using System.Windows;
+using System.Windows.Controls;
 using System.Windows.Input;
 using DORLATO.Dashboard.Core;
 using DORLATO.Dashboard.Core.BusinessEntities;
@@ -115,7 +116,14 @@ namespace DORLATO.Dashboard.Client.Views.FullView
         // Plug-ins come and go on background threads; the tabs are changed on the UI thread.
         private void AddMainTab(object tab)
         {
-            TaskManager.InvokeInUI(() => tabControl.Items.Add(tab));
+            TaskManager.InvokeInUI(delegate
+                {
+                    // The Full view of a former main window (before a switch of style) may still
+                    // hold the tab: a tab has one parent.
+                    ItemsControl former = (tab as FrameworkElement)?.Parent as ItemsControl;
+                    former?.Items.Remove(tab);
+                    tabControl.Items.Add(tab);
+                });
         }
 
         private bool RemoveMainTab(object tab)
