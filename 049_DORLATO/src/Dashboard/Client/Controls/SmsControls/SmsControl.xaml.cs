@@ -746,6 +746,16 @@ namespace DORLATO.Dashboard.Client.Controls.SmsControls
                 SelectedView = smsGroupView;
             }
         }
+        /// <summary>
+        /// The chat's message list keeps the chat view's selection, which Resend and Delete read.
+        /// </summary>
+        private void ChatSms_SelectionChanged(object sender, SelectionChangedEventArgs e)
+        {
+            ListBox smsList = (ListBox)sender;
+            SmsChatView view = smsList.DataContext as SmsChatView;
+            if (view != null)
+                view.SelectedSmsList = smsList.SelectedItems.Cast<Sms>().ToArray();
+        }
         public void ViewChat(Sms sms)
         {
             if (ChatView != null)
