@@ -1,4 +1,5 @@
 using Microsoft.Win32;
+using DORLATO.Dashboard.Client.BusinessEntities;
 using DORLATO.Dashboard.Client.Common;
 using DORLATO.Dashboard.Core.BusinessEntities;
 using DORLATO.Dashboard.Core.Interfaces;
@@ -66,5 +67,14 @@ namespace DORLATO.Dashboard.Client.Controls.Configuration
             InitializeComponent();
         }
         #endregion
+
+
+        /// <summary>
+        /// Clears the centre number on the SIM, then reads it back into the settings.
+        /// </summary>
+        private void ResetCenterNumber_Click(object sender, RoutedEventArgs e)
+        {
+            Root.SettingsHelper.Reset(SettingsSection.SmsCenterNumber);
+        }
     }
 }
