@@ -19,7 +19,7 @@ namespace DORLATO.Dashboard.Library.Helpers
     ///   code.
     /// - QuickRestart starts the given file (by default the application again, with the same
     ///   arguments) and, once it has started, raises KillingCurrentProcess, then ends the current
-    ///   process.
+    ///   process; it throws when nothing was started.
     /// - Start answers null when the process could not be started.
     /// </summary>
     public sealed class ProcessLauncherHelper : IProcessLauncherHelper
@@ -118,10 +118,13 @@ namespace DORLATO.Dashboard.Library.Helpers
 
         public void QuickRestart(LaunchFile launchArgs)
         {
-            if (Start(launchArgs) != null)
+            if (Start(launchArgs) == null)
             {
-                KillCurrentProcess();
+                // Nothing replaces this process: its callers report the failure.
+                throw new InvalidOperationException("The application could not be restarted.");
             }
+
+            KillCurrentProcess();
         }
 
         public void QuickRestartAndBypassUac(LaunchFile launchArgs)
