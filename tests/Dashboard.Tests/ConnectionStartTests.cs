@@ -1,6 +1,8 @@
 using System;
 using System.Collections.Generic;
 using System.Diagnostics;
+using System.Linq;
+using System.Xml.Linq;
 using Dashboard.Stubs.OperatorWeb;
 using DORLATO.Dashboard.Core.BusinessEntities;
 using DORLATO.Dashboard.Core.BusinessEntities.Usage;
@@ -31,14 +33,21 @@ namespace Dashboard.Tests
 
         /// <summary>
         /// Connected a few seconds: the local mobile usage grows by the link's duration and bytes,
-        /// as the connection stats service reads them from the dongle's connector.
+        /// as the connection stats service reads them from the dongle's connector; the usage report
+        /// posted to the operator (stubs/operatorweb) then holds the same bytes, and the time the
+        /// connection stayed connected (D34).
         /// </summary>
         private static void MobileUsage()
         {
             Process modem = HotspotTests.StandIn("atmodem/atmodem.py", "--no-pin");
+            var web = new OperatorWebServer();
             try
             {
                 IServices services = HotspotTests.Start(modem);
+                ((System.Configuration.ApplicationSettingsBase)services.OperatorConfigurationService.Current.Urls)["QualityReports"] = web.BaseAddress + "ReportService";
+                var clock = Stopwatch.StartNew();
+                var changes = new List<Tuple<ConnectionState, long>>();
+                services.DongleService.ConnectionStateChanged += (s, e) => changes.Add(Tuple.Create(e.Element, clock.ElapsedMilliseconds));
                 UsageStats mobile = services.UsageService.Usage.Local.Mobile;
                 long[] before = Totals(mobile);
                 Connect(services);
@@ -51,11 +60,23 @@ namespace Dashboard.Tests
                 long sent = after[1] - before[1];
                 Assert.True(sent > 0, "no bytes counted");
                 Assert.Equal(8 * sent, after[2] - before[2]);
+
+                ((DORLATO.Dashboard.Library.ReportsService)services.ReportsService).CloseSession();
+                XElement session = XDocument.Parse(Assert.Single(web.Reports)).Descendants("ReportSession").Single();
+                XElement data = session.Element("Update").Element("DataStats");
+                Assert.Equal(sent, (long)data.Attribute("Upload"));
+                Assert.Equal(after[2] - before[2], (long)data.Attribute("Download"));
+                // The time connected, between the changes as the test was told of them.
+                int connected = changes.FindIndex(c => c.Item1 == ConnectionState.Connected);
+                long expected = changes[connected + 1].Item2 - changes[connected].Item2;
+                XElement info = session.Element("New").Element("Durations").Element("MobileConnection").Elements("Info").Single(i => (string)i.Attribute("Second") == "Connected");
+                Assert.InRange((long)info.Attribute("MilliDuration"), expected - 500, expected + 500);
                 services.DongleService.SetDongle(null, true);
                 services.Stop();
             }
             finally
             {
+                web.Dispose();
                 HotspotTests.Stop(modem);
             }
         }

@@ -20,10 +20,11 @@ namespace DORLATO.Dashboard.Library
 {
     /// <summary>
     /// Writes the usage report: what happens to the connections during a session (mobile
-    /// connection and SIM registration events, errors, refused access point names, switch
-    /// proposals, the parts of the session by main connection). At each interval of the report
-    /// configuration the session is closed into the stored report, which keeps the latest
-    /// sessions up to the maximum the configuration allows, and a new session begins.
+    /// connection and SIM registration events and the time in each state, errors, refused access
+    /// point names, switch proposals, the parts of the session by main connection, the bytes of
+    /// the mobile and Wi-Fi connections, the messages counted, the phone book). At each interval
+    /// of the report configuration the session is closed into the stored report, which keeps the
+    /// latest sessions up to the maximum the configuration allows, and a new session begins.
     /// </summary>
     internal sealed class ReportsService : BaseService, IReportsService
     {
@@ -58,6 +59,9 @@ namespace DORLATO.Dashboard.Library
         private INotificationWindowsService _notificationWindowsService;
         private IUpdaterService<UserConsumptionInfo> _consumptionService;
         private UserSettings _userSettings;
+        private ConnectionState _mobileConnectionState = ConnectionState.Unconnected;
+        private RegistrationState _registrationState;
+        private string _networkName;
 
         public ReportsService()
         {
@@ -193,12 +197,25 @@ namespace DORLATO.Dashboard.Library
         public void Initialize()
         {
             _report.Load();
+            // The session begins again with the figures of the services now given.
+            _session = CreateSession();
 
             if (_dongleService != null)
             {
                 _dongleService.ConnectionStateChanged += OnMobileConnectionStateChanged;
                 _dongleService.ConnectionErrorOccured += OnConnectionError;
                 _dongleService.UnallowedAccessPointName += OnUnallowedAccessPointName;
+            }
+            ISmsStoreService sms = _dongleService == null || _dongleService.SimService == null ? null : _dongleService.SimService.SmsStoreService;
+            if (sms != null)
+            {
+                sms.ReceivedSms += (s, e) => CountSms(stats => stats.Received++);
+                sms.SentSms += (s, e) => CountSms(stats => stats.Sent++);
+                sms.UnsentSms += (s, e) => CountSms(stats => stats.Unsent++);
+                sms.SmsDraft += (s, e) => CountSms(stats => stats.Draft++);
+                sms.SmsRestored += (s, e) => CountSms(stats => stats.Restored += e.Element);
+                sms.SmsSoftDeleted += (s, e) => CountSms(stats => stats.SoftDeleted += e.Element);
+                sms.SmsHardDeleted += (s, e) => CountSms(stats => stats.HardDeleted += e.Element);
             }
             if (_mobileNetworkInfoService != null)
             {
@@ -234,6 +251,12 @@ namespace DORLATO.Dashboard.Library
             {
                 session.UpdaterId = library.ApplicationId;
             }
+            // The bytes of the session are counted from the connections' figures at its start.
+            if (_connectionStatsService != null)
+            {
+                session.Update.DataStats.StartStats = _connectionStatsService.MobileStats.Value;
+                session.Update.WifiStats.StartStats = _connectionStatsService.WifiStats.Value;
+            }
             return session;
         }
 
@@ -252,11 +275,22 @@ namespace DORLATO.Dashboard.Library
             {
                 session = _session;
                 _session = CreateSession();
+                // The figures that begin the next session end this one.
+                session.Update.DataStats.EndStats = _session.Update.DataStats.StartStats;
+                session.Update.WifiStats.EndStats = _session.Update.WifiStats.StartStats;
+                EndStateChange(session.New.Durations.MobileConnection);
+                EndStateChange(session.New.Durations.SimRegistration);
             }
 
             if (_dongleService != null && _dongleService.SimService != null && _dongleService.SimService.SimHelper != null)
             {
                 session.UserId = _dongleService.SimService.SimHelper.CurrentInfo.Identity;
+            }
+            IPhoneContactsService contacts = _dongleService == null || _dongleService.SimService == null ? null : _dongleService.SimService.PhoneContactsService;
+            if (contacts != null)
+            {
+                session.Update.Phonebook.IsReady = contacts.IsReady;
+                session.Update.Phonebook.ItemsCount = contacts.IsReady ? contacts.Contacts.Count : 0;
             }
             if (_connectionSwitcherService != null)
             {
@@ -267,6 +301,8 @@ namespace DORLATO.Dashboard.Library
             {
                 part.Validate();
             }
+            session.Update.DataStats.Validate();
+            session.Update.WifiStats.Validate();
             session.Validate();
 
             AddSession(_report.Element, session, _configuration.MaxSessions);
@@ -323,6 +359,8 @@ namespace DORLATO.Dashboard.Library
             lock (_syncRoot)
             {
                 _session.New.Events.MobileConnection.Add(new ReportEvent<ConnectionState, object> { Event = e.Element });
+                AddStateChange(_session.New.Durations.MobileConnection, new ReportStateChanges<ConnectionState, object> { First = _mobileConnectionState, Second = e.Element });
+                _mobileConnectionState = e.Element;
             }
         }
 
@@ -351,6 +389,10 @@ namespace DORLATO.Dashboard.Library
             lock (_syncRoot)
             {
                 _session.New.Events.SimRegistration.Add(new ReportEvent<RegistrationState, string> { Event = e.Element.RegistrationState, DataValue = e.Element.Name });
+                AddStateChange(_session.New.Durations.SimRegistration, new ReportStateChanges<RegistrationState, object>
+                    { First = _registrationState, FirstDataValue = _networkName, Second = e.Element.RegistrationState, SecondDataValue = e.Element.Name });
+                _registrationState = e.Element.RegistrationState;
+                _networkName = e.Element.Name;
             }
         }
 
@@ -430,6 +472,33 @@ namespace DORLATO.Dashboard.Library
                     parts[parts.Count - 1].Validate();
                 }
                 parts.Add(new ReportPart { MainConnection = type });
+            }
+        }
+
+        private void CountSms(Action<ReportSmsStats> count)
+        {
+            lock (_syncRoot)
+            {
+                count(_session.Update.SmsStats);
+            }
+        }
+
+        /// <summary>
+        /// A state change begins when it is added; it ends at the next change of its list, or
+        /// when the session is closed, which gives it its duration.
+        /// </summary>
+        private static void AddStateChange<T>(List<ReportStateChanges<T, object>> changes, ReportStateChanges<T, object> change)
+        {
+            EndStateChange(changes);
+            changes.Add(change);
+        }
+
+        private static void EndStateChange<T>(List<ReportStateChanges<T, object>> changes)
+        {
+            if (changes.Count > 0)
+            {
+                ReportStateChanges<T, object> last = changes[changes.Count - 1];
+                last.DurationValue = DateTime.Now - last.Start;
             }
         }
 
