@@ -7,6 +7,7 @@ using DORLATO.Dashboard.Client.Interfaces;
 using DORLATO.Dashboard.Client.Properties;
 using DORLATO.Dashboard.Client.ViewModel;
 using DORLATO.Dashboard.Core.BusinessEntities;
+using DORLATO.Dashboard.Core.BusinessEntities.Installation;
 using DORLATO.Dashboard.Core.Interfaces;
 using DORLATO.Dashboard.Interop;
 using DORLATO.Dashboard.Library;
@@ -177,6 +178,38 @@ namespace Dashboard.Tests
             Assert.Equal(Path.Combine(ClientStart.AppFolder, "Plugins"), plugins.GetRootPath());
             Assert.Equal("GARRITRO", services.OperatorConfigurationService.Current.Code);
             services.Stop();
+        }
+
+        /// <summary>
+        /// The first launch (D19): the start tells it from the mark the installation left pending
+        /// at the admin service (its stand-in), and the VPN manager turns the profile's
+        /// auto-selection on; the mark is pending no more, the other marks stay.
+        /// </summary>
+        [Fact]
+        public void FirstLaunchPendingAtTheAdminServiceTurnsVpnAutoSelectionOn()
+        {
+            ClientStart.InProcess(typeof(ClientTests), "FirstLaunch");
+        }
+
+        private static void FirstLaunch()
+        {
+            Process admin = HotspotTests.AdminService();
+            try
+            {
+                var installer = new DORLATO.Dashboard.Service.Helper.AdminServiceWcfClient();
+                installer.MarkFinishInstall(FinishInstallReason.FirstLaunch | FinishInstallReason.Reboot);
+                Assert.False(LibrarySettings.Default.AutoSelectVpnProfile);
+
+                IServices services = ClientStart.Start();
+                Assert.True(services.IsFirstLaunch);
+                Assert.True(LibrarySettings.Default.AutoSelectVpnProfile);
+                Assert.Equal(FinishInstallReason.Reboot, installer.ShouldFinishInstall(FinishInstallReason.All));
+                services.Stop();
+            }
+            finally
+            {
+                HotspotTests.Stop(admin);
+            }
         }
     }
 }

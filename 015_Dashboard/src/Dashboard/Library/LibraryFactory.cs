@@ -3,6 +3,7 @@ using System.Diagnostics;
 using System.Reflection;
 using DORLATO.Dashboard.Core;
 using DORLATO.Dashboard.Core.BusinessEntities;
+using DORLATO.Dashboard.Core.BusinessEntities.Installation;
 using DORLATO.Dashboard.Core.BusinessEntities.RemoteConfiguration;
 using DORLATO.Dashboard.Core.Helpers;
 using DORLATO.Dashboard.Core.Interfaces;
@@ -177,6 +178,13 @@ namespace DORLATO.Dashboard.Library
             // This reads Services, not the services parameter. If CreateServices has not run
             // first, this throws a NullReferenceException.
             services.ProcessHelper = Services.Launcher.ProcessHelper;
+            // The first launch is the one the installation left pending at the admin service; told
+            // once, it is pending no more.
+            services.IsFirstLaunch = services.ProcessHelper.ShouldFinishInstall(FinishInstallReason.FirstLaunch) != FinishInstallReason.None;
+            if (services.IsFirstLaunch)
+            {
+                services.ProcessHelper.RemoveFinishInstall(FinishInstallReason.FirstLaunch);
+            }
             // The same object serves as routing helper and adapters helper. The cast throws
             // InvalidCastException if the created routing helper does not also implement
             // IAdaptersHelper.
