@@ -40,10 +40,20 @@ namespace Dashboard.Tests
             WithModemPlugged(ZteModem, "ZteModemGetsItsPlugin");
         }
 
-        private static void WithModemPlugged(string device, string method)
+        /// <summary>
+        /// The same, with the SIM's PIN on: taken again once the ZTE plug-in has loaded, the
+        /// device's PIN is asked once, not by the set-up that the second one overtook as well.
+        /// </summary>
+        [Fact]
+        public void ZteModemPluggedBeforeTheStartAsksThePinOnce()
+        {
+            WithModemPlugged(ZteModem, "ZtePinIsAskedOnce", string.Empty);
+        }
+
+        private static void WithModemPlugged(string device, string method, string arguments = " --no-pin")
         {
             string tree = Path.Combine(Path.GetTempPath(), "devices-" + Guid.NewGuid().ToString("N"));
-            var modem = Process.Start(new ProcessStartInfo("python3", "\"" + Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "atmodem.py") + "\" --no-pin")
+            var modem = Process.Start(new ProcessStartInfo("python3", "\"" + Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "atmodem.py") + "\"" + arguments)
             {
                 UseShellExecute = false,
                 RedirectStandardInput = true,
@@ -83,6 +93,30 @@ namespace Dashboard.Tests
                 Assert.True(ClientStart.WaitFor(() => sim.IsSimReady && sim.SimHelper.ATCommandsHelper?.GetType().Assembly.GetName().Name == "DORLATO.Dashboard.Plugins.Mobile.Zte"));
                 Assert.Equal(ZteModem, services.DongleService.CurrentDongle.DevicePath);
                 Assert.Equal("208011234567890", sim.SimHelper.CurrentInfo.Imsi);
+            }
+            finally
+            {
+                services.Stop();
+            }
+        }
+
+        private static void ZtePinIsAskedOnce()
+        {
+            IServices services = ClientStart.Start();
+            try
+            {
+                ISimService sim = services.DongleService.SimService;
+                Func<bool> zte = () => sim.SimHelper.ATCommandsHelper?.GetType().Assembly.GetName().Name == "DORLATO.Dashboard.Plugins.Mobile.Zte";
+                int prompts = 0;
+                sim.PasswordNeeded += (s, e) =>
+                {
+                    // Answered as the user does, a while later: once the plug-in took the device.
+                    Interlocked.Increment(ref prompts);
+                    ClientStart.WaitFor(zte);
+                    e.Password = "1234";
+                };
+                Assert.True(ClientStart.WaitFor(() => sim.IsSimReady && zte()));
+                Assert.Equal(1, prompts);
             }
             finally
             {

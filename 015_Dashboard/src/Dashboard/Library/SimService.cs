@@ -20,13 +20,20 @@ namespace DORLATO.Dashboard.Library
     /// </summary>
     internal sealed class SimService : ISimService, ICommandsProxy
     {
+        // The device set (the count below) whose set-up runs on this thread; 0 for none.
+        [ThreadStatic]
+        private static int s_setUpGeneration;
+
         private readonly object _syncRoot = new object();
+        private readonly object _promptRoot = new object();
         private ISimHelper _simHelper;
         private CompositeDevice _dongle;
         private IOverflowHandler _errorsHandler;
         private bool _isInitialized;
         private bool _isInitializing;
         private int _generation;
+        private int _deviceGeneration;
+        private PasswordNeededEventArgs _overtakenAnswer;
         private bool _disposed;
 
         #region Events
@@ -198,6 +205,7 @@ namespace DORLATO.Dashboard.Library
         /// </summary>
         public void SetDongle(CompositeDevice value, bool forceChange)
         {
+            int generation;
             lock (_syncRoot)
             {
                 if (!forceChange && Equals(value, _dongle))
@@ -207,6 +215,12 @@ namespace DORLATO.Dashboard.Library
 
                 StopSimServices();
                 _simHelper.CompositeDevice = null;
+                if (!Equals(value, _dongle))
+                {
+                    // An answer kept for the previous device does not go to this one.
+                    _overtakenAnswer = null;
+                    _deviceGeneration = _generation + 1;
+                }
                 _dongle = value;
                 _isInitialized = false;
                 // A set-up of the device taken before that still runs is stale from now on.
@@ -218,26 +232,28 @@ namespace DORLATO.Dashboard.Library
                 }
 
                 _simHelper.CompositeDevice = value;
+                generation = _generation;
             }
 
             if (TaskManager != null)
             {
-                TaskManager.ExecuteBackground(InitializeDevice);
+                TaskManager.ExecuteBackground(() => InitializeDevice(generation));
             }
             else
             {
-                InitializeDevice();
+                InitializeDevice(generation);
             }
         }
 
         /// <summary>
         /// Opens the AT port of the device and unlocks its SIM; the rest of the set-up follows
-        /// once the SIM is ready, now or when the PIN is given later.
+        /// once the SIM is ready, now or when the PIN is given later. A set-up that SetDongle
+        /// overtook leaves the port and the SIM to the newer one.
         /// </summary>
-        private void InitializeDevice()
+        private void InitializeDevice(int generation)
         {
             CompositeDevice device = _dongle;
-            if (device == null)
+            if (device == null || generation != _generation)
             {
                 return;
             }
@@ -246,6 +262,7 @@ namespace DORLATO.Dashboard.Library
             // the card's adapter.
             string port = device.SelectedPort == null ? null : device.SelectedPort.RegValue;
             Raise(InitializingATDevice);
+            s_setUpGeneration = generation;
             try
             {
                 ActionStatus status = _simHelper.AcquirePort(port);
@@ -260,6 +277,10 @@ namespace DORLATO.Dashboard.Library
                     _simHelper.NoEcho();
                     _simHelper.VerboseErrors();
                 }));
+                if (generation != _generation)
+                {
+                    return;
+                }
 
                 EnterPinResult result = _simHelper.EnterPinIfNeeded();
                 if (result.IsEntred)
@@ -270,6 +291,10 @@ namespace DORLATO.Dashboard.Library
             catch (Exception e)
             {
                 OnSimError(e);
+            }
+            finally
+            {
+                s_setUpGeneration = 0;
             }
         }
 
@@ -511,16 +536,45 @@ namespace DORLATO.Dashboard.Library
             helper.SimError -= OnHelperSimError;
         }
 
+        /// <summary>
+        /// One request at a time: the set-up of a device taken again waits for the one open. A
+        /// set-up that SetDongle overtook asks nothing more, and the answer given to its request
+        /// once overtaken goes to the set-up that took the same device again.
+        /// </summary>
         private void OnPasswordNeeded(object sender, PasswordNeededEventArgs e)
         {
-            var handler = PasswordNeeded;
-            if (handler != null)
+            lock (_promptRoot)
             {
-                handler(this, e);
-            }
-            else
-            {
-                e.Cancel = true;
+                int generation = s_setUpGeneration;
+                if (generation != 0 && generation != _generation)
+                {
+                    e.Cancel = true;
+                    return;
+                }
+                if (generation != 0 && _overtakenAnswer != null)
+                {
+                    e.Cancel = _overtakenAnswer.Cancel;
+                    e.OldPassword = _overtakenAnswer.OldPassword;
+                    e.Password = _overtakenAnswer.Password;
+                    _overtakenAnswer = null;
+                    return;
+                }
+
+                var handler = PasswordNeeded;
+                if (handler != null)
+                {
+                    handler(this, e);
+                }
+                else
+                {
+                    e.Cancel = true;
+                }
+                if (generation != 0 && generation != _generation)
+                {
+                    _overtakenAnswer = generation < _deviceGeneration ? null
+                        : new PasswordNeededEventArgs { Cancel = e.Cancel, OldPassword = e.OldPassword, Password = e.Password };
+                    e.Cancel = true;
+                }
             }
         }
 
