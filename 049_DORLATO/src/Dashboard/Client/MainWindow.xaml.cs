@@ -391,6 +391,11 @@ namespace DORLATO.Dashboard.Client
             simService.PasswordNeeded += this.MainService_PinNeeded;
             simService.PasswordFailed += this.SimService_PasswordFailed;
             simService.PinEdited += this.SimService_PinEdited;
+            // A PIN asked before the window attached went unheard (cancelled): it is asked again.
+            if (simService.SimHelper.IsLocked)
+            {
+                AskPin();
+            }
             Services.ConnectionSwitcher.Switching += this.Services_Switching;
             Services.ConnectionSwitcher.SwitchAccepted += this.Services_SwitchAccepted;
 
