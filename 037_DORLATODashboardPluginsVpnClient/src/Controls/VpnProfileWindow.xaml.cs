@@ -1,5 +1,7 @@
 using System.Windows;
 using System.Windows.Input;
+using System.Windows.Media;
+using DORLATO.Dashboard.CoreUI.Commands;
 using Base = DORLATO.Dashboard.UI.Controls;
 using DORLATO.Dashboard.Core.Interfaces;
 using DORLATO.Dashboard.Plugins.VpnClient.BusinessEntities;
@@ -63,6 +65,13 @@ namespace DORLATO.Dashboard.Plugins.VpnClient.Controls
 
         private void manageVpnProfiles_Executed(object sender, ExecutedRoutedEventArgs e)
         {
+            // The client's editor, the root of its template under the presenter, applies first
+            // what it keeps apart from the profile, such as a typed password.
+            DependencyObject presenter = VisualTreeHelper.GetChildrenCount(editor) > 0 ? VisualTreeHelper.GetChild(editor, 0) : null;
+            if (presenter != null && VisualTreeHelper.GetChildrenCount(presenter) > 0)
+            {
+                ((RoutedCommand)Gui.Apply).Execute(null, VisualTreeHelper.GetChild(presenter, 0) as IInputElement);
+            }
             // Closing with true gives the caller a positive dialog result; the chosen profile is
             // read back from VpnProfile afterwards.
             base.CloseDialog(true);
