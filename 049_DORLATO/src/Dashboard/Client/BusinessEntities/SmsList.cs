@@ -2,13 +2,14 @@ using System.Collections.Generic;
 using System.Collections.Specialized;
 using DORLATO.Dashboard.Core.BusinessEntities;
 using DORLATO.Dashboard.Core.BusinessEntities.Collections;
+using DORLATO.Dashboard.CoreUI.Helpers;
 
 namespace DORLATO.Dashboard.Client.BusinessEntities
 {
     /// <summary>
     /// The SMS list of a folder in the client (ListsFactory.CreateSmsCollection): a thread-safe
     /// list that tells its observers, such as the chat view and the bound lists, which messages
-    /// came and went. The change is raised after the list's lock is released.
+    /// came and went. The change is raised after the list's lock is released, on the UI thread.
     /// </summary>
     internal class SmsList : ThreadSafeList<Sms>, INotifyCollectionChanged
     {
@@ -54,7 +55,8 @@ namespace DORLATO.Dashboard.Client.BusinessEntities
             NotifyCollectionChangedEventHandler handler = CollectionChanged;
             if (handler != null)
             {
-                handler(this, e);
+                // The lists bound to it take their changes on the UI thread.
+                UIInvoker.InvokeInApp(() => handler(this, e));
             }
         }
     }
