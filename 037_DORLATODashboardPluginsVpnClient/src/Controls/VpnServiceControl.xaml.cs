@@ -104,10 +104,10 @@ namespace DORLATO.Dashboard.Plugins.VpnClient.Controls
 
         private void InitializePluginsListener(IServices services)
         {
-            // Adds each Type-to-DataTemplate pair from the reader-template plugin group to the
-            // client template selector on the UI thread, then refreshes so the list reflects the
-            // current connection.
-            PluginsListener.Register(PluginsGroups.Default.ReaderTemplate, collection => TaskManager.InvokeInUI(() => ClientTemplateSelector.Tags.AddRange(from DictionaryEntry item in collection where item.Key is Type && item.Value is DataTemplate select item.ToDeterminedTag<Type, DataTemplate>("ClientTemplateSelector"))), collection => TaskManager.InvokeInUI(() => collection.Cast<DictionaryEntry>().Any(item => item.Key is Type && item.Value is DataTemplate)));
+            // Adds each type-to-DataTemplate pair from the reader-template plugin group (keyed by
+            // DataTemplateKey, as the template plug-ins file them) to the client template selector
+            // on the UI thread, then refreshes so the list reflects the current connection.
+            PluginsListener.Register(PluginsGroups.Default.ReaderTemplate, collection => TaskManager.InvokeInUI(() => ClientTemplateSelector.Tags.AddRange(from DictionaryEntry item in collection where item.Key is DataTemplateKey && item.Value is DataTemplate select new DictionaryEntry(((DataTemplateKey)item.Key).DataType, item.Value).ToDeterminedTag<Type, DataTemplate>("ClientTemplateSelector"))), collection => TaskManager.InvokeInUI(() => collection.Cast<DictionaryEntry>().Any(item => item.Key is DataTemplateKey && item.Value is DataTemplate)));
             RefreshClientList();
         }
 
