@@ -1,5 +1,9 @@
+using System.Windows;
+using DORLATO.Dashboard.Plugins.VpnClient.BusinessEntities;
 using DORLATO.Dashboard.Plugins.VpnClient.Clients;
+using DORLATO.Dashboard.Plugins.VpnClient.Controls;
 using DORLATO.Dashboard.Plugins.VpnClient.Properties;
+using DORLATO.Dashboard.Settings.ApplicationScope;
 
 namespace DORLATO.Dashboard.Plugins.VpnClient.Plugins
 {
@@ -33,5 +37,47 @@ namespace DORLATO.Dashboard.Plugins.VpnClient.Plugins
         }
 
         #endregion
+    }
+
+    /// <summary>
+    /// Edits the profiles of the basic client.
+    /// </summary>
+    public class BasicVpnEditorTemplatePlugin : VpnClientTemplatePlugin<GenericVpnClient, BasicVpnClientEditorControl>
+    {
+        public BasicVpnEditorTemplatePlugin()
+        {
+            GroupName = PluginsGroups.Default.EditorTemplate;
+        }
+
+        public override string FriendlyName
+        {
+            get { return "Basic VPN Client Editor"; }
+        }
+
+        public override DependencyProperty DataContextDependencyProperty
+        {
+            get { return VpnEditorControl<GenericVpnProfile>.VpnClientProperty; }
+        }
+    }
+
+    /// <summary>
+    /// Shows the profiles of the basic client, read-only.
+    /// </summary>
+    public class BasicVpnReaderTemplatePlugin : VpnClientTemplatePlugin<GenericVpnProfile, GenericVpnProfileReaderControl>
+    {
+        public BasicVpnReaderTemplatePlugin()
+        {
+            GroupName = PluginsGroups.Default.ReaderTemplate;
+        }
+
+        public override string FriendlyName
+        {
+            get { return "Basic VPN Client Reader"; }
+        }
+
+        public override DependencyProperty DataContextDependencyProperty
+        {
+            get { return GenericVpnProfileReaderControl.VpnProfileProperty; }
+        }
     }
 }
