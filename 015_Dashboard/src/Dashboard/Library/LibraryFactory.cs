@@ -249,7 +249,8 @@ namespace DORLATO.Dashboard.Library
             ISimRepositoriesService simRepositoriesService =
                 new SimRepositoriesService
                     {
-                        SimHelper = simHelper
+                        SimHelper = simHelper,
+                        TaskManager = taskManager
                     };
 
             // Sms store helper

@@ -167,11 +167,15 @@ namespace DORLATO.Dashboard.Library
             }
             _isReady = value;
             OnPropertyChanged("IsReady");
-            var handler = ReadyStateChanged;
-            if (handler != null)
-            {
-                handler(this, EventArgs.Empty);
-            }
+            // The views among the listeners are told on the UI thread.
+            TaskManager.InvokeInUI(delegate
+                {
+                    var handler = ReadyStateChanged;
+                    if (handler != null)
+                    {
+                        handler(this, EventArgs.Empty);
+                    }
+                });
         }
 
         #endregion
