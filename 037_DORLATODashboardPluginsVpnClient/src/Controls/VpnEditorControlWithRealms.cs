@@ -145,23 +145,24 @@ namespace DORLATO.Dashboard.Plugins.VpnClient.Controls
         }
 
         /// <summary>
-        /// Runs on a background thread. The finally block resets LoadingRealms even if the update
-        /// throws, so Refresh cannot stay disabled.
+        /// Runs on a background thread; the control's properties are read and set on the UI
+        /// thread (Realms changes itself there). The finally block resets LoadingRealms even if
+        /// the update throws, so Refresh cannot stay disabled.
         /// </summary>
         private void OnRefreshRealms()
         {
-            LoadingRealms = true;
+            TaskManager.InvokeInUI(() => LoadingRealms = true);
             try
             {
                 // The address is read again here because the manual Refresh path does not pass one
                 // in.
-                string url = GetRealmRefreshUrl();
+                string url = TaskManager.InvokeInUI(GetRealmRefreshUrl);
 
-                UtilityHelper.UpdateList(url, Realms);
+                UtilityHelper.UpdateList(url, TaskManager.InvokeInUI(() => Realms));
             }
             finally
             {
-                LoadingRealms = false;
+                TaskManager.InvokeInUI(() => LoadingRealms = false);
             }
         }
     }

@@ -122,33 +122,35 @@ namespace DORLATO.Dashboard.Plugins.Vpn.Juniper.Controls
         }
 
         /// <summary>
-        /// Runs on a background thread. LoadingRealms disables Refresh while running and is reset
-        /// in finally, even if the download or parsing throws.
+        /// Runs on a background thread; the control's properties are read and set on the UI
+        /// thread. LoadingRealms disables Refresh while running and is reset in finally, even if
+        /// the download or parsing throws.
         /// </summary>
         private void RetrieveRealms()
         {
-            LoadingRealms = true;
+            TaskManager.InvokeInUI(() => LoadingRealms = true);
             try
             {
                 // Reads the cloned profile, so realms follow the url being edited rather than the
                 // saved one.
-                if (string.IsNullOrEmpty(ClonedProfile.Url))
+                string url = TaskManager.InvokeInUI(() => ClonedProfile.Url);
+                if (string.IsNullOrEmpty(url))
                 {
                     throw new VpnClientException(ErrorMessages.NoValidUrl);
                 }
 
                 // fetch url content
-                string htmlText = DownloadRealmsString(ClonedProfile.Url);
+                string htmlText = DownloadRealmsString(url);
 
                 // Initialize list with parsed data
                 IList<string> realms = ParseRealms(htmlText);
 
                 // Update inner list for editor UI
-                ListsHelper.Update<string>(Realms, realms);
+                TaskManager.InvokeInUI(() => ListsHelper.Update<string>(Realms, realms));
             }
             finally
             {
-                LoadingRealms = false;
+                TaskManager.InvokeInUI(() => LoadingRealms = false);
             }
         }
 
