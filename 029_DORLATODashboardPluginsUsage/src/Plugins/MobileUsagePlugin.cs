@@ -33,8 +33,11 @@ namespace DORLATO.Dashboard.Plugins.Usage.Plugins
             this.ForbiddenOperators.Add(ApplicationConstants.QualificationDORLATO);
 
             // Relies on base.Initialize having created UsageControl through InitializeExtension.
-            UsageControl.DongleService = PluginHelper.Services.DongleService;
-            UsageControl.OperatorConfigService = PluginHelper.Services.OperatorConfigurationService;
+            PluginHelper.TaskManager.InvokeInUI(delegate
+                {
+                    UsageControl.DongleService = PluginHelper.Services.DongleService;
+                    UsageControl.OperatorConfigService = PluginHelper.Services.OperatorConfigurationService;
+                });
         }
     }
 }

@@ -38,7 +38,8 @@ namespace DORLATO.Dashboard.Plugins.Usage.Plugins
         public T UsageControl { get; set; }
 
         /// <summary>
-        /// Derived plugins call this first and then use UsageControl. The control and tab are built
+        /// Derived plugins call this first and then use UsageControl, on the UI thread (the plug-ins
+        /// service initializes and starts the plug-ins on its worker). The control and tab are built
         /// on the UI thread, and only when no extension exists yet. Shared services are assigned
         /// only if a control is present.
         /// </summary>
@@ -51,8 +52,11 @@ namespace DORLATO.Dashboard.Plugins.Usage.Plugins
 
             if (UsageControl != null)
             {
-                UsageControl.UsageService = PluginHelper.Services.UsageService;
-                UsageControl.Settings = PluginHelper.Services.UserSettings;
+                PluginHelper.TaskManager.InvokeInUI(delegate
+                    {
+                        UsageControl.UsageService = PluginHelper.Services.UsageService;
+                        UsageControl.Settings = PluginHelper.Services.UserSettings;
+                    });
             }
         }
 
@@ -60,7 +64,7 @@ namespace DORLATO.Dashboard.Plugins.Usage.Plugins
         {
             if (UsageControl != null)
             {
-                UsageControl.IsActive = true;
+                PluginHelper.TaskManager.InvokeInUI(() => UsageControl.IsActive = true);
             }
         }
 
@@ -71,7 +75,7 @@ namespace DORLATO.Dashboard.Plugins.Usage.Plugins
         {
             if (UsageControl != null)
             {
-                UsageControl.IsActive = false;
+                PluginHelper.TaskManager.InvokeInUI(() => UsageControl.IsActive = false);
             }
         }
 
@@ -79,7 +83,7 @@ namespace DORLATO.Dashboard.Plugins.Usage.Plugins
         {
             if (UsageControl != null)
             {
-                UsageControl.IsActive = false;
+                PluginHelper.TaskManager.InvokeInUI(() => UsageControl.IsActive = false);
             }
         }
 
