@@ -1,4 +1,5 @@
 using System.Collections.ObjectModel;
+using System.Windows;
 using DORLATO.Dashboard.Core.Interfaces;
 using DORLATO.Dashboard.CoreUI.Helpers;
 using Factory = DORLATO.DashBoard.Core.Factory;
@@ -52,13 +53,18 @@ namespace DORLATO.Dashboard.CoreUI.Collections
 
         /// <summary>
         /// Plug-ins come and go on background threads; the list is changed on the UI thread,
-        /// where it is bound.
+        /// where it is bound. The view of a former main window (before a switch of style) may
+        /// still show the extension: an element has one parent.
         /// </summary>
         private void OnPluginAdded(object extension)
         {
             if (extension != null)
             {
-                UIInvoker.InvokeInApp(() => this.Add(extension));
+                UIInvoker.InvokeInApp(delegate
+                    {
+                        UIHelper.ChangeParent(extension as DependencyObject, null);
+                        this.Add(extension);
+                    });
             }
         }
 

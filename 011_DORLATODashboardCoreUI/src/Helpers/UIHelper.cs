@@ -1,4 +1,5 @@
 using System;
+using System.Collections;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Media;
@@ -75,9 +76,10 @@ namespace DORLATO.Dashboard.CoreUI.Helpers
         }
 
         /// <summary>
-        /// Takes the element out of its parent and puts it in newParent (as the content of a
-        /// content control or presenter, the child of a decorator, or a child of a panel). A null
-        /// newParent only detaches it. Returns the parent it had, so it can be given back.
+        /// Takes the element out of its parent (an items control among them) and puts it in
+        /// newParent (as the content of a content control or presenter, the child of a decorator,
+        /// or a child of a panel). A null newParent only detaches it. Returns the parent it had,
+        /// so it can be given back.
         /// </summary>
         /// <exception cref="NotSupportedException">newParent cannot hold a child.</exception>
         public static DependencyObject ChangeParent(DependencyObject element, DependencyObject newParent)
@@ -122,7 +124,8 @@ namespace DORLATO.Dashboard.CoreUI.Helpers
 
         /// <summary>
         /// The logical parent when there is one; an element shown by a template's presenter has
-        /// only its visual parent.
+        /// only its visual parent. An item of an ItemsSource has the panel of its items control
+        /// for parent, which takes no child: the items control holds it.
         /// </summary>
         private static DependencyObject GetHoldingParent(DependencyObject element)
         {
@@ -133,11 +136,18 @@ namespace DORLATO.Dashboard.CoreUI.Helpers
                 parent = VisualTreeHelper.GetParent(element);
             }
 
-            return parent;
+            return ItemsControl.GetItemsOwner(parent) ?? parent;
         }
 
         private static void RemoveChild(DependencyObject parent, DependencyObject child)
         {
+            var itemsControl = parent as ItemsControl;
+            if (itemsControl != null)
+            {
+                (itemsControl.ItemsSource as IList ?? itemsControl.Items).Remove(child);
+                return;
+            }
+
             var contentControl = parent as ContentControl;
             if (contentControl != null)
             {

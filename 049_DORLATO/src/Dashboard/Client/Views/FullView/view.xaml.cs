@@ -1,11 +1,11 @@
 using DORLATO.Dashboard.Client.Interfaces;
 using System.Windows;
-using System.Windows.Controls;
 using System.Windows.Input;
 using DORLATO.Dashboard.Core;
 using DORLATO.Dashboard.Core.BusinessEntities;
 using DORLATO.Dashboard.Core.BusinessEntities.ServicesBar;
 using DORLATO.Dashboard.Core.Interfaces;
+using DORLATO.Dashboard.CoreUI.Helpers;
 using System;
 using DORLATO.Dashboard.Core.EventArguments;
 using DORLATO.Dashboard.Settings.ApplicationScope;
@@ -120,8 +120,7 @@ namespace DORLATO.Dashboard.Client.Views.FullView
                 {
                     // The Full view of a former main window (before a switch of style) may still
                     // hold the tab: a tab has one parent.
-                    ItemsControl former = (tab as FrameworkElement)?.Parent as ItemsControl;
-                    former?.Items.Remove(tab);
+                    UIHelper.ChangeParent(tab as DependencyObject, null);
                     tabControl.Items.Add(tab);
                 });
         }
