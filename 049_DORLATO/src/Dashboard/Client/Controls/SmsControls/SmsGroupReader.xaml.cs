@@ -160,6 +160,20 @@ namespace DORLATO.Dashboard.Client.Controls.SmsControls
 
         }
 
+        /// <summary>
+        /// A double-click on a message runs the folder's default command on the group view, with
+        /// the list as target. The message's item marks the mouse press handled, so a binding on
+        /// the list would see only a double-click on its empty area.
+        /// </summary>
+        private void Sms_MouseDoubleClick(object sender, MouseButtonEventArgs e)
+        {
+            RoutedCommand command = this.DefaultSmsCommand as RoutedCommand;
+            if (command != null && command.CanExecute(this.SmsGroupView, this.smsList))
+            {
+                command.Execute(this.SmsGroupView, this.smsList);
+            }
+        }
+
         private Sms[] GetSelectedSms()
         {
             // The array is sized from the live selection count just before copying, so it is
