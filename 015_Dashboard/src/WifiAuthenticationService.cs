@@ -368,8 +368,13 @@ namespace DORLATO.Dashboard.Library
                 Authenticate(Connection);
         }
 
-        private static TimeSpan AdjustAuthenticationState(WifiConnection connection, AuthenticationInfo authenticationInfo)
+        private TimeSpan AdjustAuthenticationState(WifiConnection connection, AuthenticationInfo authenticationInfo)
         {
+            // A refresh during the login or log-off put the same connection, read again, in its place.
+            WifiConnection current = Connection;
+            if (current != connection && Equals(current, connection))
+                AdjustAuthenticationState(current, authenticationInfo);
+
             // A missing result is recorded as mode None, which counts as not authenticated.
             connection.AuthMode = (authenticationInfo != null ? authenticationInfo.Mode : AuthenticationMode.None);
 

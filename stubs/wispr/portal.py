@@ -6,15 +6,18 @@ Redirect XML: LoginURL, MessageType 100, ResponseCode 0. A POST to /login with t
 UserName and Password answers an authentication reply (MessageType 120): ResponseCode 50 with the
 LogoffURL when they are the ones given on the command line, else ResponseCode 100 with a
 ReplyMessage. Once logged in, pages answer normally (no WISPr XML). /logoff ends the session
-(MessageType 130, ResponseCode 150; 255 when no one is logged in).
+(MessageType 130, ResponseCode 150; 255 when no one is logged in). A third argument makes the
+portal answer each POST that many seconds late.
 
-    python3 portal.py <user> <password>      prints the port it listens on, then serves
+    python3 portal.py <user> <password> [<delay>]      prints the port it listens on, then serves
 """
 import sys
+import time
 import urllib.parse
 from http.server import BaseHTTPRequestHandler, HTTPServer
 
 USER, PASSWORD = sys.argv[1], sys.argv[2]
+DELAY = float(sys.argv[3]) if len(sys.argv) > 3 else 0
 session = {"user": None}
 
 
@@ -49,6 +52,7 @@ class Portal(BaseHTTPRequestHandler):
                               "<MessageType>100</MessageType><ResponseCode>0</ResponseCode></Redirect>" % (self.base(), self.base())))
 
     def do_POST(self):
+        time.sleep(DELAY)
         length = int(self.headers.get("Content-Length", 0))
         form = urllib.parse.parse_qs(self.rfile.read(length).decode("utf-8"))
         if self.path.startswith("/login") and form.get("UserName") == [USER] and form.get("Password") == [PASSWORD]:

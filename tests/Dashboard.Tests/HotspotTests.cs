@@ -37,8 +37,8 @@ namespace Dashboard.Tests
         /// In a process of its own (ClientStart.InProcess). EAP-SIM first, accepted, then refused
         /// for another secret; with the EAP server refusing, the default authenticator's credentials
         /// then log in at the portal of each WISPr client's network, refused for a wrong password
-        /// first; the login outlasts the next Wi-Fi refresh, and the Wi-Fi screen's disconnect logs
-        /// off at the portal.
+        /// first; the login outlasts the next Wi-Fi refresh, also one that falls during it, and the
+        /// Wi-Fi screen's disconnect logs off at the portal.
         /// </summary>
         [Fact]
         public void OperatorHotspotsLogInByEapSimAndThroughEachWisprClient()
@@ -53,6 +53,8 @@ namespace Dashboard.Tests
             var portal = StandIn("wispr/portal.py", Imsi, Iccid);
             string refusingProbe = "http://127.0.0.1:" + refusing.StandardOutput.ReadLine() + "/probe";
             string address = "http://127.0.0.1:" + portal.StandardOutput.ReadLine();
+            var slowPortal = StandIn("wispr/portal.py", Imsi, Iccid, "3");
+            string slow = "http://127.0.0.1:" + slowPortal.StandardOutput.ReadLine();
             var modem = StandIn("atmodem/atmodem.py", "--no-pin", "--imsi", Imsi, "--ki", Ki);
             // The admin service writes the route that takes the portal's pages through the Wi-Fi
             // adapter, before IxdeLin loads them.
@@ -113,12 +115,25 @@ namespace Dashboard.Tests
                     new WifiViewModel { WifiService = services.WifiService, WifiAuthService = service }.Disconnect(services.WifiService.MainConnection);
                     Assert.False(PortalLetsThrough(address));
                 }
+
+                // The program's own login on joining, at a portal that answers it late: a refresh
+                // that falls during it hands its result on to the connection read again.
+                SetProbe("RalroNex", slow + "/probe");
+                Join(services, "DORLATO WiFi");
+                Assert.True(ClientStart.WaitFor(() => services.WifiService.MainConnection.AuthenticationState == ConnectionState.Authenticating));
+                connection = services.WifiService.MainConnection;
+                services.WifiService.Refresh();
+                Assert.True(ClientStart.WaitFor(() => !ReferenceEquals(connection, services.WifiService.MainConnection)));
+                Assert.Equal(ConnectionState.Authenticating, services.WifiService.MainConnection.AuthenticationState);
+                Assert.True(ClientStart.WaitFor(() => service.IsAuthenticated));
+                new WifiViewModel { WifiService = services.WifiService, WifiAuthService = service }.Disconnect(services.WifiService.MainConnection);
+                Assert.False(PortalLetsThrough(slow));
                 Leave(services);
                 services.Stop();
             }
             finally
             {
-                Stop(server, refusing, portal, modem, admin);
+                Stop(server, refusing, portal, slowPortal, modem, admin);
             }
         }
 
