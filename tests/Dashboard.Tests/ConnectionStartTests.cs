@@ -34,8 +34,8 @@ namespace Dashboard.Tests
         /// <summary>
         /// Connected a few seconds: the local mobile usage grows by the link's duration and bytes,
         /// as the connection stats service reads them from the dongle's connector; the usage report
-        /// posted to the operator (stubs/operatorweb) then holds the same bytes, and the time the
-        /// connection stayed connected (D34).
+        /// posted to the operator (stubs/operatorweb) then holds the same bytes, the time the
+        /// connection stayed connected, the services bar's item count and its post date (D34).
         /// </summary>
         private static void MobileUsage()
         {
@@ -45,6 +45,7 @@ namespace Dashboard.Tests
             {
                 IServices services = HotspotTests.Start(modem);
                 ((System.Configuration.ApplicationSettingsBase)services.OperatorConfigurationService.Current.Urls)["QualityReports"] = web.BaseAddress + "ReportService";
+                DateTime started = DateTime.Now;
                 var clock = Stopwatch.StartNew();
                 var changes = new List<Tuple<ConnectionState, long>>();
                 services.DongleService.ConnectionStateChanged += (s, e) => changes.Add(Tuple.Create(e.Element, clock.ElapsedMilliseconds));
@@ -62,7 +63,10 @@ namespace Dashboard.Tests
                 Assert.Equal(8 * sent, after[2] - before[2]);
 
                 ((DORLATO.Dashboard.Library.ReportsService)services.ReportsService).CloseSession();
-                XElement session = XDocument.Parse(Assert.Single(web.Reports)).Descendants("ReportSession").Single();
+                XDocument report = XDocument.Parse(Assert.Single(web.Reports));
+                Assert.InRange((DateTime)report.Root.Attribute("PostDate"), started, DateTime.Now);
+                XElement session = report.Descendants("ReportSession").Single();
+                Assert.Equal(services.ServicesBarItemsService.Items.Count, (int)session.Element("Update").Element("ServicesBarItems").Attribute("ItemsCount"));
                 XElement data = session.Element("Update").Element("DataStats");
                 Assert.Equal(sent, (long)data.Attribute("Upload"));
                 Assert.Equal(after[2] - before[2], (long)data.Attribute("Download"));

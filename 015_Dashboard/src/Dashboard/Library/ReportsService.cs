@@ -4,6 +4,7 @@ using DORLATO.Dashboard.Core;
 using DORLATO.Dashboard.Core.BusinessEntities;
 using DORLATO.Dashboard.Core.BusinessEntities.RemoteConfiguration;
 using DORLATO.Dashboard.Core.BusinessEntities.Report;
+using DORLATO.Dashboard.Core.BusinessEntities.ServicesBar;
 using DORLATO.Dashboard.Core.EventArguments;
 using DORLATO.Dashboard.Core.Exceptions;
 using DORLATO.Dashboard.Core.Helpers;
@@ -22,9 +23,10 @@ namespace DORLATO.Dashboard.Library
     /// Writes the usage report: what happens to the connections during a session (mobile
     /// connection and SIM registration events and the time in each state, errors, refused access
     /// point names, switch proposals, the parts of the session by main connection, the bytes of
-    /// the mobile and Wi-Fi connections, the messages counted, the phone book). At each interval
-    /// of the report configuration the session is closed into the stored report, which keeps the
-    /// latest sessions up to the maximum the configuration allows, and a new session begins.
+    /// the mobile and Wi-Fi connections, the messages counted, the phone book, the services bar,
+    /// the balance refreshes). At each interval of the report configuration the session is closed
+    /// into the stored report, which keeps the latest sessions up to the maximum the configuration
+    /// allows, and a new session begins.
     /// </summary>
     internal sealed class ReportsService : BaseService, IReportsService
     {
@@ -217,6 +219,12 @@ namespace DORLATO.Dashboard.Library
                 sms.SmsSoftDeleted += (s, e) => CountSms(stats => stats.SoftDeleted += e.Element);
                 sms.SmsHardDeleted += (s, e) => CountSms(stats => stats.HardDeleted += e.Element);
             }
+            if (_consumptionService != null)
+            {
+                _consumptionService.RefreshRejected += (s, e) => CountBalance(balance => balance.RefreshRejected++);
+                _consumptionService.UpdateSucceeded += (s, e) => CountBalance(balance => balance.RefreshSucceeded++);
+                _consumptionService.UpdateEnded += (s, e) => CountBalance(balance => { balance.RefreshExecuted++; balance.RefreshFailed += e.State == UpdateState.Error ? 1 : 0; });
+            }
             if (_mobileNetworkInfoService != null)
             {
                 _mobileNetworkInfoService.RegistrationStateChanged += OnRegistrationStateChanged;
@@ -292,6 +300,15 @@ namespace DORLATO.Dashboard.Library
                 session.Update.Phonebook.IsReady = contacts.IsReady;
                 session.Update.Phonebook.ItemsCount = contacts.IsReady ? contacts.Contacts.Count : 0;
             }
+            IList<ServicesBarItem> items = _servicesBarItemsService == null ? null : _servicesBarItemsService.Items;
+            if (items != null)
+            {
+                session.Update.ServicesBarItems.IsReady = true;
+                session.Update.ServicesBarItems.ItemsCount = items.Count;
+                session.Update.ServicesBarItems.Items = new List<ServicesBarItem>(items);
+                session.Update.ServicesBarItems.IsCustomized = _servicesBarItemsService.CanEdit;
+            }
+            session.Update.Info.ReportsActivated = IsActive;
             if (_connectionSwitcherService != null)
             {
                 session.Update.Switch.ClientMode = _connectionSwitcherService.Mode;
@@ -327,6 +344,8 @@ namespace DORLATO.Dashboard.Library
 
             try
             {
+                report.PostDate = DateTime.Now;
+                report.ApplicationId = Factory.Instance.Library.ApplicationId;
                 Factory.Instance.Helpers.CreateWebHelper().PostData(url, XmlSerializerHelper.Serialize(report), new WebRequestOptions());
                 report.Sessions.Clear();
                 _report.Save();
@@ -480,6 +499,14 @@ namespace DORLATO.Dashboard.Library
             lock (_syncRoot)
             {
                 count(_session.Update.SmsStats);
+            }
+        }
+
+        private void CountBalance(Action<ReportBalance> count)
+        {
+            lock (_syncRoot)
+            {
+                count(_session.Update.Balance);
             }
         }
 
