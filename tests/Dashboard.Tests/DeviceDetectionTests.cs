@@ -50,6 +50,17 @@ namespace Dashboard.Tests
             WithModemPlugged(ZteModem, "ZtePinIsAskedOnce", string.Empty);
         }
 
+        /// <summary>
+        /// The same, the window attaching its handler just after a set-up's request went unheard
+        /// (the device not yet taken again, or taken): its re-ask and the set-ups show one prompt
+        /// at a time, none once the SIM is ready, so one in all.
+        /// </summary>
+        [Fact]
+        public void ZtePinAskedAgainByTheWindowIsAskedOnce()
+        {
+            WithModemPlugged(ZteModem, "ZtePinAskedAgainIsAskedOnce", string.Empty);
+        }
+
         private static void WithModemPlugged(string device, string method, string arguments = " --no-pin")
         {
             string tree = Path.Combine(Path.GetTempPath(), "devices-" + Guid.NewGuid().ToString("N"));
@@ -116,6 +127,37 @@ namespace Dashboard.Tests
                     e.Password = "1234";
                 };
                 Assert.True(ClientStart.WaitFor(() => sim.IsSimReady && zte()));
+                Assert.Equal(1, prompts);
+            }
+            finally
+            {
+                services.Stop();
+            }
+        }
+
+        private static void ZtePinAskedAgainIsAskedOnce()
+        {
+            IServices services = ClientStart.Start();
+            try
+            {
+                ISimService sim = services.DongleService.SimService;
+                var locked = new ManualResetEventSlim();
+                sim.SimLocked += (s, e) => locked.Set();
+                Assert.True(locked.Wait(30000));
+
+                // Attached as MainWindow.InitializeServicesEvents attaches its handler, then AskPin.
+                int prompts = 0;
+                sim.PasswordNeeded += (s, e) =>
+                {
+                    Interlocked.Increment(ref prompts);
+                    Thread.Sleep(500);
+                    e.Password = "1234";
+                };
+                if (sim.SimHelper.IsLocked)
+                {
+                    services.TaskManager.ExecuteBackground(() => sim.SimHelper.EnterPinIfNeeded());
+                }
+                Assert.True(ClientStart.WaitFor(() => sim.IsSimReady));
                 Assert.Equal(1, prompts);
             }
             finally

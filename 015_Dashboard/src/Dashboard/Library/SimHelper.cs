@@ -23,6 +23,7 @@ namespace DORLATO.Dashboard.Library
     internal sealed class SimHelper : ISimHelper
     {
         private readonly object _syncRoot = new object();
+        private readonly object _pinRoot = new object();
         private readonly SimContext _simContext;
         private readonly SimGeneralInfo _currentInfo;
         private ILockHelper _lockHelper;
@@ -379,9 +380,18 @@ namespace DORLATO.Dashboard.Library
         /// Asks for the code the SIM waits for, through PasswordNeeded, until it is accepted or
         /// the request is cancelled (or answered with no code). A PIN is entered as it is; for a
         /// PUK, OldPassword carries the PUK and Password the new PIN. Each refused code raises
-        /// PasswordFailed before the next request.
+        /// PasswordFailed before the next request. One runs at a time: each reads the PIN state
+        /// once the one before has ended.
         /// </summary>
         public EnterPinResult EnterPinIfNeeded()
+        {
+            lock (_pinRoot)
+            {
+                return EnterPinInTurn();
+            }
+        }
+
+        private EnterPinResult EnterPinInTurn()
         {
             PinInfo info = PinHelper.GetPinState();
             while (info.State == SimLockState.Pin || info.State == SimLockState.Puk)

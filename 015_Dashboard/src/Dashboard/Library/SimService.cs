@@ -33,6 +33,8 @@ namespace DORLATO.Dashboard.Library
         private bool _isInitializing;
         private int _generation;
         private int _deviceGeneration;
+        // The latest device set whose set-up has asked for the PIN or ended.
+        private int _askedGeneration;
         private PasswordNeededEventArgs _overtakenAnswer;
         private bool _disposed;
 
@@ -295,6 +297,7 @@ namespace DORLATO.Dashboard.Library
             finally
             {
                 s_setUpGeneration = 0;
+                _askedGeneration = Math.Max(_askedGeneration, generation);
             }
         }
 
@@ -539,18 +542,21 @@ namespace DORLATO.Dashboard.Library
         /// <summary>
         /// One request at a time: the set-up of a device taken again waits for the one open. A
         /// set-up that SetDongle overtook asks nothing more, and the answer given to its request
-        /// once overtaken goes to the set-up that took the same device again.
+        /// once overtaken goes to the set-up that took the same device again. A request of no
+        /// set-up (the window's, asked again) counts as one of the set-up that asked last: it asks
+        /// nothing while a newer set-up has still to ask.
         /// </summary>
         private void OnPasswordNeeded(object sender, PasswordNeededEventArgs e)
         {
             lock (_promptRoot)
             {
-                int generation = s_setUpGeneration;
-                if (generation != 0 && generation != _generation)
+                int generation = s_setUpGeneration != 0 ? s_setUpGeneration : _askedGeneration;
+                if (generation != _generation)
                 {
                     e.Cancel = true;
                     return;
                 }
+                _askedGeneration = generation;
                 if (generation != 0 && _overtakenAnswer != null)
                 {
                     e.Cancel = _overtakenAnswer.Cancel;
