@@ -186,41 +186,33 @@ namespace DORLATO.Dashboard.Plugins.Usage.Controls.DORLATOUsage
         }
 
         /// <summary>
-        /// Settings must be assigned before an active control sees a connection. The connection is
-        /// told off the UI thread: the control is read on it, and the refresh runs in the
-        /// background so the connect event is not held up.
+        /// Settings must be assigned before an active control sees a connection. The refresh runs
+        /// in the background so the connect event is not held up.
         /// </summary>
         private void OnDongleConnected(object sender, System.EventArgs e)
         {
-            TaskManager.InvokeInUI(delegate
-                {
-                    if (IsActive && Settings.NotifyConsumptionWhenConnected)
-                    {
-                        IRefreshService consumptionService = this.ConsumptionService;
-                        TaskManager.ExecuteBackground(() => RefreshAndInformOnline(consumptionService));
-                    }
-                });
+            if (IsActive && Settings.NotifyConsumptionWhenConnected)
+            {
+                TaskManager.ExecuteBackground(RefreshAndInformOnline);
+            }
         }
 
         /// <summary>
         /// Runs on a background thread. It refreshes first, so the credit check sees the refreshed
         /// consumption. Any exception is logged as a warning and no notification is shown.
         /// </summary>
-        private void RefreshAndInformOnline(IRefreshService consumptionService)
+        private void RefreshAndInformOnline()
         {
             try
             {
-                consumptionService.RefreshImmediatly(true);
+                ConsumptionService.RefreshImmediatly(true);
 
-                // The notification is only raised when consumption is known and credits can be
-                // used. The control is read, and the notification raised, on the UI thread.
-                TaskManager.InvokeInUI(delegate
-                    {
-                        if (UserConsumption != null && UserConsumption.CanUseCredits)
-                        {
-                            InformOnline();
-                        }
-                    });
+                if (UserConsumption != null && UserConsumption.CanUseCredits)
+                {
+                    // The notification is only raised when consumption is known and credits can be
+                    // used. It is marshalled to the UI thread.
+                    TaskManager.InvokeInUI(InformOnline);
+                }
             }
             catch (System.Exception ex)
             {
