@@ -33,17 +33,14 @@ namespace DORLATO.Dashboard.Plugins.Usage.Plugins
             // This plugin applies only to the DORLATO qualification.
             this.SupportedOperators.Add(ApplicationConstants.QualificationDORLATO);
 
-            PluginHelper.TaskManager.InvokeInUI(delegate
-                {
-                    // ConsumptionService is assigned before DongleService. The dongle service's
-                    // change callback wires SIM events that refresh through ConsumptionService.
-                    UsageControl.ConsumptionService = PluginHelper.Services.ConsumptionService;
-                    UsageControl.DongleService = PluginHelper.Services.DongleService;
-                    UsageControl.OperatorConfigService = PluginHelper.Services.OperatorConfigurationService;
+            // ConsumptionService is assigned before DongleService. The dongle service's change
+            // callback wires SIM events that refresh through ConsumptionService.
+            UsageControl.ConsumptionService = PluginHelper.Services.ConsumptionService;
+            UsageControl.DongleService = PluginHelper.Services.DongleService;
+            UsageControl.OperatorConfigService = PluginHelper.Services.OperatorConfigurationService;
 
-                    // Visibility matters because the control skips refreshes while hidden.
-                    UsageControl.IsVisibleChanged += OnUsageControlVisibleChanged;
-                });
+            // Visibility matters because the control skips refreshes while hidden.
+            UsageControl.IsVisibleChanged += OnUsageControlVisibleChanged;
         }
     }
 }

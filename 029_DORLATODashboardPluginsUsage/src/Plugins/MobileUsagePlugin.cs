@@ -33,11 +33,8 @@ namespace DORLATO.Dashboard.Plugins.Usage.Plugins
             this.ForbiddenOperators.Add(ApplicationConstants.QualificationDORLATO);
 
             // Relies on base.Initialize having created UsageControl through InitializeExtension.
-            PluginHelper.TaskManager.InvokeInUI(delegate
-                {
-                    UsageControl.DongleService = PluginHelper.Services.DongleService;
-                    UsageControl.OperatorConfigService = PluginHelper.Services.OperatorConfigurationService;
-                });
+            UsageControl.DongleService = PluginHelper.Services.DongleService;
+            UsageControl.OperatorConfigService = PluginHelper.Services.OperatorConfigurationService;
         }
     }
 }

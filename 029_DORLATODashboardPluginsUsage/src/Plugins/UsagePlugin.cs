@@ -38,8 +38,7 @@ namespace DORLATO.Dashboard.Plugins.Usage.Plugins
         public T UsageControl { get; set; }
 
         /// <summary>
-        /// Derived plugins call this first and then use UsageControl, on the UI thread (the plug-ins
-        /// service initializes and starts the plug-ins on its worker). The control and tab are built
+        /// Derived plugins call this first and then use UsageControl. The control and tab are built
         /// on the UI thread, and only when no extension exists yet. Shared services are assigned
         /// only if a control is present.
         /// </summary>
@@ -52,11 +51,8 @@ namespace DORLATO.Dashboard.Plugins.Usage.Plugins
 
             if (UsageControl != null)
             {
-                PluginHelper.TaskManager.InvokeInUI(delegate
-                    {
-                        UsageControl.UsageService = PluginHelper.Services.UsageService;
-                        UsageControl.Settings = PluginHelper.Services.UserSettings;
-                    });
+                UsageControl.UsageService = PluginHelper.Services.UsageService;
+                UsageControl.Settings = PluginHelper.Services.UserSettings;
             }
         }
 
@@ -64,7 +60,7 @@ namespace DORLATO.Dashboard.Plugins.Usage.Plugins
         {
             if (UsageControl != null)
             {
-                PluginHelper.TaskManager.InvokeInUI(() => UsageControl.IsActive = true);
+                UsageControl.IsActive = true;
             }
         }
 
@@ -75,7 +71,7 @@ namespace DORLATO.Dashboard.Plugins.Usage.Plugins
         {
             if (UsageControl != null)
             {
-                PluginHelper.TaskManager.InvokeInUI(() => UsageControl.IsActive = false);
+                UsageControl.IsActive = false;
             }
         }
 
@@ -83,7 +79,7 @@ namespace DORLATO.Dashboard.Plugins.Usage.Plugins
         {
             if (UsageControl != null)
             {
-                PluginHelper.TaskManager.InvokeInUI(() => UsageControl.IsActive = false);
+                UsageControl.IsActive = false;
             }
         }
 

@@ -32,7 +32,7 @@ namespace DORLATO.Dashboard.Plugins.Usage.Plugins
             this.SupportedOperators.Add(ApplicationConstants.QualificationFree);
 
             // Relies on base.Initialize having created UsageControl.
-            PluginHelper.TaskManager.InvokeInUI(() => UsageControl.WifiService = PluginHelper.Services.WifiService);
+            UsageControl.WifiService = PluginHelper.Services.WifiService;
         }
     }
 }
