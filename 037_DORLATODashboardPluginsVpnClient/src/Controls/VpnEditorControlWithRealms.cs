@@ -145,24 +145,23 @@ namespace DORLATO.Dashboard.Plugins.VpnClient.Controls
         }
 
         /// <summary>
-        /// Runs on a background thread; the control's properties are read and set on the UI
-        /// thread (Realms changes itself there). The finally block resets LoadingRealms even if
-        /// the update throws, so Refresh cannot stay disabled.
+        /// Runs on a background thread. The finally block resets LoadingRealms even if the update
+        /// throws, so Refresh cannot stay disabled.
         /// </summary>
         private void OnRefreshRealms()
         {
-            TaskManager.InvokeInUI(() => LoadingRealms = true);
+            LoadingRealms = true;
             try
             {
                 // The address is read again here because the manual Refresh path does not pass one
                 // in.
-                string url = TaskManager.InvokeInUI(GetRealmRefreshUrl);
+                string url = GetRealmRefreshUrl();
 
-                UtilityHelper.UpdateList(url, TaskManager.InvokeInUI(() => Realms));
+                UtilityHelper.UpdateList(url, Realms);
             }
             finally
             {
-                TaskManager.InvokeInUI(() => LoadingRealms = false);
+                LoadingRealms = false;
             }
         }
     }

@@ -249,14 +249,18 @@ namespace DORLATO.Dashboard.Plugins.Usage.Controls.DORLATOUsage
         }
 
         /// <summary>
-        /// The service is read here, on the UI thread; the refresh runs off it. Marking the event
-        /// handled keeps outer bindings of the same command from also running.
+        /// The refresh runs off the UI thread. Marking the event handled keeps outer bindings of
+        /// the same command from also running.
         /// </summary>
         private void OnRefresh(object sender, ExecutedRoutedEventArgs e)
         {
-            IRefreshService consumptionService = this.ConsumptionService;
-            TaskManager.ExecuteBackground(() => consumptionService.RefreshImmediatly(true));
+            TaskManager.ExecuteBackground(RefreshConsumption);
             e.Handled = true;
+        }
+
+        private void RefreshConsumption()
+        {
+            this.ConsumptionService.RefreshImmediatly(true);
         }
         #endregion
     }

@@ -122,35 +122,33 @@ namespace DORLATO.Dashboard.Plugins.Vpn.Juniper.Controls
         }
 
         /// <summary>
-        /// Runs on a background thread; the control's properties are read and set on the UI
-        /// thread. LoadingRealms disables Refresh while running and is reset in finally, even if
-        /// the download or parsing throws.
+        /// Runs on a background thread. LoadingRealms disables Refresh while running and is reset
+        /// in finally, even if the download or parsing throws.
         /// </summary>
         private void RetrieveRealms()
         {
-            TaskManager.InvokeInUI(() => LoadingRealms = true);
+            LoadingRealms = true;
             try
             {
                 // Reads the cloned profile, so realms follow the url being edited rather than the
                 // saved one.
-                string url = TaskManager.InvokeInUI(() => ClonedProfile.Url);
-                if (string.IsNullOrEmpty(url))
+                if (string.IsNullOrEmpty(ClonedProfile.Url))
                 {
                     throw new VpnClientException(ErrorMessages.NoValidUrl);
                 }
 
                 // fetch url content
-                string htmlText = DownloadRealmsString(url);
+                string htmlText = DownloadRealmsString(ClonedProfile.Url);
 
                 // Initialize list with parsed data
                 IList<string> realms = ParseRealms(htmlText);
 
                 // Update inner list for editor UI
-                TaskManager.InvokeInUI(() => ListsHelper.Update<string>(Realms, realms));
+                ListsHelper.Update<string>(Realms, realms);
             }
             finally
             {
-                TaskManager.InvokeInUI(() => LoadingRealms = false);
+                LoadingRealms = false;
             }
         }
 
