@@ -54,15 +54,6 @@ namespace DORLATO.Dashboard.Library
             set;
         }
 
-        /// <summary>
-        /// Raises CurrentRepositoryChanged on the UI thread, where the views take the repository.
-        /// </summary>
-        public ITaskManager TaskManager
-        {
-            get;
-            set;
-        }
-
         #endregion propertes
 
         #region public methods
@@ -134,24 +125,11 @@ namespace DORLATO.Dashboard.Library
 
         /// <summary>
         /// SimHelper is given the repository before listeners are told about the change, so
-        /// handlers see a consistent current repository. The listeners (views among them) are
-        /// told on the UI thread, and the caller waits for them.
+        /// handlers see a consistent current repository.
         /// </summary>
         private void OnCurrentRepositoryChanged(SimRepository sim)
         {
             SimHelper.CurrentRepository = sim;
-            if (TaskManager != null)
-            {
-                TaskManager.InvokeInUI(RaiseCurrentRepositoryChanged);
-            }
-            else
-            {
-                RaiseCurrentRepositoryChanged();
-            }
-        }
-
-        private void RaiseCurrentRepositoryChanged()
-        {
             if (CurrentRepositoryChanged != null)
             {
                 CurrentRepositoryChanged.Invoke(this, EventArgs.Empty);

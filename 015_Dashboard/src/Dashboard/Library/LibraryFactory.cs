@@ -249,8 +249,7 @@ namespace DORLATO.Dashboard.Library
             ISimRepositoriesService simRepositoriesService =
                 new SimRepositoriesService
                     {
-                        SimHelper = simHelper,
-                        TaskManager = taskManager
+                        SimHelper = simHelper
                     };
 
             // Sms store helper

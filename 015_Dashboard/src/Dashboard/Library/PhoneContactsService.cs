@@ -167,15 +167,11 @@ namespace DORLATO.Dashboard.Library
             }
             _isReady = value;
             OnPropertyChanged("IsReady");
-            // The views among the listeners are told on the UI thread.
-            TaskManager.InvokeInUI(delegate
-                {
-                    var handler = ReadyStateChanged;
-                    if (handler != null)
-                    {
-                        handler(this, EventArgs.Empty);
-                    }
-                });
+            var handler = ReadyStateChanged;
+            if (handler != null)
+            {
+                handler(this, EventArgs.Empty);
+            }
         }
 
         #endregion
