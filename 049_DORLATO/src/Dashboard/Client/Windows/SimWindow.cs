@@ -57,7 +57,8 @@ namespace DORLATO.Dashboard.Client.Windows
 
         private void DongleService_CurrentDongleChanged(object sender, EventArgs e)
         {
-            this.OnDeviceChanged();
+            // Raised on the thread that set the device: the window is read and closed on its own.
+            TaskManager.InvokeInUI(this.OnDeviceChanged);
         }
 
         private void OnDeviceChanged()
