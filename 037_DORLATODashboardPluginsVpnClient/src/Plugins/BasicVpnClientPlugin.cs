@@ -59,25 +59,4 @@ namespace DORLATO.Dashboard.Plugins.VpnClient.Plugins
             get { return VpnEditorControl<GenericVpnProfile>.VpnClientProperty; }
         }
     }
-
-    /// <summary>
-    /// Shows the profiles of the basic client, read-only.
-    /// </summary>
-    public class BasicVpnReaderTemplatePlugin : VpnClientTemplatePlugin<GenericVpnProfile, GenericVpnProfileReaderControl>
-    {
-        public BasicVpnReaderTemplatePlugin()
-        {
-            GroupName = PluginsGroups.Default.ReaderTemplate;
-        }
-
-        public override string FriendlyName
-        {
-            get { return "Basic VPN Client Reader"; }
-        }
-
-        public override DependencyProperty DataContextDependencyProperty
-        {
-            get { return GenericVpnProfileReaderControl.VpnProfileProperty; }
-        }
-    }
 }

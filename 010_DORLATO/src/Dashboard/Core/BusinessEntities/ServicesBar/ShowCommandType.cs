@@ -10,11 +10,10 @@ namespace DORLATO.Dashboard.Core.BusinessEntities.ServicesBar
         Balance,
         Settings,
         Vpn,
-        // Pages that the Light view opens in their own window.
-        BandSelection,
-        DataUsage,
 
         // The names that the Full and Light views use.
+        BandSelection = Settings,
+        DataUsage = Balance,
         Inbox = SmsInbox,
         SmsWrite = WriteSms,
         Solde = Balance,
