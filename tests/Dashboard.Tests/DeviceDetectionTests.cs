@@ -32,7 +32,7 @@ namespace Dashboard.Tests
 
         /// <summary>
         /// A ZTE modem there at the start is matched before the ZTE plug-in has loaded; once it
-        /// has, the device is taken again with that plug-in's helper.
+        /// has, the device is taken again with that plug-in's helper, and the phone book is read.
         /// </summary>
         [Fact]
         public void ZteModemPluggedBeforeTheStartGetsTheZtePlugin()
@@ -104,6 +104,7 @@ namespace Dashboard.Tests
                 Assert.True(ClientStart.WaitFor(() => sim.IsSimReady && sim.SimHelper.ATCommandsHelper?.GetType().Assembly.GetName().Name == "DORLATO.Dashboard.Plugins.Mobile.Zte"));
                 Assert.Equal(ZteModem, services.DongleService.CurrentDongle.DevicePath);
                 Assert.Equal("208011234567890", sim.SimHelper.CurrentInfo.Imsi);
+                Assert.True(ClientStart.WaitFor(() => sim.PhoneContactsService.IsReady));
             }
             finally
             {

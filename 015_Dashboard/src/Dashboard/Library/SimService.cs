@@ -287,7 +287,7 @@ namespace DORLATO.Dashboard.Library
                 EnterPinResult result = _simHelper.EnterPinIfNeeded();
                 if (result.IsEntred)
                 {
-                    CompleteInitialization();
+                    CompleteInitialization(generation);
                 }
             }
             catch (Exception e)
@@ -304,19 +304,18 @@ namespace DORLATO.Dashboard.Library
         /// <summary>
         /// Prepares the modem of an unlocked SIM and starts the services of the SIM. Steps that
         /// the device does not support are skipped. A set-up overtaken by SetDongle (a device
-        /// taken again) ends without a mark.
+        /// taken again) starts no more of them and ends without a mark; one that it overtook
+        /// before it began does nothing.
         /// </summary>
-        private void CompleteInitialization()
+        private void CompleteInitialization(int generation)
         {
-            int generation;
             lock (_syncRoot)
             {
-                if (_isInitialized || _isInitializing || _dongle == null)
+                if (generation != _generation || _isInitialized || _isInitializing || _dongle == null)
                 {
                     return;
                 }
                 _isInitializing = true;
-                generation = _generation;
             }
 
             try
@@ -325,7 +324,10 @@ namespace DORLATO.Dashboard.Library
                 TryStep(() => _simHelper.ReadDeviceInfo());
 
                 // The repository of the SIM holds its manual operator and its messages.
-                StartService(SimRepositoriesService);
+                if (!StartService(SimRepositoriesService, generation))
+                {
+                    return;
+                }
 
                 TryStep(() => _simHelper.UpdateAccessTechnology());
                 TryStep(() => _simHelper.InitOperatorSelection());
@@ -337,16 +339,22 @@ namespace DORLATO.Dashboard.Library
                 {
                     MobileNetworkInfoService.Dongle = _dongle;
                 }
-                StartService(MobileNetworkInfoService);
-                StartService(SmsStoreService);
-                StartService(MsisdnService);
+                if (!StartService(MobileNetworkInfoService, generation)
+                    || !StartService(SmsStoreService, generation)
+                    || !StartService(MsisdnService, generation))
+                {
+                    return;
+                }
                 if (PhoneContactsService != null)
                 {
                     PhoneContactsService.Store = SimRepositoriesService == null || SimRepositoriesService.Current == null
                         ? null
                         : SimRepositoriesService.Current.SmsStore;
                 }
-                StartService(PhoneContactsService);
+                if (!StartService(PhoneContactsService, generation))
+                {
+                    return;
+                }
 
                 _isInitialized |= generation == _generation;
             }
@@ -362,12 +370,24 @@ namespace DORLATO.Dashboard.Library
             }
         }
 
-        private void StartService(IService service)
+        /// <summary>
+        /// Starts a service of the SIM for the set-up of the given device set. Returns false, and
+        /// starts nothing, once SetDongle overtook that set-up: the newer one starts it.
+        /// </summary>
+        private bool StartService(IService service, int generation)
         {
+            lock (_syncRoot)
+            {
+                if (generation != _generation)
+                {
+                    return false;
+                }
+            }
             if (service != null)
             {
                 TryStep(service.Start);
             }
+            return true;
         }
 
         private void TryStep(Procedure step)
@@ -603,7 +623,8 @@ namespace DORLATO.Dashboard.Library
         }
 
         /// <summary>
-        /// A SIM unlocked later (a PIN given from the settings) completes the set-up.
+        /// A SIM unlocked later (a PIN given from the settings) completes the set-up of the
+        /// current device; unlocked by a set-up, that set-up's own.
         /// </summary>
         private void OnHelperSimReady(object sender, EventArgs e)
         {
@@ -611,9 +632,10 @@ namespace DORLATO.Dashboard.Library
             {
                 return;
             }
+            int generation = s_setUpGeneration != 0 ? s_setUpGeneration : _generation;
             if (TaskManager != null)
             {
-                TaskManager.ExecuteBackground(CompleteInitialization);
+                TaskManager.ExecuteBackground(() => CompleteInitialization(generation));
             }
         }
 
