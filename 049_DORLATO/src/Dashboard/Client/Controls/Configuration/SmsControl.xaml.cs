@@ -68,7 +68,6 @@ namespace DORLATO.Dashboard.Client.Controls.Configuration
         }
         #endregion
 
-
         /// <summary>
         /// Clears the centre number on the SIM, then reads it back into the settings.
         /// </summary>
