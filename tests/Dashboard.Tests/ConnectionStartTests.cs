@@ -35,7 +35,8 @@ namespace Dashboard.Tests
         /// Connected a few seconds: the local mobile usage grows by the link's duration and bytes,
         /// as the connection stats service reads them from the dongle's connector; the usage report
         /// posted to the operator (stubs/operatorweb) then holds the same bytes, the time the
-        /// connection stayed connected, the services bar's item count and its post date (D34).
+        /// connection stayed connected, the services bar's item count and its post date (D34), once
+        /// "send reports" is turned on; before, none is posted.
         /// </summary>
         private static void MobileUsage()
         {
@@ -45,6 +46,11 @@ namespace Dashboard.Tests
             {
                 IServices services = HotspotTests.Start(modem);
                 ((System.Configuration.ApplicationSettingsBase)services.OperatorConfigurationService.Current.Urls)["QualityReports"] = web.BaseAddress + "ReportService";
+                // "Send reports" off, as the start leaves it for a stored off: the reports do not
+                // run, and their timer's refresh posts nothing (D34).
+                services.ReportsService.RefreshImmediatly(false);
+                Assert.Empty(web.Reports);
+                services.UserSettings.SendReports = true;
                 DateTime started = DateTime.Now;
                 var clock = Stopwatch.StartNew();
                 var changes = new List<Tuple<ConnectionState, long>>();
@@ -62,10 +68,11 @@ namespace Dashboard.Tests
                 Assert.True(sent > 0, "no bytes counted");
                 Assert.Equal(8 * sent, after[2] - before[2]);
 
-                ((DORLATO.Dashboard.Library.ReportsService)services.ReportsService).CloseSession();
+                services.ReportsService.RefreshImmediatly(false);
                 XDocument report = XDocument.Parse(Assert.Single(web.Reports));
                 Assert.InRange((DateTime)report.Root.Attribute("PostDate"), started, DateTime.Now);
                 XElement session = report.Descendants("ReportSession").Single();
+                Assert.True((bool)session.Element("Update").Element("Info").Attribute("ReportsActivated"));
                 Assert.Equal(services.ServicesBarItemsService.Items.Count, (int)session.Element("Update").Element("ServicesBarItems").Attribute("ItemsCount"));
                 XElement data = session.Element("Update").Element("DataStats");
                 Assert.Equal(sent, (long)data.Attribute("Upload"));

@@ -171,7 +171,8 @@ namespace DORLATO.Dashboard.Library
             foreach (object item in GetServices())
             {
                 var service = item as IService;
-                if (service == null || service.IsActive)
+                // The reports run only when the user lets them be sent (SendReports).
+                if (service == null || service.IsActive || (ReferenceEquals(item, ReportsService) && !UserSettings.SendReports))
                 {
                     continue;
                 }
