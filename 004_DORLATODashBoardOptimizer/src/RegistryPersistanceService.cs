@@ -23,13 +23,15 @@ namespace DORLATO.DashBoard.Optimizer
 
 		/// <summary>
 		/// Returns null when the value is absent; a missing key makes OpenKey return null, and
-		/// GetValue then throws.
+		/// null is returned as well.
 		/// </summary>
 		public RegistryValue Read(Setting<RegistryValue> setting)
 		{
 			using (var key = OpenKey(setting.Path, false))
 			{
-				var value = key.GetValue(setting.Name);
+				if (key == null)
+					return null;
+				var value = key.GetValue(setting.Name, null, RegistryValueOptions.DoNotExpandEnvironmentNames);
 				if (value == null)
 					return null;
 
@@ -54,7 +56,8 @@ namespace DORLATO.DashBoard.Optimizer
 		private void RegistryDeleteValue(string path, string name)
 		{
 			using (var key = OpenKey(path, true))
-				key.DeleteValue(name);
+				if (key != null)
+					key.DeleteValue(name);
 		}
 
 		/// <summary>
