@@ -51,6 +51,7 @@ namespace DORLATO.DashBoard.Core
             }
             set
             {
+                PendingInterval = null;
                 // Only a real change is written and traced.
                 if (Timer.Interval != value.TotalMilliseconds)
                 {
@@ -89,6 +90,8 @@ namespace DORLATO.DashBoard.Core
         private DateTime LastTimeRaised { get; set; }
 
         private double RemainingTime { get; set; }
+
+        private double? PendingInterval { get; set; }
 
         #endregion
 
@@ -163,8 +166,10 @@ namespace DORLATO.DashBoard.Core
 
         public virtual void Resume()
         {
-            // This overwrites Interval with the remainder, and the full interval is not restored
-            // afterwards.
+            // This overwrites Interval with the remainder; the full interval is restored at the
+            // next tick.
+            if (!PendingInterval.HasValue)
+                PendingInterval = Timer.Interval;
             Timer.Interval = RemainingTime;
 
             TraceWriter.WriteLine(DiagnosticSwitches.BaseService, FriendlyName + " Resuming: " + Interval);
@@ -234,6 +239,11 @@ namespace DORLATO.DashBoard.Core
         {
             // Recorded before refreshing, so Pause measures time from the tick.
             LastTimeRaised = DateTime.Now;
+            if (PendingInterval.HasValue)
+            {
+                Timer.Interval = PendingInterval.Value;
+                PendingInterval = null;
+            }
             RefreshOnce();
         }
 
