@@ -65,13 +65,13 @@ namespace DORLATO.Dashboard.Core.BusinessEntities.Collections
         }
 
         /// <summary>
-        /// Keys is returned from the live dictionary without taking a lock.
+        /// Keys is returned as a copy of the dictionary keys taken under the read lock.
         /// </summary>
         public ICollection<K> Keys
         {
             get
             {
-                return Items.Keys;
+                return this.ExecuteSafeReadEvenInUI(() => new List<K>(Items.Keys));
             }
         }
 
@@ -106,13 +106,13 @@ namespace DORLATO.Dashboard.Core.BusinessEntities.Collections
         }
 
         /// <summary>
-        /// Values, like Keys, reads the live dictionary without taking a lock.
+        /// Values, like Keys, returns a copy taken under the read lock.
         /// </summary>
         public ICollection<T> Values
         {
             get
             {
-                return Items.Values;
+                return this.ExecuteSafeReadEvenInUI(() => new List<T>(Items.Values));
             }
         }
 
