@@ -63,9 +63,8 @@ namespace DORLATO.Dashboard.Core.BusinessEntities.Collections
         /// <returns></returns>
         public IEnumerator<T> GetEnumerator()
         {
-            // The enumerator is created under the read lock, but the lock is released before the
-            // caller iterates, so enumeration itself is not protected.
-            return this.ExecuteSafeReadNotInUI(() => Items.GetEnumerator());
+            // The items are copied under the read lock and the caller iterates over that snapshot.
+            return this.ExecuteSafeReadNotInUI(() => (IEnumerator<T>)new List<T>(Items).GetEnumerator());
         }
 
         /// <summary>
@@ -74,7 +73,7 @@ namespace DORLATO.Dashboard.Core.BusinessEntities.Collections
         /// <returns></returns>
         IEnumerator IEnumerable.GetEnumerator()
         {
-            return this.ExecuteSafeReadNotInUI(() => Items.GetEnumerator());
+            return this.ExecuteSafeReadNotInUI(() => (IEnumerator)new List<T>(Items).GetEnumerator());
         }
 
         /// <summary>
