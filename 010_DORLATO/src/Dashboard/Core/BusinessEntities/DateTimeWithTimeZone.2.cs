@@ -144,9 +144,9 @@ namespace DORLATO.DashBoard.Core.BusinessEntities
                 return -1;
             }
 
-            // Each time has its own offset added before comparing, so instances in different zones
+            // Each time has its own offset subtracted before comparing, so instances in different zones
             // are put on one scale.
-            return (DateTime + Offset.TimeSpan).CompareTo(other.DateTime + other.Offset.TimeSpan);
+            return (DateTime - Offset.TimeSpan).CompareTo(other.DateTime - other.Offset.TimeSpan);
         }
     }
 }
