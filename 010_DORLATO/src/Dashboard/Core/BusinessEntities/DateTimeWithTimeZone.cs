@@ -342,7 +342,7 @@ namespace DORLATO.Dashboard.Core.BusinessEntities
         /// <returns></returns>
         public override int GetHashCode()
         {
-            return this.DateTime.GetHashCode();
+            return this.ToUniversalTime().GetHashCode();
         }
 
         /// <summary>
