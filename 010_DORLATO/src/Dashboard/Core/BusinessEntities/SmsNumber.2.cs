@@ -83,7 +83,15 @@ namespace DORLATO.DashBoard.Core.BusinessEntities
         private void UpdateNumber(string value)
         {
             // Stored in international form; the formatting chosen next depends on the NumberType
-            // current at set time, so set NumberType before Number.
+            // current at set time, so set NumberType before Number. An alphanumeric sender
+            // is kept as given.
+            if (NumberType == SmsNumberType.AlphaNumeric)
+            {
+                _number = value;
+                FormattedNumber = value;
+                return;
+            }
+
             _number = PhoneNumberHelper.ToInternationalNumber(value);
 
             if (NumberType == SmsNumberType.NetworkSpecific)
