@@ -62,7 +62,7 @@ namespace DORLATO.Dashboard.Core.BusinessEntities.Updates
         #region Private methods
         private void OnIsOptionalChanged(bool value)
         {
-            if (!value)
+            if (!value && !this.IsForbidden)
             {
                 this.ShouldDownload = true;
             }
@@ -78,7 +78,7 @@ namespace DORLATO.Dashboard.Core.BusinessEntities.Updates
 
         private void OnShouldDownloadChanged(bool value)
         {
-            if (!value && !this.IsOptional)
+            if (!value && !this.IsOptional && !this.IsForbidden)
             {
                 this.ShouldDownload = true;
             }
