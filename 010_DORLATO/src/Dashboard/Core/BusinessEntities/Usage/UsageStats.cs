@@ -83,7 +83,7 @@ namespace DORLATO.Dashboard.Core.BusinessEntities.Usage
     {
       // Resets only on the matching day of the month and only if the current stats were not
       // already created today, so repeated sets that day keep the data.
-      if(day == DateTime.Today.Day && day != Stats.CreationDateTime.Day)
+      if(day == DateTime.Today.Day && Stats.CreationDateTime.Date != DateTime.Today)
       {
         InitStats();
       }
