@@ -107,15 +107,15 @@ namespace DORLATO.Dashboard.Core.BusinessEntities
         }
 
         /// <summary>
-        /// This sums the culture-sensitive hash codes, while Equals ignores case. So "Home" and
-        /// "HOME" are equal but usually hash differently, which matters for any use of this type as
+        /// This sums case-insensitive hash codes, as Equals ignores case. So "Home" and
+        /// "HOME" are equal and hash the same, which matters for any use of this type as
         /// a dictionary or set key.
         /// </summary>
         public override int GetHashCode()
         {
             int ret = 0;
-            if (Ssid != null) ret += Ssid.GetHashCode();
-            if (SsidPattern != null) ret += SsidPattern.GetHashCode();
+            if (Ssid != null) ret += StringComparer.OrdinalIgnoreCase.GetHashCode(Ssid);
+            if (SsidPattern != null) ret += StringComparer.OrdinalIgnoreCase.GetHashCode(SsidPattern);
             return ret;
         }
     }
