@@ -32,10 +32,13 @@ namespace DORLATO.Dashboard.Core.Helpers
             object result;
             // Failed parses are cached as null too, so the same bad content is parsed and logged
             // only once.
-            if (!Dictionary.TryGetValue(content, out result))
+            lock (Dictionary)
             {
-                result = TryDeserialize<T>(content);
-                Dictionary[content] = result;
+                if (!Dictionary.TryGetValue(content, out result))
+                {
+                    result = TryDeserialize<T>(content);
+                    Dictionary[content] = result;
+                }
             }
 
             // If the cached object isn't a T, for example when the same content was earlier
