@@ -128,8 +128,8 @@ namespace DORLATO.Dashboard.CoreUI.Controls
                     if (this.LoadAsynchronously)
                     {
                         // The lambda captures this image. If AsyncSource changes before the queued
-                        // load runs, the load still stores its result in the cache and assigns it
-                        // to Source.
+                        // load runs, the load still stores its result in the cache but assigns it
+                        // to Source only while AsyncSource still holds the same value.
                         AsyncImage.ImagesConverter.Enqueue(() => this.SetImageSource(value));
                     }
                     else
@@ -153,7 +153,8 @@ namespace DORLATO.Dashboard.CoreUI.Controls
             // The loaded result is stored in the shared cache under the source value before it is
             // shown, so later images with the same value skip loading.
             AsyncImage.Cache[value] = imageSource;
-            this.Source = imageSource;
+            if (object.Equals(value, this.AsyncSource))
+                this.Source = imageSource;
         }
     }
 }
