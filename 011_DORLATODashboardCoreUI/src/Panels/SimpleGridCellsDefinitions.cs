@@ -63,7 +63,7 @@ namespace DORLATO.Dashboard.CoreUI.Panels
 					int columnSpan = SimpleGrid.GetColumnSpan(element);
 					// Only spanning children are counted as spans. Their width is applied once the
 					// span's last column is reached.
-					if (columnSpan >= 1)
+					if (columnSpan > 1)
 					{
 						spansList.Add(new SimpleGridSpanDefinition(j, j + columnSpan - 1, element.DesiredSize.Width));
 					}
