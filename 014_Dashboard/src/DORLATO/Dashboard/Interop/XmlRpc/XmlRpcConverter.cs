@@ -195,8 +195,12 @@ namespace DORLATO.Dashboard.Interop.XmlRpc
                 // are skipped, and nested objects recurse.
                 foreach (PropertyInfo pi in subtypes)
                 {
+                    if (pi.GetIndexParameters().Length > 0)
+                        continue;
                     string name = GetPropertyName(pi);
                     object subobject = pi.GetValue(value, null);
+                    if (ReferenceEquals(subobject, value))
+                        continue;
                     Value subValue = SerializeToXmlValue(subobject);
                     if (subValue != null)
                     {
