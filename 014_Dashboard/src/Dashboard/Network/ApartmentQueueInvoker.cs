@@ -1,3 +1,4 @@
+using System.Runtime.ExceptionServices;
 using System.Threading;
 using DORLATO.Dashboard.Core.Common;
 using DORLATO.Dashboard.Core.Interfaces;
@@ -36,12 +37,17 @@ namespace DORLATO.Dashboard.Interop
             else
             {
                 ManualResetEvent resetEvent = new ManualResetEvent(false);
+                System.Exception error = null;
                 Procedure task =
                     delegate
                         {
                             try
                             {
                                 action();
+                            }
+                            catch (System.Exception ex)
+                            {
+                                error = ex;
                             }
                             finally
                             {
@@ -50,6 +56,10 @@ namespace DORLATO.Dashboard.Interop
                         };
                 this.Enqueue(task);
                 resetEvent.WaitOne();
+                if (error != null)
+                {
+                    ExceptionDispatchInfo.Capture(error).Throw();
+                }
             }
         }
 
@@ -72,11 +82,16 @@ namespace DORLATO.Dashboard.Interop
         {
             ManualResetEvent resetEvent = new ManualResetEvent(false);
             TResult ret = default(TResult);
+            System.Exception error = null;
             Procedure task = delegate
             {
                 try
                 {
                     ret = action();
+                }
+                catch (System.Exception ex)
+                {
+                    error = ex;
                 }
                 finally
                 {
@@ -85,6 +100,11 @@ namespace DORLATO.Dashboard.Interop
             };
             this.Enqueue(task);
             resetEvent.WaitOne();
+            if (error != null)
+            {
+                ExceptionDispatchInfo.Capture(error).Throw();
+            }
+
             TResult result = ret;
             return result;
         }
