@@ -244,7 +244,7 @@ namespace DORLATO.Dashboard.Interop
             {
                 ReadHexByte(pdu, ref i);
             }
-            else
+            else if (((int)(header) & 24) != 0)
             {
                 ReadTimestamp(pdu, ref i);
             }
@@ -490,15 +490,16 @@ namespace DORLATO.Dashboard.Interop
             byte hour = ReadBcdByte(pdu, ref index);
             byte minute = ReadBcdByte(pdu, ref index);
             byte second = ReadBcdByte(pdu, ref index);
-            byte offSet = ReadBcdByte(pdu, ref index);
+            byte offSet = ReadHexByte(pdu, ref index);
             TimeSpan offSetTimeSpan;
+            int offSetMinutes = ((offSet & 0x07) * 10 + (offSet >> 4)) * 15;
 
-            if ((offSet & 0x80) == 0x80)
+            if ((offSet & 0x08) == 0x08)
             {
-                offSet = (byte)(0x80 - offSet);
+                offSetMinutes = -offSetMinutes;
             }
 
-            offSetTimeSpan = TimeSpan.FromMinutes(offSet * 15);
+            offSetTimeSpan = TimeSpan.FromMinutes(offSetMinutes);
             if (offSetTimeSpan > TimeSpan.FromHours(14) || offSetTimeSpan < TimeSpan.FromHours(-14))
             {
                 offSetTimeSpan = TimeSpan.Zero;
