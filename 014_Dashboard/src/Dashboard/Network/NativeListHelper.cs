@@ -54,7 +54,10 @@ namespace DORLATO.Dashboard.Interop
         {
             Function<IntPtr, IList<TElement>> reader = new Function<IntPtr, IList<TElement>>(pointer => NativeListHelper.ReadTable<P, T, TElement>(pointer, state, filter, converter, layout));
             IList<TElement> items = NativeListHelper.InvokeAndFree<IList<TElement>>(buffer, reader);
-            list.AddRange(items);
+            if (items != null)
+            {
+                list.AddRange(items);
+            }
         }
 
         /// <summary>
