@@ -123,9 +123,9 @@ namespace DORLATO.Dashboard.Interop
                         if (int.TryParse(sId, NumberStyles.HexNumber,
                                 CultureInfo.CurrentCulture, out id))
                         {
-                            // Add throws if the same id appears twice across the list, which would
-                            // abort the whole load.
-                            result.Add(id, organization.Name);
+                            // If the same id appears twice across the list, the later entry
+                            // replaces the earlier one.
+                            result[id] = organization.Name;
                         }
                     }
                 }
