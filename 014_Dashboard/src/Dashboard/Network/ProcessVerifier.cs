@@ -10,6 +10,7 @@ namespace DORLATO.Dashboard.Interop
     using System.Diagnostics;
     using System.IO;
     using System.Reflection;
+    using System.Runtime.InteropServices;
     using System.Security.Cryptography.X509Certificates;
     using System.Text.RegularExpressions;
     using Factory = DORLATO.DashBoard.Core.Factory;
@@ -21,6 +22,10 @@ namespace DORLATO.Dashboard.Interop
         private string assemblyLocation;
         private X509Certificate assemblyPublisherCertificate;
         private IPathsHelper pathsHelper;
+
+        [DllImport("kernel32.dll", SetLastError = true)]
+        [return: MarshalAs(UnmanagedType.Bool)]
+        private static extern bool CloseHandle(IntPtr hObject);
 
         public ProcessVerifier()
         {
@@ -94,24 +99,31 @@ namespace DORLATO.Dashboard.Interop
             {
                 return false;
             }
-            // The buffer is sized from the caller's SID, so only that many bytes are read from the
-            // target process at pSid.
-            byte[] dst = new byte[sid.Length];
-            int bytesRead = 0;
-            if (!KernelNativeMethods.ReadProcessMemory(processHandle, pSid, dst, dst.Length, out bytesRead))
+            try
             {
-                return false;
+                // The buffer is sized from the caller's SID, so only that many bytes are read from the
+                // target process at pSid.
+                byte[] dst = new byte[sid.Length];
+                int bytesRead = 0;
+                if (!KernelNativeMethods.ReadProcessMemory(processHandle, pSid, dst, dst.Length, out bytesRead))
+                {
+                    return false;
+                }
+                // A partial read counts as a mismatch, even when ReadProcessMemory reports success.
+                if (bytesRead != dst.Length)
+                {
+                    return false;
+                }
+                // The copied SID must match the caller's byte for byte before the process is resolved
+                // by pid.
+                if (!Utils.ListEquals((IList)sid, (IList)dst))
+                {
+                    return false;
+                }
             }
-            // A partial read counts as a mismatch, even when ReadProcessMemory reports success.
-            if (bytesRead != dst.Length)
+            finally
             {
-                return false;
-            }
-            // The copied SID must match the caller's byte for byte before the process is resolved
-            // by pid.
-            if (!Utils.ListEquals((IList)sid, (IList)dst))
-            {
-                return false;
+                CloseHandle(processHandle);
             }
             Process processById = Process.GetProcessById(pid);
             string filePathFromProcess = null;
