@@ -147,9 +147,20 @@ namespace DORLATO.Dashboard.Library
                                                                     useOptionals)
         {
             // The device is passed both as itself and as its identifier.
+            var testsPassed = platform.Tests.Count == 0;
             foreach (var test in CreateDeviceInstallActions(log, log, platform, true))
             {
+                if (test is SuccessInstallationAction)
+                {
+                    testsPassed = true;
+                    continue;
+                }
                 yield return test;
+            }
+
+            if (!testsPassed)
+            {
+                yield break;
             }
 
             foreach (var install in CreateDeviceInstallActions(log, log, platform, false))
@@ -210,8 +221,8 @@ namespace DORLATO.Dashboard.Library
                         "Executed optional service failed: {0}: {1}",
                         action.GetType().Name, action.ToString());
 
-                    // If the last step is an optional failure, the loop ends with Success false
-                    // and the device is not recorded.
+                    // An optional failure does not count against the group's result.
+                    param.Success = true;
                     continue;
                 }
 
@@ -231,14 +242,17 @@ namespace DORLATO.Dashboard.Library
                                   DiagnosticSwitches.DiagnosticSwitch05,
                                   "Finished installation");
 
-            // Recording happens only when the last executed step succeeded; identifiers are kept
-            // in memory and saved to disk before the success action is yielded.
+            // Recording happens only in the install pass when the last executed step succeeded;
+            // identifiers are kept in memory and saved to disk before the success action is yielded.
             if (param.Success)
             {
-                GetDeviceIdentifiers().Add(log);
-                // Duplicates are not checked, so flashing the same device twice adds it twice.
-                GetPersistentIdentifiers().Element.Add(log);
-                GetPersistentIdentifiers().Save();
+                if (!test)
+                {
+                    GetDeviceIdentifiers().Add(log);
+                    // Duplicates are not checked, so flashing the same device twice adds it twice.
+                    GetPersistentIdentifiers().Element.Add(log);
+                    GetPersistentIdentifiers().Save();
+                }
                 yield return new SuccessInstallationAction(param);
             }
         }
