@@ -177,8 +177,13 @@ namespace DORLATO.Dashboard.Library
         /// <returns></returns>
         private static InstallationScript LoadInstallationScript(string path)
         {
-            path = Utils.CombinePaths(path, InstallSettings.Default.ConfigurationFileName);
-            return File.Exists(path) ? ReadXmlFile<InstallationScript>(path) : null;
+            var filePath = Utils.CombinePaths(path, InstallSettings.Default.ConfigurationFileName);
+            var script = File.Exists(filePath) ? ReadXmlFile<InstallationScript>(filePath) : null;
+            if (script != null)
+            {
+                script.Path = path;
+            }
+            return script;
         }
 
         private static T ReadXmlFile<T>(string path)
