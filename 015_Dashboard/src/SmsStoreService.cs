@@ -202,9 +202,12 @@ namespace DORLATO.Dashboard.Library
                 // stored nor notified. With no operator configuration, nobody is silent.
                 if (silentSenders == null || !silentSenders.Contains(container.Sms.User.Number))
                 {
+                    if (this.SimRepositoriesService.Current == null)
+                    {
+                        continue;
+                    }
                     Sms sms = container.Sms;
-                    // This assumes a current SIM repository. OnSmsSent checks for null, but this
-                    // path does not.
+                    // Without a current SIM repository nothing is stored, as in OnSmsSent.
                     SmsStore store = this.SimRepositoriesService.Current.SmsStore;
                     ISmsGroup group = this.FindSmsGroup(container.State, store.Inbox);
                     Sms foundSms;
