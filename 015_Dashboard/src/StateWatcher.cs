@@ -71,8 +71,8 @@ namespace DORLATO.Dashboard.Library
 
         /// <summary>
         /// Set comes first so that leaving a state releases the previous watch before its timeout
-        /// ends. The gate is reset only if the new state has a timeout, which starts a new
-        /// background wait.
+        /// ends. A new unsignalled gate is created only if the new state has a timeout, which
+        /// starts a new background wait on that gate.
         /// </summary>
         private void OnCurrentStateChanged(TState state)
         {
@@ -80,10 +80,11 @@ namespace DORLATO.Dashboard.Library
             TimeSpan timeout;
             if (Timeouts.TryGetValue(state, out timeout))
             {
-                Gate.Reset();
+                var gate = new ManualResetEvent(false);
+                Gate = gate;
                 TaskManager.ExecuteBackground(delegate
                 {
-                    ExecuteWatch(state, timeout);
+                    ExecuteWatch(state, timeout, gate);
                 });
             }
         }
@@ -92,9 +93,9 @@ namespace DORLATO.Dashboard.Library
         /// Runs on a background thread, so TimeoutOccured is raised off the caller's thread. It
         /// fires only if the gate stays unsignalled for the whole timeout.
         /// </summary>
-        private void ExecuteWatch(TState state, TimeSpan timeout)
+        private void ExecuteWatch(TState state, TimeSpan timeout, WaitHandle gate)
         {
-            if (!Gate.WaitOne(timeout, false))
+            if (!gate.WaitOne(timeout, false))
             {
                 if (TimeoutOccured != null)
                 {
