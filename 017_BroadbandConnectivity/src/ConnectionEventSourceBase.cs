@@ -124,13 +124,19 @@ namespace Broadband.Connectivity
 
         /// <summary>
         /// Unadvise uses the cookie from Advise; if Advise never set the connection point,
-        /// ConnectionPoint() is null and this throws a NullReferenceException, which is not caught.
+        /// ConnectionPoint() is null and nothing is unadvised.
         /// </summary>
         protected virtual void Dispose(bool disposing)
         {
+            if (ConnectionPoint() == null)
+            {
+                return;
+            }
+
             try
             {
                 ConnectionPoint().Unadvise(AdviseCookie());
+                ConnectionPoint(null);
             }
             catch (System.Runtime.InteropServices.COMException ex)
             {
