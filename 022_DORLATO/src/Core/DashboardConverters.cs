@@ -456,7 +456,8 @@ namespace Core
                    && AreEquivalent(profile.Username, properties.DialProperties.UserName)
                    && AreEquivalent(profile.Password, properties.DialProperties.Password)
                    && AreEquivalent(profile.IpAddress, properties.Networking.IpAddress)
-                   && AreEquivalent(profile.PrimaryDns, properties.Networking.DnsIpAddress);
+                   && AreEquivalent(profile.PrimaryDns, properties.Networking.DnsIpAddress)
+                   && profile.IsValid == 1;
         }
 
         private static bool AreEquivalent(string profileValue, string rasValue)
