@@ -306,9 +306,10 @@ class Router:
         elif path == "/api/wlan/basic-settings":
             self.wifi_enable = int(text(body, "WifiEnable") or 0)
         elif path == "/api/sms/sms-list":
-            first, count = int(text(body, "PageIndex") or 1), int(text(body, "ReadCount") or 20)
+            index, count = int(text(body, "PageIndex") or 1), int(text(body, "ReadCount") or 20)
             box = self.boxes.get(int(text(body, "BoxType") or 1), [])
-            page = box[max(first - 1, 0):max(first - 1, 0) + count]
+            first = max(index - 1, 0) * count
+            page = box[first:first + count]
             return {"Count": len(page), "Messages": [("Message", m) for m in page]}
         elif path == "/api/sms/send-sms":
             phones = [p.text or "" for p in body.iter("Phone")]

@@ -401,7 +401,7 @@ namespace Core
             // does not return Success, so a failure partway returns the messages gathered so far
             // instead of throwing. A messageCount of zero or less returns an empty list without
             // any request.
-            for (var pageIndex = 1; pageIndex <= messageCount; pageIndex += readCount)
+            for (var pageIndex = 1; (pageIndex - 1) * readCount < messageCount; pageIndex++)
             {
                 smsPage.PageIndex = pageIndex;
                 SmsMessages messages;
