@@ -109,7 +109,14 @@ namespace DORLATO
         /// </summary>
         ~NdisServerHost()
         {
-            InvokeInStaAndWait(new Procedure(DestroyApi));
+            try
+            {
+                InvokeInStaAndWait(new Procedure(DestroyApi));
+            }
+            catch (System.Exception)
+            {
+                // The STA invoker passes on the native module's errors; a finalizer must not throw.
+            }
         }
         #endregion
 
@@ -151,6 +158,11 @@ namespace DORLATO
         /// </summary>
         private void DestroyApi()
         {
+            if (GetServer() == null)
+            {
+                return;
+            }
+
             GetServer().Unadvise(GetAdviseCookie());
             GetServer().UninitializePELLALINModule();
         }
