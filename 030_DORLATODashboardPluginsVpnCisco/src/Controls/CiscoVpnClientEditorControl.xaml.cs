@@ -124,9 +124,9 @@ namespace DORLATO.Dashboard.Plugins.Vpn.Cisco.Controls
                 return string.Empty;
             }
 
-            // File.Copy is called without overwrite, so importing a file whose name is already in
-            // the profiles folder throws. The exception is not caught here.
-            File.Copy(profilePath, Path.Combine(profilesPath, Path.GetFileName(profilePath)));
+            // File.Copy is called with overwrite, so importing a file whose name is already in
+            // the profiles folder replaces the existing copy.
+            File.Copy(profilePath, Path.Combine(profilesPath, Path.GetFileName(profilePath)), true);
 
             // A tunnel is named by its file name without extension, the same form PushListValues
             // uses. For example, C:\x\Office.pcf becomes "Office".
