@@ -179,7 +179,7 @@ namespace DORLATO.Dashboard.Plugins.Vpn.Juniper.Controls
         {
             IList<string> realms = new List<string>();
 
-            var javascriptMatch = RegexHelper.RegexMatch(htmlText, @"<script\b[^<]*(?:(?!<\/script>)<[^<]*)*<\/script>");
+            var javascriptMatch = RegexHelper.RegexMatch(htmlText, @"<script\b[^<]*((?:(?!<\/script>)<[^<]*)*)<\/script>");
             if (javascriptMatch.Success)
             {
                 string javascriptText = javascriptMatch.Groups[1].Value;
