@@ -203,7 +203,7 @@ namespace DORLATO.Dashboard.Plugins.VpnClient.Clients
             info.FileName = launcher.ExpandedFileName;
             info.Arguments = launcher.Arguments;
 
-            DiagnosticSwitches.Vpn.WriteFormattedLine("Launcher for {0} : \"{1}\" with parameters \"{2}\".", final, info.FileName, info.Arguments);
+            DiagnosticSwitches.Vpn.WriteFormattedLine("Launcher for {0} : \"{1}\".", final, info.FileName);
 
             if (Profile.Info.IsProcessHidden || launcher.IsHidden)
                 info.WindowStyle = ProcessWindowStyle.Hidden;
