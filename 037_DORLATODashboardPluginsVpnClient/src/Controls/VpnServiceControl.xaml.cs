@@ -340,7 +340,7 @@ namespace DORLATO.Dashboard.Plugins.VpnClient.Controls
 
         private void CanExecuteDisconnectProfile(object sender, CanExecuteRoutedEventArgs e)
         {
-            e.CanExecute = CanExecute<IVpnProfile>(e) && CanExecuteProfileAction(e);
+            e.CanExecute = e.Parameter is IVpnProfile && CanExecuteProfileAction(e);
             e.Handled = true;
         }
 
