@@ -62,6 +62,7 @@ namespace DORLATO.Dashboard.Plugins.VpnClient.BusinessEntities
             // gets its own Info; otherwise the original's listeners would hear the clone.
             BasicVpnProfile<T> clone = ((BasicVpnProfile<T>)MemberwiseClone());
             clone.ClearPropertyChangedHandlers();
+            clone.StateChanged = null;
 
             // The clone gets a copy of Info, so edits to the clone leave the original's details
             // untouched.
