@@ -123,7 +123,9 @@ namespace DORLATO.DashBoard.TraceListeners
             // With the switch off, nothing is queued and no viewer window is ever created.
             if (!DiagnosticSwitches.WinDebug.Enabled)
                 return;
-            TraceHelper.Enqueue(message);
+            var helper = TraceHelper;
+            if (helper != null)
+                helper.Enqueue(message);
         }
 
         /// <summary>
