@@ -84,6 +84,11 @@ namespace DORLATO.Dashboard.TraceListeners
         /// RefreshEntriesView.
         /// </summary>
         bool ignoreEntriesRefresh;
+
+        /// <summary>
+        /// Serializes reads of the file log reader by overlapping watcher events.
+        /// </summary>
+        private readonly object fileLogReaderSyncObject = new object();
         #endregion
 
 
@@ -941,8 +946,11 @@ namespace DORLATO.Dashboard.TraceListeners
             try
                 {
                 // Runs on a FileSystemWatcher thread-pool thread. Several Changed events can
-                // overlap, and each can call ReadNewLines on the same reader.
-                ReadNewLines();
+                // overlap, so their reads of the same reader run one at a time.
+                lock (fileLogReaderSyncObject)
+                    {
+                    ReadNewLines();
+                    }
 
                 if (CanAutoScroll())
                     {
