@@ -63,10 +63,10 @@ namespace DORLATO.Dashboard.UI.Controls
         /// <param name="e">The <see cref="ValidationErrorEventArgs"/> instance containing the event data.</param>
         private void ipAddressTextBox_Error(object sender, ValidationErrorEventArgs e)
         {
-            // Added sets the flag and Removed clears it, so HasError follows the most recent
-            // validation event. The binding raises these events only because it sets
-            // NotifyOnValidationError.
-            HasError = e.Action == ValidationErrorEventAction.Added;
+            // HasError follows the validation state of the element that raised the event, so a
+            // new error followed by removal of the old one keeps the flag set. The binding raises
+            // these events only because it sets NotifyOnValidationError.
+            HasError = Validation.GetHasError((DependencyObject)e.OriginalSource);
         }
 
 
