@@ -31,6 +31,8 @@ namespace DORLATO.Dashboard.UI.Helpers
 
         public Size PixelsPlacementSize { get; private set; }
 
+        private Point pixelsPlacementOrigin;
+
         public Stack<PopupColumn> Columns { get; private set; }
 
         protected ILockHelper LockHelper { get; private set; }
@@ -57,7 +59,10 @@ namespace DORLATO.Dashboard.UI.Helpers
             // If the call fails the previous size is kept, which is empty on first use.
             bool ok = Interop.SystemParametersInfo(SpiGetWorkArea, 0, ref r, 0);
             if (ok)
+            {
                 PixelsPlacementSize = new Size(r.Width, r.Height);
+                pixelsPlacementOrigin = new Point(r.Left, r.Top);
+            }
 
             TraceWriter.WriteFormattedLine(TraceWriterLevel.Information, DiagnosticSwitches.Gui, "Popup pixels work area is {0}", PixelsPlacementSize);
         }
@@ -147,28 +152,28 @@ namespace DORLATO.Dashboard.UI.Helpers
         }
 
         /// <summary>
-        /// The first column starts at the work-area width; each later one sits to the left of the
+        /// The first column starts at the work-area right edge; each later one sits to the left of the
         /// previous column by that column's widest popup plus the separator.
         /// </summary>
         void AddNewColumn()
         {
             double initialLeft;
             if (this.Columns.Count == 0)
-                initialLeft = this.PixelsPlacementSize.Width;
+                initialLeft = this.pixelsPlacementOrigin.X + this.PixelsPlacementSize.Width;
             else
             {
                 PopupColumn col = Columns.Peek();
                 initialLeft = col.InitialLeft - col.Width;
             }
-            PopupColumn pc = new PopupColumn(PixelsPlacementSize.Height, initialLeft);
+            PopupColumn pc = new PopupColumn(pixelsPlacementOrigin.Y + PixelsPlacementSize.Height, initialLeft);
             Columns.Push(pc);
         }
 
         private bool IsLastColumnFull (Size popupSize)
         {
             // A column is full when the popup plus the separator would reach or cross the top edge
-            // at y = 0.
-            return this.Columns.Count == 0 || Columns.Peek().PreviewTop(popupSize.Height) <= 0;
+            // of the work area.
+            return this.Columns.Count == 0 || Columns.Peek().PreviewTop(popupSize.Height) <= pixelsPlacementOrigin.Y;
         }
 
         /// <summary>
