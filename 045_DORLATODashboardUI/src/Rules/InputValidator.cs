@@ -83,20 +83,20 @@ namespace DORLATO.Dashboard.UI.Rules {
 
         void textBox_PreviewTextInput(object sender, TextCompositionEventArgs e) {
             // Only the newly typed fragment is checked, not the text that would result.
-            e.Handled = !IsTextValid(e.Source, e.Text);
+            e.Handled = !IsTextValid(sender, e.Text);
         }
 
         void inputElement_PreviewKeyDown(object sender, KeyEventArgs e) {
             // Space does not raise PreviewTextInput, so it is checked on key down instead.
             if (e.Key == Key.Space)
-                e.Handled = !IsTextValid(e.Source, " ");
+                e.Handled = !IsTextValid(sender, " ");
         }
 
         void textBox_Pasting(object sender, DataObjectPastingEventArgs e) {
             try {
                 string pastedText = e.DataObject.GetData(typeof(string)) as string;
 
-                InputValidationInfo<T> inputValidation = GetValidationInfo(e.Source);
+                InputValidationInfo<T> inputValidation = GetValidationInfo(sender);
 
                 // Empty or non-text clipboard data is not checked, and the paste goes ahead.
                 if (!String.IsNullOrEmpty(pastedText)) {
