@@ -289,10 +289,10 @@ namespace DORLATO.DashBoard.Client
 		{
 			PhoneContact contact = e.Item as PhoneContact;
 
-			// A null Filter accepts every contact; otherwise a contact passes when its name or its
+			// A null filter snapshot accepts every contact; otherwise a contact passes when its name or its
 			// number starts with the typed text, ignoring case.
 			e.Accepted = 
-				((Filter == null) ||
+				((ContactName == null) ||
 				contact.Name.StartsWith(ContactName, StringComparison.CurrentCultureIgnoreCase) ||
 				contact.Number.StartsWith(SmsNumber.Number, StringComparison.CurrentCultureIgnoreCase));
 		}
