@@ -19,7 +19,7 @@ namespace DORLATO.DashBoard.Client.Converters
 			int index = 0;
 			// Divides by DivideBy while the result stays at least 1 and units remain. With
 			// DivideBy 1000 and units "bit/s", "kbit/s", "Mbit/s", 2500000 gives 2.5 Mbit/s.
-			while (index < names.Units.Count)
+			while (index < names.Units.Count - 1)
 			{
 				var converted = sourceValue / names.DivideBy;
 				if (converted < 1)
@@ -32,7 +32,7 @@ namespace DORLATO.DashBoard.Client.Converters
 			if (names.RoundResult)
 				sourceValue = System.Math.Round(sourceValue);
 
-			// Defensive clamp so the last unit is used even when the loop ran through every unit.
+			// Defensive clamp so the index never passes the last unit.
 			if (index >= names.Units.Count)
 				index = names.Units.Count - 1;
 
