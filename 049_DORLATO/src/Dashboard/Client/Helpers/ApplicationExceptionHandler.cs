@@ -177,7 +177,7 @@ namespace DORLATO.Dashboard.Client.Helpers
                 return false;
             }
             List<string> ignoredList = Root.SettingsHelper.GenericSettingsHelper.Get<List<string>>(GlobalSettings.Default.IgnoredExceptionsFile);
-            string exceptionType = e.GetType().FullName;
+            string exceptionType = (ExceptionsHandler.ExtractExceptionToShow(e) ?? e).GetType().FullName;
             return ignoredList != null && ignoredList.Contains(exceptionType);
         }
 
