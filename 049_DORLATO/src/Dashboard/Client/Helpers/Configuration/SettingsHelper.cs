@@ -178,6 +178,7 @@ namespace DORLATO.Dashboard.Client.Helpers.Configuration
                 {
                     Settings.ConnectionSwitcherMode = ClientSettingsHelper.ConnectionSwitcherMode;
                     Settings.AccessPointName = ClientSettingsHelper.AccessPointName;
+                    Settings.AccessPointNameBackup = ClientSettingsHelper.AccessPointNameBackup;
                     Settings.SendReports = ClientSettingsHelper.SendReportsV2;
                     Settings.AutoUpdate = ClientSettingsHelper.AutoUpdate;
                     Settings.AllowsAbroadConnections = ClientSettingsHelper.AllowsAbroadConnections;
