@@ -111,7 +111,7 @@ namespace DORLATO.Dashboard.Client.Helpers
                 }
 
                 // Swaps the two windows so the failed new one, if any, is the one closed below.
-                MainWindow newMainWindow = Current;
+                MainWindow newMainWindow = Current != previous ? Current : null;
                 Current = previous;
                 previous = newMainWindow;
             }
