@@ -139,7 +139,7 @@ namespace DORLATO.DashBoard.Client
         private void Restore_CanExecute(object sender, CanExecuteRoutedEventArgs e)
         {
             // Restore is offered only inside the Deleted folder.
-            e.CanExecute = HasSelection && SmsGroup == CurrentStore.Deleted;
+            e.CanExecute = HasSelection && CurrentStore != null && SmsGroup == CurrentStore.Deleted;
             e.Handled = true;
         }
 
@@ -165,19 +165,19 @@ namespace DORLATO.DashBoard.Client
         {
             // Reply is refused in Outbox and Draft, which matches the default command chosen for
             // those folders.
-            e.CanExecute = HasSelection && SmsGroup != CurrentStore.Outbox && SmsGroup != CurrentStore.Draft;
+            e.CanExecute = HasSelection && CurrentStore != null && SmsGroup != CurrentStore.Outbox && SmsGroup != CurrentStore.Draft;
             e.Handled = true;
         }
 
         private void Resend_CanExecute(object sender, CanExecuteRoutedEventArgs e)
         {
-            e.CanExecute = HasSelection && SmsGroup == CurrentStore.Outbox;
+            e.CanExecute = HasSelection && CurrentStore != null && SmsGroup == CurrentStore.Outbox;
             e.Handled = true;
         }
 
         private void Draft_CanExecute(object sender, CanExecuteRoutedEventArgs e)
         {
-            e.CanExecute = HasSelection && SmsGroup == CurrentStore.Draft;
+            e.CanExecute = HasSelection && CurrentStore != null && SmsGroup == CurrentStore.Draft;
             e.Handled = true;
         }
 
