@@ -109,12 +109,18 @@ namespace DORLATO.Dashboard.Client.Views
 
         protected virtual void ListenEvents(IServices services)
         {
-            this.InitializePlugins(this.PluginsListener);
+            if (this.PluginsListener != null)
+            {
+                this.InitializePlugins(this.PluginsListener);
+            }
         }
 
         protected virtual void RemoveEventsNotifications(IServices services)
         {
-            this.PluginsListener.Unregister();
+            if (this.PluginsListener != null)
+            {
+                this.PluginsListener.Unregister();
+            }
         }
 
         private void InitializePlugins(IPluginsListener<ResourceDictionary> pluginsListener)
