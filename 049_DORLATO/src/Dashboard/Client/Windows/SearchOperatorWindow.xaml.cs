@@ -200,7 +200,7 @@ namespace DORLATO.Dashboard.Client.Windows
     public void EndOperation()
     {
       SimService.MobileNetworkInfoService.Refresh();
-      Close();
+      Dispatcher.BeginInvoke(System.Windows.Threading.DispatcherPriority.Normal, new System.Action(Close));
     }
 
     private void operatorsTree_PreviewMouseDown(object sender, MouseButtonEventArgs e)
