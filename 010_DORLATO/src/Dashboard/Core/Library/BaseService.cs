@@ -31,6 +31,7 @@ namespace DORLATO.Dashboard.Core.Library
             get { return TimeSpan.FromMilliseconds(Timer.Interval); }
             set
             {
+                PendingInterval = null;
                 // Notification and tracing happen only when the value in milliseconds actually
                 // changes.
                 if (Timer.Interval != value.TotalMilliseconds)
@@ -67,6 +68,8 @@ namespace DORLATO.Dashboard.Core.Library
         private Stopwatch Stopwatch { get; set; }
 
         private TimeSpan RemainingTime { get; set; }
+
+        private TimeSpan? PendingInterval { get; set; }
 
         #endregion
 
@@ -129,9 +132,11 @@ namespace DORLATO.Dashboard.Core.Library
 
         public virtual void Resume()
         {
-            // Resume shortens Interval to the remaining time, and that value then stays for all
-            // later ticks.
+            // Resume shortens Interval to the remaining time; the full interval is restored at the
+            // next tick.
+            TimeSpan fullInterval = PendingInterval ?? Interval;
             Interval = RemainingTime;
+            PendingInterval = fullInterval;
             TraceWriter.WriteFormattedLine(TraceWriterLevel.Advanced, DiagnosticSwitches.BaseService, "{0} Resuming: {1}", FriendlyName, Interval);
             Start();
         }
@@ -219,6 +224,8 @@ namespace DORLATO.Dashboard.Core.Library
             Stopwatch.Reset();
             Stopwatch.Start();
 
+            if (PendingInterval.HasValue)
+                Interval = PendingInterval.Value;
             Refresh();
         }
 
