@@ -32,11 +32,13 @@ namespace DORLATO.Dashboard.Core.Helpers.Xml
     public T Get<T>(string content) where T : class
     {
       object obj;
-      // The dictionary has no lock; callers on several threads must synchronize.
-      if(!Dictionary.TryGetValue(content, out obj))
+      lock(Dictionary)
       {
-        obj = TryDeserialize<T>(content);
-        Dictionary[content] = obj;
+        if(!Dictionary.TryGetValue(content, out obj))
+        {
+          obj = TryDeserialize<T>(content);
+          Dictionary[content] = obj;
+        }
       }
       return obj as T;
     }
