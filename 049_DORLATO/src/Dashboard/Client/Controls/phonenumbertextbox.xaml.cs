@@ -51,9 +51,9 @@ namespace DORLATO.Dashboard.Client.Controls
         }
         private void numberTextBox_Error(object sender, System.Windows.Controls.ValidationErrorEventArgs e)
         {
-            // Added sets true and Removed sets false; this tracks only the latest change, so it
-            // holds while the binding reports at most one error at a time.
-            HasError = e.Action == ValidationErrorEventAction.Added;
+            // HasError follows the validation state of the element that raised the event, so a
+            // new error followed by removal of the old one keeps the flag set.
+            HasError = Validation.GetHasError((DependencyObject)e.OriginalSource);
         }
         private void PhoneNumberTextBox_Loaded(object sender, RoutedEventArgs e)
         {
