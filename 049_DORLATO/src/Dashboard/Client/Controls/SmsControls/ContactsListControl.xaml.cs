@@ -128,9 +128,9 @@ namespace DORLATO.Dashboard.Client.Controls.SmsControls
         private void Contacts_Filter(object sender, FilterEventArgs e)
         {
             PhoneContact phoneContact = e.Item as PhoneContact;
-            // A null filter accepts every contact; an empty string also matches every item, since
-            // every string starts with "".
-            if(Filter == null)
+            // A null filter snapshot accepts every contact; an empty string also matches every item,
+            // since every string starts with "".
+            if(ContactName == null)
             {
                 e.Accepted = true;
                 return;
