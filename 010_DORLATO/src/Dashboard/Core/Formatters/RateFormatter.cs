@@ -11,7 +11,7 @@ namespace DORLATO.Dashboard.Core.Formatters
         {
             int i;
 
-            for (i = elementRateParams.StartUnit; i < elementRateParams.Units.Count; i++)
+            for (i = elementRateParams.StartUnit; i < elementRateParams.Units.Count - 1; i++)
             {
                 double calculatedValue = elementValue / elementRateParams.DivideBy;
 
