@@ -169,6 +169,11 @@ namespace Dashboard.Tests
             // The router holds no message at that index any more.
             Assert.ThrowsAny<Exception>(() => _sim.DeleteSms(index));
             helper.Stop();
+
+            // More messages than one page of the router's list (50) are all read.
+            for (int n = 0; n < 50; n++)
+                _sim.SendPduSms("0011000B913306000000F10000AA05E8329BFD06", 18);
+            Assert.Equal(51, _sim.ReadAllSms().Count);
         }
 
         [Fact]

@@ -110,6 +110,12 @@ namespace Dashboard.Tests
             Assert.Equal("31641600986", sms.User.Number);
             Assert.Equal("31624000000", sms.Center.Number);
             Assert.False(sms.IsIncomplete);
+
+            // Sent 5 hours west of Greenwich: 20 quarters, the sign in the zone's tens digit.
+            sms = new MessageSplitter().DecodeSms("07911326040000F0040B911346610089F600002080629173140A0CC8F71D14969741F977FD07");
+            Assert.Equal(TimeSpan.FromHours(-5), sms.DateTimeOffSet.Offset.TimeSpan);
+            // A submitted message with no validity period: its user data follows the coding scheme.
+            Assert.Equal("hello", new MessageSplitter().DecodeSms("07913306091093F00100" + "0B913316325476F80000" + "05E8329BFD06").Message);
         }
 
         [Fact]

@@ -368,6 +368,8 @@ namespace Dashboard.Tests
   <Platforms><Platform><Tests>{0}</Tests><Elements>{1}</Elements></Platform></Platforms>
 </Script>";
 
+        private string _launchedFrom;
+
         private List<string> Install(string tests, string steps, Func<string, int> exitCode, out bool installed, out bool recorded)
         {
             string scripts = Path.Combine(_directory, "Drivers");
@@ -381,7 +383,7 @@ namespace Dashboard.Tests
             Factory.Instance.Helpers = helpers.Object;
             Factory.Instance.AdminHelpers = new Fake<IAdminHelpersFactory>().Object;
             var process = new Fake<IProcessHelper>()
-                .On("StartAdminProcess", a => { launched.Add(Path.GetFileName((string)a[0])); return launched.Count; })
+                .On("StartAdminProcess", a => { _launchedFrom = Path.GetDirectoryName((string)a[0]); launched.Add(Path.GetFileName((string)a[0])); return launched.Count; })
                 .On("GetProcessInfo", a => new ProcessInfo { ProcessId = (int)a[0], ExitCode = exitCode(launched[(int)a[0] - 1]) });
             var device = new CompositeDevice { VendorId = "12D1", ProductId = "1003", DevicePath = @"USB\VID_12D1&PID_1003\1" };
 
@@ -407,6 +409,8 @@ namespace Dashboard.Tests
             Assert.Equal(new[] { "check.exe", "setup.exe" }, launched);
             Assert.True(installed);
             Assert.True(recorded);
+            // The programs are the script's, beside it.
+            Assert.Equal(Path.Combine(_directory, "Drivers", "12D1", "E220"), _launchedFrom);
         }
 
         [Fact]
@@ -420,6 +424,19 @@ namespace Dashboard.Tests
             Assert.Equal(new[] { "extra.exe", "setup.exe" }, launched);
             Assert.False(installed);
             Assert.False(recorded);
+
+            // A failed check runs none of the steps.
+            launched = Install(@"<Action xsi:type=""Launch"" App=""check.exe"" />", @"<Action xsi:type=""Launch"" App=""setup.exe"" />",
+                               app => 1, out installed, out recorded);
+            Assert.Equal(new[] { "check.exe" }, launched);
+            Assert.False(installed);
+            Assert.False(recorded);
+
+            // An optional step failing last leaves the installation done.
+            Install(string.Empty, @"<Action xsi:type=""Launch"" App=""setup.exe"" /><Action xsi:type=""Launch"" App=""extra.exe"" IsOptional=""true"" />",
+                    app => app == "extra.exe" ? 1 : 0, out installed, out recorded);
+            Assert.True(installed);
+            Assert.True(recorded);
         }
 
         [Fact]
@@ -448,6 +465,16 @@ namespace Dashboard.Tests
             Assert.Equal(0, stats.GetStats().TotalBytesReceived);
             received = 6500;
             Assert.Equal(1500, stats.GetStats().TotalBytesReceived);
+        }
+
+        [Fact]
+        public void UsageCountStartsAgainOnItsDayOfTheMonth()
+        {
+            // Counted since that day a year ago: the day has come again.
+            var usage = new DORLATO.Dashboard.Core.BusinessEntities.Usage.UsageStats();
+            usage.Stats.CreationDateTime = DateTime.Today.AddYears(-1);
+            usage.InitDay = DateTime.Today.Day;
+            Assert.Equal(DateTime.Today, usage.Stats.CreationDateTime.Date);
         }
     }
 }
