@@ -26,7 +26,7 @@ namespace Dashboard.Tests
         /// The client's start as Initializer runs it, without its windows: the factories, the
         /// services, the plug-in loader joined to the client and the services' properties. The
         /// operator saved at the last run (LatestOperator: the one the SIM's IMSI starts with, as
-        /// the main window's IMSI handler saves it) selects its configuration again (D43).
+        /// the main window's IMSI handler saves it) selects its configuration again.
         /// </summary>
         [Fact]
         public void StartCreatesTheServicesWithTheHelpersOfTheClientFactory()
@@ -46,7 +46,7 @@ namespace Dashboard.Tests
         }
 
         /// <summary>
-        /// Remote assistance (D26) starts the program its installer registered under
+        /// Remote assistance starts the program its installer registered under
         /// HKLM\SOFTWARE\DORLATO\RemoteAssistance, as the client's start joins its launcher, and
         /// answers false for a registered program that is missing. In a
         /// process of its own, whose registry is a folder of the test's (MONO_REGISTRY_PATH).
@@ -185,7 +185,7 @@ namespace Dashboard.Tests
         }
 
         /// <summary>
-        /// The first launch (D19): the start tells it from the mark the installation left pending
+        /// The first launch: the start tells it from the mark the installation left pending
         /// at the admin service (its stand-in), and the VPN manager turns the profile's
         /// auto-selection on; the mark is pending no more, the other marks stay.
         /// </summary>

@@ -18,7 +18,7 @@ using SwitchType = DORLATO.Dashboard.Core.BusinessEntities.SwitchType;
 namespace Dashboard.Tests
 {
     /// <summary>
-    /// The mobile connection's usage (D29, D34) and the connection switcher (D33) from the
+    /// The mobile connection's usage and the connection switcher from the
     /// client's start, each in a test process of its own (ClientStart.InProcess), with the modem
     /// stand-in's SIM (no PIN) as the support tab's simulated device (HotspotTests.Start) and the
     /// RAS stand-in's link, whose traffic is a steady 1 byte sent and 8 received a millisecond.
@@ -35,7 +35,7 @@ namespace Dashboard.Tests
         /// Connected a few seconds: the local mobile usage grows by the link's duration and bytes,
         /// as the connection stats service reads them from the dongle's connector; the usage report
         /// posted to the operator (stubs/operatorweb) then holds the same bytes, the time the
-        /// connection stayed connected, the services bar's item count and its post date (D34), once
+        /// connection stayed connected, the services bar's item count and its post date, once
         /// "send reports" is turned on; before, none is posted.
         /// </summary>
         private static void MobileUsage()
@@ -47,7 +47,7 @@ namespace Dashboard.Tests
                 IServices services = HotspotTests.Start(modem);
                 ((System.Configuration.ApplicationSettingsBase)services.OperatorConfigurationService.Current.Urls)["QualityReports"] = web.BaseAddress + "ReportService";
                 // "Send reports" off, as the start leaves it for a stored off: the reports do not
-                // run, and their timer's refresh posts nothing (D34).
+                // run, and their timer's refresh posts nothing.
                 services.ReportsService.RefreshImmediatly(false);
                 Assert.Empty(web.Reports);
                 services.UserSettings.SendReports = true;

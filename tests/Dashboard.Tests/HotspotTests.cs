@@ -18,7 +18,7 @@ using WifiConnection = DORLATO.DashBoard.Core.BusinessEntities.WifiConnection;
 namespace Dashboard.Tests
 {
     /// <summary>
-    /// Hotspot login and log-off (D17) and EAP-SIM (D18) from the client's start: the SIM of the modem
+    /// Hotspot login and log-off and EAP-SIM from the client's start: the SIM of the modem
     /// stand-in (stubs/atmodem, IMSI 20801…, which no operator configuration but the default DORLATO
     /// one takes), an open network of that operator's Wi-Fi configuration plug-in offered by the Wi-Fi
     /// stand-in (stubs/wlanapi), the WISPr plug-ins against the portal stand-in (stubs/wispr) with the

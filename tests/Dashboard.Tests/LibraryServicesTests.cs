@@ -360,7 +360,7 @@ namespace Dashboard.Tests
             Assert.False(dongle.IsUnallowedApn("Internet"));
         }
 
-        // --- Driver installation (D3): the device's script found under the drivers folder, its
+        // --- Driver installation: the device's script found under the drivers folder, its
         // checks, then its steps, run through the admin process helper.
 
         private const string ScriptFormat = @"<Script xmlns:xsi=""http://www.w3.org/2001/XMLSchema-instance"">

@@ -74,7 +74,7 @@ namespace Dashboard.Tests
             }
         }
 
-        // --- Operator selection (D43) ---------------------------------------------------------
+        // --- Operator selection ---------------------------------------------------------
 
         [Fact]
         public void OperatorIsSelectedFromTheImsiOrForced()
@@ -102,7 +102,7 @@ namespace Dashboard.Tests
             Assert.Equal("GARRITRO", host.Select(new OperatorSelectionKey { Imsi = "234150000000000" }).Code);
         }
 
-        // --- Application update (D31) ----------------------------------------------------------
+        // --- Application update ----------------------------------------------------------
 
         [Fact]
         public void NewerReleaseIsFoundAndItsFileDownloaded()
@@ -134,7 +134,7 @@ namespace Dashboard.Tests
             }
         }
 
-        // --- Online balance (D29) from the remote configuration (D32) ----------------------------
+        // --- Online balance from the remote configuration ----------------------------
 
         [Fact]
         public void BalanceIsAskedWhereTheRemoteConfigurationSaysAndKeptWithTheSim()
@@ -165,7 +165,7 @@ namespace Dashboard.Tests
             }
         }
 
-        // --- Services bar links decorated (D25) -----------------------------------------------
+        // --- Services bar links decorated -----------------------------------------------
 
         [Fact]
         public void LinksOfTheOperatorAreDecoratedByItsRulesOthersLaunchedAsTheyAre()
@@ -205,7 +205,7 @@ namespace Dashboard.Tests
             }
         }
 
-        // --- Reports (D34) ---------------------------------------------------------------------
+        // --- Reports ---------------------------------------------------------------------
 
         [Fact]
         public void ReportIsSentToTheOperatorOnceItHoldsEnoughSessions()
@@ -265,7 +265,7 @@ namespace Dashboard.Tests
             return updater;
         }
 
-        // --- RAS entry editor (D22) -------------------------------------------------------------
+        // --- RAS entry editor -------------------------------------------------------------
 
         [Fact]
         public void OperatorsDialUpEntryIsSavedWithItsCredentialsAndReadBack()
@@ -290,7 +290,7 @@ namespace Dashboard.Tests
             Assert.Equal("websfr", saved.DialProperties.UserName);
         }
 
-        // --- Bearer publisher (D35) -----------------------------------------------------------
+        // --- Bearer publisher -----------------------------------------------------------
 
         [Fact]
         public void BearerIsPublishedWhenTheMainConnectionChanges()
@@ -319,7 +319,7 @@ namespace Dashboard.Tests
             }
         }
 
-        // --- MSISDN retrieval (D28) ----------------------------------------------------------
+        // --- MSISDN retrieval ----------------------------------------------------------
 
         [Fact]
         public void PhoneNumberIsAskedToTheOperatorAndStored()

@@ -77,7 +77,7 @@ namespace Dashboard.Tests
             return condition();
         }
 
-        // --- Dial-up over RAS (D4, D22): the operator's entry and number, the user's credentials.
+        // --- Dial-up over RAS: the operator's entry and number, the user's credentials.
 
         private static DongleService DongleWithModem(out CompositeDevice device)
         {
@@ -148,7 +148,7 @@ namespace Dashboard.Tests
             Assert.Equal(ActionStatus.Success, dongle.DisconnectSync());
         }
 
-        // --- Routes (D37): the admin side writes the table, the client reads its best route.
+        // --- Routes: the admin side writes the table, the client reads its best route.
 
         [Fact]
         public void RouteAddedIsFoundAndRouteDeletedIsGone()
@@ -184,7 +184,7 @@ namespace Dashboard.Tests
             Assert.False(routes.DeleteRoute(route));
         }
 
-        // --- The admin service (D16, D37's route writes, D38): its stand-in on a free port of
+        // --- The admin service: its stand-in on a free port of
         // 127.0.0.1, where the admin client's setting points; both share the route table.
 
         private string StateFile
@@ -267,7 +267,7 @@ namespace Dashboard.Tests
             }
         }
 
-        // --- Windows services (D16): Mono's ServiceController reads nothing, so the helper sees
+        // --- Windows services: Mono's ServiceController reads nothing, so the helper sees
         // the service stopped and its dependencies unknown; the admin calls reach the service.
 
         [Fact]
@@ -286,7 +286,7 @@ namespace Dashboard.Tests
             Assert.Equal("Wlansvc", (string)state.Element("RunService"));
         }
 
-        // --- Wi-Fi (D14, D15): the networks the stand-in offers, a profile written as XML and
+        // --- Wi-Fi: the networks the stand-in offers, a profile written as XML and
         // read back, a connection made with its key, then undone.
 
         [Fact]
