@@ -186,9 +186,9 @@ namespace Dashboard.Tests
         [Fact]
         public void CommandExitCodeDecidesSuccess()
         {
-            Assert.Equal(3, ServiceStatusReader.RunProcess("/bin/sh", "-c \"exit 3\"", true));
-            Assert.Equal(0, ServiceStatusReader.RunProcess("/bin/sh", "-c true", true));
-            Assert.Equal(-1, ServiceStatusReader.RunProcess("/nonexistent/netsh", string.Empty, true));
+            Assert.Equal(3, ForwardTableReader.RunProcess("/bin/sh", "-c \"exit 3\"", true));
+            Assert.Equal(0, ForwardTableReader.RunProcess("/bin/sh", "-c true", true));
+            Assert.Equal(-1, ForwardTableReader.RunProcess("/nonexistent/netsh", string.Empty, true));
         }
 
         private sealed class FakeConnection : ConnectionServiceBase

@@ -241,7 +241,7 @@ namespace DORLATO.Dashboard.Interop
         /// </summary>
         private static bool RunCommand(string fileName, string arguments)
         {
-            int exitCode = ServiceStatusReader.RunProcess(fileName, arguments, true);
+            int exitCode = ForwardTableReader.RunProcess(fileName, arguments, true);
             bool succeeded = exitCode == 0;
             return succeeded;
         }

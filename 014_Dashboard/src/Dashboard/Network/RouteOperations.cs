@@ -47,7 +47,7 @@ namespace DORLATO.Dashboard.Interop
                 List<RouteInfo> routes = RouteOperations.ConvertAll<ForwardRowEx, RouteInfo>(source, new Function<ForwardRowEx, RouteInfo>(RouteConverter.ToRouteInfoEx));
                 return routes;
             }
-            List<RouteInfo> legacyRoutes = RouteOperations.ConvertAll<ForwardRow, RouteInfo>(new Function<IEnumerable<ForwardRow>>(ServiceStatusReader.GetForwardTable), new Function<ForwardRow, RouteInfo>(RouteConverter.ToRouteInfo));
+            List<RouteInfo> legacyRoutes = RouteOperations.ConvertAll<ForwardRow, RouteInfo>(new Function<IEnumerable<ForwardRow>>(ForwardTableReader.GetForwardTable), new Function<ForwardRow, RouteInfo>(RouteConverter.ToRouteInfo));
             return legacyRoutes;
         }
 
@@ -57,12 +57,12 @@ namespace DORLATO.Dashboard.Interop
             if (RouteOperations.CanUseRoutesEx())
             {
                 ForwardRowEx rowEx = RouteConverter.ToForwardRowEx(route);
-                succeeded = ServiceStatusReader.DeleteForwardEntry(rowEx);
+                succeeded = ForwardTableReader.DeleteForwardEntry(rowEx);
             }
             else
             {
                 ForwardRow row = RouteConverter.ToForwardRow(route);
-                succeeded = ServiceStatusReader.DeleteForwardEntry(row);
+                succeeded = ForwardTableReader.DeleteForwardEntry(row);
             }
             return succeeded;
         }
@@ -79,12 +79,12 @@ namespace DORLATO.Dashboard.Interop
             if (RouteOperations.CanUseRoutesEx())
             {
                 ForwardRowEx rowEx = RouteConverter.ToForwardRowEx(route);
-                succeeded = ServiceStatusReader.CreateForwardEntry(rowEx);
+                succeeded = ForwardTableReader.CreateForwardEntry(rowEx);
             }
             else
             {
                 ForwardRow row = RouteConverter.ToForwardRow(route);
-                succeeded = ServiceStatusReader.CreateForwardEntry(row);
+                succeeded = ForwardTableReader.CreateForwardEntry(row);
             }
             return succeeded;
         }
@@ -99,12 +99,12 @@ namespace DORLATO.Dashboard.Interop
             if (RouteOperations.CanUseRoutesEx())
             {
                 ForwardRowEx rowEx = RouteConverter.ToForwardRowEx(route);
-                succeeded = ServiceStatusReader.SetForwardEntry(rowEx);
+                succeeded = ForwardTableReader.SetForwardEntry(rowEx);
             }
             else
             {
                 ForwardRow row = RouteConverter.ToForwardRow(route);
-                succeeded = ServiceStatusReader.SetForwardEntry(row);
+                succeeded = ForwardTableReader.SetForwardEntry(row);
             }
             return succeeded;
         }
@@ -154,7 +154,7 @@ namespace DORLATO.Dashboard.Interop
         private static IEnumerable<ForwardRowEx> ReadRouteListEx()
         {
             // Unspecified family asks for IPv4 and IPv6 routes together.
-            IEnumerable<ForwardRowEx> rows = ServiceStatusReader.GetForwardTable(AddressFamilyKind.Unspecified);
+            IEnumerable<ForwardRowEx> rows = ForwardTableReader.GetForwardTable(AddressFamilyKind.Unspecified);
             return rows;
         }
     }

@@ -176,7 +176,7 @@ namespace DORLATO.Dashboard.Interop
             ndisRoute = default(ForwardRow?);
             wifiRoute = default(ForwardRow?);
             otherRoutes = new System.Collections.Generic.List<ForwardRow>();
-            foreach (ForwardRow route in ServiceStatusReader.EnumerateRoutes())
+            foreach (ForwardRow route in ForwardTableReader.EnumerateRoutes())
             {
                 bool flag = route.ForwardDest != 0;
                 if (!flag)
@@ -430,7 +430,7 @@ namespace DORLATO.Dashboard.Interop
             {
                 this.SetAutomaticRoutingActive(true);
                 System.Collections.Generic.List<ForwardRow> list = new System.Collections.Generic.List<ForwardRow>();
-                foreach (ForwardRow route in ServiceStatusReader.EnumerateRoutes())
+                foreach (ForwardRow route in ForwardTableReader.EnumerateRoutes())
                 {
                     flag = (route.ForwardDest != 0);
                     if (!flag)

@@ -5,7 +5,7 @@ using System.Runtime.InteropServices;
 namespace DORLATO.Dashboard.Interop
 {
     /// <summary>Represents a reader for the IP forward table</summary>
-    internal static partial class ServiceStatusReader
+    internal static partial class ForwardTableReader
     {
         /// <summary>Error returned when the buffer is too small</summary>
         private const int ErrorInsufficientBuffer = 122;

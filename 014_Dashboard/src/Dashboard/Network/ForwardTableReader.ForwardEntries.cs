@@ -8,14 +8,14 @@ using DORLATO.Dashboard.Core.BusinessEntities;
 
 namespace DORLATO.Dashboard.Interop
 {
-    internal static partial class ServiceStatusReader
+    internal static partial class ForwardTableReader
     {
         /// <summary>
         /// The rows of the IPv4 routing table (legacy interface).
         /// </summary>
         public static IEnumerable<ForwardRow> GetForwardTable()
         {
-            return ServiceStatusReader.GetForwardRows();
+            return ForwardTableReader.GetForwardRows();
         }
 
         /// <summary>
@@ -23,7 +23,7 @@ namespace DORLATO.Dashboard.Interop
         /// </summary>
         public static IEnumerable<ForwardRow> EnumerateRoutes()
         {
-            return ServiceStatusReader.GetForwardRows();
+            return ForwardTableReader.GetForwardRows();
         }
 
         /// <summary>
@@ -58,32 +58,32 @@ namespace DORLATO.Dashboard.Interop
 
         public static bool CreateForwardEntry(ForwardRow row)
         {
-            return ServiceStatusReader.Succeeded("CreateIpForwardEntry", NativeIpHelper.CreateIpForwardEntry(ref row));
+            return ForwardTableReader.Succeeded("CreateIpForwardEntry", NativeIpHelper.CreateIpForwardEntry(ref row));
         }
 
         public static bool SetForwardEntry(ForwardRow row)
         {
-            return ServiceStatusReader.Succeeded("SetIpForwardEntry", NativeIpHelper.SetIpForwardEntry(ref row));
+            return ForwardTableReader.Succeeded("SetIpForwardEntry", NativeIpHelper.SetIpForwardEntry(ref row));
         }
 
         public static bool DeleteForwardEntry(ForwardRow row)
         {
-            return ServiceStatusReader.Succeeded("DeleteIpForwardEntry", NativeIpHelper.DeleteIpForwardEntry(ref row));
+            return ForwardTableReader.Succeeded("DeleteIpForwardEntry", NativeIpHelper.DeleteIpForwardEntry(ref row));
         }
 
         public static bool CreateForwardEntry(ForwardRowEx row)
         {
-            return ServiceStatusReader.Succeeded("CreateIpForwardEntry2", NativeIpHelper.CreateIpForwardEntry2(ref row));
+            return ForwardTableReader.Succeeded("CreateIpForwardEntry2", NativeIpHelper.CreateIpForwardEntry2(ref row));
         }
 
         public static bool SetForwardEntry(ForwardRowEx row)
         {
-            return ServiceStatusReader.Succeeded("SetIpForwardEntry2", NativeIpHelper.SetIpForwardEntry2(ref row));
+            return ForwardTableReader.Succeeded("SetIpForwardEntry2", NativeIpHelper.SetIpForwardEntry2(ref row));
         }
 
         public static bool DeleteForwardEntry(ForwardRowEx row)
         {
-            return ServiceStatusReader.Succeeded("DeleteIpForwardEntry2", NativeIpHelper.DeleteIpForwardEntry2(ref row));
+            return ForwardTableReader.Succeeded("DeleteIpForwardEntry2", NativeIpHelper.DeleteIpForwardEntry2(ref row));
         }
 
         /// <summary>
