@@ -145,7 +145,7 @@ namespace DORLATO.Dashboard.Interop
             {
                 decodingErrorBytesCount = string.IsNullOrEmpty(message) ? 0 : GetStrictEncoding().GetByteCount(message);
                 maxPartLength = 160;
-                udhLength = (decodingErrorBytesCount <= maxPartLength ? 0 : aw.se(GetUdhLength()));
+                udhLength = (decodingErrorBytesCount <= maxPartLength ? 0 : SeptetPacker.GetSeptetsCount(GetUdhLength()));
                 partLength = decodingErrorBytesCount;
                 encoding = SmsEncoding.PDUASCII;
             }
@@ -170,7 +170,7 @@ namespace DORLATO.Dashboard.Interop
         private Sms AssembleSms(Sms sms, bool hasUDH, byte[] messageBytes, int length)
         {
             int headerSize = 0;
-            ar header = null;
+            ConcatenationKey header = null;
 
             if (hasUDH)
             {
@@ -178,12 +178,12 @@ namespace DORLATO.Dashboard.Interop
 
                 if (sms.CodingScheme == SmsEncoding.PDUASCII)
                 {
-                    headerSize = aw.se(headerSize);
+                    headerSize = SeptetPacker.GetSeptetsCount(headerSize);
                 }
 
                 foreach (EncodedKeyBase udHeader in udHeaders)
                 {
-                    header = udHeader as ar;
+                    header = udHeader as ConcatenationKey;
 
                     if (header != null)
                     {
@@ -194,15 +194,15 @@ namespace DORLATO.Dashboard.Interop
 
             if (header == null)
             {
-                header = new ar();
-                header.rw(1);
+                header = new ConcatenationKey();
+                header.SetPartsCount(1);
             }
             else
             {
                 MultiPartId id = new MultiPartId();
                 id.User = sms.User.Number;
-                id.Reference = header.rv();
-                id.PartsCount = header.rw();
+                id.Reference = header.GetReference();
+                id.PartsCount = header.GetPartsCount();
                 MultiPartId multiPartId = id;
 
                 Sms incompleteSms;
@@ -223,7 +223,7 @@ namespace DORLATO.Dashboard.Interop
             }
 
             string content = DecodeUserData(messageBytes, headerSize, length, sms.CodingScheme);
-            sms.AddPart(header.rx(), header.rw(), content);
+            sms.AddPart(header.GetPartIndex(), header.GetPartsCount(), content);
 
             return sms;
         }
@@ -308,7 +308,7 @@ namespace DORLATO.Dashboard.Interop
 
             if (codingScheme == SmsEncoding.PDUASCII)
             {
-                messageBytes = aw.se(messageBytes, length);
+                messageBytes = SeptetPacker.Unpack(messageBytes, length);
             }
 
             string ret = encoding.GetString(messageBytes, headerSize, messageBytes.Length - headerSize);
@@ -336,16 +336,16 @@ namespace DORLATO.Dashboard.Interop
                 byte size = messageBytes[i + 1];
                 byte[] data = new byte[size];
                 Array.Copy(messageBytes, i + 2, data, 0, data.Length);
-                ret.Add(EncodedKeyBase.ro(id, data));
+                ret.Add(EncodedKeyBase.Create(id, data));
                 i += size + 2;
             }
 
             return ret;
         }
 
-        private ap EncodeUserData(byte[] header, string message, SmsLengthInfo smsLength)
+        private EncodedUserData EncodeUserData(byte[] header, string message, SmsLengthInfo smsLength)
         {
-            ap result = new ap();
+            EncodedUserData result = new EncodedUserData();
             byte[] messageBytes;
 
             if (header == null)
@@ -357,30 +357,30 @@ namespace DORLATO.Dashboard.Interop
             {
                 case SmsEncoding.PDUBinary:
                     messageBytes = GetUtf8Encoding().GetBytes(message);
-                    result.rr(messageBytes.Length);
+                    result.SetLength(messageBytes.Length);
                     break;
                 case SmsEncoding.PDUUnicode:
                     messageBytes = GetUnicodeEncoding().GetBytes(message);
-                    result.rr(messageBytes.Length);
+                    result.SetLength(messageBytes.Length);
                     break;
                 default:
-                    if (aw.se(header.Length) != header.Length)
+                    if (SeptetPacker.GetSeptetsCount(header.Length) != header.Length)
                     {
                         message = ResourceKeyResolver.aue(-778095753) + message;
                     }
 
                     int septetsCount;
                     messageBytes = GetStrictEncoding().GetBytes(message);
-                    messageBytes = aw.se(header.Length, messageBytes, out septetsCount);
-                    result.rr(septetsCount);
+                    messageBytes = SeptetPacker.Pack(header.Length, messageBytes, out septetsCount);
+                    result.SetLength(septetsCount);
                     break;
             }
 
-            result.rr(result.bkp() + header.Length);
+            result.SetLength(result.GetLength() + header.Length);
 
             string headerHex = HexHelper.ToHex(header, false);
             string messageHex = HexHelper.ToHex(messageBytes, false);
-            result.rr(headerHex + messageHex);
+            result.SetHex(headerHex + messageHex);
 
             return result;
         }
@@ -583,7 +583,7 @@ namespace DORLATO.Dashboard.Interop
 
             byte[] resultBytes = HexHelper.FromHex(result.ToString());
 
-            resultBytes = aw.se(resultBytes, int.MaxValue);
+            resultBytes = SeptetPacker.Unpack(resultBytes, int.MaxValue);
 
             string ret = GetGsmEncoding().GetString(resultBytes);
 

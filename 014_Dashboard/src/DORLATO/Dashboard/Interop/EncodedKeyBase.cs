@@ -22,16 +22,16 @@ namespace DORLATO.Dashboard.Interop
         /// reference) are concatenation elements, with a reference, a part count and a part number;
         /// anything else, or a concatenation element of the wrong size, is kept only by its kind.
         /// </summary>
-        public static EncodedKeyBase ro(byte id, byte[] data)
+        public static EncodedKeyBase Create(byte id, byte[] data)
         {
             if (id == 0x00 && data.Length == 3)
             {
-                return new ar(data[0], data[1], data[2]);
+                return new ConcatenationKey(data[0], data[1], data[2]);
             }
 
             if (id == 0x08 && data.Length == 4)
             {
-                return new ar((data[0] << 8) | data[1], data[2], data[3]);
+                return new ConcatenationKey((data[0] << 8) | data[1], data[2], data[3]);
             }
 
             return new EncodedKeyBuffer(data);

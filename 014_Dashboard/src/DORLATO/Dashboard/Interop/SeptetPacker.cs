@@ -6,13 +6,13 @@ namespace DORLATO.Dashboard.Interop
     /// Packs GSM septets (one per byte) into octets, seven bits each, low bits first, and unpacks
     /// them again.
     /// </summary>
-    internal static class aw
+    internal static class SeptetPacker
     {
         /// <summary>
         /// Septets that cover the given number of octets: 6 octets of a concatenation header take
         /// 7 septets, the last bit of which is a fill bit.
         /// </summary>
-        public static int se(int octets)
+        public static int GetSeptetsCount(int octets)
         {
             return (octets * 8 + 6) / 7;
         }
@@ -20,7 +20,7 @@ namespace DORLATO.Dashboard.Interop
         /// <summary>
         /// Unpacks at most septetCount septets; fewer when the octets hold fewer.
         /// </summary>
-        public static byte[] se(byte[] packed, int septetCount)
+        public static byte[] Unpack(byte[] packed, int septetCount)
         {
             int available = (int)((long)packed.Length * 8 / 7);
             int count = Math.Min(septetCount, available);
@@ -48,7 +48,7 @@ namespace DORLATO.Dashboard.Interop
         /// front of the text for a header whose bits do not end on a septet: its top bit is the
         /// fill bit, and the text starts on the first septet after the header.
         /// </summary>
-        public static byte[] se(int headerLength, byte[] septets, out int septetsCount)
+        public static byte[] Pack(int headerLength, byte[] septets, out int septetsCount)
         {
             septetsCount = septets.Length;
             int totalBits = (headerLength + septets.Length) * 7;

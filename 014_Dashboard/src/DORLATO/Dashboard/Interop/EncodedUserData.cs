@@ -4,22 +4,17 @@ namespace DORLATO.Dashboard.Interop
     /// Encoded user data of one message part: its length as the PDU states it (septets for the
     /// default alphabet, octets otherwise, header included) and its hexadecimal text.
     /// </summary>
-    internal sealed class ap
+    internal sealed class EncodedUserData
     {
         private int length;
         private string hex = string.Empty;
 
-        public int bkp()
-        {
-            return this.length;
-        }
-
-        public void rr(int value)
+        public void SetLength(int value)
         {
             this.length = value;
         }
 
-        public void rr(string value)
+        public void SetHex(string value)
         {
             this.hex = value;
         }

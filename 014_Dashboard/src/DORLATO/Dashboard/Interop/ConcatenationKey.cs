@@ -4,7 +4,7 @@ namespace DORLATO.Dashboard.Interop
     /// Concatenation element of a user data header: the reference shared by all parts of one
     /// message, the number of parts and this part's number (1 for the first).
     /// </summary>
-    internal sealed class ar : EncodedKeyBase
+    internal sealed class ConcatenationKey : EncodedKeyBase
     {
         private int reference;
         private int partsCount;
@@ -13,12 +13,12 @@ namespace DORLATO.Dashboard.Interop
         /// <summary>
         /// An element for a message that has no header: part 1 of a count that the caller sets.
         /// </summary>
-        public ar()
+        public ConcatenationKey()
             : this(0, 0, 1)
         {
         }
 
-        public ar(int reference, int partsCount, int partNumber)
+        public ConcatenationKey(int reference, int partsCount, int partNumber)
         {
             SetKeyFormat(EncodedKeyFormat.Concatenation);
             this.reference = reference;
@@ -29,7 +29,7 @@ namespace DORLATO.Dashboard.Interop
         /// <summary>
         /// The reference shared by all parts.
         /// </summary>
-        public int rv()
+        public int GetReference()
         {
             return this.reference;
         }
@@ -37,12 +37,12 @@ namespace DORLATO.Dashboard.Interop
         /// <summary>
         /// The number of parts.
         /// </summary>
-        public int rw()
+        public int GetPartsCount()
         {
             return this.partsCount;
         }
 
-        public void rw(int value)
+        public void SetPartsCount(int value)
         {
             this.partsCount = value;
         }
@@ -50,7 +50,7 @@ namespace DORLATO.Dashboard.Interop
         /// <summary>
         /// This part's zero-based position: part number 1 is position 0.
         /// </summary>
-        public int rx()
+        public int GetPartIndex()
         {
             return this.partNumber - 1;
         }
