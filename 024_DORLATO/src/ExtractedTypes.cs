@@ -19,9 +19,9 @@ namespace DORLATO
 
         public MsisdnRetrievalService()
         {
-            w(new object());
+            SetSyncRoot(new object());
             TaskManager = Factory.Instance.Helpers.CreateTaskManager();
-            w(Factory.Instance.Helpers.CreateWebHelper());
+            SetWebHelper(Factory.Instance.Helpers.CreateWebHelper());
         }
 
         public override string FriendlyName
@@ -41,11 +41,11 @@ namespace DORLATO
                 TraceWriter.WriteLine(TraceWriterLevel.Verbose, DiagnosticSwitches.MsisdnRetrieval, StringTable.aj(2056115));
                 return;
             }
-            // Retrieval runs only when bu() holds, even with a configured service address; y() is
+            // Retrieval runs only when IsRetrievalDue() holds, even with a configured service address; RetrieveMsisdn() is
             // never reached otherwise.
-            if (bu())
+            if (IsRetrievalDue())
             {
-                y();
+                RetrieveMsisdn();
             }
         }
 
@@ -53,8 +53,8 @@ namespace DORLATO
         {
             // The current configuration is read twice, so a selector change between the two reads
             // can let the address check run against a different configuration than the null check.
-            return ((ISelector<OperatorSelectionKey, IOperatorConfiguration>)bq()).Current != null
-                && !string.IsNullOrEmpty(((ISelector<OperatorSelectionKey, IOperatorConfiguration>)bq()).Current.MsisdnRetrievalConfiguration.MobileWebServiceUrl);
+            return GetOperatorConfigurationService().Current != null
+                && !string.IsNullOrEmpty(GetOperatorConfigurationService().Current.MsisdnRetrievalConfiguration.MobileWebServiceUrl);
         }
     }
 }
@@ -125,14 +125,14 @@ namespace DORLATO.Dashboard.Plugins.MsisdnRetrieval.Mobile
 
         public override void Initialize()
         {
-            GetRetrievalService().w(PluginHelper.Services.DongleService);
-            GetRetrievalService().w(PluginHelper.Services.VpnService);
+            GetRetrievalService().SetDongleService(PluginHelper.Services.DongleService);
+            GetRetrievalService().SetVpnService(PluginHelper.Services.VpnService);
             // The MSISDN service is reached through the dongle's SIM service, so this line needs a
             // dongle service whose SimService is already set.
-            GetRetrievalService().w(PluginHelper.Services.DongleService.SimService.MsisdnService);
-            GetRetrievalService().w(PluginHelper.Services.OperatorConfigurationService);
-            // Runs only after all four services are handed over through the w overloads.
-            GetRetrievalService().bt();
+            GetRetrievalService().SetMsisdnService(PluginHelper.Services.DongleService.SimService.MsisdnService);
+            GetRetrievalService().SetOperatorConfigurationService(PluginHelper.Services.OperatorConfigurationService);
+            // Runs only after all four services are handed over through the setters.
+            GetRetrievalService().StartListening();
         }
 
         protected override void OnPluginStarted()

@@ -21,24 +21,24 @@ namespace DORLATO
     {
         private int triesLeft;
 
-        internal void w(object value) { syncRoot = value; }
+        internal void SetSyncRoot(object value) { syncRoot = value; }
 
-        internal void w(IWebHelper value) { webHelper = value; }
+        internal void SetWebHelper(IWebHelper value) { webHelper = value; }
 
-        internal void w(IDongleService value) { dongleService = value; }
+        internal void SetDongleService(IDongleService value) { dongleService = value; }
 
-        internal void w(IVpnService value) { vpnService = value; }
+        internal void SetVpnService(IVpnService value) { vpnService = value; }
 
-        internal void w(IMsisdnService value) { msisdnService = value; }
+        internal void SetMsisdnService(IMsisdnService value) { msisdnService = value; }
 
-        internal void w(IOperatorConfigurationService value) { operatorConfigurationService = value; }
+        internal void SetOperatorConfigurationService(IOperatorConfigurationService value) { operatorConfigurationService = value; }
 
-        internal IOperatorConfigurationService bq() { return operatorConfigurationService; }
+        internal IOperatorConfigurationService GetOperatorConfigurationService() { return operatorConfigurationService; }
 
         /// <summary>
         /// Listens to the mobile connection and starts.
         /// </summary>
-        internal void bt()
+        internal void StartListening()
         {
             dongleService.ConnectionStateChanged += OnConnectionStateChanged;
             Start();
@@ -52,7 +52,7 @@ namespace DORLATO
         /// A try is due: tries are left, the mobile connection is up without a VPN over it, and the
         /// MSISDN service takes a number of this priority.
         /// </summary>
-        internal bool bu()
+        internal bool IsRetrievalDue()
         {
             lock (syncRoot)
             {
@@ -73,14 +73,14 @@ namespace DORLATO
         /// One try: the web service's method called with the service id of the operator
         /// configuration; the number it answers is handed to the MSISDN service.
         /// </summary>
-        internal void y()
+        internal void RetrieveMsisdn()
         {
             lock (syncRoot)
             {
                 triesLeft--;
             }
 
-            var configuration = bq().Current.MsisdnRetrievalConfiguration;
+            var configuration = GetOperatorConfigurationService().Current.MsisdnRetrievalConfiguration;
             try
             {
                 WebRequest request = webHelper.CreateWebRequest(new Uri(configuration.MobileWebServiceUrl));
