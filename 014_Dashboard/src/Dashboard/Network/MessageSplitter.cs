@@ -19,7 +19,7 @@ namespace DORLATO.Dashboard.Interop
 
         static MessageSplitter()
         {
-            SetGsmEncoding(new av());
+            SetGsmEncoding(new GsmAlphabetEncoding());
             SetStrictEncoding((Encoding)GetGsmEncoding().Clone());
             GetStrictEncoding().EncoderFallback = new EncoderExceptionFallback();
             SetUtf8Encoding(Encoding.UTF8);

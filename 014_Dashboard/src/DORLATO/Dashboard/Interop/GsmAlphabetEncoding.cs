@@ -10,7 +10,7 @@ namespace DORLATO.Dashboard.Interop
     /// encoder fallback, so a copy with an exception fallback tells whether a text fits the
     /// alphabet.
     /// </summary>
-    internal sealed class av : Encoding
+    internal sealed class GsmAlphabetEncoding : Encoding
     {
         private const byte Escape = 0x1B;
 
@@ -28,7 +28,7 @@ namespace DORLATO.Dashboard.Interop
         private static readonly Dictionary<char, byte> ExtensionCodes = new Dictionary<char, byte>();
         private static readonly Dictionary<byte, char> ExtensionChars = new Dictionary<byte, char>();
 
-        static av()
+        static GsmAlphabetEncoding()
         {
             for (int code = 0; code < BasicTable.Length; code++)
             {
