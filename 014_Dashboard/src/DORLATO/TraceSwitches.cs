@@ -20,6 +20,6 @@ namespace DORLATO
         /// <summary>
         /// Short message encoding and decoding.
         /// </summary>
-        public static readonly BooleanSwitch uo = new BooleanSwitch("ShortMessages", "Short message encoding and decoding");
+        public static readonly BooleanSwitch ShortMessages = new BooleanSwitch("ShortMessages", "Short message encoding and decoding");
     }
 }

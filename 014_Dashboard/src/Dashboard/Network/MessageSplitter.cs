@@ -521,7 +521,7 @@ namespace DORLATO.Dashboard.Interop
             }
             catch (Exception e)
             {
-                TraceWriter.WriteException(TraceWriterLevel.Critical, TraceSwitches.uo, e);
+                TraceWriter.WriteException(TraceWriterLevel.Critical, TraceSwitches.ShortMessages, e);
                 result = DateTimeWithTimeZone.Now;
             }
 
