@@ -13,7 +13,7 @@
  * A line "pending" means device installations are pending. Empty lines and lines starting with
  * '#' are skipped. Without the variable the tree holds the root alone.
  * Strings are UTF-16 (uint16_t), as the declarations marshal them.
- * Built by 015_Dashboard's project into libcfgmgr32.so, mapped from cfgmgr32.dll and setupapi.dll
+ * Built by DORLATO.Dashboard.Library's project into libcfgmgr32.so, mapped from cfgmgr32.dll and setupapi.dll
  * by DORLATO.Dashboard.Library.dll.config.
  */
 #include <stdint.h>

@@ -9,7 +9,7 @@
  * using this stand-in (the client and the admin-service stand-in) share it; otherwise it lives in
  * memory. NotifyRouteChange answers ERROR_IO_PENDING and never signals (a .so cannot set Mono's
  * events). GetIfEntry and GetIfEntry2 give an interface's counters from /sys/class/net.
- * Built by 014_Dashboard's project into libiphlpapi.so, mapped by DORLATO.Dashboard.Interop.dll.config.
+ * Built by DORLATO.Dashboard.Interop's project into libiphlpapi.so, mapped by DORLATO.Dashboard.Interop.dll.config.
  */
 #include <stdint.h>
 #include <stdlib.h>

@@ -10,7 +10,7 @@
  * ("*99...#"); when RASAPI32_ACCOUNT is set ("user:password"), only that account authenticates.
  * RasConnectionNotification accepts the handle but never signals it (a .so cannot set Mono's
  * events); the dial notifications report the states.
- * Built by 014_Dashboard's project into librasapi32.so, mapped by DORLATO.Dashboard.Interop.dll.config.
+ * Built by DORLATO.Dashboard.Interop's project into librasapi32.so, mapped by DORLATO.Dashboard.Interop.dll.config.
  */
 #include <stdint.h>
 #include <stdlib.h>

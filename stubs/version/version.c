@@ -3,7 +3,7 @@
  * It does the real work for a PE file: GetFileVersionInfoSize/GetFileVersionInfo hand back the
  * file's VS_VERSIONINFO block (its RT_VERSION resource), and VerQueryValue("\") points at the
  * VS_FIXEDFILEINFO inside it. Other sub-blocks are not served (no caller asks for them).
- * Built by 046_DORLATODashBoardVersionVerifier's project into libversion.so, mapped by a dllmap.
+ * Built by DORLATO.DashBoard.VersionVerifier's project into libversion.so, mapped by a dllmap.
  */
 #include <stdio.h>
 #include <stdlib.h>

@@ -13,7 +13,7 @@
  * machine, whose adapter (addresses, physical address, routes) the Wi-Fi connection then has;
  * else "Stand-in Wi-Fi adapter", which names none.
  * Strings are UTF-16 (uint16_t), as the declarations marshal them.
- * Built by 014_Dashboard's project into libwlanapi.so, mapped by DORLATO.Dashboard.Interop.dll.config
+ * Built by DORLATO.Dashboard.Interop's project into libwlanapi.so, mapped by DORLATO.Dashboard.Interop.dll.config
  * from both spellings, wlanapi.dll and Wlanapi.dll.
  */
 #include <stdint.h>
