@@ -27,6 +27,45 @@ namespace DORLATO.Dashboard.Interop
         [return: MarshalAs(UnmanagedType.Bool)]
         private static extern bool CloseHandle(IntPtr hObject);
 
+        /// <summary>
+        /// WINTRUST_ACTION_GENERIC_VERIFY_V2: the Authenticode policy, which checks the file's
+        /// content against its signature.
+        /// </summary>
+        private static readonly Guid GenericVerifyV2 = new Guid("00AAC56B-CD44-11d0-8CC2-00C04FC295EE");
+
+        [DllImport("wintrust.dll", CharSet = CharSet.Unicode)]
+        private static extern int WinVerifyTrust(IntPtr hwnd, [MarshalAs(UnmanagedType.LPStruct)] Guid actionId, ref WinTrustData data);
+
+        [StructLayout(LayoutKind.Sequential, CharSet = CharSet.Unicode)]
+        private struct WinTrustFileInfo
+        {
+            public int StructSize;
+            public string FilePath;
+            public IntPtr File;
+            public IntPtr KnownSubject;
+        }
+
+        /// <summary>
+        /// WINTRUST_DATA for one file, with no UI, no revocation check (the chain check does it)
+        /// and no state kept.
+        /// </summary>
+        [StructLayout(LayoutKind.Sequential)]
+        private struct WinTrustData
+        {
+            public int StructSize;
+            public IntPtr PolicyCallbackData;
+            public IntPtr SIPClientData;
+            public int UIChoice;
+            public int RevocationChecks;
+            public int UnionChoice;
+            public IntPtr FileInfo;
+            public int StateAction;
+            public IntPtr StateData;
+            public IntPtr URLReference;
+            public int ProvFlags;
+            public int UIContext;
+        }
+
         public ProcessVerifier()
         {
             // The entry assembly's own publisher certificate is captured once. Every later
@@ -139,7 +178,8 @@ namespace DORLATO.Dashboard.Interop
             // A file that is unsigned, or whose certificate cannot be read, yields null here and
             // goes straight to the thumbprint check.
             X509Certificate imagePublisherCertificate = this.TryGetAssemblyPublisherCertificate(imagePath);
-            if ((imagePublisherCertificate != null) && this.VerifyCertificate(imagePublisherCertificate))
+            // The certificate counts only when the file's content matches its signature.
+            if ((imagePublisherCertificate != null) && this.VerifySignature(imagePath) && this.VerifyCertificate(imagePublisherCertificate))
             {
                 TraceWriter.WriteFormattedLine(TraceWriterLevel.Verbose, TraceSwitches.Debugging, Resources.PeriodString107, imagePath);
                 return true;
@@ -196,6 +236,30 @@ namespace DORLATO.Dashboard.Interop
                 }
             }
             return false;
+        }
+
+        private bool VerifySignature(string filePath)
+        {
+            WinTrustFileInfo fileInfo = new WinTrustFileInfo { StructSize = Marshal.SizeOf(typeof(WinTrustFileInfo)), FilePath = filePath };
+            IntPtr fileInfoPointer = Marshal.AllocHGlobal(fileInfo.StructSize);
+            try
+            {
+                Marshal.StructureToPtr(fileInfo, fileInfoPointer, false);
+                // WTD_UI_NONE (2), WTD_REVOKE_NONE (0), WTD_CHOICE_FILE (1).
+                WinTrustData data = new WinTrustData { StructSize = Marshal.SizeOf(typeof(WinTrustData)), UIChoice = 2, RevocationChecks = 0, UnionChoice = 1, FileInfo = fileInfoPointer };
+                int result = WinVerifyTrust(IntPtr.Zero, GenericVerifyV2, ref data);
+                return result == 0;
+            }
+            catch (Exception exception)
+            {
+                TraceWriter.WriteException(TraceWriterLevel.Verbose, TraceSwitches.Debugging, exception);
+                return false;
+            }
+            finally
+            {
+                Marshal.DestroyStructure(fileInfoPointer, typeof(WinTrustFileInfo));
+                Marshal.FreeHGlobal(fileInfoPointer);
+            }
         }
 
         private bool VerifyChain(X509Certificate2 cert)
