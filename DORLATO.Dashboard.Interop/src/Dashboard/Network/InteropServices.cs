@@ -142,7 +142,7 @@ namespace DORLATO.Dashboard.Interop
                 interfaceGuid, [In, MarshalAs(UnmanagedType.LPWStr)] string
                 profileName, [In] IntPtr
                 reserved, out IntPtr
-                profileXml, [In, Out] uint
+                profileXml, ref uint
                 flags, [Optional] out WlanProfileAccessFlags
                 grantedAccess);
 

@@ -242,8 +242,9 @@ namespace DORLATO.Dashboard.Interop
         private string GetProfileXml(Guid interfaceGuid, string profileName)
         {
             IntPtr xml;
+            uint flags = 0;
             WlanProfileAccessFlags access;
-            if (NativeWlanApi.WlanGetProfile(this.clientHandle, interfaceGuid, profileName, IntPtr.Zero, out xml, 0, out access) != 0)
+            if (NativeWlanApi.WlanGetProfile(this.clientHandle, interfaceGuid, profileName, IntPtr.Zero, out xml, ref flags, out access) != 0)
             {
                 return null;
             }
