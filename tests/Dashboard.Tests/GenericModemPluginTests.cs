@@ -163,6 +163,9 @@ namespace Dashboard.Tests
             var network = new MobileNetworkInformation();
             _sim.FillNetworkInformation(network);
             Assert.Equal(RegistrationState.Registred, network.RegistrationState);
+            // The location area and the cell of the registration, without their quotes.
+            Assert.Equal("1A2B", network.Lac);
+            Assert.Equal("0001C3D4", network.CellInfo);
             Assert.Equal(SwitcherMode.Manual, network.RegistrationMode);
             Assert.Equal(20810, network.OperatorCode);
             Assert.Equal(21, network.SignalQuality.Current);

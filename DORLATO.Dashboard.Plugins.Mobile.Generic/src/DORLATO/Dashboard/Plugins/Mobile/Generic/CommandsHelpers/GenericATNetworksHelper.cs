@@ -129,7 +129,7 @@ namespace DORLATO.Dashboard.Plugins.Mobile.Generic.CommandsHelpers
 
         public virtual RegistrationState GetRegistrationInfo(out string lac, out string cellInfo)
         {
-            var state = GetRegistrationState("AT+CREG?", "\\+CREG:\\s*(\\d),?(\\d)?\\,?(\\\"(\\d?[0-9A-Fa-f]{4})\\\")?\\,?(\\\".{8}\\\")?", AsyncAnswersHelper.RegistrationAnswer, out lac, out cellInfo);
+            var state = GetRegistrationState("AT+CREG?", "\\+CREG:\\s*(\\d),?(\\d)?\\,?(\\\"(\\d?[0-9A-Fa-f]{4})\\\")\\,?(\\\".{8}\\\")?", AsyncAnswersHelper.RegistrationAnswer, out lac, out cellInfo);
 
             // Only when circuit-switched registration is home or unknown is the packet-domain
             // state checked, and it replaces the first state unless it is unknown. lac and
@@ -137,7 +137,7 @@ namespace DORLATO.Dashboard.Plugins.Mobile.Generic.CommandsHelpers
             if (state == RegistrationState.HomeCircuitSwitched || state == RegistrationState.UnknownOrNotSearching)
             {
                 var gprsState = GetRegistrationState("AT+CGREG?",
-                    "\\+CGREG:\\s*(\\d),?(\\d)?\\,?(\\\"(\\d?[0-9A-Fa-f]{4})\\\")",
+                    "\\+CGREG:\\s*(\\d),?(\\d)?\\,?(\\\"(\\d?[0-9A-Fa-f]{4})\\\")\\,?(\\\".{8}\\\")?",
                     AsyncAnswersHelper.DataRegistrationAnswer,
                     out lac, out cellInfo);
 
@@ -177,15 +177,16 @@ namespace DORLATO.Dashboard.Plugins.Mobile.Generic.CommandsHelpers
                 if (match.Success && match.Groups[1].Captures.Count > 0)
                 {
                     // Group 3 keeps the surrounding quotes while group 4 holds the bare hex
-                    // digits. The quoted values are what end up in lac and cellInfo.
-                    if (match.Groups[3].Captures.Count > 0)
-                    {
-                        lac = match.Groups[3].Captures[0].Value;
-                    }
-
+                    // digits of the location area; group 5 is the quoted cell id. Both end up
+                    // without their quotes in lac and cellInfo.
                     if (match.Groups[4].Captures.Count > 0)
                     {
-                        cellInfo = match.Groups[4].Captures[0].Value;
+                        lac = match.Groups[4].Captures[0].Value;
+                    }
+
+                    if (match.Groups[5].Captures.Count > 0)
+                    {
+                        cellInfo = match.Groups[5].Captures[0].Value.Trim('"');
                     }
 
                     Group stat = match.Groups[2].Success ? match.Groups[2] : match.Groups[1];
