@@ -74,9 +74,12 @@ namespace DORLATO.Dashboard.Library
         /// <param name="wifiProfile">The wifi profile.</param>
         public void UpdateProfile(WifiProfile wifiProfile)
         {
-            // The parent configuration is stored on the profile first so that a later call to
-            // GetConnectionInfo can tell whether the cached ConnectionInfo came from the same
-            // configuration.
+            // When no operator configuration is current, GetConnectionInfo returns null, so the
+            // profile falls back to Public or Generic below.
+            WifiConnectionInfo connectionInfo = this.GetConnectionInfo(wifiProfile);
+
+            // The parent configuration is stored on the profile after the lookup, so that the next
+            // lookup can tell whether the cached ConnectionInfo came from the same configuration.
             if (this.WifiConfiguration.Current == null)
             {
                 wifiProfile.ConnectionParentInfo = null;
@@ -86,9 +89,6 @@ namespace DORLATO.Dashboard.Library
                 wifiProfile.ConnectionParentInfo = this.WifiConfiguration.Current.NetworksConfiguration;
             }
 
-            // When no operator configuration is current, GetConnectionInfo returns null, so the
-            // profile falls back to Public or Generic below.
-            WifiConnectionInfo connectionInfo = this.GetConnectionInfo(wifiProfile);
             // A null result also clears any connection info matched earlier, so a stale match does
             // not survive a configuration change.
             wifiProfile.ConnectionInfo = connectionInfo;
