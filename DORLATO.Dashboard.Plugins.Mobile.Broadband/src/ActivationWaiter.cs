@@ -142,9 +142,8 @@ namespace Broadband.Connectivity
 
         private void OnSMSCompletedEvent(ModemEventArgs eventArgs, object result)
         {
-            this.SetIsActivated(false);
             // Only a completion whose ResultCode equals ActivationState counts; others are left
-            // for other waiters.
+            // for other waiters and change nothing here.
             if (this.ActivationState == eventArgs.ResultCode())
             {
                 this.SetIsActivated(true);
