@@ -567,7 +567,7 @@ namespace DORLATO.Dashboard.Client
                 case UpdateState.Failed:
                     Root.NotificationHandler.PopupMessage(WindowIdentifiers.DefaultPopup, GlobalResources.NoUpdate);
                     break;
-                case UpdateState.Verified:
+                case UpdateState.VerificationFailed:
                     Root.NotificationHandler.PopupMessage(WindowIdentifiers.DefaultPopup, GlobalResources.UpdateVerificationFailed);
                     break;
                 case UpdateState.Cancelled:

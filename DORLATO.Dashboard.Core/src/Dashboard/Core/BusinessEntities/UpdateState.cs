@@ -62,11 +62,6 @@ namespace DORLATO.Dashboard.Core.BusinessEntities
         NotFound,
 
         /// <summary>
-        /// The downloaded files were checked.
-        /// </summary>
-        Verified,
-
-        /// <summary>
         /// The update was received and applied (the name the application updater gives Success).
         /// </summary>
         Updated = Success
