@@ -17,6 +17,11 @@ namespace DORLATO
 		/// by CloseDevice.
 		/// </summary>
 		private bool openWasSuccessful;
+
+		/// <summary>
+		/// The API's code for a device that is not there (eGOBI_ERR_NO_DEVICE).
+		/// </summary>
+		private const uint NoDeviceErrorCode = 6;
 		#endregion
 
 		#region methods
@@ -44,11 +49,11 @@ namespace DORLATO
 		{	
 			DeviceIdentifier? lModemInfo = this.GetInformationModem(aFriendlyName);
 			// When no identifier matches the name, no connect is attempted and the open is
-			// recorded as failed.
+			// recorded and returned as failed.
 			if(lModemInfo == null)
 			{
 				this.openWasSuccessful = false;
-				return 0;
+				return NoDeviceErrorCode;
 			}
 
 			TraceWriter.WriteLine(TraceWriterLevel.Verbose, DiagnosticSwitches.Sim, "OpenDevice " + lModemInfo.Value.Id);			
