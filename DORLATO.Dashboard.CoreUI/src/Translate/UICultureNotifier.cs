@@ -94,8 +94,38 @@ namespace DORLATO.Dashboard.CoreUI.Translate
                 {
                     DependencyObjects.Add(d);
                 }
+
+                // An element is let go while it is unloaded (its window closed), and taken back
+                // when it is loaded again while registered.
+                FrameworkElement element = d as FrameworkElement;
+                if (element != null)
+                {
+                    element.Loaded -= Element_Loaded;
+                    element.Unloaded -= Element_Unloaded;
+                    if (e.NewValue != null)
+                    {
+                        element.Loaded += Element_Loaded;
+                        element.Unloaded += Element_Unloaded;
+                    }
+                }
             }
             
+        }
+
+        private static void Element_Loaded(object sender, RoutedEventArgs e)
+        {
+            DependencyObject d = (DependencyObject)sender;
+            if (!DependencyObjects.Contains(d))
+            {
+                DependencyObjects.Add(d);
+            }
+        }
+
+        private static void Element_Unloaded(object sender, RoutedEventArgs e)
+        {
+            while (DependencyObjects.Remove((DependencyObject)sender))
+            {
+            }
         }
 
         /// <summary>
