@@ -44,8 +44,7 @@ namespace DORLATO.Dashboard.UI.Helpers
         }
 
         /// <summary>
-        /// Returns the parent of the chosen folder, not the folder itself, and an empty string on
-        /// cancel.
+        /// Returns the chosen folder, and an empty string on cancel.
         /// </summary>
         public static string BrowseFolder(bool showNewFolderButton, Environment.SpecialFolder specialFolder)
 		{
@@ -54,7 +53,7 @@ namespace DORLATO.Dashboard.UI.Helpers
                 dialog.RootFolder = specialFolder;
                 dialog.ShowNewFolderButton = showNewFolderButton;
                 if (dialog.ShowDialog() == DialogResult.OK)
-                    return Path.GetDirectoryName(dialog.SelectedPath);
+                    return dialog.SelectedPath;
 
                 return String.Empty;
             }
