@@ -20,14 +20,14 @@ namespace DORLATO.Dashboard.Interop
         public static string GetWindowsPath()
         {
             // Systems below Vista fall through to the exception.
-            if (WindowsVersions.IsEqualOrAbove(WindowsBrand.WindowsVista))
-            {
-                return MessageResources.GetStringResourceC();
-            }
-
             if (WindowsVersions.IsEqualOrAbove(WindowsBrand.Windows7))
             {
                 return MessageResources.GetStringResourceD();
+            }
+
+            if (WindowsVersions.IsEqualOrAbove(WindowsBrand.WindowsVista))
+            {
+                return MessageResources.GetStringResourceC();
             }
 
             throw new PlatformNotSupportedException();
